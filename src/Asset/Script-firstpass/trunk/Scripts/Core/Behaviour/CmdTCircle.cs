@@ -1,0 +1,22 @@
+using UnityEngine; //Vector3
+using System.Collections.Generic; //List<>
+
+public class CmdTCircle : CmdBehavBase
+{
+    public override bool Condition()
+    {
+        GameData iData = DataFactory.GetData<GameData>(DogName);
+        if (iData.IsSick)
+        {
+            return false;
+        }
+        return base.Condition();
+    }
+
+    public override CmdRetState DoSomething()
+    {
+        CmdRetState ret = base.DoSomething();
+        ret.setAITime = true;
+        return ret;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TianLuoDiWang : Skill
+{
+	
+	public TianLuoDiWang(){
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class WeiKaiDeHunZhiYan : Skill
+{
+	
+	public WeiKaiDeHunZhiYan(){
+	}
+	
+}

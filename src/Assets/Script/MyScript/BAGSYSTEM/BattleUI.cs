@@ -1,0 +1,120 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class BattleUI : MonoBehaviour {
+	public static GameData curCatData;
+
+	public static float DRAG_CRITICAL_VAL = 4f;
+	public static Dictionary<int,JSONObject> jsonDict = new Dictionary<int, JSONObject>();
+	
+	public GameObject rootObj;
+
+	public static BattleUI _i;
+	public static BattleUI i{
+		get{
+			return _i;
+		}
+	}
+
+	void Awake() {
+		_i = this;
+	}
+	
+	// Use this for initialization
+	void OnEnable() {
+		if (BattleBagUI.i != null) {
+			curCatData = BattleBagUI.i.curCatData;
+		} else {
+			curCatData = DataFactory.GetData<GameData>(DogMgr.mySltName);
+		}
+	}
+
+	public void OnCloseBag() {
+		Destroy(rootObj);
+	}
+	
+	public static void RequireCurSelectDogXiaodiInfo() {
+		if(curCatData == null)
+		{
+			if(BattleBagUI.i != null)
+			{
+				curCatData = BattleBagUI.i.curCatData;
+			}
+			else
+			{
+				curCatData = DataFactory.GetData<GameData>(DogMgr.mySltName);
+			}
+		}
+		string userId = string.Empty,Xdlt = curCatData.battleData.xdlt;
+		if(curCatData.battleData.servantData != null)
+		{
+			if(curCatData.battleData.servantData.MasterInfo.userId != null && curCatData.battleData.servantData.IsServant)
+			{
+				userId = curCatData.battleData.servantData.MasterInfo.ToString();
+            }
+		}
+		
+		int dogId = curCatData.dogId;
+		if(!jsonDict.ContainsKey(dogId))
+			GameUtils.SendMsg ("battlemsg", "17", "dog_id", dogId,"servant_mater",userId, "servant_xiaodi", Xdlt);
+	}
+	
+	public static void InitRalation(JSONObject json) {
+		Dictionary<CatID,System.DateTime> catDic = new Dictionary<CatID, System.DateTime>();
+        if(curCatData.battleData == null)
+			return;
+		
+		if(curCatData.battleData.servantData.IsServant) {
+			catDic[curCatData.battleData.servantData.MasterInfo] = curCatData.battleData.servantData.servantEndTM;
+		}
+		
+		Dictionary<CatID,System.DateTime> tempCatDic = curCatData.battleData.servantData.GetServantList();
+        
+		foreach(KeyValuePair<CatID,System.DateTime> cat in tempCatDic) {
+			catDic[cat.Key] = cat.Value;
+		}
+		
+		if(catDic.Count <= 0)
+			return;
+		
+		if(!json.RecdHasKey("btdata"))
+			return;
+
+        Hashtable gameRecord = json.GetRecd<Hashtable>("btdata");
+		
+		string catIdKey,catIdKey2;
+		
+		bool bHasType1,bHasType2;
+		GameData cat;
+		CatID masterCatID = curCatData.battleData.servantData.MasterInfo;
+
+		Debug.Log(masterCatID.ToString());
+		foreach( CatID catId in catDic.Keys) {
+			catIdKey = catId.ToString();
+			catIdKey2 = catIdKey;
+			catIdKey += "_";
+			catIdKey += CommonUtils.GetFormatDate(catDic[catId],"yyyy-MM-dd");
+			bHasType1 = false;
+			bHasType2 = false;
+			foreach(string key in gameRecord.Keys) {
+				if(key.Contains(catIdKey))
+					bHasType1 = true;
+				
+				if(key.Contains(catIdKey2))
+					bHasType2 = true;
+			}
+			
+			if(!bHasType1 && !bHasType2)
+				continue;
+			
+			cat = new GameData();
+			if(bHasType1) {
+				UserDataAction.ParseDogData(cat,(Hashtable)(gameRecord[catIdKey]));
+			} else if(bHasType2) {
+				UserDataAction.ParseDogData(cat,(Hashtable)(gameRecord[catIdKey2]));
+			}
+			curCatData.battleData.servantData.servantGameData[catId] = cat;
+		}
+	}
+}

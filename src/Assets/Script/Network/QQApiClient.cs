@@ -1,0 +1,64 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+
+
+/**
+ * 统一request转换成json处理
+ */
+public class QQApiClient : ApiClient
+{
+	public QQApiClient ()
+	{
+			
+	}
+
+	public override void AddParams (JSONObject json)
+	{
+		json.Add ("api_key", RenrenAPIConfig.ApiKey);
+		json.Add ("v", "1.0");
+		json.Add ("session_key", new RenrenAPIValidation ().GetSessionKey ());
+		json.Add ("format", RenrenAPIConfig.Format);
+	}
+
+	public override void CallMethod (string methodName, JSONObject json, PlatformCallBack callback)
+	{
+		json.Add ("method", methodName);
+		JSONObject sigJson = AddParam (methodName, "method", methodName);
+		AddParams (sigJson);
+		
+		if (callback != null) {
+			callbackDict [methodName] = callback;
+		}
+		
+		json.Add ("sg", sigJson.SendDataJosn);
+		Debug.Log("[RenrenApiClient.CallMethod] methodName: " + methodName);
+		HTTPBase.PostDataThread (UrlMgr.server, json, GetSigCallBack);
+	}
+
+
+	public override void GetSigCallBack (ResponseData data)
+	{
+		Debug.Log("[RenrenApiClient.GetSigCallBack] data.www.text: " + data.wwwText);
+		JSONObject msgJson = JSONObject.Parse (data.wwwText);
+		string method = data.sendJson.GetSend<string> ("method");
+		
+		JSONObject sigJson = sigJsonDict [method];
+		sigJsonDict.Remove (method);
+		sigJson.Add ("sig", msgJson.GetRecd<string> ("sig"));
+
+		switch (data.sendJson.GetSend<string>("cmd")) {
+		case "3": // cmd = 3
+			sigJson.Add("order_id", msgJson.GetRecd<string>("order_id"));
+			sigJson.Add("amount", msgJson.GetRecd<string>("amount"));
+			sigJson.Add ("desc", msgJson.GetRecd<string>("desc"));
+			break;
+		default:
+			break;
+		}
+		
+		HTTPBase.PostDataThread(RenrenAPIConfig.RenRenAPIURL, sigJson, CallMethodCallBack);
+	}
+
+
+}

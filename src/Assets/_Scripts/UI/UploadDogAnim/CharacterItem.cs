@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CharacterItem
+{
+	public string itemId;
+	public Texture itemTexture;
+
+	public CharacterItem(string itemId){
+		this.itemId = itemId;
+	}
+}

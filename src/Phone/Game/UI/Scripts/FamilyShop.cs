@@ -1,0 +1,4 @@
+public class FamilyShopInfo
+{
+    public int level;
+}

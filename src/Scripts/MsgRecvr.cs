@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MsgRecvr : MonoBehaviour
+{
+    public Dir tipDir;
+    public string tipTxt;
+    public bool isPick;
+    public bool isParent;
+}
