@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public class IconData {
+	public const int ICON_TP_ACH = IconManager.ICON_TYPE_ACHIEVE, ICON_TP_TASK = IconManager.ICON_TYPE_TASK, TASK = ICON_TP_TASK;
+
 	private int type;
 	private ResInfo iconInfo;
 	private GUITexture icon;

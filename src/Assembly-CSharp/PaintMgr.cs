@@ -593,7 +593,7 @@ public class PaintMgr
 		NPaintUI.Act();
 	}
 	
-	public void SwitchTar (Transform tf, BagItem item)
+	public void SwitchTar (Transform tf = null, BagItem item = null)
 	{
 		if (tf == tarTf) {
 			return;
@@ -921,12 +921,12 @@ public class PaintMgr
 	{
 		Tool.ActComp(false, tarTf);
 	}
-	public void DontPack (object param)
+	public void DontPack (object param = null)
 	{
 		Tool.ActComp(true, tarTf);
 		NPaintUI.Act();
 	}
-	public void PackItem (object param)
+	public void PackItem (object param = null)
 	{
 		DelTar();
 		BagMgr.i.UnHLightItem(tarItem);

@@ -717,7 +717,7 @@ public class ClientBattleManager
         return 101;
     }
 
-    public void RequestBattle(ArrayList friends, int towerIdx, TowerDifficulty dif, BagItem ticket)
+    public void RequestBattle(ArrayList friends, int towerIdx, TowerDifficulty dif, BagItem ticket = null)
     {
         BattleReturnType brt = JudgeBattleConditions(friends, towerIdx, dif);
         if (brt == BattleReturnType.TRUE || brt == BattleReturnType.CAN_BUY)

@@ -78,7 +78,7 @@ public class TipDlg : MonoBehaviour
     /// <param name="cancelCall"></param>
     /// <param name="cancelParam"></param>
     public void AlertMsg(int type, string title, string content, string strOK, string strCancel, 
-        BtnClickCall okCall, object okParam, BtnClickCall cancelCall, object cancelParam)
+        BtnClickCall okCall, object okParam, BtnClickCall cancelCall = null, object cancelParam = null)
     {
         Debug.Log("[TipDlg.AlertMsg]");
 
@@ -356,7 +356,7 @@ public class TipDlg : MonoBehaviour
     /// <param name="okCall">点击确定按钮后执行的事件</param>
     /// <param name="cancelCall">点击取消按钮后执行的事件</param>
     /// <param name="param">消息内容动态内容</param>
-    public void AlertMsgTypeNullParam(int type, string msgId, BtnClickCall okCall, BtnClickCall cancelCall, params string[] param)
+    public void AlertMsgTypeNullParam(int type, string msgId, BtnClickCall okCall = null, BtnClickCall cancelCall = null, params string[] param)
     {
         this.AlertMsgType(type, msgId, okCall, null, cancelCall, null, param);
     }
@@ -390,7 +390,7 @@ public class TipDlg : MonoBehaviour
     /// <param name="okParam">传递参数，一个参数传这个，多个参数用param</param>
     /// <param name="cancelCall"></param>
     /// <param name="cancelParam"></param>
-    public void AlertMsg(string strTitle, string strContent, string strOK, string strCancel, BtnClickCall okCall, object okParam, BtnClickCall cancelCall, object cancelParam)
+    public void AlertMsg(string strTitle, string strContent, string strOK, string strCancel, BtnClickCall okCall, object okParam = null, BtnClickCall cancelCall = null, object cancelParam = null)
     {
         this.AlertMsg(TYPE_CONFIRM, strTitle, strContent, strOK, strCancel, okCall, okParam, cancelCall, cancelParam);
     }

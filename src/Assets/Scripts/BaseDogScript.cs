@@ -2,10 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using com.caldavio.petgame.slot;
-using Soomla.Store;
-using XGameClient.Message;
-using com.caldavio.petgame.network;
 
 public class BaseDogScript : BaseBehaviour
 {

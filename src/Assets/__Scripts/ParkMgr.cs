@@ -2,11 +2,8 @@ using System;
 using System.Text;
 using System.Collections;
 using System.Collections.Generic;
-using IPlatform;
+using static IPlatform;
 using UnityEngine;
-using Asyn.Notify;
-using Fun;
-using GameUtils = FunUtils.GameUtils;
 
 public class ParkMgr : AbstractBaseAction {
   private static HashSet<string> vstNbs = new HashSet<string>();
@@ -614,7 +611,7 @@ public class ParkMgr : AbstractBaseAction {
   }
 
   // 进拜访，已加载完信息 || （已看浏览过 || 添加信息 && （拜访 || 单独信息））
-  public bool VisitData(string id, VisitCall Callback, object param) {
+  public bool VisitData(string id, VisitCall Callback, object param = null) {
     bool isVsted = Callback == RealVst;
     Dictionary<string, float> times = isVsted ? prevVstTimes : prevDataTimes;
     if (times.ContainsKey(id)
@@ -1499,8 +1496,8 @@ public class ParkMgr : AbstractBaseAction {
           DataFactory.MyUserData.careDogDict[gd.key] = gd;
           gd.careId = DataFactory.MyUserNId;
           gd.careNm = DataFactory.OUserData.NickName;
-          gd.careTime = (DateTime.Now.AddHours(12))
-              .GetFormatDate("yyyy-MM-dd HH:mm:ss");
+          gd.careTime = CommonUtils.GetFormatDate(DateTime.Now.AddHours(12),
+              "yyyy-MM-dd HH:mm:ss");
           ItemFactory.DropExp(DogMgr.i.GetDog(gd.key).position, 2, 3);
           if (jo.RecdHasKey("md")) {
             Hashtable mydata = jo.GetRecd<Hashtable>("md");

@@ -138,6 +138,23 @@ public class Constants {
     public const string resCfgName = "resCfg";
     public const int XXOO_WAIT_MIN = 120;
     public const int storageOpenLv = 30;
+
+    // 道具类（ID & 0x70000000）与子类（ID & 0x7FF00000）
+    public const int ON_BOARD = 0x20000000, ON_ROOM = 0x30000000;  // 可拖进场景使用：玩具、消耗品
+    public const int SHOP_DISPEAR = 0x60000000;      // 骨头（充值），详情里不查价格、等级
+    public const int SUB_ItemFollower = 0x20500000;  // 烟花，只能在院子里放
+    public const int SUB_ItemStackable = 0x30500000; // 体力道具，显示数量
+    public const int PAINT_CLOTH = 0x40400000, PAINT_ICON = 0x40D00000, PAINT_BG = 0x40100000; // 家装：窗帘、墙画、壁纸
+    // 公园房屋外观
+    public const int HOUSE_DIRECTIONARY = 0x70000000;
+    public const int HOUSE_BASE_BASE = 0x70100000;       // 屋顶
+    public const int HOUSE_BASE_WALL = 0x70200000;       // 房型（墙）
+    public const int HOUSE_TYPE_WINDOW = 0x70300000;     // 窗户
+    public const int HOUSE_TYPE_DOOR = 0x70400000;       // 门
+    public const int HOUSE_TYPE_DOOR_ID = 0x70500000;    // 门牌
+    public const int HOUSE_TYPE_DECORATION = 0x70600000; // 装饰
+    public const int HOUSE_TYPE_MATERIAL = 0x70700000;   // 刷墙
+    public const int HOUSE_TYPE_ARBORVITAE = 0x70800000; // 篱笆
 	
     // 编码和服务端一致不能有下划线
     public static string[] DOG_DESS = new string[]{ "","","","","" };

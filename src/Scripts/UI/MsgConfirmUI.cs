@@ -47,7 +47,7 @@ public class MsgConfirmUI : BaseUI
       if ((UnityEngine.Object) MsgConfirmUI.i != (UnityEngine.Object) null && MsgConfirmUI.i.IsAct)
         return;
       BaseUI.LoadLevel(sence);
-      BaseUI.pVals[sence] = (object) paramVals;
+      BaseUI.pVals[sence] = paramVals;
     }
 
     public void Awake()
@@ -87,34 +87,34 @@ public class MsgConfirmUI : BaseUI
 
     private void InitFont()
     {
-      Tool.InitBtnTextMesh(this.txt_title, (object) null);
-      Tool.InitContentTextMesh(this.txt_content, (object) null);
-      Tool.InitBtnTextMesh(this.txt_btnLeft, (object) null);
-      Tool.InitBtnTextMesh(this.txt_btnMid, (object) null);
-      Tool.InitBtnTextMesh(this.txt_btnRight, (object) null);
+      Tool.InitBtnTextMesh(this.txt_title, null);
+      Tool.InitContentTextMesh(this.txt_content, null);
+      Tool.InitBtnTextMesh(this.txt_btnLeft, null);
+      Tool.InitBtnTextMesh(this.txt_btnMid, null);
+      Tool.InitBtnTextMesh(this.txt_btnRight, null);
     }
 
     public void Alert(string msgId, params string[] paramValues)
     {
-      this.Alert(false, (BaseUI.OkFunction) null, (BaseUI.CancelFunction) null, msgId, paramValues);
+      this.Alert(false, (OkFunction) null, (CancelFunction) null, msgId, paramValues);
     }
 
-    public void Alert(bool confirm, BaseUI.OkFunction okFunc, BaseUI.CancelFunction cancelFunc, string msgId, params string[] paramValues)
+    public void Alert(bool confirm, OkFunction okFunc, CancelFunction cancelFunc, string msgId, params string[] paramValues)
     {
       this.Alert(confirm, okFunc, (object) null, cancelFunc, (object) null, msgId, paramValues);
     }
 
-    public void Alert(bool confirm, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramValues)
+    public void Alert(bool confirm, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramValues)
     {
       this.CacheData(confirm ? 2 : 1, confirm, okFunc, okParam, cancelFunc, cancelParam, msgId, paramValues);
     }
 
-    public void AlertShare(bool confirm, BaseUI.OkFunction okFunc, BaseUI.CancelFunction cancelFunc, string msgId, params string[] paramValues)
+    public void AlertShare(bool confirm, OkFunction okFunc, CancelFunction cancelFunc, string msgId, params string[] paramValues)
     {
       this.AlertShare(confirm, okFunc, (object) null, cancelFunc, (object) null, msgId, paramValues);
     }
 
-    public void AlertShare(bool confirm, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramValues)
+    public void AlertShare(bool confirm, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramValues)
     {
       if (!SwithPlat.IsShare())
       {
@@ -126,37 +126,37 @@ public class MsgConfirmUI : BaseUI
       }
     }
 
-    public void Alert(int type, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, BaseUI.CloseFunction closeFunc, object closeParam, string msgId, params string[] paramVals)
+    public void Alert(int type, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, CloseFunction closeFunc, object closeParam, string msgId, params string[] paramVals)
     {
       this.CacheData(type, true, okFunc, okParam, cancelFunc, cancelParam, closeFunc, closeParam, msgId, paramVals);
     }
 
-    public void Alert(int type, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramVals)
+    public void Alert(int type, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramVals)
     {
-      this.Alert(type, okFunc, okParam, cancelFunc, cancelParam, new BaseUI.CloseFunction(Tool.Void), (object) null, msgId, paramVals);
+      this.Alert(type, okFunc, okParam, cancelFunc, cancelParam, new CloseFunction(Tool.Void), (object) null, msgId, paramVals);
     }
 
-    public void Alert(int type, BaseUI.OkFunction okFunc, BaseUI.CancelFunction cancelFunc, string msgId, params string[] paramVals)
+    public void Alert(int type, OkFunction okFunc, CancelFunction cancelFunc, string msgId, params string[] paramVals)
     {
-      this.Alert(type, okFunc, (object) null, cancelFunc, (object) null, new BaseUI.CloseFunction(Tool.Void), (object) null, msgId, paramVals);
+      this.Alert(type, okFunc, (object) null, cancelFunc, (object) null, new CloseFunction(Tool.Void), (object) null, msgId, paramVals);
     }
 
-    public void Alert(int type, BaseUI.OkFunction okFunc, BaseUI.CancelFunction cancelFunc, MsgData data)
+    public void Alert(int type, OkFunction okFunc, CancelFunction cancelFunc, MsgData data)
     {
-      this.Alert(type, okFunc, (object) null, cancelFunc, (object) null, new BaseUI.CloseFunction(Tool.Void), (object) null, data.MsgId, data.ParamValues);
+      this.Alert(type, okFunc, (object) null, cancelFunc, (object) null, new CloseFunction(Tool.Void), (object) null, data.MsgId, data.ParamValues);
     }
 
-    public void Alert(int type, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, MsgData data)
+    public void Alert(int type, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, MsgData data)
     {
-      this.Alert(type, okFunc, okParam, cancelFunc, cancelParam, new BaseUI.CloseFunction(Tool.Void), (object) null, data.MsgId, data.ParamValues);
+      this.Alert(type, okFunc, okParam, cancelFunc, cancelParam, new CloseFunction(Tool.Void), (object) null, data.MsgId, data.ParamValues);
     }
 
-    private void CacheData(int type, bool confirm, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramValues)
+    private void CacheData(int type, bool confirm, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, string msgId, params string[] paramValues)
     {
-      this.CacheData(type, confirm, okFunc, okParam, cancelFunc, cancelParam, (BaseUI.CloseFunction) null, (object) null, msgId, paramValues);
+      this.CacheData(type, confirm, okFunc, okParam, cancelFunc, cancelParam, (CloseFunction) null, (object) null, msgId, paramValues);
     }
 
-    private void CacheData(int type, bool confirm, BaseUI.OkFunction okFunc, object okParam, BaseUI.CancelFunction cancelFunc, object cancelParam, BaseUI.CloseFunction closeFunc, object closeParam, string msgId, params string[] paramValues)
+    private void CacheData(int type, bool confirm, OkFunction okFunc, object okParam, CancelFunction cancelFunc, object cancelParam, CloseFunction closeFunc, object closeParam, string msgId, params string[] paramValues)
     {
       MsgData msgData = new MsgData();
       msgData.type = confirm ? 2 : 8;

@@ -30,7 +30,7 @@ public class NewMsgUI : BaseUI
       if ((UnityEngine.Object) NewMsgUI.i != (UnityEngine.Object) null && NewMsgUI.i.IsAct)
         return;
       BaseUI.LoadLevel(BaseUI.NEW_MSG_UI);
-      BaseUI.pVals[BaseUI.NEW_MSG_UI] = (object) paramVals;
+      BaseUI.pVals[BaseUI.NEW_MSG_UI] = paramVals;
     }
 
     public static void Unact()

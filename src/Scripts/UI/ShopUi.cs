@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Def;
-using Cyvano;
 
 public class ShopUi : MouseUi {
   public ShopUi() {}

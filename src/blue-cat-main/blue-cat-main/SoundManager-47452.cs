@@ -211,7 +211,7 @@ public class SoundManager
         aSrc.Play();
     }
 
-    public void PlaySound(string sound, bool loop)
+    public void PlaySound(string sound, bool loop = false)
     {
         if (!Constants.isEffectOn)
         { return; }

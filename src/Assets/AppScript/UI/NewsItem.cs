@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using Tellalia;
-using Tellalia.Kit;
 
 public class NewsItem
 {

@@ -21,6 +21,7 @@ public class Skill
 
 	public bool initiative;           // 主动技能：生命值低于N时才会触发；被动技能：首次受到攻击时开始准备。
 	public bool isAttack;
+	public UseType use { get { return isAttack ? UseType.UT_NORMAL : UseType.UT_BUFF; } }	// 攻击技能为普通使用，否则为增益
 	public bool ignoreFlag;
 	
 	public SkillField equipmentField;

@@ -1,5 +1,4 @@
 using System;
-using Ixlarel.Assets.SubAssetMng;
 using UnityEngine;
 
 public class MsgData : BaseData
@@ -58,7 +57,7 @@ public class MsgData : BaseData
         paramValues = val.Split('|');
     }
 
-    public void SetParamValues(String[] val)
+    public void SetParamValues(params String[] val)
     {
 
         paramValues = val;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Ixlarel.Game.UI;
-using Ixlarel.SharePlatform.QQ;
 using UnityEngine;
 
 public class UserData : BaseData

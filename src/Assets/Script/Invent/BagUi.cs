@@ -416,14 +416,14 @@ public class BagUi : MouseUi
     {
       SoundManager.ClickBtn();
 
-      if (isDel)
+      if (this.isDel)
       {
-        isDel = false;
+        this.isDel = false;
         sale.texture = saleTt;
       }
       else
       {
-        isDel = true;
+        this.isDel = true;
         sale.texture = saleOnTt;
       }
       return;

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using LocalLang;
+using static LocalLang;
 using System.Xml;
 
 /// <summary>

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using Ionic.Zlib;
 
 public class GameUtils {
 		public static float animSpeed;
@@ -1188,7 +1189,7 @@ public class GameUtils {
 				return GetGUIText (parent, name, fontMat, anchor, x, y, string.Empty);
 		}
 
-		public static GUIText GetGUIText (Transform parent, string name, Color fontMat, TextAnchor anchor)
+		public static GUIText GetGUIText (Transform parent, string name, Color fontMat, TextAnchor anchor = TextAnchor.MiddleCenter)
 		{
 				return GetGUIText (parent, name, fontMat, anchor, 0f, 0f);
 		}
@@ -1263,10 +1264,10 @@ public class GameUtils {
 				object[] retRenewItemParam = new object[] { bItem, sItem.isCash, aCoin};
 
 				if (aCoin > curCoin) {
-						MsgConfirmUI.i.Alert (MsgConfirmUI.TYPE.CONFIRM, BagMgr.i.SaleItem, retSaleItemParam, null, null, "10100", 
+						MsgConfirmUI.i.Alert (MsgConfirmUI.TYPE_EXPIRE_ALERT, BagMgr.i.SaleItem, retSaleItemParam, null, null, "10100", 
 							bItem.std.name, cashTxt, LocalLang.CommConst.NOT_ENOUGH, price.ToString ());
 				} else {
-						MsgConfirmUI.i.Alert (MsgConfirmUI.TYPE.CONFIRMCANCEL, BagMgr.i.SaleItem, retSaleItemParam, BagMgr.i.RenewItem, 
+						MsgConfirmUI.i.Alert (MsgConfirmUI.TYPE_EXPIRE_CONFIRM, BagMgr.i.SaleItem, retSaleItemParam, BagMgr.i.RenewItem, 
 							retRenewItemParam, "10100", bItem.std.name, cashTxt, string.Empty, price.ToString ());
 				}
 		}

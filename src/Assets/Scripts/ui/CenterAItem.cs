@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using LocalLang;
-using Sfs2X.Entities.Data;
+using static LocalLang;
 
 public class CenterAItem {
 	public string achieveType;

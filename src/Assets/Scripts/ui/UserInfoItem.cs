@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Sfs2X.Entities.Data;
 
 
 public class UserInfoItem {

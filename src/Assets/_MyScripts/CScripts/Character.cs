@@ -286,7 +286,7 @@ public class Character {
 		useLastConfig[dog.name] = false;
         CmdData data = DataFactory.GetData<CmdData>(dog.name);
         if (data.NowState == "dress") {
-            CmdBehavCls curr = CmdBehavClses.GetCmdBehavCls(dog.name, data.NowState);
+            CmdBehavBase curr = CmdBehavClses.GetCmdBehavCls(dog.name, data.NowState);
             curr.PlayNext();
         }
     }
@@ -325,7 +325,7 @@ public class Character {
 		useLastConfig[dog.name] = false;
         CmdData data = DataFactory.GetData<CmdData>(dog.name);
         if (data.NowState == "dress") {
-            CmdBehavCls curr = CmdBehavClses.GetCmdBehavCls(dog.name, data.NowState);
+            CmdBehavBase curr = CmdBehavClses.GetCmdBehavCls(dog.name, data.NowState);
             curr.PlayNext();
         }
     }

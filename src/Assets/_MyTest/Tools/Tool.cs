@@ -588,11 +588,11 @@ public static class Tool
 
     #region CompTransform
     public static float CompLocalX(Component comp) { if (comp != null) { return comp.transform.localPosition.x; } return 0; }
-    public static float CompX(Component comp) { if (comp != null) { return comp.transform.position.x; } return 0; }
+    public static float CompX(this Component comp) { if (comp != null) { return comp.transform.position.x; } return 0; }
     public static float CompLocalY(Component comp) { if (comp != null) { return comp.transform.localPosition.y; } return 0; }
     public static float CompY(Component comp) { if (comp != null) { return comp.transform.position.y; } return 0; }
     public static float CompLocalZ(Component comp) { if (comp != null) { return comp.transform.localPosition.z; } return 0; }
-    public static float CompZ(Component comp) { if (comp != null) { return comp.transform.position.z; } return 0; }
+    public static float CompZ(this Component comp) { if (comp != null) { return comp.transform.position.z; } return 0; }
     // xy
     public static void CompLocalXY(Component comp, float xy) { if (comp != null) { CompLocalXY(comp, xy, xy); } }
     public static void CompXY(Component comp, float xy) { if (comp != null) { CompXY(comp, xy, xy); } }
@@ -618,7 +618,7 @@ public static class Tool
     {
         if (comp != null) { ; Vector3 vec = comp.transform.localPosition; vec.x = x; comp.transform.localPosition = vec; }
     }
-    public static void CompX(Component comp, float x)
+    public static void CompX(this Component comp, float x)
     {
         if (comp != null) { ; Vector3 vec = comp.transform.position; vec.x = x; comp.transform.position = vec; }
     }
@@ -654,7 +654,7 @@ public static class Tool
         CompLocalX(comp, v);
         return v;
     }
-    public static float CompDeltaX(Component comp, float delta)
+    public static float CompDeltaX(this Component comp, float delta)
     {
         if (comp == null) { return 0; }
         float v = CompX(comp);
@@ -729,7 +729,7 @@ public static class Tool
     public static void ToggleGo(GameObject go) { ActGo(!go.active, go); }
     public static void ToggleComp(Component comp) { ToggleGo(comp.gameObject); }
 
-    public static bool CompAct(Component comp)
+    public static bool CompAct(this Component comp)
     {
         return comp.gameObject.active;
     }
@@ -737,7 +737,7 @@ public static class Tool
     {
         go.SetActiveRecursively(isAct);
     }
-    public static void ActComp(bool isAct, Component comp)
+    public static void ActComp(this bool isAct, Component comp)
     {
         ActGo(isAct, comp.gameObject);
     }
@@ -905,7 +905,7 @@ public static class Tool
     public static float CompLocalEX(Component comp) { if (comp != null) { return comp.transform.localEulerAngles.x; } return 0; }
     public static float CompEX(Component comp) { if (comp != null) { return comp.transform.eulerAngles.x; } return 0; }
     public static float CompLocalEY(Component comp) { if (comp != null) { return comp.transform.localEulerAngles.y; } return 0; }
-    public static float CompEY(Component comp) { if (comp != null) { return comp.transform.eulerAngles.y; } return 0; }
+    public static float CompEY(this Component comp) { if (comp != null) { return comp.transform.eulerAngles.y; } return 0; }
     public static float CompLocalEZ(Component comp) { if (comp != null) { return comp.transform.localEulerAngles.z; } return 0; }
     public static float CompEZ(Component comp) { if (comp != null) { return comp.transform.eulerAngles.z; } return 0; }
 
@@ -924,7 +924,7 @@ public static class Tool
         if (comp == null) { return; }
         Vector3 vec = comp.transform.localEulerAngles; vec.y = y; comp.transform.localEulerAngles = vec;
     }
-    public static void CompEY(Component comp, float y)
+    public static void CompEY(this Component comp, float y)
     {
         if (comp == null) { return; }
         Vector3 vec = comp.transform.eulerAngles; vec.y = y; comp.transform.eulerAngles = vec;
@@ -1811,11 +1811,11 @@ public static class Tool
     {
         InitTextMesh(txtMesh, font, mat, txt, Vector3.one);
     }
-    public static void InitBtnTextMesh(TextMesh txtMesh, string txt)
+    public static void InitBtnTextMesh(TextMesh txtMesh, string txt = null)
     {
         InitTextMesh(txtMesh, Global.i.btnFont, Global.i.btnMat, txt, Vector3.one);
     }
-    public static void InitContentTextMesh(TextMesh txtMesh, string txt)
+    public static void InitContentTextMesh(TextMesh txtMesh, string txt = null)
     {
         InitTextMesh(txtMesh, Global.i.nFont, Global.i.nFontMat, txt, Vector3.one);
     }

@@ -3,10 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
-using GAMEAPI;
-using LocalModel;
-using Common;
-using Message;
 using UnityEngine;
 
 // This is the game's global object.

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using selsaren.game;
 using UnityEngine;
 using System.Xml;
-using selsaren;
 
 public class TaskManager
 {
@@ -50,6 +48,9 @@ public class TaskManager
     public const int OPT_PLAYBALL_OVER = 42;          // 扔球
     public const int OPT_FRISBEE_OVER = 43;           // 扔飞盘
     public const int OPT_CLOSE_SHOP_OVER = 44;        // 关闭商店
+    public const int _SHOP = OPT_OPEN_MENU_SHOP;      // 宠物商店切到商店页
+    public const int _OPT_COIN_DETAIL = 47;           // 宠物商店打开
+    public const int _SHOW_ITEM_DETAIL = 48;          // 商店道具详情
 
     public const int TARGET_TYPE_WELCOME = 1;        // 事件类型：欢迎
     public const int TARGET_TYPE_CALL = 2;           // 事件类型：叫小狗

@@ -1,5 +1,4 @@
 using UnityEngine;
-using fastJSON;
 
 public class AdoptHouse : MonoBehaviour {
 	public Transform info, ok, price;

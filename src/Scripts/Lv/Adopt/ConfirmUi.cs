@@ -1,5 +1,4 @@
 using UnityEngine;
-using fastJSON;
 
 public class ConfirmUi : MouseUi {
 	public const int TYPE_SHOP = 1;

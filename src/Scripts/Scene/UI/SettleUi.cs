@@ -1,10 +1,6 @@
 using UnityEngine;
-using com.ralvimex.act;
-using com.ralvimex.libs;
 using System;
-using com.ralvimex.order;
-using com.ralvimex.proto;
-using LocalLang;
+using static LocalLang;
 
 public class SettleUi : BaseUI
 {

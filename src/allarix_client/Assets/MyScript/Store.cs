@@ -42,7 +42,7 @@ public class Store
         loadingParams = new Dictionary<string, List<object>>();
     }
 
-    public void GetLevelObject(string levelName, ResCallback callback,object param)
+    public void GetLevelObject(string levelName, ResCallback callback,object param = null)
     {
         if (Constants.useAssertLevel)
         {
@@ -106,7 +106,7 @@ public class Store
     /// <param name="callback">加载完成并正确之后的回调</param>
     /// <param name="param">回调参数</param>
     /// <returns>如果资源已经被加载过，会直接返回该资源，否则返回null</returns>
-    public T GetRes<T> (string path, ResCallback callback, object param) {
+    public T GetRes<T> (string path, ResCallback callback, object param = null) {
         if (LoadMgr.i.ResourceDic.ContainsKey(path))
         {
             ResourceData resInfo = LoadMgr.i.ResourceDic[path];
@@ -115,7 +115,7 @@ public class Store
         return GetRes<T>(path, 1,callback, param, true);
 	}
 
-    public T GetRes<T> (string path, int ver, ResCallback callback, object param, bool instance) {
+    public T GetRes<T> (string path, int ver, ResCallback callback, object param = null, bool instance = true) {
         if (LoadMgr.i.ResourceDic.ContainsKey(path))
         {
             ResourceData resInfo = LoadMgr.i.ResourceDic[path];
@@ -124,7 +124,7 @@ public class Store
         return GetRes<T>(path, path,ver, callback, param, instance);
     }
 
-    public T GetRes<T> (string path, string netPath,int ver, ResCallback Callback, object param, bool instance) {
+    public T GetRes<T> (string path, string netPath,int ver, ResCallback Callback, object param, bool instance = true) {
 		Type type = typeof(T);
 		CallBackData requestData = new CallBackData(Callback, param, path, netPath, ver, instance, type);
 		
@@ -132,7 +132,7 @@ public class Store
 		if (resStore.ContainsKey(path)) {
 			res = resStore[path];
 		} else {
-			res = Resources.Load(path);
+			res = Resources.Load(path, type == typeof(string) ? typeof(TextAsset) : type);
 			if (res == null) {
 				if (loadingParams.ContainsKey(path)) {
                     List<object> paramList = loadingParams[path];
@@ -503,7 +503,7 @@ public class Store
     /// <param name="Callback">加载完成后的回调</param>
     /// <param name="param">回调参数</param>
     /// <returns></returns>
-    public Texture2D GetIconTt(string iconId, ResCallback Callback, object param)
+    public Texture2D GetIconTt(string iconId, ResCallback Callback, object param = null)
     {
         return GetRes<Texture2D>("icon/" + iconId, Callback, param);
     }

@@ -71,8 +71,8 @@ public class BattleUI : MonoBehaviour {
 		
 		Dictionary<CatID,System.DateTime> tempCatDic = curCatData.battleData.servantData.GetServantList();
         
-		foreach(KeyValuePair<CatID,System.DateTime> cat in tempCatDic) {
-			catDic[cat.Key] = cat.Value;
+		foreach(KeyValuePair<CatID,System.DateTime> kv in tempCatDic) {
+			catDic[kv.Key] = kv.Value;
 		}
 		
 		if(catDic.Count <= 0)

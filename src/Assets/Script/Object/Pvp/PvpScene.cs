@@ -632,7 +632,7 @@ public class PvpScene : MouseGo
         }, null, true);
     }
 
-    public void LoadEffect(string path, IDTransform parient, Vector3 pos, Vector3 rot, float duration, int bout, int effectCount, HitCallBack hitCall, object param)
+    public void LoadEffect(string path, IDTransform parient, Vector3 pos, Vector3 rot, float duration, int bout = 0, int effectCount = 0, HitCallBack hitCall = null, object param = null)
     {
         if (path.Contains("ShiXueGongJi_left") || path.Contains("ShiXueGongJi_right"))
         {
@@ -799,6 +799,17 @@ public class PvpScene : MouseGo
         Debug.Log(path);
         yield return new WaitForSeconds(delay);
         LoadEffect(path, parient, pos, rot, duration, bout, effectCount, hitCall, param);
+    }
+
+    // 技能脚本的另一种写法：untilHit 为 true 时特效保留到有效一次（effectCount = 1）
+    public void LoadEffect(string path, IDTransform parient, Vector3 pos, Vector3 rot, float duration, int bout, bool untilHit, HitCallBack hitCall = null, object param = null)
+    {
+        LoadEffect(path, parient, pos, rot, duration, bout, untilHit ? 1 : 0, hitCall, param);
+    }
+
+    public void LoadEffect(string path, IDTransform parient, Vector3 pos, Vector3 rot, float delay, float duration, bool untilHit, int bout = 0, HitCallBack hitCall = null, object param = null)
+    {
+        LoadEffect(path, parient, pos, rot, delay, duration, bout, untilHit ? 1 : 0, hitCall, param);
     }
 
     /// <summary>
@@ -2561,9 +2572,9 @@ public class PvpScene : MouseGo
 
                     if (skillInfoUp.skill != null)
                     {
-                        if (skillInfoUp.skill.skill.use == UseType.UT_BUFF)  //存在BUFF技能
+                        if (skillInfoUp.skill.use == UseType.UT_BUFF)  //存在BUFF技能
                         {
-                            skillSheet[(int)sf] = new SkillContex(skillInfoUp.skill.skill.skillId);
+                            skillSheet[(int)sf] = new SkillContex(skillInfoUp.skill.id);
                         }
                     }
                 }
@@ -2575,9 +2586,9 @@ public class PvpScene : MouseGo
 
                     if (skillInfoUp.skill != null)
                     {
-                        if (skillInfoUp.skill.skill.use == UseType.UT_NORMAL)
+                        if (skillInfoUp.skill.use == UseType.UT_NORMAL)
                         {
-                            skillSheet[(int)sf] = new SkillContex(skillInfoUp.skill.skill.skillId);
+                            skillSheet[(int)sf] = new SkillContex(skillInfoUp.skill.id);
                         }
                     }
                 }
@@ -3141,4 +3152,4 @@ public class TransformMoveInfos
 }
 
 public delegate void HitCallBack(object param);
-public delegate void HeLuSiHitCallBack();
+public delegate void HeLuSiHitCallBack(object val, HitCallBack hitCall, object param);

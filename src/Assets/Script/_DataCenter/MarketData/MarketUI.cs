@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using Shop;
-using Config;
 using System.Collections.Generic;
 
 public class MarketUI : MonoBehaviour

@@ -4,6 +4,13 @@ using System.Collections.Generic;
 
 public class BehavBase
 {
+	// 互动(cmd_ia)动画名，同 BehavBaseConst.BEHAV_BASE_IA_*
+	public const string cmd_ia_circle = "cmd_ia_circle", cmd_ia_circle_loop = "cmd_ia_circle_loop", cmd_ia_end = "cmd_ia_end", cmd_ia_end_to_stand = "cmd_ia_end_to_stand",
+		cmd_ia_hello_bark = "cmd_ia_hello_bark", cmd_ia_intimate = "cmd_ia_intimate", cmd_ia_intimate_start = "cmd_ia_intimate_start", cmd_ia_lick = "cmd_ia_lick",
+		cmd_ia_lick_loop = "cmd_ia_lick_loop", cmd_ia_lick_start = "cmd_ia_lick_start", cmd_ia_pk_standup = "cmd_ia_pk_standup", cmd_ia_smell = "cmd_ia_smell",
+		cmd_ia_smell_loop = "cmd_ia_smell_loop", cmd_ia_smell_start = "cmd_ia_smell_start", cmd_ia_smell_to_loop = "cmd_ia_smell_to_loop", cmd_ia_standup = "cmd_ia_standup",
+		cmd_ia_standup_loop = "cmd_ia_standup_loop", cmd_ia_standup_to = "cmd_ia_standup_to", cmd_ia_take_food = "cmd_ia_take_food", cmd_ia_take_water = "cmd_ia_take_water";
+
 	/// <summary>
 	/// 动画列表
 	/// </summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using JsonMsgV2s;
 
 public class FixUi : MouseUi
 {

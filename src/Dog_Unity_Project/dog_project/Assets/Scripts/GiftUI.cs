@@ -4,9 +4,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LocalLang;
-using xy.tank.view;
-using xy.model.data;
+using static LocalLang;
 
 public class GiftUI : BaseUI
 {

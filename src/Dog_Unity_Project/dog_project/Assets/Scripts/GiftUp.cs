@@ -1,13 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using LocalLang;
-using xy.utils.display;
-using xy.tank.model;
-using xy.utils.display.style;
-using xy.tank.view;
-using xy.model.data;
-using xy.lite;
+using static LocalLang;
 
 public class GiftUp : MonoBehaviour {
 

@@ -645,7 +645,7 @@ public class InterMng {
     }
 
     // 互动升级相关错误返回值
-    public int InterLvlUp(InterData interData, int lvl, bool msg) {
+    public int InterLvlUp(InterData interData, int lvl, bool msg = false) {
         switch (interData.baby) {
             case 2:
             case 3:

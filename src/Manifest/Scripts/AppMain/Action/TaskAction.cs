@@ -1,5 +1,7 @@
 public class TaskAction: AbstractBaseAction {
 
+	public const int ModifyDress = TaskManager.TARGET_TYPE_PUT_ON_WEAPON;	// 任务事件：穿上装备
+
 	public TaskAction(){}
 
 	public override void DoProcess(JSONObject respData){

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using GameLogic;
 
 /// <summary>
 /// 堂主职权

@@ -2,9 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using YxFramwork;
-using YxFramwork.Manager;
-using YxFramwork.Msg;
 
 public class BattleBagUI : MonoBehaviour
 {

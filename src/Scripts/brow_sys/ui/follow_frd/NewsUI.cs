@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using com.nucleus.h1.logic.core.modules.user.data;
-using com.nucleus.h1.logic.core.modules.battle.data;
-using com.nucleus.h1.logic.core.modules.useraccount.data;
-using com.nucleus.h1.logic.core.modules.user.common.data;
 
 public class NewsUI : BaseUI{
 	//显示类型：无
@@ -34,6 +30,13 @@ public class NewsUI : BaseUI{
 	public const int SHOW_TYPE_SYS = 9;
 	//显示类型：公告
 	public const int SHOW_TYPE_BTY_VOTE = 10;
+	public const int SHOW_INTER = SHOW_TYPE_INTER;
+	
+	//紧密度的高拜/乞花状态（InterMng.InterLvlUp 的返回值）
+	public const int INTER_NO = ProtocolConstants.InterConst.INTER_OK;
+	public const int INTER_OK_NORMAL = ProtocolConstants.InterConst.INTER_ERR_LVL, INTER_OK_NEXT = ProtocolConstants.InterConst.INTER_ERR_LVL_T, INTER_SELF_OK = ProtocolConstants.InterConst.INTER_ERR_QH;
+	public const int INTER_GB_SELF_OK = ProtocolConstants.InterConst.INTER_ERR_GB, INTER_GB_WAIT = ProtocolConstants.InterConst.INTER_ERR_GB_ING, INTER_GB_SELF_ED = ProtocolConstants.InterConst.INTER_ERR_GB_ED;
+	public const int INTER_QH_WAIT = ProtocolConstants.InterConst.INTER_ERR_QH_ING, INTER_QH_SELF_ED = ProtocolConstants.InterConst.INTER_ERR_QH_ED, INTER_GB_OK = ProtocolConstants.InterConst.INTER_ERR_XXOO_REQ;
 	
 	//NewsUI单例
 	private static NewsUI _i;

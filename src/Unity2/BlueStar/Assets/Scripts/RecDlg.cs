@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pomelo.DotNetClient;
 
 public class RecDlg : MonoBehaviour
 {

@@ -429,7 +429,7 @@ public class CacheMng
 		{
 			return;
 		}
-		if (!Native.i.netChged || Native.i.NetSetting == NetworkReachability.NotReachable)
+		if (!Native.i.netChged || Native.i.NetSetting == NetSettings.NONE)
 		{
 			return;
 		}

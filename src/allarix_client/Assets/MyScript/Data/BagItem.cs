@@ -8,6 +8,8 @@ using UnityEngine;
 public class BagItem : BaseItem{
 	
     public const int DEFAULT_POS = -1;
+    // 二级类型序号(sTypeIdx)：0食物 1服饰 2家装 4房屋 5骨头
+    public const int FEEDS = 0, CLOTHES = 1, PAINT = 2, HOUSE = 4, BONE = 5;
     public string idx = "0";     //索引 0，1，2，3
 	public string key;
 	public string dKey;

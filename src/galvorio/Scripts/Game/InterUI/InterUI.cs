@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using C2MUtil;
-using LocalLang;
+using static LocalLang;
 
 public class InterUI : BaseUI {
     public const int INTER_PANEL_BAR = 1;

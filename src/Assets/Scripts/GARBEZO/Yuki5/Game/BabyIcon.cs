@@ -15,7 +15,7 @@ public class BabyIcon :ItemBase{
 		if(Global.i.IsMyRoom){
 			MsgConfirmUI.i.Alert(true,(OkFunction)OkFunc,null,"10128");
 		}else{
-			Dictionary<string,BaseData>.ValueCollection vDogs = DataFactory.MyUserData.dogDict.Values;
+			Dictionary<int,GameData>.ValueCollection vDogs = DataFactory.MyUserData.dogDict.Values;
 			InterData interInfo=null;
 			bool isPos=false;
 			foreach (GameData tempData in vDogs)

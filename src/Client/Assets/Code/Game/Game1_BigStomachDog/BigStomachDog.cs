@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LocalLang;
+using static LocalLang;
 
 public class BigStomachDog : MouseGo
 {

@@ -106,7 +106,7 @@ public class SportMgr : AbstractBaseAction
 		set{
 			raceTypes = new Dictionary<string, LinkedList<PropData>>();
 			propTypes = new Dictionary<string, PropType>();
-			XmlDocument xmlDoc = XMLFactory.ParseXML(value);
+			XmlElement xmlDoc = XMLFactory.ParseXML(value);
 			foreach (XmlNode root in xmlDoc.ChildNodes){
 				switch (root.Name){
 				case "params" :

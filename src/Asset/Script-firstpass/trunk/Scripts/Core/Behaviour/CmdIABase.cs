@@ -28,16 +28,16 @@ public class CmdIABase : CmdBehavBase
     {
         get
         {
-            if (null != this.another)
+            if (null != this.xj)
             {
-                return this.another;
+                return this.xj;
             }
-            this.another = DogMgr.i.GetDog(DogName);
-            return this.another;
+            this.xj = DogMgr.i.GetDog(DogName);
+            return this.xj;
         }
         set
         {
-            this.another = value;
+            this.xj = value;
         }
     }
 

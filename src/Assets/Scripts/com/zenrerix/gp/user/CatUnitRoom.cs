@@ -268,9 +268,9 @@ public class CatUnitRoom : MouseGo {
 		if ((iTemType == Constants.HOUSE_TYPE_WINDOW) ||
 		    (iTemType == Constants.HOUSE_TYPE_ARBORVITAE)) {
 			if (!item.isUse) {
-				Transform temp = tParent.FindChild(item.key);
-				if (temp != null) {
-					GameObject.Destroy(temp.gameObject);
+				Transform child = tParent.FindChild(item.key);
+				if (child != null) {
+					GameObject.Destroy(child.gameObject);
 				}
 				else {
 					Debug.LogWarning(item.key + "not find");

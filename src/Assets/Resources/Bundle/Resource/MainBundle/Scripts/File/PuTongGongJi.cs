@@ -31,7 +31,7 @@ public class PuTongGongJi : Skill
 			if(attacker.id.IsBoss && bossType != 2){
 				if(bossType == 1){
 					Vector3 throwPos = target.tf.localPosition + target.tf.forward * 10f + target.tf.up * 10f;
-					Global.i.StartCoroutine(at.PlayPreAnim("attack_throw",WrapMode.Once,0.5f,attacker,"battle/Particle/DiuNaiLao",BattleDataCons.PVP_FLY_TIME,0,false,true,throwPos,hitCall,index));
+					Global.i.StartCoroutine(at.PlayPreAnim("attack_throw",WrapMode.Once,0.5f,0f,attacker,"battle/Particle/DiuNaiLao",Vector3.zero,BattleDataCons.PVP_FLY_TIME,0,false,true,throwPos,hitCall,index));
 				}else if(bossType == 3 || bossType == 4){
 					Global.i.StartCoroutine(at.PlayPreAnim("attack_nao_right",WrapMode.Once,0.6f,hitCall,index,true));
 				}else if(bossType == 5){

@@ -1,0 +1,47 @@
+using System.Collections;
+
+/// <summary>
+/// 宝宝生产（m = "bb"）的回复：
+/// 新出生或领到的狗 "dd"，剩下的宝宝列表 "bbd"，钱币 "md"；系统收回（cmd 7）时去掉那只狗。
+/// </summary>
+public class BabyAction : AbstractBaseAction
+{
+    public override void DoSuccess(JSONObject json)
+    {
+        base.DoSuccess(json);
+        UserData me = DataFactory.MyUserData;
+        string cmd = json.GetSend<string>("cmd");
+
+        if (cmd == ProtocolConstants.BabyAttrName.CMD_SYS_BK)
+        {
+            int dogId = json.GetSend<int>("di");
+            if (me.dogDict.ContainsKey(dogId))
+            {
+                me.DelGameData(me.dogDict[dogId]);
+            }
+        }
+
+        Hashtable dd = json.GetRecd<Hashtable>("dd");
+        if (dd != null)
+        {
+            DogAction.AddDogToRoomFromServer(dd);
+        }
+
+        if (json.RecdHasKey("bbd"))
+        {
+            me.babyList = UserDataAction.ParseBabyData(json.GetRecd<ArrayList>("bbd"));
+        }
+
+        Hashtable md = json.GetRecd<Hashtable>("md");
+        if (md != null)
+        {
+            me.gameMoney = CommonUtils.GetVal<int>(md, "gm");
+            me.rmbMoney = CommonUtils.GetVal<int>(md, "rmb");
+        }
+
+        if (BabyUI.IsOpen)
+        {
+            BabyUI.Unact();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// 向右回头
+/// </summary>
+public class CmdLookBackR : CmdBehavBase
+{
+}

@@ -1,0 +1,2 @@
+// Callback run when the player confirms in ChildrenActivityUI.
+public delegate void CallOKBack();
