@@ -112,6 +112,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
 		public void Rotate(Vector3 axis, float angle, Space relativeTo) => Apply(Quaternion.AngleAxis(angle, axis), relativeTo);
 		void Apply(Quaternion q, Space relativeTo) { if (relativeTo == Space.Self) lr = lr * q; else rotation = q * rotation; }
+		public void RotateAround(Vector3 axis, float angle) => Apply(Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis), Space.World); // Unity 3.5's obsolete form: radians, world axis
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
 			Quaternion q = Quaternion.AngleAxis(angle, axis);

@@ -84,7 +84,7 @@ public static class CommonUtils {
 	#endregion
 
 	#region 字符串
-	public static bool IsEmpty(string str)
+	public static bool IsEmpty(this string str)
 	{
 		return string.IsNullOrEmpty(str);
 	}

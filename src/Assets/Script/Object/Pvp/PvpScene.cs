@@ -602,7 +602,7 @@ public class PvpScene : MouseGo
     /// <param name="pos"></param>
     /// <param name="duration"></param>
     /// <param name="bout"></param>
-    public void LoadEffect(string path, IDTransform parient, string[] partStr, Vector3 pos, float duration, int bout, int effectCount, HitCallBack hitCall, object param)
+    public void LoadEffect(string path, IDTransform parient, string[] partStr, Vector3 pos, float duration, int bout = 0, int effectCount = 0, HitCallBack hitCall = null, object param = null)
     {
         Store.i.GetRes<GameObject>(path, 1, (path1, obj1, param1) =>
         {
@@ -830,7 +830,7 @@ public class PvpScene : MouseGo
         StartCoroutine(LoadEffectAndMoveToTarget(path, parient, delayTime, duration1, bout1, targetPath, injurer, duration2, bout2, hitCall, param));
     }
 
-    public void LoadWeapon(float delaySecond, string path, IDTransform parient, IDTransform target, Vector3 tarPos, float duration, HitCallBack hitCall, object param)
+    public void LoadWeapon(float delaySecond, string path, IDTransform parient, IDTransform target, Vector3 tarPos, float duration, HitCallBack hitCall, object param = null)
     {
 
         Debug.Log(path);
