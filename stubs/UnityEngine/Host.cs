@@ -31,6 +31,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>What Application.LoadLevel(name or index) builds.</summary>
+		/// <summary>The game's own scripts that a prefab holds, by resource path: prefabs are not here, so the host adds them to the blank one.</summary>
+		public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
 		public static void RegisterLevel(string name, int index, Action build)
 		{
 			Application.levels.RemoveAll(l => l.name == name || l.index == index);

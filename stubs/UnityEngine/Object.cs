@@ -198,8 +198,15 @@ namespace UnityEngine
 		public Component GetComponent(Type type)
 		{
 			foreach (var c in comps) if (type.IsInstanceOfType(c)) return c;
+			return Art(type);
+		}
+		/// <summary>The engine or NGUI component art would have held on a placeholder (a renderer with a blank material), or null.</summary>
+		Component Art(Type type)
+		{
 			Type t = placeholder ? Engine.Concrete(type) : null;
-			return t != null ? AddComponent(t) : null;
+			var c = t != null ? AddComponent(t) : null;
+			if (c is Renderer r && r.sharedMaterials.Length == 0) r.sharedMaterial = new Material(Shader.Find("Diffuse"));
+			return c;
 		}
 		public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
 		public Component GetComponent(string type) { foreach (var c in comps) if (c.GetType().Name == type) return c; return null; }
@@ -208,9 +215,7 @@ namespace UnityEngine
 		public Component GetComponentInChildren(Type type)
 		{
 			var all = Engine.Collect(this, type, true, false);
-			if (all.Length > 0) return all[0];
-			Type t = placeholder ? Engine.Concrete(type) : null;
-			return t != null ? AddComponent(t) : null;
+			return all.Length > 0 ? all[0] : Art(type);
 		}
 		public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
 		public Component[] GetComponentsInChildren(Type type) => Engine.Collect(this, type, true, false);

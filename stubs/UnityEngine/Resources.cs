@@ -48,6 +48,7 @@ namespace UnityEngine
 				if (type == null || type == typeof(Object))
 					type = path.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 ? typeof(GameObject) : typeof(Texture2D);
 				res = type == typeof(GameObject) ? GameObject.Placeholder(Path.GetFileName(path), null) : Engine.Placeholder(type, Path.GetFileName(path), null);
+				if (res is GameObject g && Host.Prefabs.TryGetValue(path, out var build)) build(g);
 			}
 			if (res != null) loaded[key] = res;
 			return res;

@@ -1489,6 +1489,7 @@ public static class Tool
     public static void Quit(object param)
     {
         PlayerPrefs.Save();
+        Application.Quit();
         #if UNITY_IPHONE || UNITY_SAMSUNG
         NativeToolkitBinding.Exit();
         #endif

@@ -1,0 +1,118 @@
+// Stand-in of the game's server: handshake, login, registration, user data and the poll.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+
+namespace Server
+{
+	public sealed partial class GameServer
+	{
+		/// <summary>Game money a new player starts with, and the bonus a registration adds.</summary>
+		public const int StartMoney = 2000, RegBonus = 100;
+
+		void AddBoot()
+		{
+			On("h", r =>
+			{
+				r["ver"] = r.Data.InnerVer;
+				r["cur_root_ver"] = r.Data.InnerVer;
+				r["cdn_server_url"] = Uri.EscapeDataString(Url);
+				r["show_world_msg"] = 1;
+				r["now_server_time"] = DateTime.Now;
+			});
+			On("l", r =>
+			{
+				if (r.Cmd == "2") Register(r);
+				else Login(r);
+			});
+			On("ud", r => UserData(r, r.U));
+			On("pr", r => r.U.LastSeen = DateTime.Now);
+		}
+
+		void Login(Req r)
+		{
+			Player p;
+			if (r.S("lt") == "1") p = r.St.Guest(r.S("uqr")) ?? NewPlayer(r.St, r.S("uqr"));
+			else
+			{
+				p = r.St.ByAccount(r.S("u"));
+				if (p == null || p.Password != r.S("p")) { r.Fail("lf"); return; }
+			}
+			if (p.LastLogin.Date != DateTime.Today)
+			{
+				// a new day: a day more, a reward draw, fresh counters
+				p.LoginDays++;
+				p.RwdTimes++;
+				p.BeautyCnt = 3;
+				p.Lotteries = p.TodayBattles = p.TodayConquers = p.TodayTowers = 0;
+			}
+			p.LastLogin = p.LastSeen = DateTime.Now;
+			p.Session = Guid.NewGuid().ToString("N");
+			r["ui"] = p.Id;
+			r["t_r"] = p.RwdTimes;
+			r["l_d"] = p.LoginDays;
+			r["cookie"] = "sid=" + p.Session;
+			r["login_rand"] = p.Session.Substring(0, 8);
+		}
+
+		static Player NewPlayer(ServerState st, string device)
+		{
+			var p = st.Add(device);
+			p.Gm = StartMoney;
+			return p;
+		}
+
+		// regt 0: an account; 1: a player for this device without one; 2: bind an account to this device's player
+		void Register(Req r)
+		{
+			string u = r.S("u"), regt = r.S("regt");
+			if (regt != "1" && (u.Length == 0 || r.St.ByAccount(u) != null)) { r.Fail("rf"); return; }
+			if (regt == "2")
+			{
+				var g = r.St.Guest(r.S("uqr"));
+				if (g == null) { r.Fail("rf"); return; }
+				g.Account = u;
+				g.Password = r.S("p");
+				r.Fail("bs");
+				return;
+			}
+			var p = NewPlayer(r.St, regt == "1" ? r.S("uqr") : null);
+			if (regt != "1")
+			{
+				p.Account = u;
+				p.Password = r.S("p");
+			}
+			p.Nick = r.T("n");
+			p.Sex = r.S("us") == "2" ? "2" : "1";
+			p.Gm += RegBonus;
+			// the welcome gifts: the two cheapest game-money goods of the shop
+			var gifts = r.Data.Shop.Values.Where(s => s.GetValueOrDefault("is_cash") != "1" && r.Data.Items.ContainsKey(s["item_id"]))
+				.OrderBy(s => int.TryParse(s.GetValueOrDefault("price"), out int v) ? v : 0).Take(2).Select(s => s["item_id"]).ToList();
+			foreach (var id in gifts) p.Give(id);
+			r["i"] = p.Id;
+			r["g"] = string.Join("_", gifts);
+			r["r"] = RegBonus;
+		}
+
+		/// <summary>The user data reply (m ud): the player, props, dogs, babies, money, bag and house.</summary>
+		static void UserData(Req r, Player p)
+		{
+			r["d"] = p.Base();
+			r["upda"] = r.St.Props(p);
+			r["bbd"] = new List<object>();
+			r["dd"] = p.Dogs.Select(d => d.Data()).ToList();
+			r["dcared"] = r.St.Players.SelectMany(x => x.Dogs).Where(d => d.CaredBy == p.Id && d.CareEnd > DateTime.Now).Select(d => d.Data()).ToList();
+			r["md"] = p.Money();
+			r["lt"] = p.LastLogin;
+			r["bd"] = p.Bag.Where(i => !IsHouse(i.Id)).Select(i => i.Data()).ToList();
+			r["bd_park"] = p.Bag.Where(i => IsHouse(i.Id)).Select(i => i.Data()).ToList();
+			var c = r.St.ClanOf(p);
+			if (c != null) r["familyListData"] = new Dictionary<string, object> { ["name"] = c.Name };
+		}
+
+		/// <summary>The item's type bits (id & 0x70000000; ids are hex).</summary>
+		public static int TypeOf(string itemId) => long.TryParse(itemId, NumberStyles.HexNumber, null, out long n) ? (int)(n & 0x70000000) : 0;
+		static bool IsHouse(string itemId) => TypeOf(itemId) == 0x70000000;
+	}
+}

@@ -1,0 +1,64 @@
+using System;
+using GameHost;
+using Xunit;
+
+// the game's state is static: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// The game run by the host against the server stand-in, in this process: one game for the tests of the collection.
+public sealed class GameRun : IDisposable
+{
+	public readonly Server.GameServer Server = new Server.GameServer(0);
+	public Player P;
+
+	public GameRun()
+	{
+		Server.Start();
+	}
+
+	/// <summary>A new start, run until its first alert (the permission check's answer).</summary>
+	public Player Start()
+	{
+		P = Player.Setup(Server.Url);
+		Assert.True(P.RunUntil(() => P.Alert != null, 900), P.State());
+		return P;
+	}
+
+	/// <summary>The game in the house, behind the permission check: a new guest adopts a dog first.</summary>
+	public Player InHouse()
+	{
+		if (P != null && P.InGame && !P.Quit)
+		{
+			return P;
+		}
+		Start();
+		Global.i.DoChkBusi("1");
+		P.Command("close");
+		P.RunUntil(() => P.InGame || Adopt.i != null, 3000);
+		if (Adopt.i != null)
+		{
+			P.Frames(5);
+			P.Command("click AdoptHouse.ok");
+			P.RunUntil(() => ConfirmUi.i != null, 100);
+			P.Frames(3);
+			P.Command("click ConfirmUi.gameO_input");
+			P.Command("type Rex");
+			P.Command("click ConfirmUi/OnBuy");
+		}
+		Assert.True(P.RunUntil(() => P.InGame, 3000), P.State());
+		return P;
+	}
+
+	/// <summary>The server's record of the player who is logged in.</summary>
+	public Server.Player Me => Server.State.Get(DataFactory.MyUserId);
+
+	public void Dispose()
+	{
+		Server.Dispose();
+	}
+}
+
+[CollectionDefinition("game")]
+public class GameCollection : ICollectionFixture<GameRun>
+{
+}
