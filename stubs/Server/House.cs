@@ -120,7 +120,9 @@ namespace Server
 					int t = r.I("t");
 					if (t < 1 || t > 14) { r.Fail(); return; }
 					if (!r.Pay(t <= r.Data.DogPrices.Length ? r.Data.DogPrices[t - 1] : 0, 0)) return;
-					d = NewDog(u, t, r.I("s") == 2 ? 2 : 1, r.T("name"));
+					d = u.Dogs.Find(x => x.Type == 0);
+					if (d == null) d = NewDog(u, t, r.I("s") == 2 ? 2 : 1, r.T("name"));
+					else { d.Type = t; d.Sex = r.I("s") == 2 ? 2 : 1; d.Name = r.T("name"); }
 					r["dd"] = d.Data();
 					Achieve(r, 13, u.Dogs.Count, true);
 					break;

@@ -56,6 +56,8 @@ namespace Server
 		{
 			var p = new Player { Id = (nextId++).ToString(), Device = device, Created = DateTime.Now, Plate = 10001 + Players.Count };
 			Players.Add(p);
+			// a new player's dog is there before it is adopted: type 0 until the player picks one
+			GameServer.NewDog(p, 0, 1, "");
 			return p;
 		}
 	}
@@ -138,7 +140,7 @@ namespace Server
 		public Dictionary<string, object> Data() => new Dictionary<string, object>
 		{
 			["ui"] = Owner, ["di"] = Id, ["name"] = GameServer.B64(Name), ["t"] = Type, ["lv"] = Level, ["s"] = Sex, ["skin"] = Skin,
-			["e"] = Exp, ["hu"] = Hunger, ["w"] = Water, ["c"] = Clean, ["j"] = Joy, ["h"] = Health, ["store"] = Store, ["g_c"] = Born,
+			["e"] = Exp, ["hu"] = Hunger, ["w"] = Water, ["c"] = Clean, ["j"] = Joy, ["h"] = Health, ["store"] = Store == 0 ? 1 : Store, ["g_c"] = Born,
 			["c_i"] = CaredBy ?? "0", ["c_n"] = GameServer.B64(CaredBy == null ? "" : CarerName), ["care_time"] = CaredBy == null ? "" : GameServer.Time(CareEnd),
 			["battle_prop"] = new Dictionary<string, object> { ["strength"] = Strength, ["agile"] = Agile, ["stamina"] = Stamina },
 			["skills"] = Skills.ToDictionary(k => k.Key.ToString(), k => (object)new Dictionary<string, object> { ["bteqsklid"] = k.Key, ["eqsklfld"] = k.Value }),
@@ -315,7 +317,8 @@ namespace Server
 	/// <summary>A family ("dog circle").</summary>
 	public sealed class Clan
 	{
-		public int Id, Level = 1, Points, Money, StoreLevel, ShopLevel;
+		// the storage starts at level 1 (the client sizes it by level, 1 to 5)
+		public int Id, Level = 1, Points, Money, StoreLevel = 1, ShopLevel;
 		/// <summary>Name, declaration and bulletin as the client sends them (base64); the storage and shop settings.</summary>
 		public string Name = "", Declaration = "", Bulletin = "", StoreVals = "", ShopVals = "";
 		public DateTime Expire;

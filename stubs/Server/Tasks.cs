@@ -69,7 +69,8 @@ namespace Server
 					var it = u.Give(w["val"]);
 					r["i"] = it.Id; r["idx"] = it.Idx;
 				}
-				r["md"] = u.Money(); r["exp"] = u.Exp; r["lvl"] = u.Level;
+				// RwdAction reads these as strings
+				r["md"] = u.Money().ToDictionary(kv => kv.Key, kv => (object)kv.Value.ToString()); r["exp"] = u.Exp.ToString(); r["lvl"] = u.Level.ToString();
 			});
 			On("register", r => Sign(r, "register_data", 1));
 			On("rechargeaward", r => Sign(r, "recharge_award_data", 2));

@@ -27,7 +27,7 @@ public sealed class GameRun : IDisposable
 	/// <summary>The game in the house, behind the permission check: a new guest adopts a dog first.</summary>
 	public Player InHouse()
 	{
-		if (P != null && P.InGame && !P.Quit)
+		if (P != null && P.InGame && !P.Quit && Global.i.loc == Locale.Room)
 		{
 			return P;
 		}
@@ -47,6 +47,15 @@ public sealed class GameRun : IDisposable
 		}
 		Assert.True(P.RunUntil(() => P.InGame, 3000), P.State());
 		return P;
+	}
+
+	/// <summary>Reads what the server holds while it answers no command.</summary>
+	public T Held<T>(Func<T> read)
+	{
+		lock (Server.State)
+		{
+			return read();
+		}
 	}
 
 	/// <summary>The server's record of the player who is logged in.</summary>

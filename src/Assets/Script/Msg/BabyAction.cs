@@ -25,6 +25,7 @@ public class BabyAction : AbstractBaseAction
         if (dd != null)
         {
             DogAction.AddDogToRoomFromServer(dd);
+            StorageMgr.i.Init();
         }
 
         if (json.RecdHasKey("bbd"))

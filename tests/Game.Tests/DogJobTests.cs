@@ -1,0 +1,212 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class DogJobHudTests
+{
+	readonly GameRun run;
+
+	public DogJobHudTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	static string Txt(Player p, string name) => p.Find(name).GetComponent<GUIText>().text;
+
+	[Fact]
+	public void TheHudShowsMoneyLevelAndPowerAndItsHouseButtonGoesToTheYardAndBack()
+	{
+		var p = run.InHouse();
+
+		Assert.Equal(run.Me.Gm.ToString(), Txt(p, "UserUi.txtMoney"));
+		Assert.Equal(run.Me.Level.ToString(), Txt(p, "UserUi.txtLvl"));
+		Assert.Equal(run.Me.Power + "/" + run.Me.MaxPower, Txt(p, "UserUi.txtPower"));
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+	}
+
+	[Fact]
+	public void TheStairsStayClosedBelowTheSecondFloorLevel()
+	{
+		var p = run.InHouse();
+
+		p.Click("FixUi.guiStairs");
+		Assert.Contains(LangMgr.GetMsgContent("10274"), p.Alert);
+		Assert.Equal(1, House.i.m_nCurFloor);
+		p.Command("ok");
+	}
+}
+
+[Collection("game")]
+public class DogJobAiTests
+{
+	readonly GameRun run;
+
+	public DogJobAiTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>The player logs in again and enters the house; the state of the main dog once it acts on its own.</summary>
+	string Relogin()
+	{
+		// a new start with the same saved preferences: the same account or guest
+		var p = run.P = Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(Host.PrefsFile));
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => p.InGame && DogMgr.i.iDog != null, 3000), p.State());
+		// a returning player is first shown the daily reward: closed
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
+		p.RunUntil(() => c.NowState != "stand", 100);
+		return c.NowState;
+	}
+
+	[Fact]
+	public void PastTheTutorialTheDogGreetsOnItsOwnAndASickDogGoesToBed()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var dog = me.Dogs[0];
+		me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		try
+		{
+			bool night = System.DateTime.Now.Hour >= Constants.sleepStartHour && System.DateTime.Now.Hour < Constants.sleepEndHour;
+			Assert.Equal(night ? "sleep" : "helloRun", Relogin());
+			Assert.False(TaskManager.IsOnGuide);
+			dog.Health = 50;
+			Assert.Equal(night ? "sleep" : "gotobed", Relogin());
+			Assert.True(DataFactory.GetData<GameData>(DogMgr.i.iDog.name).IsSick);
+		}
+		finally
+		{
+			dog.Health = 100;
+			me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+		}
+	}
+}
+
+[Collection("game")]
+public class DogJobPlayTests
+{
+	readonly GameRun run;
+
+	public DogJobPlayTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>A finger's double tap on the floor at a point of the screen.</summary>
+	static void DoubleTap(Player p, Vector2 at)
+	{
+		for (int k = 0; k < 2; k++)
+		{
+			Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
+			p.Frames(1);
+			Host.SetTouches(Host.Touch(0, at, TouchPhase.Ended));
+			p.Frames(1);
+		}
+		Host.SetTouches();
+	}
+
+	[Fact]
+	public void ADoubleTapOnTheFloorCallsTheDogOver()
+	{
+		var p = run.InHouse();
+		var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
+		// a dog that greeted the player is still running to him (dogs do not walk here): it stands, as when its AI times out
+		DogMgr.i.DogStand(DogMgr.i.iDog);
+
+		DoubleTap(p, new Vector2(480, 200));
+
+		Assert.Contains(c.NowState, new[] { "callRun", "callWalkQuick" });
+	}
+}
+
+[Collection("game")]
+public class DogJobStorageTests
+{
+	readonly GameRun run;
+
+	public DogJobStorageTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>Another player whose second dog has a send code.</summary>
+	Server.Dog GiverDog(string code)
+	{
+		var giver = run.Server.State.Add("giver-" + code);
+		giver.Dogs.Add(new Server.Dog { Owner = giver.Id, Id = giver.NextDogId++, Type = 1, Name = "Ann" });
+		var d = new Server.Dog { Owner = giver.Id, Id = giver.NextDogId++, Type = 2, Name = "Bob", SendCode = code };
+		giver.Dogs.Add(d);
+		return d;
+	}
+
+	static void OpenClaimTab(Player p)
+	{
+		p.Click("UserUi.guiGetBaby");
+		Assert.True(p.RunUntil(() => StorageUI.i != null && StorageUI.i.isAct, 300), p.State());
+		p.Frames(2);
+	}
+
+	static void Close(Player p)
+	{
+		p.Click("StorageUI.close");
+		Assert.True(p.RunUntil(() => StorageUI.i == null, 30), p.State());
+	}
+
+	static void Claim(Player p, string code)
+	{
+		p.Click("StorageUI.lyInput");
+		p.Command("type " + code);
+		p.Click("storage/OnClickLYOK");
+	}
+
+	[Fact]
+	public void APuppyClaimedWithItsCodeMovesIntoMyKennelStorage()
+	{
+		var p = run.InHouse();
+		var bob = GiverDog("PUP-" + p.FrameCount);
+		int dogs = run.Me.Dogs.Count;
+
+		OpenClaimTab(p);
+		Claim(p, bob.SendCode);
+		try
+		{
+			Assert.True(p.RunUntil(() => run.Me.Dogs.Count == dogs + 1, 300), p.State());
+			Assert.Equal(run.Me.Id, bob.Owner);
+			Assert.Equal(100, bob.Store);
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.dogLayerDic[100].Any(d => d.dogId == bob.Id), 100), p.State());
+			Close(p);
+		}
+		finally
+		{
+			// the player keeps one dog for the other tests
+			run.Me.Dogs.Remove(bob);
+		}
+	}
+
+	[Fact]
+	public void AnEmptyCodeAsksForOneAndAnUnknownCodeMovesNoDog()
+	{
+		var p = run.InHouse();
+		int dogs = run.Me.Dogs.Count;
+
+		OpenClaimTab(p);
+		Claim(p, "");
+		Assert.Contains(LangMgr.GetMsgContent("10144"), p.Alert);
+		p.Command("ok");
+		Claim(p, "NO-SUCH-CODE");
+		p.Frames(30);
+		Assert.Equal(dogs, run.Me.Dogs.Count);
+		Assert.Contains(run.Server.Received, r => r.GetValueOrDefault("m") == "bb" && r.GetValueOrDefault("cmd") == "4");
+		Close(p);
+	}
+}

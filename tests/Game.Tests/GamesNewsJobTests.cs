@@ -1,0 +1,194 @@
+using UnityEngine;
+using Xunit;
+
+namespace GamesNewsJob;
+
+[Collection("game")]
+public class OptionsJobTests
+{
+	readonly GameRun run;
+	public OptionsJobTests(GameRun run) { this.run = run; }
+
+	static GameHost.Player Open(GameHost.Player p)
+	{
+		p.Click("FixUi.opt");
+		Assert.True(p.RunUntil(() => p.Find("OptUI.btnMusic")?.activeInHierarchy == true, 30), p.State());
+		// a moment for the effects that fly over the screen
+		p.Frames(20);
+		return p;
+	}
+
+	[Fact]
+	public void OptionsTurnMusicAndSoundOffAndOnAndKeepThem()
+	{
+		var p = Open(run.InHouse());
+		p.Click("OptUI.btnMusic");
+		p.Click("OptUI.btnEffect");
+		Assert.False(Constants.isMusicOn || Constants.isEffectOn);
+		Assert.Equal("00", PlayerPrefs.GetString("music") + PlayerPrefs.GetString("soundEffect"));
+		p.Click("OptUI.btnMusic");
+		p.Click("OptUI.btnEffect");
+		Assert.True(Constants.isMusicOn && Constants.isEffectOn);
+		Assert.Equal("11", PlayerPrefs.GetString("music") + PlayerPrefs.GetString("soundEffect"));
+		p.Click("OptUI.btnClose");
+		Assert.False(p.Find("OptUI.btnMusic").activeInHierarchy);
+	}
+
+	[Fact]
+	public void LoggingOutAsAGuestFirstOffersToBindAnAccountAndClosingThatKeepsTheGame()
+	{
+		var p = Open(run.InHouse());
+		p.Click("OptUI.btnLogout");
+		Assert.True(p.RunUntil(() => p.Alert != null, 10), p.State());
+		Assert.Contains(MsgManager.GetMsgContent("10152"), p.Alert.Replace("\n", ""));
+		p.Command("close");
+		p.Frames(5);
+		Assert.Null(p.Alert);
+		Assert.True(p.InGame && !LoginUi.isBind);
+		p.Click("OptUI.btnClose");
+	}
+}
+
+[Collection("game")]
+public class ProfileJobTests
+{
+	readonly GameRun run;
+	public ProfileJobTests(GameRun run) { this.run = run; }
+
+	static void Type(GameHost.Player p, string box, string text)
+	{
+		p.Click(box);
+		p.Command("type " + text);
+	}
+
+	[Fact]
+	public void EditingMyProfileSavesNickSignBirthdayAndSexOnTheServer()
+	{
+		var p = run.InHouse();
+		p.Frames(20);
+		p.Click("UserUi.user");
+		Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
+		p.Frames(2);
+		Assert.Equal("ID:" + run.Me.Id, SelfInfo.i.txtID.text);
+		Assert.Single(SelfInfo.i.parentTransform.GetComponentsInChildren<CatItem>(), c => c.transform.Find("txtName").GetComponent<TextMesh>().text == "Rex");
+		p.Click("SelfInfo.modifyOrSave");
+		Type(p, "txtChNickBox", "Max");
+		Type(p, "txtChSignBox", "Hello");
+		Type(p, "txtYYBox", "2010");
+		Type(p, "txtMMBox", "5");
+		Type(p, "txtDDBox", "6");
+		p.Click("SelfInfo.btnFemale");
+		p.Click("SelfInfo.modifyOrSave");
+		Assert.True(p.RunUntil(() => run.Me.Nick == "Max", 100), p.State());
+		Assert.Equal(("Hello", "2010-5-6", "2"), (run.Me.Sign, run.Me.Birthday, run.Me.Sex));
+		Assert.Equal("Max", SelfInfo.i.txtNick.text);
+		SelfInfo.i.OnClickClose();
+	}
+
+	[Fact]
+	public void BackLeavesTheEditWithoutSaving()
+	{
+		var p = run.InHouse();
+		p.Frames(20);
+		p.Click("UserUi.user");
+		Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
+		p.Frames(2);
+		string nick = run.Me.Nick;
+		int sent = run.Server.Received.Count;
+		p.Click("SelfInfo.modifyOrSave");
+		Type(p, "txtChNickBox", "Zed");
+		p.Click("SelfInfo.back");
+		p.Frames(10);
+		Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u");
+		Assert.Equal(nick, run.Me.Nick);
+		Assert.Equal(DataFactory.MyUserData.NickName, SelfInfo.i.txtNick.text);
+		Assert.False(SelfInfo.i.txtChNick.gameObject.activeInHierarchy);
+		SelfInfo.i.OnClickClose();
+	}
+}
+
+[Collection("game")]
+public class NewsJobTests
+{
+	readonly GameRun run;
+	public NewsJobTests(GameRun run) { this.run = run; }
+
+	/// <summary>Another player, who sends the server a command in his own session.</summary>
+	internal static Server.Player Other(GameRun run, string nick)
+	{
+		var o = run.Server.State.Add("device-" + nick);
+		o.Nick = nick;
+		o.Session = "session-" + nick;
+		return o;
+	}
+
+	[Fact]
+	public void AVisitWhileIWasAwayShowsInMyVisitorNews()
+	{
+		run.InHouse();
+		string me = DataFactory.MyUserId;
+		// past the first steps' guide, during which no news is fetched
+		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		var ann = Other(run, "Ann");
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
+		run.Start();
+		var p = run.InHouse();
+		Assert.Equal(me, DataFactory.MyUserId);
+		Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Count > 0, 100), p.State());
+		// the day's reward window comes first
+		p.Frames(20);
+		if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+		p.Click("UserUi.guiMsgs");
+		Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
+		p.Frames(2);
+		Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
+		p.Click("NewsUI.btnClose");
+		Assert.False(NewsUI.IsOpen);
+		// back in the guide for the next tests: to the yard, so that the next start logs in again
+		run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+	}
+}
+
+[Collection("game")]
+public class CityNoticeJobTests
+{
+	readonly GameRun run;
+	public CityNoticeJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void AnotherPlayersPaidCityNoticeCostsHerBonesAndPlaysInTheMarqueeAtMyNextStart()
+	{
+		run.InHouse();
+		var bea = NewsJobTests.Other(run, "Bea");
+		bea.Rmb = 10;
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "n", ["cmd"] = "4", ["s"] = "2", ["nm"] = CommonUtils.Base64Encode("Puppies for free") }, bea.Session);
+		Assert.Equal(10 - Constants.NOTICE_CITY_RMB, bea.Rmb);
+		run.Start();
+		var p = run.InHouse();
+		Assert.True(p.RunUntil(() => BrodcastUI.i.sysMsg.text == "Puppies for free", 100), p.State());
+		Assert.True(BrodcastUI.i.gameObject.activeInHierarchy);
+	}
+}
+
+[Collection("game")]
+public class PhotoJobTests
+{
+	readonly GameRun run;
+	public PhotoJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void ThePhotoTakenWithTheCameraButtonIsShownAndSavedToTheAlbum()
+	{
+		var p = run.InHouse();
+		p.Frames(20);
+		p.Click("UserUi.guiCamera");
+		Assert.True(ScreenShot.InScreenShot(), p.State());
+		p.Click("ScreenShot/OnCapture");
+		Assert.True(p.RunUntil(() => ScreenShotShow.i.txt_time.text.Length > 0, 30), p.State());
+		Assert.False(ScreenShot.InScreenShot());
+		p.Click("ScreenShotShow/OnSave");
+		Assert.Single(System.IO.Directory.GetFiles(Native.i.ablumSavePath, "*.png"));
+	}
+}

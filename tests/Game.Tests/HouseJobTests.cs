@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class HouseJobDogProfileTests
+{
+	readonly GameRun run;
+
+	public HouseJobDogProfileTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void RenamedDogKeepsItsNewNameOnTheServer()
+	{
+		var p = run.InHouse();
+		// the dog's details button of its info window
+		CatInfo.OpenCatInfo(DataFactory.MyGameData);
+		Assert.True(p.RunUntil(() => CatInfo.i != null, 100), p.State());
+		p.Frames(2);
+		string name = run.Me.Dogs[0].Name;
+		Assert.Equal(name, CatInfo.i.txtNick.text);
+		// modify, type the new name, save
+		CatInfo.i.OnClickModifyOrSave();
+		p.Click("CatInfo/InputName");
+		p.Command("type Max");
+		CatInfo.i.OnClickModifyOrSave();
+		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Name == "Max", 100), p.State());
+		Assert.Equal("Max", DataFactory.MyGameData.Name);
+		// and back, for the tests after this one
+		CatInfo.i.OnClickModifyOrSave();
+		p.Click("CatInfo/InputName");
+		p.Command("type " + name);
+		CatInfo.i.OnClickModifyOrSave();
+		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Name == name, 100), p.State());
+		CatInfo.i.OnClickClose();
+	}
+}
+
+[Collection("game")]
+public class HouseJobCoinTests
+{
+	readonly GameRun run;
+
+	public HouseJobCoinTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void TappedCoinTheDogDroppedReachesTheServer()
+	{
+		var p = run.InHouse();
+		long gm = run.Me.Gm;
+		// the coin a petted dog drops (BaseDogScript.GenCoin)
+		Coin c = ItemFactory.DropCoin(DogMgr.i.iDog.position, true);
+		p.Frames(2);
+		c.gameObject.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position) });
+		Assert.True(p.RunUntil(() => run.Me.Gm == gm + c.ParVal, 3000), p.State() + " " + run.Me.Gm + " " + gm + " " + c.ParVal + " " + MoneyManager.collectMoney);
+	}
+}
+
+[Collection("game")]
+public class HouseJobCareRobotTests
+{
+	readonly GameRun run;
+
+	public HouseJobCareRobotTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void RobotWithoutEnergyAsksForItAndCaresForNobody()
+	{
+		var p = run.InHouse();
+		p.Click("UserUi.m_btnCareMach");
+		Assert.True(p.RunUntil(() => CareRobotMgr.i != null && p.Find("CareRobotUI.btns[1]").activeInHierarchy, 100), p.State());
+		Assert.Equal(0, DataFactory.MyUserData.CareMachineEnergy);
+		int sent = run.Server.Received.Count;
+
+		p.Click("CareRobotUI.btns[1]");
+		Assert.Equal(MsgManager.GetMsgContent("10263"), p.Alert.Substring(p.Alert.IndexOf(": ") + 2).Replace("\n", ""));
+		p.Command("ok");
+		p.Frames(10);
+		Assert.DoesNotContain(run.Server.Received.Skip(sent), d => d["m"] == "acdm");
+		p.Click("CareRobotUI.btns[4]");
+	}
+}
+
+[Collection("game")]
+public class HouseJobAccountTests
+{
+	readonly GameRun run;
+
+	public HouseJobAccountTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void GuestBindsAnAccountThenLogsInWithIt()
+	{
+		var p = run.InHouse();
+		var me = run.Me;
+		p.Click("FixUi.bangding");
+		Assert.True(p.RunUntil(() => p.Alert != null, 50), p.State());
+		p.Command("ok");
+		// the new start passes the permission check again
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => LoginUi.i != null && p.Find("LoginUi.goOn") != null && p.Find("LoginUi.goOn").activeInHierarchy, 600), p.State());
+		p.Text("emailStr", "rex@dog.cn");
+		p.Text("pw1Str", "secret1");
+		p.Text("pw2Str", "secret1");
+		p.Click("LoginUi.goOn");
+		Assert.True(p.RunUntil(() => me.Account == "rex@dog.cn", 300), p.State());
+		Assert.Equal("secret1", me.Password);
+		Assert.True(p.RunUntil(() => p.Alert != null, 50), p.State());
+		Assert.Contains(MsgManager.GetMsgContent("10153"), p.Alert.Replace("\n", ""));
+		Assert.False(LoginUi.isBind);
+		p.Command("ok");
+
+		// then logs in with the account
+		p.Click("LoginUi.choose");
+		p.Text("idStr", "rex@dog.cn");
+		p.Text("pwStr", "secret1");
+		p.Click("LoginUi.ok");
+		Assert.True(p.RunUntil(() => p.InGame && Global.i.loc == Locale.Room, 3000), p.State());
+		Assert.Equal(me.Id, DataFactory.MyUserId);
+		Assert.Equal(me.Dogs[0].Name, DataFactory.MyGameData.Name);
+		// out to the yard: the next test starts anew, with a new guest
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
+	}
+}
