@@ -10,12 +10,15 @@ namespace GameHost
 	static class Levels
 	{
 		static int count;
+		static readonly Func<Type, bool> wired = Host.PlaceholderFields;
 
 		internal static void Register(Player p)
 		{
 			count = 0;
 			// the dog model's own scripts
 			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g => { g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); };
+			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
+			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
 			Level("LoginUi", g =>
 			{
@@ -45,6 +48,8 @@ namespace GameHost
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
+				// the room cameras stand back from the floor, so that what is dropped from the screen lands on it
+				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
 				// the floors: the dogs' walking scope in a room is taken from their size
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
 			});
@@ -69,9 +74,60 @@ namespace GameHost
 				Buttons(s.detail.gameObject, s.detail.btnClose.gameObject, "ClickFunc");
 			});
 			Level("TaskUI", typeof(TaskUI));
-			Level("Friend", typeof(Friend));
-			Level("CatPark", typeof(Park));
-			Level("Sport", typeof(Sport), typeof(SportInUi), typeof(SportOutUi));
+			Level("Friend", g =>
+			{
+				// the friends' and the blacklist's strips: six cells each, copied from the first, each cell a picture at the item layer
+				var f = g.AddComponent<Friend>();
+				foreach (string unit in new[] { "currUnit", "m_blacklistUnit" })
+				{
+					var u = Player.Child(g, unit, typeof(FrdUnit)).GetComponent<FrdUnit>();
+					u.cells = new FrdCell[6];
+					u.cells[0] = Player.Child(u.gameObject, "cell", typeof(FrdCell)).GetComponent<FrdCell>();
+					u.cells[0].bg.gameObject.layer = Constants.LAYER_ITEM;
+					typeof(Friend).GetField(unit).SetValue(f, u);
+				}
+			});
+			Level("CatPark", g =>
+			{
+				// the street: a unit of three houses with the parts their furniture goes in, the chest the houses show, the
+				// neighbour's card and the find bar
+				var park = g.AddComponent<Park>();
+				Player.Camera(park.cam.gameObject);
+				park.currUnit = Player.Child(g, "unit", typeof(CatParkUnit)).GetComponent<CatParkUnit>();
+				park.currUnit.rooms = new CatUnitRoom[CatParkUnit.ROOM_CNT];
+				for (int k = 0; k < CatParkUnit.ROOM_CNT; k++)
+				{
+					var room = park.currUnit.rooms[k] = Player.Child(park.currUnit.gameObject, "0", typeof(CatUnitRoom)).GetComponent<CatUnitRoom>();
+					foreach (string part in new[] { CatUnitRoom.HOUSE_TOP_PATH, CatUnitRoom.HOUSE_WALL_PATH, CatUnitRoom.HOUSE_WINDOW_PATH, CatUnitRoom.HOUSE_DOOR_PATH, CatUnitRoom.HOUSE_DOOR_ID_PATH, CatUnitRoom.HOUSE_DECORATION_PATH, CatUnitRoom.HOUSE_GRASS_PATH }) Player.Child(room.gameObject, part);
+					room.transform.localPosition = new Vector3(190 * (1 - k), 0, 0);
+					room.gameObject.layer = Constants.LAYER_ITEM;
+				}
+				Player.Child(g, "BoxDad", typeof(BoxDad)).GetComponent<BoxDad>().stdBox.gameObject.layer = Constants.LAYER_ITEM;
+				Player.Child(g, "NbInfo", typeof(NbInfo));
+				Player.Child(g, "ParkUi", typeof(ParkUi));
+			});
+			Level("Sport", g =>
+			{
+				// the track's camera and stretch, and its five kinds of props, one in each of the three lanes
+				var s = g.AddComponent<Sport>();
+				s.currUnit = Player.Child(g, "unit", typeof(SportUnit)).GetComponent<SportUnit>();
+				Player.Camera(s.cam.gameObject);
+				PropGroup G(Type t) => Player.Child(g, t.Name, typeof(PropGroup)).GetComponent<PropGroup>();
+				foreach (var (pg, t) in new (PropGroup, Type)[] { (s.bananaG = G(typeof(BananaProp)), typeof(BananaProp)), (s.eLineG = G(typeof(ELineProp)), typeof(ELineProp)),
+					(s.hurdleG = G(typeof(HurdleProp)), typeof(HurdleProp)), (s.sLineG = G(typeof(SLineProp)), typeof(SLineProp)), (s.speedG = G(typeof(SpeedProp)), typeof(SpeedProp)) })
+				{
+					pg.props = new BaseProp[3];
+					for (int k = 0; k < 3; k++)
+					{
+						var prop = Player.Child(pg.gameObject, "prop" + k, t, typeof(MeshRenderer));
+						prop.renderer.sharedMaterial = new Material(Shader.Find("Diffuse"));
+						pg.props[k] = (BaseProp)prop.GetComponent(t);
+					}
+				}
+				// each window on its own object, where its GUI elements find it
+				Player.Child(g, "SportInUi", typeof(SportInUi));
+				Player.Child(g, "SportOutUi", typeof(SportOutUi));
+			});
 			Level("CatchFresbee", typeof(FresbeeMgr));
 			Level("BigStomachDog", typeof(BigStomachDog));
 			Level("PaintUi", typeof(PaintUi));
@@ -95,6 +151,11 @@ namespace GameHost
 				Player.Child(s.m_item.gameObject, "dogPort", typeof(UITexture));
 				Player.Child(s.m_item.gameObject, "dogSex", typeof(UITexture));
 				s.parentTransform.gameObject.AddComponent<UITable>();
+				// the achievements tab: its button, its grid and the row prefab
+				Buttons(g, s.uiSpriteAchieve.gameObject, "OnClickAchieve");
+				s.trans_grid.gameObject.AddComponent<UIGrid>();
+				s.gameO_item.AddComponent<UIDragCamera>();
+				s.gameO_item.AddComponent<AchieveArrItem>();
 			});
 			Level("OptUI", typeof(OptUI));
 			Level("CatInfo", g =>
@@ -116,7 +177,14 @@ namespace GameHost
 				for (int k = 0; k < 9; k++) a.itemArray[k] = Player.Child(g, "item" + k, typeof(NActivityItem)).GetComponent<NActivityItem>();
 				NguiButtons(g);
 			});
-			Level("TimelimitActivity", typeof(TimelimitActivityUI));
+			Level("TimelimitActivity", g =>
+			{
+				// the offers' row prefab with its claim button, and the window's buttons
+				var t = g.AddComponent<TimelimitActivityUI>();
+				Buttons(t.itemPrefab, t.itemPrefab.AddComponent<TimelimitActivityItem>().btnGet, "OnBtnClick");
+				Buttons(g, t.btnClose, "OnBtnClick");
+				Buttons(g, t.btnRecharge, "OnBtnClick");
+			});
 			Level("ChildrenActivity", typeof(ChildrenActivityUI));
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
 			Level("LvMsg", typeof(LeaveMsgUI));
@@ -138,8 +206,24 @@ namespace GameHost
 				m.t_FJuanXianUI = j.transform;
 				j.yx_input = Player.Child(j.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
 				j.yx_input.label = j.yx_input.GetComponent<TextMesh>();
-				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
 				foreach (Transform b in new[] { j.btn_ok, j.btn_cancel, j.btn_close }) Buttons(j.gameObject, b.gameObject, "Clickbuttons");
+				// the management menu, its info page and the declaration editor: hidden panels beside the home page, each opened by the button before it
+				Buttons(m.gameObject, m.btn_fmgr.gameObject, "Clickbuttons");
+				m.t_FamilyMgrUI.parent = m.tfFInfoMgrUI.parent = g.transform;
+				m.t_FamilyMgrUI.gameObject.SetActive(false);
+				var mg = m.t_FamilyMgrUI.gameObject.AddComponent<FamilyMgrUI>();
+				Buttons(mg.gameObject, mg.btn_xuanyan.gameObject, "ClickButtons");
+				m.tfFInfoMgrUI.gameObject.SetActive(false);
+				var fi = m.tfFInfoMgrUI.gameObject.AddComponent<FInfoMgrUI>();
+				Buttons(fi.gameObject, "OnModifyXY");
+				fi.tfDelcareUI.gameObject.SetActive(false);
+				var d = fi.tfDelcareUI.gameObject.AddComponent<FDelcareUI>();
+				d.yx_input = Player.Child(d.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				d.yxInputName = Player.Child(d.gameObject, "inputName", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				d.yx_input.label = d.yx_input.GetComponent<TextMesh>();
+				d.yxInputName.label = d.yxInputName.GetComponent<TextMesh>();
+				Buttons(d.gameObject, d.btn_ok.gameObject, "ClickBtn");
 			});
 			Level("CreateFamily", g =>
 			{
@@ -186,31 +270,119 @@ namespace GameHost
 				}
 				NguiButtons(g);
 			});
-			Level("AuctionStreet", typeof(AuctionStreetScene));
-			Level("AuctionStreetUI", typeof(AuctionStreetUI));
+			Level("AuctionStreet", g =>
+			{
+				// the street's camera, its two stretches and the neighbour's card
+				var a = g.AddComponent<AuctionStreetScene>();
+				Player.Camera(a.cam.gameObject);
+				a.unitItem1 = Player.Child(g, "unit1", typeof(ZoneItem)).GetComponent<ZoneItem>();
+				a.unitItem2 = Player.Child(g, "unit2", typeof(ZoneItem)).GetComponent<ZoneItem>();
+				Player.Child(g, "NbInfo", typeof(NbInfo));
+			});
+			Level("AuctionStreetUI", g =>
+			{
+				// the street's buttons, the store's card, the stores window with its three rows and the new store's form
+				var s = g.AddComponent<AuctionStreetUI>();
+				Buttons(g, s.m_objOpenStoreBtn, "OnClickAddNewShopBtn");
+				Buttons(g, "OnClickAuctionEmailBtn");
+				s.houmeInfoUI = Player.Child(g, "AuctionHomeInfoUI", typeof(AuctionHomeInfoUI)).GetComponent<AuctionHomeInfoUI>();
+				var grid = Player.Child(Player.Child(g, "IWantOpenStoreUI"), "grid", typeof(UIGrid));
+				for (int k = 0; k < 3; k++)
+				{
+					var row = Player.Child(grid, "store" + k);
+					row.transform.parent = grid.transform;
+					Buttons(row, row, "OnClickItem");
+					Buttons(row, "OnClickReNewBtn", "OnClickCloseStoreBtn");
+					row.AddComponent<IWantOpenStoreItem>();
+				}
+				var w = s.iwantOpenStoreUI = grid.transform.parent.gameObject.AddComponent<IWantOpenStoreUI>();
+				w.m_grid = grid.GetComponent<UIGrid>();
+				Buttons(w.gameObject, "OnClickOpenShopBtn", "OnClickMyShopBtn", "OnClickClose");
+				var d = w.storeItemDetailUI = Player.Child(w.gameObject, "AuctionStoreItemDetailUI", typeof(AuctionStoreItemDetailUI)).GetComponent<AuctionStoreItemDetailUI>();
+				d.input_Name = Player.Child(d.gameObject, "name", typeof(YxInput)).GetComponent<YxInput>();
+				d.input_Des = Player.Child(d.gameObject, "des", typeof(YxInput)).GetComponent<YxInput>();
+				d.input_RateMoney = Player.Child(d.gameObject, "rate", typeof(YxInput)).GetComponent<YxInput>();
+				d.input_Name.label = d.inputStoreName;
+				d.input_Des.label = d.inputDeclare;
+				d.input_RateMoney.label = d.storeRateNum;
+				Buttons(d.gameObject, "OnClickBuyBtn", "OnClickCancelBtn");
+			});
 			Level("AuctionHouse", typeof(AuctionHouseScene));
 			Level("AuctionHouseUI", typeof(AuctionHouseUI));
 			Level("AuctionMarketUI", typeof(AuctionMarketUI));
 			Level("AuctionMarketDetailUI", typeof(AuctionMarketDetailUI));
-			Level("AuctionEmailUI", typeof(AuctionEmailUI));
+			Level("AuctionEmailUI", g =>
+			{
+				// the mail row prefab, and the window's buttons
+				var a = g.AddComponent<AuctionEmailUI>();
+				Buttons(a.m_objEmailItemRes, a.m_objEmailItemRes, "OnClickItem");
+				a.m_objEmailItemRes.AddComponent<EmailItemUI>();
+				Buttons(g, "OnClickCloseBtn", "OnClickClearBtn", "OnClickRightCloseBtn", "SendReadMsg");
+			});
 			Level("BattleBeforeUI", typeof(BattleBeforeUI));
-			Level("BattleBag", typeof(BattleBagUI));
+			Level("BattleBag", g =>
+			{
+				var b = g.AddComponent<BattleBagUI>();
+				g.AddComponent<BattleUI>().rootObj = g;
+				b.Tag = new UISprite[6];
+				b.tagObject = new Transform[6];
+				b.downPanel.gameObject.AddComponent<YxUITable>();
+				b.leftPanel.gameObject.AddComponent<UIGrid>();
+				foreach (Type t in new[] { typeof(PhotoItem), typeof(UIDragCamera), typeof(UIButtonMessage) }) b.photo_Prefab.AddComponent(t);
+				b.photo_Prefab.GetComponent<UIButtonMessage>().functionName = "OnClickCatPhoto";
+				for (int k = 0; k < 6; k++)
+				{
+					var slot = Player.Child(g, "slot" + k, typeof(UISprite));
+					Player.Child(slot, "icon", typeof(UITexture));
+					b.Tag[k] = slot.GetComponent<UISprite>();
+					b.tagObject[k] = Buttons(g, slot, "OnClickEquiped").transform;
+				}
+			});
 			Level("Pvp", typeof(PvpScene), typeof(PvpUI));
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));
 			Level(BaseUI.BABY_UI, typeof(BabyUI));
 			Level(BaseUI.CENTER_UI, typeof(CenterUI));
 			Level(BaseUI.GG_UI, typeof(GGUI));
-			Level(BaseUI.GIFT_UI, typeof(GiftUI));
+			Level(BaseUI.GIFT_UI, g =>
+			{
+				var ui = g.AddComponent<GiftUI>();
+				var up = ui.panel_giftUp.AddComponent<GiftUp>();
+				ui.panel_sendSuc.AddComponent<SendDlg>();
+				up.panel_selectPreview.AddComponent<SelectPreview>();
+				Buttons(up.panel_selectPreview, "OkFunc");
+				up.script_input = Player.Child(up.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				// a row of two gifts, each sending click to itself
+				var line = up.gameO_item.AddComponent<ItemArrLine>();
+				foreach (var gift in new[] { line.left, line.right }) Buttons(gift.AddComponent<ItemArr>().gameObject, gift, "click");
+				Buttons(g, "fun_btnSend", "fun_btnFinishClose");
+			});
 			Level(BaseUI.ICON_DATA_VIEW_UI, typeof(IconDataViewUI));
 			Level(BaseUI.ICON_VIEW_TIER, typeof(IconViewMng));
-			Level(BaseUI.INTER_UI, typeof(InterUI));
+			Level(BaseUI.INTER_UI, g =>
+			{
+				// the scene's menu: the item on the dog opens three kinds, friendly, close and hostile, each its interactions
+				Func<string[], InterItem[]> items = cmds => Array.ConvertAll(cmds, c => Inter(g, c));
+				g.AddComponent<InterUI>().menuTop = Inter(g, "menuTop",
+					Inter(g, "friendly", items(new[] { "cmd_ia_hello", "cmd_ia_smell", "cmd_ia_standup", "cmd_ia_circle", "cmd_ia_take_food", "cmd_ia_take_water" })),
+					Inter(g, "close", items(new[] { "cmd_ia_hug", "cmd_ia_lick", "cmd_ia_intimate", "cmd_ia_xxoo" })),
+					Inter(g, "hostile", items(new[] { "cmd_ia_cow", "cmd_ia_fight", "cmd_ia_bite", "cmd_ia_pk" })));
+			});
 			Level(BaseUI.NEWS_UI, typeof(NewsUI));
 			Level(BaseUI.PHB_UI, typeof(CPhbUI));
 			Level(BaseUI.RWD_UI, typeof(RwdUI));
 			Level(BaseUI.SETTLE_UI, typeof(SettleUi));
 			Level(BaseUI.TASK_COM_UI, typeof(TaskComUI));
 			Level(BaseUI.NEW_MSG_UI, typeof(NewMsgUI));
+		}
+
+		/// <summary>An item of the interaction menu: a kind (its children given) or an interaction (its command).</summary>
+		static InterItem Inter(GameObject ui, string name, params InterItem[] childs)
+		{
+			var it = Player.Child(ui, name, typeof(InterItem)).GetComponent<InterItem>();
+			it.cmd = name.StartsWith("cmd_") ? name : null;
+			it.childs = childs;
+			return it;
 		}
 
 		static void Level(string name, params Type[] scripts) => Level(name, g => { foreach (var t in scripts) g.AddComponent(t); });

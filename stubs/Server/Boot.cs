@@ -20,6 +20,9 @@ namespace Server
 				r["cdn_server_url"] = Uri.EscapeDataString(Url);
 				r["show_world_msg"] = 1;
 				r["now_server_time"] = DateTime.Now;
+				// the limited-time recharge offers' days, empty when none runs
+				r["act_limit_start"] = r.St.ActStart == default ? "" : r.St.ActStart.ToString("yyyy-MM-dd");
+				r["act_limit_end"] = r.St.ActEnd == default ? "" : r.St.ActEnd.ToString("yyyy-MM-dd");
 			});
 			On("l", r =>
 			{

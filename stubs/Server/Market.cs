@@ -44,8 +44,9 @@ namespace Server
 						break;
 					}
 					case "3":
+						// the opened are cleared; the list goes back
 						u.Mails.RemoveAll(m => m.Opened);
-						break;
+						goto case "1";
 				}
 			});
 		}
@@ -177,10 +178,9 @@ namespace Server
 				}
 				case "3":
 				{
-					// a store costs its type's price (xml/lang/AuctionStoreCfg: type, cost, day) in game money
-					if (r.St.Stores.Any(s => s.Owner == u.Id)) { r.Fail(); return; }
+					// a family head opens up to three; a store costs its type's rent (xml/lang/AuctionStoreCfg: id, rateMoney, day) of the family money
 					var cfg = r.Data.Row("xml/lang/AuctionStoreCfg", r.S("type")) ?? new Dictionary<string, int>();
-					if (!r.Pay(cfg.GetValueOrDefault("cost"), 0)) return;
+					if (!Rent(r, cfg) || r.St.Stores.Count(s => s.Owner == u.Id) >= 3) { r.Fail(); return; }
 					store = new Stall { Id = r.St.NextLot++, Owner = u.Id, Name = r.S("name"), Type = r.I("type"), Family = r.I("family_id"), Des = r.S("des"), Rate = r.I("rate_money"),
 						Days = Math.Max(1, cfg.GetValueOrDefault("day", 7)) };
 					store.Expire = DateTime.Now.AddDays(store.Days);
@@ -196,8 +196,7 @@ namespace Server
 					if (store == null || store.Owner != u.Id) { r.Fail(); return; }
 					if (r.Cmd == "4")
 					{
-						var cfg = r.Data.Row("xml/lang/AuctionStoreCfg", store.Type.ToString()) ?? new Dictionary<string, int>();
-						if (!r.Pay(cfg.GetValueOrDefault("cost"), 0)) return;
+						if (!Rent(r, r.Data.Row("xml/lang/AuctionStoreCfg", store.Type.ToString()) ?? new Dictionary<string, int>())) { r.Fail(); return; }
 						store.Expire = (store.Expire > DateTime.Now ? store.Expire : DateTime.Now).AddDays(store.Days);
 					}
 					else
@@ -215,6 +214,16 @@ namespace Server
 					r.St.Stores.Remove(store);
 					break;
 			}
+		}
+
+		// the head of the family pays the rent out of the family money
+		static bool Rent(Req r, Dictionary<string, int> cfg)
+		{
+			var c = r.St.ClanOf(r.U);
+			int cost = cfg.GetValueOrDefault("rateMoney");
+			if (c == null || c.Members[r.U.Id] != 100 || c.Money < cost) return false;
+			c.Money -= cost;
+			return true;
 		}
 
 		// a closed store's lots go back to their sellers (and bids to their bidders) by auction mail

@@ -15,7 +15,8 @@ namespace Server
 			On("u", User);
 			On("cs", r =>
 			{
-				var owner = r.St.Get(r.S("u"));
+				// u: the plate of the house the chest stands at
+				var owner = r.St.Players.Find(p => p.Plate.ToString() == r.S("u"));
 				int cost = r.Data.Const("use_power_chest", 1);
 				if (owner == null || owner.ChestId != r.S("uuid")) { r.Fail(); r["rt"] = "2"; return; }
 				if (r.U.Power < cost) { r.Fail(); r["rt"] = "1"; return; }

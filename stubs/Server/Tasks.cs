@@ -92,7 +92,7 @@ namespace Server
 				}
 				r["timelimit_activity_data"] = new Dictionary<string, object>
 				{
-					["timelimit_data_json"] = new Dictionary<string, object> { ["recharge_bones"] = u.Charged, ["reward_id"] = string.Join(",", u.Claimed.Where(x => x[0] == 't').Select(x => x.Substring(1))) }
+					["timelimit_data_json"] = new Dictionary<string, object> { ["recharge_bones"] = u.Charged, ["reward_id"] = string.Join("_", u.Claimed.Where(x => x[0] == 't').Select(x => x.Substring(1))) }
 				};
 			});
 			On("loty", Lottery);
@@ -347,7 +347,7 @@ namespace Server
 			Func<string, int, int> param = (name, place) =>
 			{
 				var e = r.Data.Elements("xml/sport").Where(x => x.Name == "params").SelectMany(x => x.ChildNodes.OfType<XmlElement>()).FirstOrDefault(x => x.Name == name);
-				var vals = e == null ? new string[0] : e.GetAttribute("val").Split(',');
+				var vals = e == null ? new string[0] : e.GetAttribute("val").Split('_');
 				return place < vals.Length && int.TryParse(vals[place], out int v) ? v : 0;
 			};
 			switch (r.Cmd)

@@ -14,7 +14,8 @@ namespace UnityEngine
 		/// <summary>The element's rectangle in screen pixels (origin bottom left).</summary>
 		public virtual Rect GetScreenRect() => new Rect();
 		public Rect GetScreenRect(Camera camera) => GetScreenRect();
-		public bool HitTest(Vector3 screenPosition) => enabled && go.activeInHierarchy && GetScreenRect().Contains(screenPosition);
+		/// <summary>An element of an inactive object is hit too (the game tests hidden drop targets before it shows them).</summary>
+		public bool HitTest(Vector3 screenPosition) => enabled && GetScreenRect().Contains(screenPosition);
 		public bool HitTest(Vector3 screenPosition, Camera camera) => HitTest(screenPosition);
 	}
 
@@ -76,7 +77,7 @@ namespace UnityEngine
 			{
 				if ((mask & (1 << g.layerVal)) == 0 || !g.activeInHierarchy) continue;
 				foreach (var c in g.comps)
-					if (c is GUIElement e && e.HitTest(screenPosition))
+					if (c is GUIElement e && e.enabled && e.HitTest(screenPosition))
 					{
 						float z = e.transform.position.z;
 						if (best == null || z > bestZ) { best = e; bestZ = z; }

@@ -204,9 +204,9 @@ public class DogJobStorageTests
 		Assert.Contains(LangMgr.GetMsgContent("10144"), p.Alert);
 		p.Command("ok");
 		Claim(p, "NO-SUCH-CODE");
+		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r.GetValueOrDefault("m") == "bb" && r.GetValueOrDefault("cmd") == "4"), 300), p.State());
 		p.Frames(30);
 		Assert.Equal(dogs, run.Me.Dogs.Count);
-		Assert.Contains(run.Server.Received, r => r.GetValueOrDefault("m") == "bb" && r.GetValueOrDefault("cmd") == "4");
 		Close(p);
 	}
 }

@@ -163,7 +163,8 @@ public class BagJobTests
 			Assert.Contains(envelope.std.name, p.Alert);
 			p.Command("ok");
 
-			Assert.True(p.RunUntil(() => !run.Me.Bag.Exists(i => i.Id == "20600001") && DataFactory.MyUserData.gameMoney == gm + 50, 200), p.State() + " bag " + string.Join(",", run.Me.Bag.Select(i => i.Key + ":" + i.Num)) + " gm " + gm + "/" + run.Me.Gm + "/" + DataFactory.MyUserData.gameMoney + " b " + run.Server.Received.Count(c => c["m"] == "b"));
+			// the envelope holds coins and a random shop good (which may be another envelope)
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == gm + 50, 200), p.State());
 			Assert.Equal(gm + 50, run.Me.Gm);
 			Assert.Contains(run.Server.Received, c => c["m"] == "b" && c["cmd"] == "1" && c["i"] == "20600001");
 		}

@@ -1,0 +1,170 @@
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+namespace AuctionJobTests;
+
+[Collection("game")]
+public class AuctionJobStreetTests
+{
+	readonly GameRun run;
+
+	public AuctionJobStreetTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>A tap on a street window's NGUI button (the windows hang under the street scene, whose own taps go elsewhere).</summary>
+	internal static void Tap(Player p, string name) => Tap(p, p.Find(name));
+	internal static void Tap(Player p, GameObject g)
+	{
+		Assert.True(g != null && g.activeInHierarchy);
+		UICamera.Notify(g, "OnPress", true);
+		UICamera.Notify(g, "OnPress", false);
+		UICamera.Notify(g, "OnSelect", true);
+		UICamera.Notify(g, "OnClick", null);
+		p.Frames(1);
+	}
+
+	/// <summary>The player heads a family with money; its home page's shop button walks to auction street.</summary>
+	internal static Server.Clan ToStreet(GameRun run, int money)
+	{
+		var p = run.P;
+		var clan = run.Held(() =>
+		{
+			var c = run.Server.State.ClanOf(run.Me);
+			if (c == null)
+			{
+				c = new Server.Clan { Id = run.Server.State.NextLot++, Name = CommonUtils.Base64Encode("Pack"), Expire = System.DateTime.Now.AddDays(3) };
+				run.Server.State.Clans.Add(c);
+			}
+			c.Members[run.Me.Id] = 100;
+			c.Money = money;
+			return c;
+		});
+		DataFactory.MyUserData.family_id = clan.Id;
+		DataFactory.MyUserData.family_post = 100;
+		FamilyUI.LogouGC();
+		FamilyHomePageUI.OpenUI();
+		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
+		p.Frames(2);
+		p.Click("HomePageUI.t_create");
+		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
+		p.Frames(2);
+		p.Click("FMainPageUI.btn_fshop");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && !NewDarkUI.i.isAct, 300), p.State());
+		return clan;
+	}
+
+	/// <summary>Leaving the street as the game does on every way out of it (the park is the way home); the next test starts anew.</summary>
+	internal static void Leave()
+	{
+		if (AuctionStreetScene.i != null) AuctionStreetScene.i.Leave();
+	}
+
+	[Fact]
+	public void AFamilyHeadOpensAStoreOnAuctionStreetForTheFamilyMoney()
+	{
+		var p = run.InHouse();
+		var clan = ToStreet(run, 500);
+		try
+		{
+			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI.m_ltIWantOpenStoreItem[1]");
+			Tap(p, "AuctionStoreItemDetailUI.input_Name");
+			p.Command("type Bones");
+			Tap(p, "AuctionStoreItemDetailUI.input_RateMoney");
+			p.Command("type 5");
+			Tap(p, "AuctionStoreItemDetailUI/OnClickBuyBtn");
+			// the rent of the second kind of store comes out of the family money, on the server and on the family page
+			Assert.True(p.RunUntil(() => FamilyMgr.i.self_familyInfo.f_money == 300, 100), p.State());
+			Assert.Equal(LocalLang.CREATE_SUCCESS, TipDlg.i.m_content.text);
+			var store = run.Held(() => Assert.Single(run.Server.State.Stores, s => s.Owner == run.Me.Id));
+			Assert.Equal("Bones", CommonUtils.Base64Decode(store.Name));
+			Assert.Equal(2, store.Type);
+			Assert.Equal(300, clan.Money);
+			Assert.False(IWantOpenStoreUI.i.storeItemDetailUI.gameObject.activeSelf);
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void OnlyTheHeadOpensAStoreAndOnlyWithEnoughFamilyMoney()
+	{
+		var p = run.InHouse();
+		var clan = ToStreet(run, 100);
+		int sent = run.Server.Received.Count;
+		try
+		{
+			// the rent of the second kind is 200: the alert, and nothing sent
+			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI.m_ltIWantOpenStoreItem[1]");
+			Tap(p, "AuctionStoreItemDetailUI.input_Name");
+			p.Command("type Bones");
+			Tap(p, "AuctionStoreItemDetailUI/OnClickBuyBtn");
+			Assert.Equal(LocalLang.FAMILY_MONEY_IS_NOT_ENOUTH, TipDlg.i.m_content.text);
+			p.Click("TipDlg.m_btn");
+			// a member who is not the head: the stores window stays shut
+			Tap(p, "IWantOpenStoreUI/OnClickClose");
+			FamilyMgr.i.self_familyInfo.f_leaderId = "0";
+			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Assert.Equal(LocalLang.ONLY_LEADER_CAN_OPEN_STORE, TipDlg.i.m_content.text);
+			Assert.False(IWantOpenStoreUI.i.gameObject.activeSelf);
+			Assert.DoesNotContain(run.Held(() => run.Server.Received.Skip(sent).ToList()), c => c["m"] == "auction_street" && c["cmd"] == "3");
+			Assert.Equal(100, clan.Money);
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+}
+
+[Collection("game")]
+public class AuctionJobMailTests
+{
+	readonly GameRun run;
+
+	public AuctionJobMailTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void OpeningTheMailOfASoldLotPaysItsPrice()
+	{
+		var p = run.InHouse();
+		// a lot of the player's sold on the street for 150 game money: its mail waits on the server
+		var mail = run.Held(() =>
+		{
+			var lot = new Server.Lot { Id = run.Server.State.NextLot++, Seller = run.Me.Id, Bidder = run.Me.Id, Price = 150, Gold = true, Item = new Server.Item { Id = "30110001" } };
+			run.Server.State.Mail(run.Me, 3, lot, 150);
+			return run.Me.Mails[run.Me.Mails.Count - 1];
+		});
+		long gm = run.Me.Gm;
+		AuctionJobStreetTests.ToStreet(run, 0);
+		try
+		{
+			Assert.True(p.RunUntil(() => AuctionEmailMgr.i.GetEmailDataById(mail.Id) != null, 100), p.State());
+			AuctionJobStreetTests.Tap(p, "AuctionStreetUI/OnClickAuctionEmailBtn");
+			Assert.True(p.RunUntil(() => AuctionEmailUI.i != null, 60), p.State());
+			p.Frames(2);
+			var row = AuctionEmailUI.i.grid.GetComponentsInChildren<EmailItemUI>().Single();
+			Assert.Equal(LocalLang.UNREAD, row.m_lblReadState.text);
+			AuctionJobStreetTests.Tap(p, row.gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionEmailUI/SendReadMsg");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => mail.Opened && DataFactory.MyUserData.gameMoney == gm + 150, 100), p.State());
+			Assert.Equal(gm + 150, run.Me.Gm);
+			Assert.Equal(LocalLang.READED, row.m_lblReadState.text);
+		}
+		finally
+		{
+			AuctionJobStreetTests.Leave();
+		}
+	}
+}

@@ -1,0 +1,194 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace InterGiftJobTests;
+
+[Collection("game")]
+public class InterGiftJobRankTests
+{
+	readonly GameRun run;
+
+	public InterGiftJobRankTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	static string Txt(GameHost.Player p, string name) => p.Find(name).GetComponent<GUIText>().text;
+
+	/// <summary>A finger on a GUI element that has no name of its own (a row of a list), as the host's click makes it.</summary>
+	internal static void Tap(GameHost.Player p, GUIElement e)
+	{
+		Vector2 at = e.GetScreenRect().center;
+		UnityEngine.Host.SetTouches(UnityEngine.Host.Touch(0, at, TouchPhase.Began));
+		p.Frames(1);
+		UnityEngine.Host.SetTouches(UnityEngine.Host.Touch(0, at, TouchPhase.Ended));
+		p.Frames(1);
+	}
+
+	/// <summary>In the park, the park menu's charts: the level ranking.</summary>
+	internal static void OpenCharts(GameRun run, GameHost.Player p)
+	{
+		p.Click("FixUi.park");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && !DarkUi.i.isAct, 600), p.State());
+		p.Click("FixUi.guiMenuPark");
+		p.Frames(30);
+		p.Click("FixUi.guiCharts");
+		Assert.True(p.RunUntil(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, 200), p.State());
+	}
+
+	/// <summary>Another player, first in the level ranking, with a dog.</summary>
+	internal static Server.Player Mia(GameRun run)
+	{
+		var mia = run.Held(() => run.Server.State.Players.Find(x => x.Nick == "Mia") ?? run.Server.State.Add("gift-mia"));
+		mia.Nick = "Mia";
+		mia.Exp = 1000000;
+		// no house on the park street: she is nobody's neighbour there
+		mia.Plate = 0;
+		var dog = mia.Dog(mia.MainDog);
+		dog.Type = 2;
+		dog.Name = "Lulu";
+		return mia;
+	}
+
+	/// <summary>Home through the park: from another's house its park button, then the park's home button.</summary>
+	internal static void GoHome(GameHost.Player p)
+	{
+		CPhbUI.Unact();
+		if (Global.i.loc == Locale.Room && !Global.i.IsMyRoom)
+		{
+			p.Click("FixUi.park");
+			p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && !DarkUi.i.isAct, 600);
+		}
+		if (Global.i.loc == Locale.Park) p.Click("FixUi.roomYard");
+		p.RunUntil(() => Global.i.loc == Locale.Room && Global.i.IsMyRoom && !DarkUi.i.isAct, 600);
+	}
+
+	[Fact]
+	public void TheParkMenusChartsShowTheLevelRankingWithThePlayersOwnPlace()
+	{
+		var p = run.InHouse();
+		Mia(run);
+		try
+		{
+			OpenCharts(run, p);
+
+			var order = run.Held(() => run.Server.State.Players.OrderByDescending(x => x.Exp).ThenBy(x => x.Id).ToList());
+			int place = order.IndexOf(run.Me) + 1;
+			Assert.Equal(LocalLang.PhbConst.MY_PHB + place, Txt(p, "CPhbUI.txtMyPHB"));
+			Assert.Equal(run.Me.Level, CPhbDataMgr.i.arrmyPhbItem[0].nUserCurValue);
+			// the first row is the server's first
+			var top = CPhbUI.i.itemList.OrderBy(r => r.msgIdx).First();
+			Assert.Equal("1", top.msgOrderText.text);
+			Assert.Equal(order[0].Nick, top.msgNameText.text);
+			Assert.Equal(order[0].Level.ToString(), top.msgValue.text);
+		}
+		finally
+		{
+			GoHome(p);
+		}
+	}
+}
+
+[Collection("game")]
+public class InterGiftJobGiftTests
+{
+	readonly GameRun run;
+
+	public InterGiftJobGiftTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AGiftSentFromTheChartsIsPaidForAndWaitsForItsReceiver()
+	{
+		var p = run.InHouse();
+		// another player, first in the level ranking
+		var mia = InterGiftJobRankTests.Mia(run);
+		long gm = run.Me.Gm;
+		try
+		{
+			InterGiftJobRankTests.OpenCharts(run, p);
+			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
+			InterGiftJobRankTests.Tap(p, row.bgTexture);
+			InterGiftJobRankTests.Tap(p, row.guiSend);
+			Assert.True(p.RunUntil(() => GiftUp.i != null && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
+			p.Frames(3);
+
+			// the first gift the player can pay with coins
+			var gift = Object.FindObjectsOfType(typeof(ItemArr)).Cast<ItemArr>().Select(a => a.GetData())
+				.First(d => d != null && !d.giftIsCash && d.giftPrice <= gm);
+			var cell = Object.FindObjectsOfType(typeof(ItemArr)).Cast<ItemArr>().First(a => a.GetData() == gift);
+			UICamera.Notify(cell.gameObject, "OnClick", null);
+			p.Frames(1);
+			p.Click("panel_selectPreview/OkFunc");
+			p.Click("GiftUI/fun_btnSend");
+			Assert.Contains(ItemMgr.i[gift.sId].name, TipDlg.i.m_content.text);
+			p.Click("TipDlg.m_okBtn");
+
+			Assert.True(p.RunUntil(() => run.Server.State.Gifts.Exists(g => g.To == mia.Id && g.Item == gift.sId), 200), p.State());
+			Assert.Equal(gm - gift.giftPrice, run.Me.Gm);
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == run.Me.Gm, 100), p.State());
+		}
+		finally
+		{
+			if (GiftUI.IsOpen) p.Click("GiftUI/fun_btnFinishClose");
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
+}
+
+[Collection("game")]
+public class InterGiftJobInterTests
+{
+	readonly GameRun run;
+
+	public InterGiftJobInterTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void VisitingAnotherDogAndGreetingItFromTheMenuCostsPowerAndGathersIntimacy()
+	{
+		var p = run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		var lulu = mia.Dog(mia.MainDog);
+		int power = run.Me.Power;
+		try
+		{
+			// the charts' row of the other player, its visit button
+			InterGiftJobRankTests.OpenCharts(run, p);
+			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
+			InterGiftJobRankTests.Tap(p, row.bgTexture);
+			InterGiftJobRankTests.Tap(p, row.visitTt);
+			Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
+
+			// a finger on the other dog, as FingerManager hands it over, opens the menu over it
+			var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
+			var finger = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(other.position) };
+			other.gameObject.SendMessage("FingerBegin", finger);
+			p.Frames(1);
+			other.gameObject.SendMessage("FingerEnd", finger);
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+			p.Frames(5);
+			p.Click("menuParent/menuTop");
+			p.Frames(30);
+			p.Click("menuParent/friendly");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_hello");
+
+			var my = DataFactory.GetData<GameData>(DogMgr.mySltName);
+			Assert.True(p.RunUntil(() => run.Me.Power == power - 1, 600), p.State());
+			Assert.True(run.Server.State.Bonds.Exists(b => b.From == run.Me.Id && b.Dog == my.dogId && b.To == mia.Id && b.ToDog == lulu.Id));
+			// the first points stay with the client until they open the bond
+			Assert.Equal(5, InterMng.Instance.GetInterDataByKey(DogMgr.mySltName, other.name).interVal);
+			p.RunUntil(() => InterUI.IsMenuAct, 300);
+		}
+		finally
+		{
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
+}

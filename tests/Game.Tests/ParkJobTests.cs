@@ -1,0 +1,207 @@
+using System.Linq;
+using GameHost;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The park street: a neighbour next door with a chest at his house; the HUD's park button and back home.</summary>
+static class ParkJobStreet
+{
+	/// <summary>The player at the plate after mine (made when there is none), his chest set out again.</summary>
+	public static Server.Player Neighbour(GameRun run)
+	{
+		var st = run.Server.State;
+		int plate = run.Me.Plate + 1;
+		var nb = run.Held(() => st.Players.Find(x => x.Plate == plate)) ?? run.Held(() => st.Add("park-" + plate));
+		nb.Plate = plate;
+		if (nb.Nick.Length == 0) nb.Nick = "Nb" + plate;
+		nb.ChestId = null;
+		nb.ChestTime = default;
+		return nb;
+	}
+
+	public static void Enter(Player p)
+	{
+		p.Click("FixUi.park");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && NbInfo.i != null && !DarkUi.i.isAct, 600), p.State());
+	}
+
+	/// <summary>Home from the park; the HUD keeps what the park hid (the bind button), so the next test starts a new game.</summary>
+	public static void Home(GameRun run, Player p)
+	{
+		if (Global.i.loc != Locale.Park) Enter(p);
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+		run.P = null;
+	}
+}
+
+[Collection("game")]
+public class ParkJobChestTests
+{
+	readonly GameRun run;
+
+	public ParkJobChestTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void TheDogWalksToANeighboursChestAndOpensItForPower()
+	{
+		var p = run.InHouse();
+		var nb = ParkJobStreet.Neighbour(run);
+		int power = run.Me.Power;
+		long gm = run.Me.Gm, rmb = run.Me.Rmb;
+		int items = run.Held(() => run.Me.Bag.Sum(i => i.Num));
+		ParkJobStreet.Enter(p);
+		try
+		{
+			string chest = nb.ChestId;
+			Assert.NotNull(GameObject.Find(chest));
+			p.Click(chest);
+			Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
+
+			Assert.Contains(run.Server.Received, c => c["m"] == "cs" && c["u"] == nb.Plate.ToString() && c["uuid"] == chest);
+			Assert.Null(nb.ChestId);
+			Assert.Equal(power - Constants.USE_POWER_CHEST, run.Me.Power);
+			Assert.Equal(run.Me.Power, DataFactory.MyUserData.power);
+			// what was in it: an item, coins, bones or both, as the alert says
+			int got = run.Held(() => run.Me.Bag.Sum(i => i.Num)) - items;
+			string[] says = { "10021", "10022", "10023", "10024" };
+			Assert.Contains(says, id => p.Alert.Contains(LangMgr.GetMsgContent(id).Split('{')[0]));
+			Assert.True(got == 1 || run.Me.Gm > gm || run.Me.Rmb > rmb);
+			Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
+			Assert.Equal(run.Me.Rmb, DataFactory.MyUserData.rmbMoney);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => !Park.i.isOpenBox, 200), p.State());
+			Assert.Null(GameObject.Find(chest));
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+
+	[Fact]
+	public void AChestOpenedByAnotherOrWithoutPowerGivesNothing()
+	{
+		var p = run.InHouse();
+		var nb = ParkJobStreet.Neighbour(run);
+		var me = run.Me;
+		int power = me.Power;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			// someone else opened it while the dog walked there
+			string chest = nb.ChestId;
+			nb.ChestId = "opened";
+			p.Click(chest);
+			Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
+			Assert.Contains(LangMgr.GetMsgContent("10012"), p.Alert);
+			p.Command("ok");
+			Assert.Null(GameObject.Find(chest));
+			Assert.Equal(power, me.Power);
+
+			// a chest with no power left: the tired dog's alert, and the chest stays shut on the server
+			ParkJobStreet.Home(run, p);
+			nb.ChestId = null;
+			nb.ChestTime = default;
+			ParkJobStreet.Enter(p);
+			me.Power = 0;
+			chest = nb.ChestId;
+			p.Click(chest);
+			Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
+			Assert.Contains(string.Format(LangMgr.GetMsgContent("10013"), DataFactory.MyGameData.Name), p.Alert);
+			p.Command("cancel");
+			Assert.Equal(chest, nb.ChestId);
+			Assert.Equal(0, me.Power);
+		}
+		finally
+		{
+			me.Power = power;
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
+public class ParkJobVisitTests
+{
+	readonly GameRun run;
+
+	public ParkJobVisitTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void TheNeighboursCardVisitsHisHouse()
+	{
+		var p = run.InHouse();
+		var nb = ParkJobStreet.Neighbour(run);
+		int visits = nb.Visits;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			p.Click(nb.Plate.ToString());
+			Assert.Equal(nb.Nick, NbInfo.i.nick.text);
+			p.Click("NbInfo.visit");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+
+			Assert.Equal(nb.Id, DataFactory.VisitUserId);
+			Assert.Equal(visits + 1, nb.Visits);
+			Assert.True(run.Held(() => nb.News.Exists(n => n.From == run.Me.Id && n.MsgId == "10003")));
+			Assert.Equal(nb.Nick, DataFactory.GetData<UserData>(nb.Id).NickName);
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
+public class ParkJobFriendTests
+{
+	readonly GameRun run;
+
+	public ParkJobFriendTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void TheNeighboursCardMakesHimAFriendAndTheFriendsStripDeletesHim()
+	{
+		var p = run.InHouse();
+		var nb = ParkJobStreet.Neighbour(run);
+		run.Held(() => run.Me.Friends.Remove(nb.Id));
+		ParkJobStreet.Enter(p);
+		try
+		{
+			p.Click(nb.Plate.ToString());
+			p.Click("NbInfo.beFrd");
+			Assert.Equal(LocalLang.Park.beFrd, p.Notice);
+			Assert.True(p.RunUntil(() => ParkMgr.i.HasFrdByYxId(nb.Id), 300), p.State());
+
+			Assert.Contains(nb.Id, run.Held(() => run.Me.Friends.ToList()));
+
+			// his cell in the friends' strip, then its delete button
+			// back in the park another time: the friends' strip shows him
+			ParkJobStreet.Home(run, p);
+			ParkJobStreet.Enter(p);
+			Assert.True(p.RunUntil(() => Friend.i != null && p.Find(nb.Id) != null, 100), p.State());
+			p.Click(nb.Id + "/bg");
+			Assert.Equal(nb.Id, Friend.i.frd.sId);
+			p.Click("Friend.del");
+			Assert.Contains(string.Format(LangMgr.GetMsgContent("10085"), nb.Nick), p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Friends.Contains(nb.Id)), 300), p.State());
+			Assert.False(ParkMgr.i.HasFrdByYxId(nb.Id));
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}

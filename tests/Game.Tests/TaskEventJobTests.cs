@@ -1,0 +1,153 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace TaskEventJobs;
+
+[Collection("game")]
+public class TaskEventJobLimitedOfferTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobLimitedOfferTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void ClaimingAReachedRechargeOfferGivesItsItemAndBonesOnce()
+	{
+		// an offer running this week: the game learns its days when it starts
+		run.Server.State.ActStart = System.DateTime.Today.AddDays(-1);
+		run.Server.State.ActEnd = System.DateTime.Today.AddDays(6);
+		run.Start();
+		var p = run.InHouse();
+		run.Me.Charged = 100;
+		run.Me.Claimed.RemoveWhere(c => c[0] == 't');
+		long rmb = run.Me.Rmb;
+		int bag = run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num));
+		// the activity icon the HUD shows while the offer runs: its window lists the offers of xml/timelimit_activity, then
+		// what the server says was charged
+		p.Frames(20);
+		p.Click("UserUi.m_btnActivity");
+		Assert.True(p.RunUntil(() => TimelimitActivityUI.i != null && TimelimitActivityUI.i.rechargeBones.text.Contains("100"), 60), p.State());
+		var rows = TimelimitActivityUI.i.itemList.GetComponentsInChildren<TimelimitActivityItem>().OrderBy(r => r.name).ToArray();
+		Assert.Equal(2, rows.Length);
+		// 100 charged: the 60 offer can be claimed, the 300 one not
+		Assert.Equal("5", rows[0].sprBtnGet.spriteName);
+		Assert.Equal("6", rows[1].sprBtnGet.spriteName);
+		p.Click("item1/btnGet");
+		p.Click("TipDlg.m_okBtn");
+		Assert.True(p.RunUntil(() => TipDlg.i.m_content.text.Contains(ItemMgr.i["30110001"].name), 60), p.State());
+		Assert.Contains("t1", run.Me.Claimed);
+		Assert.Equal(bag + 1, run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)));
+		Assert.Equal(rmb + 10, run.Me.Rmb);
+		p.Click("TipDlg.m_btn");
+		// opened again: the claimed offer stays shut
+		TimelimitActivityUI.i.CloseUI();
+		TimelimitActivityUI.OpenUI();
+		Assert.True(p.RunUntil(() => TimelimitActivityUI.i != null && TimelimitActivityMgr.i.GetAwardIdList().Contains("1"), 60), p.State());
+		Assert.Equal("6", TimelimitActivityUI.i.itemList.GetComponentsInChildren<TimelimitActivityItem>().First(r => r.name == "item1").sprBtnGet.spriteName);
+		p.Click("TimelimitActivityUI.btnClose");
+		Assert.Null(TimelimitActivityUI.i);
+		// the offer over: a new start that knows it
+		run.Server.State.ActStart = run.Server.State.ActEnd = default;
+		run.Start();
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobAchieveTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobAchieveTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void OwningADogEarnsTheFirstPetAchievementWithItsAward()
+	{
+		var p = run.InHouse();
+		run.Me.Achieves.Remove(13);
+		DataFactory.GetData<AchieveData>(DataFactory.MyUserId).SetTargetVal("13", 0);
+		int bag = run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num));
+		// the profile counts the dogs: one dog reaches the first stage of "own pets"
+		p.Frames(20);
+		p.Click("UserUi.user");
+		Assert.True(p.RunUntil(() => run.Me.Achieves.GetValueOrDefault(13) == 1 && run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)) == bag + 1, 60), p.State());
+		Assert.True(p.RunUntil(() => p.Notice == "初级 " + LocalLang.AchieveConst.PROCESS_COMPLETE, 300), p.State() + p.Notice);
+		Assert.Equal(1, DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("13"));
+		// the achievements tab: the first stage done, the next one at 1 of 3
+		p.Frames(2);
+		p.Click("SelfInfo.uiSpriteAchieve");
+		var rows = SelfInfo.i.trans_grid.GetComponentsInChildren<AchieveArrItem>().Where(r => r.txt_desc.text.Contains(AchieveManager.GetAchieveProp("13").content.Split('{')[0])).ToArray();
+		Assert.Equal(3, rows.Length);
+		Assert.Equal(LocalLang.AchieveConst.PROCESS_COMPLETE, rows[0].txt_progress.text);
+		Assert.Equal(LocalLang.AchieveConst.PROCESS_PREFIX + "1/3", rows[1].txt_progress.text);
+		// opened again: nothing new to send
+		int sent = run.Server.Received.Count(c => c.GetValueOrDefault("m") == "a");
+		SelfInfo.i.OnClickClose();
+		p.Frames(2);
+		p.Click("UserUi.user");
+		Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
+		p.Frames(5);
+		Assert.Equal(sent, run.Server.Received.Count(c => c.GetValueOrDefault("m") == "a"));
+		SelfInfo.i.OnClickClose();
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobFamilyMgrTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobFamilyMgrTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void TheHeadPublishesANewFamilyDeclaration()
+	{
+		var p = run.InHouse();
+		var clan = run.Server.State.ClanOf(run.Me);
+		if (clan == null)
+		{
+			clan = new Server.Clan { Id = run.Server.State.NextLot++, Name = CommonUtils.Base64Encode("Pack"), Expire = System.DateTime.Now.AddDays(3) };
+			clan.Members[run.Me.Id] = 100;
+			run.Server.State.Clans.Add(clan);
+		}
+		clan.Members[run.Me.Id] = 100;
+		DataFactory.MyUserData.family_id = clan.Id;
+		DataFactory.MyUserData.family_post = 100;
+		FamilyUI.LogouGC();
+		FamilyHomePageUI.OpenUI();
+		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
+		p.Frames(2);
+		p.Click("HomePageUI.t_create");
+		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.selfInfo != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
+		p.Frames(2);
+		// the home page's management button, the menu's declaration entry, the edit button of the info page
+		p.Click("FMainPageUI.btn_fmgr");
+		Assert.True(p.RunUntil(() => FamilyMgrUI.i != null && FamilyMgrUI.i.isAct, 30), p.State());
+		p.Click("FamilyMgrUI.btn_xuanyan");
+		Assert.True(p.RunUntil(() => FInfoMgrUI.i != null, 30), p.State());
+		p.Frames(2);
+		p.Click("OnModifyXY");
+		Assert.True(p.RunUntil(() => FDelcareUI.i != null && FDelcareUI.i.isAct, 30), p.State());
+		p.Frames(2);
+		p.Click("FDelcareUI.yx_input");
+		p.Command("type Woof");
+		p.Click("FDelcareUI.btn_ok");
+		Assert.True(p.RunUntil(() => clan.Declaration != null && CommonUtils.Base64Decode(clan.Declaration) == "Woof", 60), p.State());
+		Assert.True(p.RunUntil(() => FamilyMgr.i.self_familyInfo.f_declare == "Woof", 60), p.State());
+		Assert.Equal("Woof", FInfoMgrUI.i.txtMsgXY.text);
+		Assert.False(FDelcareUI.i.isAct);
+		Assert.Equal(LocalLang.FAMILY_DEL_MODIFY_SUC, TipDlg.i.m_content.text);
+		p.Click("TipDlg.m_btn");
+		FamilyUI.i.GC();
+		p.Frames(2);
+	}
+}
