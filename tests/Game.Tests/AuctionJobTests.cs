@@ -31,21 +31,8 @@ public class AuctionJobStreetTests
 	internal static Server.Clan ToStreet(GameRun run, int money)
 	{
 		var p = run.P;
-		var clan = run.Held(() =>
-		{
-			var c = run.Server.State.ClanOf(run.Me);
-			if (c == null)
-			{
-				c = new Server.Clan { Id = run.Server.State.NextLot++, Name = CommonUtils.Base64Encode("Pack"), Expire = System.DateTime.Now.AddDays(3) };
-				run.Server.State.Clans.Add(c);
-			}
-			c.Members[run.Me.Id] = 100;
-			c.Money = money;
-			return c;
-		});
-		DataFactory.MyUserData.family_id = clan.Id;
-		DataFactory.MyUserData.family_post = 100;
-		FamilyUI.LogouGC();
+		var clan = run.FamilyHead();
+		clan.Money = money;
 		FamilyHomePageUI.OpenUI();
 		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
 		p.Frames(2);

@@ -3,19 +3,6 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The house menu's fold-out, which opens the shop, once the house's screens are up.</summary>
-static class CareJobMenu
-{
-	public static void Open(GameHost.Player p)
-	{
-		Assert.True(p.RunUntil(() => p.Find("RMenuUi.boxC") != null && p.Find("RMenuUi.boxC").activeInHierarchy, 300), p.State());
-		p.Frames(5);
-		p.Click("RMenuUi.boxC");
-		Assert.True(p.RunUntil(() => CatShopUI.IsOpen, 30), p.State());
-		p.Frames(10);
-	}
-}
-
 [Collection("game")]
 public class CareJobPoopTests
 {
@@ -68,32 +55,23 @@ public class CareJobDressTests
 	{
 		var p = run.InHouse();
 		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 5;
-		string kind = "type" + (ShopMgr.i.GetAnyData("10100001").subIdx + 1);
-		CareJobMenu.Open(p);
+		HouseMenu.Open(p);
 		try
 		{
 			// the dress page of the menu, the hat tried on and bought with bones
 			p.Click("RMenuUi.menus[1]");
 			p.Frames(5);
-			p.Click("CatShopUI.tfShop");
-			p.Click(kind);
-			p.Click("10100001");
-			p.Click("ItemDetailUI.btnBuy");
-			p.Command("ok");
+			HouseMenu.Buy(p, "10100001");
 			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "10100001"), 200), p.State());
 			Assert.Equal(0, run.Me.Rmb);
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10100001"), 200), p.State());
 			// then put on from the bag
-			p.Click("CatShopUI.tfBag");
-			p.Click(kind);
-			Transform list = CatShopUI.i.t_goodsLVParent;
-			GameObject cell = Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith("10100001_"));
+			GameObject cell = HouseMenu.BagCell(p, "10100001");
 			p.Click(cell.name);
 		}
 		finally
 		{
-			if (RMenuUi.i.isAct) p.Click("RMenuUi.boxOB");
-			p.Frames(15);
+			HouseMenu.Close(p);
 		}
 		var hat = run.Me.Bag.Find(i => i.Id == "10100001");
 		Assert.True(p.RunUntil(() => hat.Pos == run.Me.Id + "_" + DataFactory.MyGameData.dogId, 200), p.State() + " " + hat.Pos);
@@ -115,33 +93,24 @@ public class CareJobFurnishTests
 	{
 		var p = run.InHouse();
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
-		string kind = "type" + (ShopMgr.i.GetAnyData("40200001").subIdx + 1);
-		CareJobMenu.Open(p);
+		HouseMenu.Open(p);
 		try
 		{
 			// the furnishing page of the menu, the chair shown in place and bought
 			p.Click("RMenuUi.menus[2]");
 			p.Frames(5);
-			p.Click("CatShopUI.tfShop");
-			p.Click(kind);
-			p.Click("40200001");
-			p.Click("ItemDetailUI.btnBuy");
-			p.Command("ok");
+			HouseMenu.Buy(p, "40200001");
 			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "40200001"), 200), p.State());
 			Assert.Equal(0, run.Me.Gm);
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
 			// then placed from the bag
-			p.Click("CatShopUI.tfBag");
-			p.Click(kind);
-			Transform list = CatShopUI.i.t_goodsLVParent;
-			GameObject cell = Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith("40200001_"));
+			GameObject cell = HouseMenu.BagCell(p, "40200001");
 			p.Click(cell.name);
 			p.Frames(5);
 		}
 		finally
 		{
-			if (RMenuUi.i.isAct) p.Click("RMenuUi.boxOB");
-			p.Frames(15);
+			HouseMenu.Close(p);
 		}
 		var chair = run.Me.Bag.Find(i => i.Id == "40200001");
 		// placed at a spot of the room's floor ("h_v_floor"), and shown there
@@ -168,30 +137,19 @@ public class CareJobFeedTests
 		// hours without food
 		run.Me.Dogs[0].Hunger = dog.Hunger = 10;
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 20;
-		string kind = "type" + (ShopMgr.i.GetAnyData("30110001").subIdx + 1);
-		CareJobMenu.Open(p);
+		HouseMenu.Open(p);
 		try
 		{
-			p.Click("CatShopUI.tfShop");
-			p.Click(kind);
-			p.Click("30110001");
-			p.Click("ItemDetailUI.btnBuy");
-			p.Command("ok");
+			HouseMenu.Buy(p, "30110001");
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
-			p.Click("CatShopUI.tfBag");
-			p.Click(kind);
-			Transform list = CatShopUI.i.t_goodsLVParent;
-			GameObject cell = Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith("30110001_"));
+			GameObject cell = HouseMenu.BagCell(p, "30110001");
 			// a finger drags the bowl up out of the bag onto the floor
-			UICamera.Notify(cell, "OnPress", true);
-			UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
-			UICamera.Notify(cell, "OnPress", false);
+			HouseMenu.DragOut(cell);
 			p.Frames(5);
 		}
 		finally
 		{
-			if (RMenuUi.i.isAct) p.Click("RMenuUi.boxOB");
-			p.Frames(15);
+			HouseMenu.Close(p);
 		}
 		// the dog walks to the bowl and eats: its hunger bar rises
 		Assert.True(p.RunUntil(() => dog.Hunger > 10, 1500), p.State() + " " + dog.Hunger);

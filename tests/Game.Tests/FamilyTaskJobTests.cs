@@ -130,16 +130,7 @@ public class FamilyHomeJobTests
 	public void DonatingBonesRaisesTheFamilyMoneyAndTheGiversShare()
 	{
 		var p = run.InHouse();
-		var clan = run.Server.State.ClanOf(run.Me);
-		if (clan == null)
-		{
-			clan = new Server.Clan { Id = run.Server.State.NextLot++, Name = CommonUtils.Base64Encode("Pack"), Expire = System.DateTime.Now.AddDays(3) };
-			clan.Members[run.Me.Id] = 100;
-			run.Server.State.Clans.Add(clan);
-		}
-		DataFactory.MyUserData.family_id = clan.Id;
-		DataFactory.MyUserData.family_post = clan.Members[run.Me.Id];
-		FamilyUI.LogouGC();
+		var clan = run.FamilyHead();
 		DataFactory.MyUserData.rmbMoney = (int)(run.Me.Rmb = 30);
 		DataFactory.MyUserData.bindRMB = (int)(run.Me.BindRmb = 0);
 		int money = clan.Money;

@@ -58,6 +58,26 @@ public sealed class GameRun : IDisposable
 		}
 	}
 
+	/// <summary>The player as head of a family, on the server and the client: one made for the test when the player has none.</summary>
+	public Server.Clan FamilyHead()
+	{
+		var clan = Held(() =>
+		{
+			var c = Server.State.ClanOf(Me);
+			if (c == null)
+			{
+				c = new Server.Clan { Id = Server.State.NextLot++, Name = CommonUtils.Base64Encode("Pack"), Expire = DateTime.Now.AddDays(3) };
+				Server.State.Clans.Add(c);
+			}
+			c.Members[Me.Id] = 100;
+			return c;
+		});
+		DataFactory.MyUserData.family_id = clan.Id;
+		DataFactory.MyUserData.family_post = 100;
+		FamilyUI.LogouGC();
+		return clan;
+	}
+
 	/// <summary>The server's record of the player who is logged in.</summary>
 	public Server.Player Me => Server.State.Get(DataFactory.MyUserId);
 

@@ -29,8 +29,14 @@ static class ParkJobStreet
 	public static void Home(GameRun run, Player p)
 	{
 		if (Global.i.loc != Locale.Park) Enter(p);
-		p.Click("FixUi.roomYard");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+		// a tap while the park is still busy (its friends strip loading) does nothing: the player taps again
+		bool home = false;
+		for (int tap = 0; tap < 3 && !home; tap++)
+		{
+			p.Click("FixUi.roomYard");
+			home = p.RunUntil(() => Global.i.loc == Locale.Room && Global.i.IsMyRoom && !DarkUi.i.isAct, 200);
+		}
+		Assert.True(home, p.State());
 		run.P = null;
 	}
 }

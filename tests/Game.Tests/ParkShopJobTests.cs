@@ -4,24 +4,6 @@ using Xunit;
 
 namespace ParkShopJobTests;
 
-/// <summary>The house menu: its fold-out opens the shop on the food page; folding it closes the shop.</summary>
-static class Menu
-{
-	public static void Open(GameHost.Player p)
-	{
-		p.Click("RMenuUi.boxC");
-		Assert.True(p.RunUntil(() => CatShopUI.IsOpen, 30));
-		p.Frames(10);
-	}
-
-	public static void Close(GameHost.Player p)
-	{
-		if (!RMenuUi.i.isAct) return;
-		p.Click("RMenuUi.boxOB");
-		p.Frames(15);
-	}
-}
-
 [Collection("game")]
 public class ShopJobTests
 {
@@ -39,7 +21,7 @@ public class ShopJobTests
 		long gm = run.Me.Gm;
 		int had = run.Held(() => run.Me.Bag.Count(i => i.Id == "30110001"));
 		string name = ItemMgr.i["30110001"].name;
-		Menu.Open(p);
+		HouseMenu.Open(p);
 		try
 		{
 			// the shop tab, the first kind of food, the food, its buy button
@@ -58,7 +40,7 @@ public class ShopJobTests
 		}
 		finally
 		{
-			Menu.Close(p);
+			HouseMenu.Close(p);
 		}
 		Assert.False(CatShopUI.IsOpen);
 	}
@@ -77,7 +59,7 @@ public class BoneJobTests
 	/// <summary>The menu's shop button opens the bone page; its first kind lists the store's bones; the buy button asks the store.</summary>
 	static void BuyBones(GameHost.Player p)
 	{
-		Menu.Open(p);
+		HouseMenu.Open(p);
 		p.Click("RMenuUi.shop");
 		p.Click("type1");
 		p.Click("60110001");
@@ -99,7 +81,7 @@ public class BoneJobTests
 		finally
 		{
 			NativeToolkitBinding.purchasesPaid = false;
-			Menu.Close(p);
+			HouseMenu.Close(p);
 		}
 		Assert.Equal(vip + 10, run.Me.VipVal);
 		Assert.Contains("60110001", run.Server.Received.Last(c => c["m"] == "p")["json_str"]);
@@ -118,7 +100,7 @@ public class BoneJobTests
 		}
 		finally
 		{
-			Menu.Close(p);
+			HouseMenu.Close(p);
 		}
 		Assert.Equal(rmb, run.Me.Rmb);
 		Assert.DoesNotContain(run.Server.Received.Skip(sent), c => c["m"] == "p");
@@ -140,26 +122,14 @@ public class BagJobTests
 	{
 		var p = run.InHouse();
 		ShopItem envelope = ShopMgr.i.GetAnyData("20600001");
-		string kind = "type" + (envelope.subIdx + 1);
-		Menu.Open(p);
+		HouseMenu.Open(p);
 		try
 		{
 			// bought on the food page the menu opens, then found under the same kind in the bag
-			p.Click("CatShopUI.tfShop");
-			p.Click(kind);
-			p.Click("20600001");
-			p.Click("ItemDetailUI.btnBuy");
-			p.Command("ok");
+			HouseMenu.Buy(p, "20600001");
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20600001"), 200), p.State());
 			long gm = run.Me.Gm;
-			p.Click("CatShopUI.tfBag");
-			p.Click(kind);
-			Transform list = CatShopUI.i.t_goodsLVParent;
-			GameObject cell = Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith("20600001_"));
-			// a finger drags it up out of the bag
-			UICamera.Notify(cell, "OnPress", true);
-			UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
-			UICamera.Notify(cell, "OnPress", false);
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20600001"));
 			Assert.Contains(envelope.std.name, p.Alert);
 			p.Command("ok");
 
@@ -170,7 +140,7 @@ public class BagJobTests
 		}
 		finally
 		{
-			Menu.Close(p);
+			HouseMenu.Close(p);
 		}
 	}
 }

@@ -112,17 +112,7 @@ public class TaskEventJobFamilyMgrTests
 	public void TheHeadPublishesANewFamilyDeclaration()
 	{
 		var p = run.InHouse();
-		var clan = run.Server.State.ClanOf(run.Me);
-		if (clan == null)
-		{
-			clan = new Server.Clan { Id = run.Server.State.NextLot++, Name = CommonUtils.Base64Encode("Pack"), Expire = System.DateTime.Now.AddDays(3) };
-			clan.Members[run.Me.Id] = 100;
-			run.Server.State.Clans.Add(clan);
-		}
-		clan.Members[run.Me.Id] = 100;
-		DataFactory.MyUserData.family_id = clan.Id;
-		DataFactory.MyUserData.family_post = 100;
-		FamilyUI.LogouGC();
+		var clan = run.FamilyHead();
 		FamilyHomePageUI.OpenUI();
 		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
 		p.Frames(2);

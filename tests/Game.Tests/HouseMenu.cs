@@ -1,0 +1,51 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The house menu: its fold-out opens the shop on the food page; folding it closes the shop.</summary>
+static class HouseMenu
+{
+	public static void Open(GameHost.Player p)
+	{
+		Assert.True(p.RunUntil(() => p.Find("RMenuUi.boxC") != null && p.Find("RMenuUi.boxC").activeInHierarchy, 300), p.State());
+		p.Frames(5);
+		p.Click("RMenuUi.boxC");
+		Assert.True(p.RunUntil(() => CatShopUI.IsOpen, 30), p.State());
+		p.Frames(10);
+	}
+
+	public static void Close(GameHost.Player p)
+	{
+		if (RMenuUi.i.isAct) p.Click("RMenuUi.boxOB");
+		p.Frames(15);
+	}
+
+	/// <summary>The item bought on the shop tab of its kind, confirmed.</summary>
+	public static void Buy(GameHost.Player p, string itemId)
+	{
+		p.Click("CatShopUI.tfShop");
+		p.Click(Kind(itemId));
+		p.Click(itemId);
+		p.Click("ItemDetailUI.btnBuy");
+		p.Command("ok");
+	}
+
+	/// <summary>The item's cell on the bag tab of its kind.</summary>
+	public static GameObject BagCell(GameHost.Player p, string itemId)
+	{
+		p.Click("CatShopUI.tfBag");
+		p.Click(Kind(itemId));
+		Transform list = CatShopUI.i.t_goodsLVParent;
+		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
+	}
+
+	/// <summary>A finger drags the cell up out of the bag.</summary>
+	public static void DragOut(GameObject cell)
+	{
+		UICamera.Notify(cell, "OnPress", true);
+		UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
+		UICamera.Notify(cell, "OnPress", false);
+	}
+
+	static string Kind(string itemId) => "type" + (ShopMgr.i.GetAnyData(itemId).subIdx + 1);
+}
