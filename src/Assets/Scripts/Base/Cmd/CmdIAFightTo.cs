@@ -1,39 +1,11 @@
-using UnityEngine;
-
 /// <summary>
 /// 被打: 面向对方还手, 输了就跑开
 /// </summary>
-public class CmdIAFightTo : CmdIABase
+public class CmdIAFightTo : CmdIAFleeTo
 {
-	public override CmdRetState DoSomething()
+	public CmdIAFightTo()
 	{
-		var ret = base.DoSomething ();
-		ret.setAITime = true;
-		switch (NowBehav)
-		{
-			case ("cmd_ia_fight_to"):
-			case ("cmd_ia_fight_to_start"):
-				DogScript.RotateTowards(anotherPos);
-				break;
-		}
-		return ret;
-	}
-
-	public override bool BehavStart ()
-	{
-		var flag = base.BehavStart ();
-		switch (NowBehav)
-		{
-			case ("cmd_ia_fight_to_run"):
-				BuildPath (House.i.RdmPosi());
-				break;
-		}
-		return flag;
-	}
-
-	public override bool End()
-	{
-		PlayAnotherAnim ("cmd_ia_end");
-		return base.End();
+		faceBehavs = new[] { "cmd_ia_fight_to", "cmd_ia_fight_to_start" };
+		fleeBehav = "cmd_ia_fight_to_run";
 	}
 }
