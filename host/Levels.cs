@@ -337,7 +337,31 @@ namespace GameHost
 					b.Tag[k] = slot.GetComponent<UISprite>();
 					b.tagObject[k] = Buttons(g, slot, "OnClickEquiped").transform;
 				}
+				// the menu tabs, the shop and bag switches and the recycle button
+				foreach (var (tab, h) in new (Component, string)[] { (b.tf_Equip, "OnClickMenuEquip"), (b.tf_Skill, "OnClickMenuSkill"), (b.tf_Ralation, "OnClickMenuRalation"),
+					(b.tf_Other, "OnClickMenuOther"), (b.tf_Shop, "OnClickShop"), (b.tf_Bag, "OnClickBag"), (b.tf_Recover, "OnClickRecovery") }) Buttons(g, tab.gameObject, h);
+				Player.Child(b.tf_Shop.gameObject, "Sprite (left)", typeof(UISprite));
+				Player.Child(b.tf_Bag.gameObject, "Sprite", typeof(UISprite));
+				b.UICursorTrans.gameObject.AddComponent<YxUICursor>();
+				// a row of the lists, opening its detail panel when tapped; the detail panels with their buttons
+				Buttons(b.tf_Bag_Prefab.AddComponent<BattleBeforeBaseItem>().gameObject, b.tf_Bag_Prefab, "OnClickDtail");
+				b.skillPrefab = Player.Child(g, "skillPrefab");
+				foreach (var (panel, t) in new (GameObject, Type)[] { (b.tf_Dtais_Prefab, typeof(BattleEquip)), (b.tf_Equip_Prefab, typeof(BattleEquip)), (b.skillPrefab, typeof(BattleSkill)),
+					(b.goShopItem, typeof(BattleShopItem)), (b.tf_Other_Prefab, typeof(BattleOtherItem)), (b.tf_Relation_Prefab, typeof(BattleRelationItem)) })
+				{
+					var d = (MonoBehaviour)panel.AddComponent(t);
+					foreach (var (f, h) in new[] { ("bg_Check", "OnCheckEvent"), ("bg_Equip", t == typeof(BattleRelationItem) ? "OnBaifangEvent" : "OnEquipEvent"),
+						("bg_Stregth", t == typeof(BattleRelationItem) ? "OnFreeEvent" : "OnStregthEvent"), ("bg_use", "OnUseEvent"), ("txt_buy", "OnBuyEvent") })
+						if (t.GetField(f)?.GetValue(d) is object o) Buttons(panel, (o as GameObject) ?? ((Component)o).gameObject, h);
+				}
 			});
+			// the battle bag's check window (with its buy button) and the strengthening window, loaded by code
+			Host.Prefabs["battle/Prefab/CheckUI"] = c => Buttons(c, c.AddComponent<CheckUI>().tfBuy.gameObject, "OnClickBuy");
+			Host.Prefabs["battle/Prefab/StrengthUI"] = c =>
+			{
+				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");
+				Buttons(c, "AddStone", "DecreaseStone", "OnClickClose");
+			};
 			Level("Pvp", typeof(PvpScene), typeof(PvpUI));
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));

@@ -139,19 +139,25 @@ namespace Server
 					return;
 				}
 				case "8":
+				{
+					// strengthen gear btupgrdid_btitembgidx with btusstnm strengthening stones (50500008), 100 gold each
+					var gear = u.Find(r.S("btupgrdid") + "_" + r.S("btitembgidx"));
+					int stones = r.I("btusstnm");
+					var stone = u.Bag.Find(i => i.Id == "50500008");
+					if (gear == null || stones <= 0) { r.Fail(); r["ret_type"] = stone == null ? "1" : "3"; return; }
+					if (stone == null || stone.Num < stones) { r.Fail(); r["ret_type"] = stone == null ? "1" : "2"; return; }
+					if (!r.Pay(100 * stones, 0)) return;
+					if ((stone.Num -= stones) <= 0) u.Bag.Remove(stone);
+					r["md"] = u.Money();
+					return;
+				}
 				case "19":
 				{
-					// strengthen gear (8) or read a skill book (19, learning Struggle) with bag item btupgrdid_btitembgidx
+					// a skill book read by dog_id: the book (btupgrdid_btitembgidx) is used up, the dog learns Struggle (ChuiSiZhengZha)
 					var it = u.Find(r.S("btupgrdid") + "_" + r.S("btitembgidx"));
-					if (it == null) { r.Fail(); r["ret_type"] = "1"; return; }
-					if (r.Cmd == "8" && !r.Pay(100, 0)) { r["ret_type"] = "2"; return; }
+					if (it == null || dog == null) { r.Fail(); return; }
 					if (--it.Num <= 0) u.Bag.Remove(it);
-					if (r.Cmd == "19")
-					{
-						if (dog == null) { r.Fail(); return; }
-						dog.Skills[34] = 0;
-					}
-					r["md"] = u.Money();
+					dog.Skills[19] = 0;
 					return;
 				}
 				case "12":

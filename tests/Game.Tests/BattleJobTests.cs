@@ -31,6 +31,27 @@ public class BattleJobGearTests
 		return BattleBagUI.i;
 	}
 
+	/// <summary>A tap on an NGUI widget, as UICamera sends it (for the rows the bag lays out at run time).</summary>
+	static void Tap(GameHost.Player p, UnityEngine.GameObject g)
+	{
+		Assert.True(g != null && g.activeInHierarchy, Fail(p));
+		UICamera.Notify(g, "OnPress", true);
+		UICamera.Notify(g, "OnPress", false);
+		UICamera.Notify(g, "OnClick", null);
+		p.Frames(2);
+	}
+
+	/// <summary>The row of the bag's list that shows the item or shop good id.</summary>
+	static UnityEngine.GameObject Row(string id)
+	{
+		foreach (UnityEngine.Transform t in BattleBagUI.i.downPanel)
+		{
+			var it = t.GetComponent<BattleBeforeBaseItem>();
+			if (it != null && (it.Data as BaseItem)?.sId == id) return t.gameObject;
+		}
+		return null;
+	}
+
 	static void Close(GameHost.Player p)
 	{
 		BattleBagUI.i.OnClickClose();
@@ -73,6 +94,40 @@ public class BattleJobGearTests
 		Assert.False(bag.curCatData.battleData.selectSkills[SkillField.RightBtm].isUnLock);
 		Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
 		Assert.Equal(4, run.Me.Rmb);
+		Close(p);
+	}
+
+	[Fact]
+	public void GearBoughtInTheBattleShopIsPutOnAndTakenOff()
+	{
+		var p = run.InHouse();
+		var dog = run.Me.Dogs[0];
+		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 600);
+		var bag = OpenSkills(p);
+		p.Click("BattleBagUI.tf_Equip");
+		p.Click("BattleBagUI.tf_Shop");
+		Tap(p, Row("12000001"));
+		Tap(p, BattleShopItem.i.txt_buy.gameObject);
+		Assert.True(p.RunUntil(() => CheckUI._i != null && CheckUI._i.tfBuy.gameObject.activeInHierarchy, 100), Fail(p));
+		p.Click("CheckUI.tfBuy");
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.userBattleData.bagList.Any(i => i.sId == "12000001"), 300), Fail(p));
+		Assert.Contains(run.Held(() => run.Me.Bag.ToList()), i => i.Id == "12000001");
+		Assert.Equal(100, run.Me.Gm);
+		CheckUI.i.OnClickClose();
+
+		// the gear shows in the bag, and its detail's button puts it on my dog, then takes it off
+		p.Click("BattleBagUI.tf_Bag");
+		Assert.True(p.RunUntil(() => Row("12000001") != null, 100), Fail(p));
+		Tap(p, Row("12000001"));
+		Tap(p, BattleEquip.i.bg_Equip);
+		string worn = run.Me.Id + "_" + dog.Id;
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.First(i => i.Id == "12000001").Pos) == worn, 300), Fail(p));
+		Assert.NotNull(bag.curCatData.battleData.eqmpts[EquimentIdx.Weapon]);
+		Tap(p, Row("12000001"));
+		Tap(p, BattleEquip.i.bg_Equip);
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.First(i => i.Id == "12000001").Pos) == "", 300), Fail(p));
+		Assert.Null(bag.curCatData.battleData.eqmpts[EquimentIdx.Weapon]);
 		Close(p);
 	}
 }

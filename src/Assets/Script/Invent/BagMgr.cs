@@ -183,6 +183,7 @@ public class BagMgr : AbstractBaseAction
     if (isMy)
     {
       itemTypeList.Clear();
+      DataFactory.MyUserData.userBattleData.bagList.Clear();
       mAllBagHouseItemList.RemoveAll(it => !CommonUtils.IsEmpty(it.uId) && it.uId != userId);
     }
     if (waitData != null)
@@ -350,6 +351,13 @@ public class BagMgr : AbstractBaseAction
     }
     myItems[item.key] = item;
     GetData(item.sTypeIdx).Add(item);
+    // 装备、战斗道具也进战斗背包
+    if (Equipment.IsEquipment(item.sId) || Equipment.IsOtherThing(item.sId) || Equipment.IsAddToBattleBag(item.sId))
+    {
+      item.dKey = item.dKey ?? string.Empty;
+      item.equipment = Equipment.IsEquipment(item.sId) ? new Equipment(item) : null;
+      DataFactory.MyUserData.userBattleData.bagList.Add(item);
+    }
   }
 
   /// <summary>
@@ -363,6 +371,7 @@ public class BagMgr : AbstractBaseAction
     }
     myItems.Remove(item.key);
     GetData(item.sTypeIdx).Remove(item);
+    DataFactory.MyUserData.userBattleData.bagList.Remove(item);
     mAllBagHouseItemList.Remove(item);
     places.Remove(item.key);
     if (item.isInScene && item.type == ItemType.PAINT)

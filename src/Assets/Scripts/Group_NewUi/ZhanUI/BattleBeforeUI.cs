@@ -57,6 +57,7 @@ public class BattleBeforeUI : MouseGo {
     public void OpenUI(BattleUIType battleUi) { 
         switch (battleUi) { 
             case BattleUIType.BattleBag:
+                ClientBattleManager.i.OpenBattleBag(null);
                 break;
             case BattleUIType.BattleTeam:
                 NGUITools.SetActive(BattleTeamUI.gameObject, true);
@@ -124,6 +125,9 @@ public class BattleBeforeUI : MouseGo {
         if (tf == boss || tf == Prompt) {
             NGUITools.SetActive(dialogue, true);
 
+        }
+        else if (tf == BagEquipment) {
+            OpenUI(BattleUIType.BattleBag);
         }
         else {
             NGUITools.SetActive(dialogue, false);

@@ -135,6 +135,8 @@ public class BattleBagUI : MonoBehaviour
     {
         InitFont();
         InitUI();
+        FixUi.i.OnBattleBag();
+        UserUi.i.OnBattleBag();
         dogCamera.gameObject.active = true;
         curCheckType = BattleUiCheckType.CUR_CHECK_TYPE_EQUIPMENT;
         curCatData = DataFactory.GetData<GameData>(DogMgr.mySltName);
