@@ -362,7 +362,15 @@ namespace GameHost
 				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");
 				Buttons(c, "AddStone", "DecreaseStone", "OnClickClose");
 			};
-			Level("Pvp", typeof(PvpScene), typeof(PvpUI));
+			Level("Pvp", g =>
+			{
+				// the fight's camera, and its screen (the awards' OK and repeat, the way out) on an object of its own
+				var ui = Player.Child(g, "PvpUI", typeof(PvpUI));
+				var s = g.AddComponent<PvpScene>();
+				s.pvpUi = ui.transform;
+				Player.Camera(s.pvpCam.gameObject);
+				Buttons(ui, "OnClickOk", "OnClickRepeat", "OnClickExitScene");
+			});
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));
 			Level(BaseUI.BABY_UI, typeof(BabyUI));

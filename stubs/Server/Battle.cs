@@ -192,7 +192,8 @@ namespace Server
 				}
 				case "17":
 					if (dog == null) { r.Fail(); return; }
-					r["btdata"] = dog.Servants.Select(id => (id, d: r.St.Get(id.Split('_')[0])?.Dog(int.Parse(id.Split('_')[1])))).Where(x => x.d != null)
+					// the servants' data, and the master's (servant_mater) when the dog serves one
+					r["btdata"] = dog.Servants.Concat(CatIds.Matches(r.S("servant_mater")).Select(m => m.Value)).Select(id => (id, d: r.St.Get(id.Split('_')[0])?.Dog(int.Parse(id.Split('_')[1])))).Where(x => x.d != null)
 						.ToDictionary(x => x.id, x => (object)x.d.Data());
 					return;
 				case "18":
