@@ -68,10 +68,15 @@ namespace GameHost
 				{
 					var cell = Buttons(g, Player.Child(s.t_goodsLVParent.gameObject, "goods" + k, typeof(GoodsItemAttr)), "ClickGoodsItem");
 					cell.GetComponent<GoodsItemAttr>().yxProgress = Player.Child(cell, "yxProgress", typeof(YxProgress)).GetComponent<YxProgress>();
+					// the finger let go: the cell can be dragged again
+					var release = cell.AddComponent<UIButtonMessage>();
+					release.trigger = UIButtonMessage.Trigger.OnRelease;
+					release.functionName = "OnRelease";
 				}
 				s.detail = Player.Child(g, "detail", typeof(ItemDetailUI)).GetComponent<ItemDetailUI>();
 				Buttons(s.detail.gameObject, s.detail.btnBuy.gameObject, "ClickFunc");
 				Buttons(s.detail.gameObject, s.detail.btnClose.gameObject, "ClickFunc");
+				Buttons(s.detail.gameObject, s.detail.btnGetBone.gameObject, "ClickFunc");
 			});
 			Level("TaskUI", typeof(TaskUI));
 			Level("Friend", g =>

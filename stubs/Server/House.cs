@@ -332,9 +332,9 @@ namespace Server
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it == null || it.Num <= 0) { r.Fail(); return; }
 					if (r.Data.ItemVal(it.Id, "max_val") <= 0 && --it.Num <= 0) u.Bag.Remove(it);
-					// a chest or pack (sub 0x20600000, 0x20700000) holds a shop good and coins
+					// a chest or pack (sub 0x20600000, 0x20700000, 0x20A00000) holds a shop good and coins
 					int sub = TypeOf(it.Id) | (int)(Convert.ToInt64(it.Id, 16) & 0x0FF00000);
-					if ((sub & 0x7FF00000) == 0x20600000 || (sub & 0x7FF00000) == 0x20700000)
+					if ((sub & 0x7FF00000) == 0x20600000 || (sub & 0x7FF00000) == 0x20700000 || (sub & 0x7FF00000) == 0x20A00000)
 					{
 						var goods = r.Data.Cheapest(s => TypeOf(s) != 0x70000000 && TypeOf(s) != 0x60000000).ToList();
 						var bd = new List<object>();

@@ -69,6 +69,10 @@ public class MarketJobTests
 		Assert.Equal(gm - 50, run.Me.Gm);
 		Assert.Equal(sellerGm + 50, run.Server.State.Get(lot.Seller).Gm);
 		Assert.True(p.RunUntil(() => BagMgr.i[bought.Key] != null, 100), Fail(p));
+		Assert.Equal(gm - 50, DataFactory.MyUserData.gameMoney);
+
+		// a second listing today pays the fee of its time (10 game money for a day)
+		run.Held(() => run.Me.LastMarketAdd = DataFactory.MyUserData.m_lastAddTime = DateTime.Now);
 
 		// list it again: add an item, pick it, a price, add, confirm
 		p.Click("MarketUI.m_btnAdd");
@@ -86,6 +90,8 @@ public class MarketJobTests
 		var mine = run.Server.State.Lots.Find(l => l.Seller == run.Me.Id);
 		Assert.Equal(("20110002", 30, true), (mine.Item.Id, mine.Price, mine.Gold));
 		Assert.False(run.Me.Bag.Contains(bought));
+		Assert.Equal(gm - 60, run.Me.Gm);
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == gm - 60, 100), Fail(p));
 		Assert.True(p.RunUntil(() => MarketAuctionUI.i == null, 100), Fail(p));
 		Assert.Null(BagMgr.i[bought.Key]);
 		Assert.Equal(1, MarketMgr.i.GetTypeDict(3).m_nTotalCount);

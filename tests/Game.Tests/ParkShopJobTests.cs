@@ -105,6 +105,30 @@ public class BoneJobTests
 		Assert.Equal(rmb, run.Me.Rmb);
 		Assert.DoesNotContain(run.Server.Received.Skip(sent), c => c["m"] == "p");
 	}
+	[Fact]
+	public void WithTooFewBonesTheGetBonesButtonOpensTheBonePage()
+	{
+		var p = run.InHouse();
+		var (rmb, bind) = (DataFactory.MyUserData.rmbMoney, DataFactory.MyUserData.bindRMB);
+		DataFactory.MyUserData.rmbMoney = DataFactory.MyUserData.bindRMB = 0;
+		HouseMenu.Open(p);
+		try
+		{
+			// the exp card costs bones: its detail offers the bone page instead of buying
+			p.Click("CatShopUI.tfShop");
+			p.Click("type6");
+			p.Click("30600401");
+			Assert.False(CatShopUI.i.detail.btnBuy.gameObject.activeSelf);
+			p.Click("ItemDetailUI.btnGetBone");
+			Assert.True(p.RunUntil(() => p.Find("60110001") != null && p.Find("60110001").activeInHierarchy, 60), p.State());
+			Assert.Equal(5, CatShopUI.nowType);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+			(DataFactory.MyUserData.rmbMoney, DataFactory.MyUserData.bindRMB) = (rmb, bind);
+		}
+	}
 }
 
 [Collection("game")]
@@ -137,6 +161,36 @@ public class BagJobTests
 			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == gm + 50, 200), p.State());
 			Assert.Equal(gm + 50, run.Me.Gm);
 			Assert.Contains(run.Server.Received, c => c["m"] == "b" && c["cmd"] == "1" && c["i"] == "20600001");
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+	}
+
+	[Fact]
+	public void APackDraggedAgainAfterACancelOpensAndLeavesTheBagList()
+	{
+		var p = run.InHouse();
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20a10001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20a10001"), 200), p.State());
+			var cell = HouseMenu.BagCell(p, "20a10001");
+			string key = cell.name;
+			// the first drag is cancelled; the finger let go, the same cell drags again
+			HouseMenu.DragOut(cell);
+			p.Command("cancel");
+			HouseMenu.DragOut(cell);
+			Assert.Contains(ItemMgr.i["20a10001"].name, p.Alert);
+			p.Command("ok");
+
+			// the pack is used up: gone on the server, and its cell off the open list
+			Assert.True(p.RunUntil(() => BagMgr.i[key] == null, 200), p.State());
+			Assert.DoesNotContain(run.Held(() => run.Me.Bag.ToList()), i => i.Key == key);
+			Transform list = CatShopUI.i.t_goodsLVParent;
+			Assert.DoesNotContain(Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject), g => g.activeSelf && g.name == key);
 		}
 		finally
 		{

@@ -371,6 +371,7 @@ public class BagMgr : AbstractBaseAction
     }
     item.num = 0;
     CacheMng.i.SaveBagData(item);
+    CatShopUI.DelItem(item);
   }
 
   /// <summary>

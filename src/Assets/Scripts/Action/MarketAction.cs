@@ -120,6 +120,10 @@ public class MarketAction : AbstractBaseAction
         {
             Debug.LogWarning("没有收到更新金钱数据");
         }
+        else
+        {
+            UpdMoney(mdTable);
+        }
         Hashtable marketTable = json.GetRecd<Hashtable>("market_data");
         if (marketTable == null)
         {
@@ -188,8 +192,19 @@ public class MarketAction : AbstractBaseAction
         ParseAdd(json, false);
     }
 
+    // 金钱以服务器回复的为准
+    private void UpdMoney(Hashtable mdTable)
+    {
+        DataFactory.MyUserData.gameMoney = CommonUtils.GetVal<int>(mdTable, "gm");
+        DataFactory.MyUserData.rmbMoney = CommonUtils.GetVal<int>(mdTable, "rmb");
+    }
+
     private void ParseAdd(JSONObject json, bool bInBag)
     {
+        if (json.RecdHasKey("md"))
+        {
+            UpdMoney(json.GetRecd<Hashtable>("md"));
+        }
         if (json.RecdHasKey("last_market_add_time"))
         {
             string time = json.GetRecd<string>("last_market_add_time");
