@@ -374,7 +374,13 @@ namespace GameHost
 				var s = g.AddComponent<PvpScene>();
 				s.pvpUi = ui.transform;
 				Player.Camera(s.pvpCam.gameObject);
-				Buttons(ui, "OnClickOk", "OnClickRepeat", "OnClickExitScene");
+				Buttons(ui, "OnClickRepeat", "OnClickExitScene");
+				Buttons(ui, Player.Child(ui.GetComponent<PvpUI>().awards.gameObject, "ok"), "OnClickOk");
+				// the result banner, the two sides' lists and the fighters' cards (prefabs loaded by code)
+				ui.GetComponent<PvpUI>().result = Player.Child(ui, "result", typeof(resultAnimation)).GetComponent<resultAnimation>();
+				Player.Child(ui, "challengerList");
+				Player.Child(ui, "beChallengerList");
+				Host.Prefabs["battle/Prefab/challenger"] = Host.Prefabs["battle/Prefab/beChallenger"] = c => c.AddComponent<Fighter>();
 			});
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));

@@ -48,7 +48,7 @@ namespace Server
 				def.Hp = Math.Max(0, def.Hp - dmg);
 				turns.Add(new Dictionary<string, object>
 				{
-					["turncount"] = n, ["turnattacker"] = att.Id, ["recdhp"] = att.Hp, ["turnbuffs"] = "", ["turnbuffdamages"] = "", ["turnuseskills"] = "1",
+					["turncount"] = n, ["turnattacker"] = att.Id, ["recdhp"] = att.Hp, ["turnbuffs"] = "", ["turnbuffdamages"] = "", ["turnuseskills"] = "1", ["turninobserver"] = new List<object>(),
 					["turninjures"] = new List<object> { new Dictionary<string, object>
 					{
 						["recdcatid"] = def.Id, ["recdhp"] = def.Hp, ["turnbuffs"] = "",

@@ -130,4 +130,40 @@ public class BattleJobGearTests
 		Assert.Null(bag.curCatData.battleData.eqmpts[EquimentIdx.Weapon]);
 		Close(p);
 	}
+
+	[Fact]
+	public void MyServantRevoltsFromTheBagAndTheFightPlaysOutAndFreesIt()
+	{
+		run.InHouse();
+		var dog = run.Me.Dogs[0];
+		var master = run.Held(() =>
+		{
+			var o = run.Server.State.Add("device-Bruno");
+			o.Nick = "Bruno";
+			o.Dogs[0].Type = 2;
+			o.Dogs[0].Servants.Add(run.Me.Id + "_" + dog.Id);
+			dog.Master = o.Id + "_" + o.Dogs[0].Id;
+			dog.MasterEnd = DateTime.Now.AddDays(1);
+			dog.Level = 25;
+			return o;
+		});
+		run.P = null;
+		var p = run.InHouse();
+		OpenSkills(p);
+		p.Click("BattleBagUI.tf_Ralation");
+		Func<UnityEngine.GameObject> row = () => BattleBagUI.i.downPanel.childCount > 0 ? BattleBagUI.i.downPanel.GetChild(0).gameObject : null;
+		Assert.True(p.RunUntil(() => row() != null, 200), Fail(p));
+		Tap(p, row());
+		Tap(p, BattleRelationItem.i.bg_Stregth);
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.PVP, 600), Fail(p));
+		// the fight plays out turn by turn, then its awards show; OK goes back to the room
+		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
+		Tap(p, PvpUI.i.awards.FindChild("ok").gameObject);
+		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.Room, 600), Fail(p));
+		Assert.Null(run.Held(() => dog.Master));
+		Assert.False(DataFactory.GetGameData(run.Me.Id, dog.Id).battleData.servantData.IsServant);
+		Assert.DoesNotContain(run.Me.Id + "_" + dog.Id, run.Held(() => master.Dogs[0].Servants.ToList()));
+		Assert.Single(run.Held(() => run.Me.Battles.ToList()));
+		run.P = null;
+	}
 }

@@ -10,7 +10,7 @@ public enum SkillField
 	RightMid,
 	RightBtm,
 	Last,
-	Attack01 = LeftTop,				// 第一个技能格，skills_field 从此下标开始
+	Attack01 = None,				// skills_field 从此下标开始：0 为回合开始的增益技能格，1-6 为六个技能格
 	attackerUpBuffSkill = None,		// 回合开始前依次发动的技能：攻击增益
 	PreAttackSkill = LeftTop,		// 回合开始前依次发动的技能：前置攻击
 }

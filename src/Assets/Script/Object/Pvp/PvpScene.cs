@@ -3008,7 +3008,9 @@ public class PvpScene : MouseGo
                     BoutUpdateUiData(gEachBoutData);
                 });
             }
+            yield return new WaitForSeconds(attackerSkill.GetAnmLen() / ClientBattleManager.i.RecdDisplaySpeed);
         }
+        ShowBattleAwards();
     }
 
     private void ShowBattleAwards()
