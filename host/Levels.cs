@@ -324,7 +324,32 @@ namespace GameHost
 				a.m_objEmailItemRes.AddComponent<EmailItemUI>();
 				Buttons(g, "OnClickCloseBtn", "OnClickClearBtn", "OnClickRightCloseBtn", "SendReadMsg");
 			});
-			Level("BattleBeforeUI", typeof(BattleBeforeUI));
+			Level("BattleBeforeUI", g =>
+			{
+				// the tower outside: its camera and drag cursor, the boss's stand, its bag, and the boss's dialogue holding the floors' choice
+				var b = g.AddComponent<BattleBeforeUI>();
+				Player.Camera(b.cam.gameObject);
+				b.uICursorTrans.gameObject.AddComponent<YxUICursor>();
+				foreach (Transform t in new[] { b.NpcRoot, b.BagEquipment, b.Prompt }) t.parent = g.transform;
+				// (the screens are NGUI panels, apart from the scene's objects that the tower's script takes taps on)
+				b.dialogue.transform.parent = Global.i.transform;
+				b.dialogue.SetActive(false);
+				var choice = b.dialogue.AddComponent<BattleChoice>();
+				for (int floor = 1; floor <= 6; floor++) Buttons(b.dialogue, Player.Child(b.dialogue, floor + "_0"), "OnClickFloor");
+				Buttons(b.dialogue, "OnClickClose");
+				// the team panel and its three lists (my team, my dogs, my servants), each row a dog card with its buttons
+				b.TeamBattleList = Player.Child(g, "BattleListView", typeof(UIGrid)).transform;
+				b.TeamLooKList = Player.Child(g, "LookListView", typeof(UIGrid)).transform;
+				b.TeamLookOtherlist = Player.Child(g, "LookOtherListView", typeof(UIGrid)).transform;
+				b.BattleTeamUI.parent = Global.i.transform;
+				b.BattleTeamUI.gameObject.SetActive(false);
+				var team = b.BattleTeamUI.gameObject.AddComponent<TeamUI>();
+				(team.BattlePanel, team.LookPanel, team.LookOtherPanel) = (b.TeamBattleList, b.TeamLooKList, b.TeamLookOtherlist);
+				foreach (Transform t in new[] { b.TeamBattleList, b.TeamLooKList, b.TeamLookOtherlist }) t.gameObject.SetActive(false);
+				Buttons(team.gameObject, "OnClickOk", "OnClickClose");
+				foreach (Type t in new[] { typeof(TeamItem), typeof(UIDragCamera), typeof(UIButtonMessage) }) team.CatPrefab.AddComponent(t);
+				Buttons(team.CatPrefab, Player.Child(team.CatPrefab, "join"), "OnClickJoin");
+			});
 			Level("BattleBag", g =>
 			{
 				var b = g.AddComponent<BattleBagUI>();
@@ -342,7 +367,8 @@ namespace GameHost
 					b.Tag[k] = slot.GetComponent<UISprite>();
 					b.tagObject[k] = Buttons(g, slot, "OnClickEquiped").transform;
 				}
-				// the menu tabs, the shop and bag switches and the recycle button
+				// the menu tabs, the shop and bag switches, the recycle and close buttons
+				Buttons(g, "OnClickClose");
 				foreach (var (tab, h) in new (Component, string)[] { (b.tf_Equip, "OnClickMenuEquip"), (b.tf_Skill, "OnClickMenuSkill"), (b.tf_Ralation, "OnClickMenuRalation"),
 					(b.tf_Other, "OnClickMenuOther"), (b.tf_Shop, "OnClickShop"), (b.tf_Bag, "OnClickBag"), (b.tf_Recover, "OnClickRecovery") }) Buttons(g, tab.gameObject, h);
 				Player.Child(b.tf_Shop.gameObject, "Sprite (left)", typeof(UISprite));
@@ -367,21 +393,9 @@ namespace GameHost
 				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");
 				Buttons(c, "AddStone", "DecreaseStone", "OnClickClose");
 			};
-			Level("Pvp", g =>
-			{
-				// the fight's camera, and its screen (the awards' OK and repeat, the way out) on an object of its own
-				var ui = Player.Child(g, "PvpUI", typeof(PvpUI));
-				var s = g.AddComponent<PvpScene>();
-				s.pvpUi = ui.transform;
-				Player.Camera(s.pvpCam.gameObject);
-				Buttons(ui, "OnClickRepeat", "OnClickExitScene");
-				Buttons(ui, Player.Child(ui.GetComponent<PvpUI>().awards.gameObject, "ok"), "OnClickOk");
-				// the result banner, the two sides' lists and the fighters' cards (prefabs loaded by code)
-				ui.GetComponent<PvpUI>().result = Player.Child(ui, "result", typeof(resultAnimation)).GetComponent<resultAnimation>();
-				Player.Child(ui, "challengerList");
-				Player.Child(ui, "beChallengerList");
-				Host.Prefabs["battle/Prefab/challenger"] = Host.Prefabs["battle/Prefab/beChallenger"] = c => c.AddComponent<Fighter>();
-			});
+			Level("Pvp", PvpObjects);
+			// a tower's fight: the same scene in a prefab that the Tower level loads for the floor
+			for (int floor = 1; floor <= 6; floor++) Host.Prefabs["battle/Prefab/Tower" + floor] = PvpObjects;
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));
 			Level(BaseUI.BABY_UI, typeof(BabyUI));
@@ -417,6 +431,26 @@ namespace GameHost
 			Level(BaseUI.SETTLE_UI, typeof(SettleUi));
 			Level(BaseUI.TASK_COM_UI, typeof(TaskComUI));
 			Level(BaseUI.NEW_MSG_UI, typeof(NewMsgUI));
+		}
+
+		/// <summary>A fight's scene: its camera, and its screen (the awards' OK and repeat, the way out) on an object of its own.</summary>
+		static void PvpObjects(GameObject g)
+		{
+			// (the screen on the scene's placeholder, which in a prefab is part of the prefab and wakes only in its copies)
+			var s = g.AddComponent<PvpScene>();
+			var ui = s.pvpUi.gameObject;
+			ui.AddComponent<PvpUI>();
+			Player.Camera(s.pvpCam.gameObject);
+			Buttons(ui, "OnClickRepeat", "OnClickExitScene");
+			Buttons(ui, Player.Child(ui.GetComponent<PvpUI>().awards.gameObject, "ok"), "OnClickOk");
+			// the result banner, the two sides' lists and the fighters' cards (prefabs loaded by code)
+			ui.GetComponent<PvpUI>().result = Player.Child(ui, "result", typeof(resultAnimation)).GetComponent<resultAnimation>();
+			Player.Child(ui, "challengerList");
+			Player.Child(ui, "beChallengerList");
+			Host.Prefabs["battle/Prefab/challenger"] = Host.Prefabs["battle/Prefab/beChallenger"] = c => c.AddComponent<Fighter>();
+			// the states and numbers shown over a hit dog
+			Host.Prefabs["battle/Prefab/state"] = c => c.AddComponent<DamageState>();
+			Host.Prefabs["battle/Prefab/numbers"] = c => c.AddComponent<DamageNumber>();
 		}
 
 		/// <summary>An item of the interaction menu: a kind (its children given) or an interaction (its command).</summary>

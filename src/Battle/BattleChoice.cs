@@ -41,6 +41,13 @@ public class BattleChoice : MonoBehaviour
 		BattleBeforeUI.i.OpenUI(BattleBeforeUI.BattleUIType.BattleTeam);
 	}
 
+	// A floor's button, named floor_difficulty ("1_0": floor 1, the first difficulty), chooses them.
+	public void OnClickFloor(GameObject button)
+	{
+		string[] fd = button.name.Split('_');
+		Choose(int.Parse(fd[0]), (TowerDifficulty)int.Parse(fd[1]));
+	}
+
 	public void OnClickClose()
 	{
 		NGUITools.SetActive(gameObject, false);

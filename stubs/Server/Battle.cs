@@ -34,7 +34,7 @@ namespace Server
 			var rec = new Dictionary<string, object>
 			{
 				["recdver"] = 1, ["g_c"] = DateTime.Now, ["btcbtype"] = type, ["recdfriendgp"] = hps(a), ["recdenmgp"] = hps(b),
-				["recdgamedata"] = a.Concat(b).Select(f => { var d = f.Dog.Data(); d["ui"] = f.Id.Substring(0, f.Id.LastIndexOf('_')); return (object)d; }).ToList(),
+				["recdgamedata"] = a.Concat(b).Where(f => !f.Id.StartsWith("BOSS_")).Select(f => { var d = f.Dog.Data(); d["ui"] = f.Id.Substring(0, f.Id.LastIndexOf('_')); return (object)d; }).ToList(),
 				["recdfrdnm"] = B64(a[0].Name), ["recdenmnm"] = B64(b[0].Name)
 			};
 			var turns = new List<object>();
@@ -95,7 +95,8 @@ namespace Server
 						if (d != null && d != dog && mine.Count < 3) mine.Add(Side(p, d));
 					}
 					int layer = r.I("bttctidx") / 100;
-					var foes = r.Cmd == "5" ? new List<Fighter> { new Fighter { Id = "0_" + Math.Max(1, layer), Name = "",
+					// the tower's boss (bttctidx: floor * 100 + which boss), known to the client from its boss table
+					var foes = r.Cmd == "5" ? new List<Fighter> { new Fighter { Id = "BOSS_" + Math.Max(101, r.I("bttctidx")), Name = "",
 						Dog = new Dog { Owner = "0", Id = Math.Max(1, layer), Type = 1 + layer % 14, Level = 2 * Math.Max(1, layer) + r.I("bttbd") }, Hp = 0, Atk = 0 } }
 						: new List<Fighter> { Side(t, tdog) };
 					if (r.Cmd == "5") { var f = Side(new Player { Id = "0" }, foes[0].Dog); foes[0].Hp = f.Hp; foes[0].Atk = f.Atk; }

@@ -129,6 +129,7 @@ public class BattleJobGearTests
 		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.First(i => i.Id == "12000001").Pos) == "", 300), Fail(p));
 		Assert.Null(bag.curCatData.battleData.eqmpts[EquimentIdx.Weapon]);
 		Close(p);
+		p.RunUntil(() => p.Notice == null, 300);
 	}
 
 	[Fact]
@@ -149,6 +150,7 @@ public class BattleJobGearTests
 		});
 		run.P = null;
 		var p = run.InHouse();
+		int fights = run.Held(() => run.Me.Battles.Count);
 		OpenSkills(p);
 		p.Click("BattleBagUI.tf_Ralation");
 		Func<UnityEngine.GameObject> row = () => BattleBagUI.i.downPanel.childCount > 0 ? BattleBagUI.i.downPanel.GetChild(0).gameObject : null;
@@ -163,7 +165,94 @@ public class BattleJobGearTests
 		Assert.Null(run.Held(() => dog.Master));
 		Assert.False(DataFactory.GetGameData(run.Me.Id, dog.Id).battleData.servantData.IsServant);
 		Assert.DoesNotContain(run.Me.Id + "_" + dog.Id, run.Held(() => master.Dogs[0].Servants.ToList()));
-		Assert.Single(run.Held(() => run.Me.Battles.ToList()));
+		Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
+		run.P = null;
+	}
+}
+
+[Collection("game")]
+public class TowerJobTests
+{
+	readonly GameRun run;
+
+	public TowerJobTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	static string Fail(GameHost.Player p) => p.State() + " " + string.Join("\n", UnityEngine.Host.Exceptions.Take(3));
+
+	/// <summary>A finger on a GUI element that the game builds at run time (the news rows).</summary>
+	static void Touch(GameHost.Player p, UnityEngine.GUIElement e)
+	{
+		UnityEngine.Vector2 c = e.GetScreenRect().center;
+		UnityEngine.Host.SetTouches(UnityEngine.Host.Touch(0, c, UnityEngine.TouchPhase.Began));
+		p.Frames(1);
+		UnityEngine.Host.SetTouches(UnityEngine.Host.Touch(0, c, UnityEngine.TouchPhase.Ended));
+		p.Frames(1);
+	}
+
+	[Fact]
+	public void AReplayWatchedInTheParkEndsAtTheTowerWhoseBagOpensAndWhoseFirstFloorIsFought()
+	{
+		var p = run.InHouse();
+		var dog = run.Me.Dogs[0];
+		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		DataFactory.MyUserData.level = run.Me.Level = 20;
+		// Bruno challenges my dog: the record waits in my news
+		var bruno = run.Held(() => run.Server.State.Add("device-Bruno2"));
+		bruno.Nick = "Bruno";
+		bruno.Session = "session-Bruno2";
+		bruno.Dogs[0].Type = 2;
+		run.Server.Answer(new Dictionary<string, string> { ["m"] = "battlemsg", ["cmd"] = "2", ["dog_id"] = bruno.Dogs[0].Id.ToString(), ["t_user_id"] = run.Me.Id, ["t_dog_id"] = dog.Id.ToString() }, bruno.Session);
+		int fights = run.Held(() => run.Me.Battles.Count);
+
+		p.Click("FixUi.park");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, 600), Fail(p));
+		p.Frames(20);
+		if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+		p.Click("UserUi.guiMsgs");
+		Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), Fail(p));
+		p.Click("NewsUI.guiMenuBattleRecd");
+		Assert.True(p.RunUntil(() => NewsUI.i.itemList.Count > 0 && NewsUI.i.itemList[0].fromUserId == bruno.Id, 300), Fail(p));
+		// a tap on Bruno's record, then on its replay button
+		var rec = NewsUI.i.itemList.First(it => it.fromUserId == bruno.Id);
+		Touch(p, rec.headTt);
+		Assert.True(rec.guiDisplay.gameObject.activeInHierarchy, Fail(p));
+		Touch(p, rec.guiDisplay);
+		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
+		Assert.True(ClientBattleManager.i.IsInReviewMode);
+		UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide, 600), Fail(p));
+
+		// the tower's bag opens the battle bag, which hides the HUD and gives it back
+		// (it opens at most once in five seconds)
+		for (int k = 0; k < 30 && !BattleBagUI.IsOpen; k++)
+		{
+			p.Click("BattleBeforeUI.BagEquipment");
+			p.Frames(3);
+			if (!BattleBagUI.IsOpen) System.Threading.Thread.Sleep(200);
+		}
+		Assert.True(BattleBagUI.IsOpen, Fail(p));
+		p.Click("BattleBag/OnClickClose");
+		Assert.False(BattleBagUI.IsOpen);
+
+		// the boss's dialogue: the first floor, my dog in the team, and the fight
+		p.Click("BattleBeforeUI.boss");
+		p.Click("dialogue/1_0");
+		Assert.True(p.RunUntil(() => TeamUI.i != null && TeamUI.i.LookPanel.childCount > 0, 100), Fail(p));
+		UICamera.Notify(TeamUI.i.LookPanel.GetChild(0).FindChild("join").gameObject, "OnClick", null);
+		p.Frames(2);
+		Assert.Single(TeamUI.i.gdBattleCatList);
+		// my dog at its best, so that OK goes straight in (otherwise message 10311 asks first)
+		var gd = DataFactory.GetData<GameData>(DogMgr.mySltName);
+		(gd.Hunger, gd.Water, gd.Clean, gd.Joyful, gd.Health) = (gd.MaxHunger, gd.MaxWater, gd.MaxClean, gd.MaxJoyful, gd.MaxHealth);
+		p.Click("BattleTeamUI/OnClickOk");
+		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
+		Assert.Equal(1, run.Held(() => run.Me.TodayTowers));
+		Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
+		UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
 		run.P = null;
 	}
 }

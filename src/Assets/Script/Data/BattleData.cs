@@ -300,6 +300,7 @@ public class Skill
 		res.name = name;
 		res.descript = descript;
 		res.initiative = initiative;
+		res.isAttack = isAttack;
 		res.ignoreFlag = ignoreFlag;
 		res.nextSkill = nextSkill;
 		res.targetType = targetType;

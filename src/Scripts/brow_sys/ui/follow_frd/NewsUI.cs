@@ -1718,6 +1718,10 @@ public class NewsUI : BaseUI{
 					if(guiE == guiMenuBgArr[i] || guiE == guiMenuArr[i]){
 						//设置show
 						showType = i + 1;
+						//战绩：还没取过则向服务器取
+						if (showType == SHOW_TYPE_BATTLE_RECD && !DataFactory.MyUserData.userBattleData.isGetRecdData) {
+							ClientBattleManager.i.ServerNotify(BattleCmd.GetBattleData);
+						}
 						//刷新菜单文本
 						SetVisible(true, showType);
 						break;
