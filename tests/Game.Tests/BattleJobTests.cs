@@ -133,6 +133,82 @@ public class BattleJobGearTests
 	}
 
 	[Fact]
+	public void ASkillBookBoughtInTheBattleShopIsReadAndItsSkillPutOn()
+	{
+		var p = run.InHouse();
+		var dog = run.Me.Dogs[0];
+		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 300);
+		var bag = OpenSkills(p);
+		p.Click("BattleBagUI.tf_Other");
+		p.Click("BattleBagUI.tf_Shop");
+		Tap(p, Row("50500007"));
+		Tap(p, BattleShopItem.i.txt_buy.gameObject);
+		Assert.True(p.RunUntil(() => CheckUI._i != null && CheckUI._i.tfBuy.gameObject.activeInHierarchy, 100), Fail(p));
+		p.Click("CheckUI.tfBuy");
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.userBattleData.bagList.Any(i => i.sId == "50500007"), 300), Fail(p));
+		CheckUI.i.OnClickClose();
+
+		// read from the bag: the book is used up and my dog knows Struggle
+		p.Click("BattleBagUI.tf_Bag");
+		Assert.True(p.RunUntil(() => Row("50500007") != null, 100), Fail(p));
+		Tap(p, Row("50500007"));
+		Tap(p, BattleOtherItem.i.bg_use);
+		Assert.True(p.RunUntil(() => bag.curCatData.battleData.skills.Any(k => k.id == SkillTable.ChuiSiZhengZha), 300), Fail(p));
+		Assert.DoesNotContain(run.Held(() => run.Me.Bag.ToList()), i => i.Id == "50500007");
+		Assert.Equal(0, run.Held(() => dog.Skills[(int)SkillTable.ChuiSiZhengZha]));
+
+		// the skill tab shows it; its detail's button puts it in the first open field
+		p.Click("BattleBagUI.tf_Skill");
+		var row = BattleBagUI.i.downPanel.Cast<UnityEngine.Transform>().First(t => (t.GetComponent<BattleBeforeBaseItem>()?.Data as Skill)?.id == SkillTable.ChuiSiZhengZha);
+		Tap(p, row.gameObject);
+		Tap(p, BattleSkill.i.bg_Equip);
+		Assert.True(p.RunUntil(() => run.Held(() => dog.Skills[(int)SkillTable.ChuiSiZhengZha]) == (int)SkillField.LeftTop, 300), Fail(p));
+		Close(p);
+		p.RunUntil(() => p.Notice == null, 300);
+	}
+
+	[Fact]
+	public void GearIsStrengthenedWithAStoneAndGold()
+	{
+		var p = run.InHouse();
+		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 700);
+		var bag = OpenSkills(p);
+		// a sword from the gear shop, a strengthening stone from the items' shop
+		foreach (var (tab, id) in new[] { ("BattleBagUI.tf_Equip", "12000001"), ("BattleBagUI.tf_Other", "50500008") })
+		{
+			p.Click(tab);
+			p.Click("BattleBagUI.tf_Shop");
+			Tap(p, Row(id));
+			Tap(p, BattleShopItem.i.txt_buy.gameObject);
+			Assert.True(p.RunUntil(() => CheckUI._i != null && CheckUI._i.tfBuy.gameObject.activeInHierarchy, 100), Fail(p));
+			p.Click("CheckUI.tfBuy");
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.userBattleData.bagList.Any(i => i.sId == id), 300), Fail(p));
+			CheckUI.i.OnClickClose();
+		}
+		Assert.Equal(1, DataFactory.MyUserData.userBattleData.intensifyStone);
+
+		// the sword's detail opens the strengthening window: one stone added, then strengthen
+		p.Click("BattleBagUI.tf_Equip");
+		p.Click("BattleBagUI.tf_Bag");
+		Assert.True(p.RunUntil(() => Row("12000001") != null, 100), Fail(p));
+		Tap(p, Row("12000001"));
+		Tap(p, BattleEquip.i.bg_Stregth);
+		Assert.True(p.RunUntil(() => StrengthUI.i != null, 30), Fail(p));
+		p.Frames(2);
+		Tap(p, StrengthUI.i.transform.FindChild("AddStone").gameObject);
+		Tap(p, StrengthUI.i.upgradeButton.gameObject);
+		Assert.True(p.RunUntil(() => run.Held(() => !run.Me.Bag.Any(i => i.Id == "50500008")), 300), Fail(p));
+		Assert.Equal(0, run.Held(() => run.Me.Gm));  // 700 less the sword (500), the stone (100) and the strengthening (100)
+		Assert.Equal(BattleDataCons.EACH_STONE_EXP, StrengthUI.i.curEquip.exp);
+		Assert.Equal(0, DataFactory.MyUserData.userBattleData.intensifyStone);
+		StrengthUI.i.OnClickClose();
+		Close(p);
+		p.RunUntil(() => p.Notice == null, 300);
+	}
+
+	[Fact]
 	public void MyServantRevoltsFromTheBagAndTheFightPlaysOutAndFreesIt()
 	{
 		run.InHouse();
