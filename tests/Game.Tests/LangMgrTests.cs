@@ -1,8 +1,20 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
-// xml/lang/cn: the strings every screen shows, read at Global.Awake
+// xml/lang/cn: the strings every screen shows, read at Global.Awake; xml/lang/msg_prop: the alerts' texts
+[Collection("game")]
 public class LangMgrTests
 {
+	readonly GameRun run;
+
+	public LangMgrTests(GameRun run)
+	{
+		this.run = run;
+	}
+
 	[Fact]
 	public void ParsesLanguageFileKeepingTheFirstOfEachIdAndItsLineBreaks()
 	{
@@ -12,5 +24,46 @@ public class LangMgrTests
 		Assert.Equal("c", LangMgr.GetMsgProp("t2").msgContent);
 		Assert.Equal(string.Empty, LangMgr.GetMsgContent("none"));
 		Assert.Null(LangMgr.GetMsgProp(""));
+	}
+
+	[Fact]
+	public void EveryTextKeyAndMessageIdTheCodeReadsHasItsTextOnceTheStartHasLoadedThem()
+	{
+		if (run.P == null) run.Start();
+		var src = new DirectoryInfo(AppContext.BaseDirectory);
+		while (!Directory.Exists(Path.Combine(src.FullName, "src", "Assets", "Resources"))) src = src.Parent;
+		string root = Path.Combine(src.FullName, "src");
+		// the ids that MsgConfirmUI.Next words itself; lines naming tasks or declaring constants hold task and NPC ids, not messages
+		var own = Regex.Matches(File.ReadAllText(Path.Combine(root, "Scripts", "UI", "MsgConfirmUI.cs")), "case \"(\\d+)\":").Select(m => m.Groups[1].Value).ToHashSet();
+		var lines = Directory.GetFiles(root, "*.cs", SearchOption.AllDirectories).SelectMany(File.ReadLines).ToList();
+		var keys = lines.SelectMany(l => Regex.Matches(l, "LangMgr\\.GetMsgContent\\(\"([^\"]*)\"\\)")).Select(m => m.Groups[1].Value).Distinct();
+		var ids = lines.Where(l => !Regex.IsMatch(l, "Task|TASK|const string|NPC_")).SelectMany(l => Regex.Matches(l, "\"(1\\d{4})\"")).Select(m => m.Groups[1].Value).Distinct();
+
+		Assert.Empty(keys.Where(k => LangMgr.GetMsgContent(k) == string.Empty));
+		Assert.Empty(ids.Where(id => !own.Contains(id) && string.IsNullOrEmpty(MsgManager.GetMsgContent(id))));
+		Assert.True(keys.Count() > 900 && ids.Count() > 250);
+	}
+
+	[Fact]
+	public void AFamilyMemberIsAskedBeforeLeavingAndLeavesOnOk()
+	{
+		var p = run.InHouse();
+		var clan = run.FamilyHead();
+		run.Held(() => clan.Members[run.Me.Id] = 105);
+		DataFactory.MyUserData.family_post = 105;
+		FamilyHomePageUI.OpenUI();
+		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
+		p.Frames(2);
+		p.Click("HomePageUI.t_create");
+		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.selfInfo != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
+		p.Frames(2);
+		p.Click("FMainPageUI.btn_fexit");
+		Assert.Equal(LocalLang.FAMILY_LEAVE, TipDlg.i.m_content.text.Replace("\n", ""));
+		p.Click("TipDlg.m_okBtn");
+		Assert.True(p.RunUntil(() => run.Held(() => !clan.Members.ContainsKey(run.Me.Id)), 60), p.State());
+		// back on the family home page: shut for the next test
+		Assert.True(p.RunUntil(() => FamilyUI.i == null, 10), p.State());
+		FamilyHomePageUI.i.GC();
+		p.Frames(2);
 	}
 }
