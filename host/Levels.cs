@@ -263,16 +263,11 @@ namespace GameHost
 				m.m_bagUI = Player.Child(g, "bag", typeof(MarketBagUI)).GetComponent<MarketBagUI>();
 				m.m_bagUI.m_addUI = Player.Child(g, "add", typeof(MarketAddUI)).GetComponent<MarketAddUI>();
 				var add = m.m_bagUI.m_addUI;
-				add.m_input = Player.Child(add.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
-				add.m_inputDes = Player.Child(add.gameObject, "des", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				add.m_input = Input(add.gameObject, "input");
+				add.m_inputDes = Input(add.gameObject, "des");
 				List(m.m_bagUI.m_listViewChild, m.m_bagUI.m_marketItemPrefab, typeof(MarketItemAttr));
 				Row(m.m_bagUI.m_dogCardPrefab, typeof(DogCardAttr));
-				for (int k = 0; k < m.m_bagUI.m_tabs.Length; k++)
-				{
-					m.m_bagUI.m_tabs[k] = Player.Child(m.m_bagUI.gameObject, "tab" + k, typeof(TabItemAttr), typeof(UIButtonMessage)).GetComponent<TabItemAttr>();
-					m.m_bagUI.m_tabs[k].GetComponent<UIButtonMessage>().target = m.m_bagUI.gameObject;
-					m.m_bagUI.m_tabs[k].GetComponent<UIButtonMessage>().functionName = "OnBtnClick";
-				}
+				Tabs(m.m_bagUI.gameObject, m.m_bagUI.m_tabs);
 				NguiButtons(g);
 			});
 			Level("AuctionStreet", g =>
@@ -291,6 +286,7 @@ namespace GameHost
 				Buttons(g, s.m_objOpenStoreBtn, "OnClickAddNewShopBtn");
 				Buttons(g, "OnClickAuctionEmailBtn");
 				s.houmeInfoUI = Player.Child(g, "AuctionHomeInfoUI", typeof(AuctionHomeInfoUI)).GetComponent<AuctionHomeInfoUI>();
+				Buttons(s.houmeInfoUI.gameObject, Player.Child(s.houmeInfoUI.homeInfoPanel, "Visit"), "Visit");
 				var grid = Player.Child(Player.Child(g, "IWantOpenStoreUI"), "grid", typeof(UIGrid));
 				for (int k = 0; k < 3; k++)
 				{
@@ -312,9 +308,45 @@ namespace GameHost
 				d.input_RateMoney.label = d.storeRateNum;
 				Buttons(d.gameObject, "OnClickBuyBtn", "OnClickCancelBtn");
 			});
-			Level("AuctionHouse", typeof(AuctionHouseScene));
-			Level("AuctionHouseUI", typeof(AuctionHouseUI));
-			Level("AuctionMarketUI", typeof(AuctionMarketUI));
+			Level("AuctionHouse", g =>
+			{
+				// the store's camera, the shelf's slot prefab (its add button; the goods put on it call OnClickItem themselves)
+				// and the card of the lot in the middle
+				var a = g.AddComponent<AuctionHouseScene>();
+				Player.Camera(a.cam.gameObject);
+				a.draggableCamera.gameObject.AddComponent<Camera>();
+				a.showInfo = Player.Child(g, "showInfo", typeof(AuctionHouseShowInfo)).GetComponent<AuctionHouseShowInfo>();
+				Buttons(a.goItemPrefab, a.goItemPrefab.AddComponent<ShowItemInHouse>().sprTopAdd.gameObject, "OnClickAddItem");
+			});
+			Level("AuctionHouseUI", g =>
+			{
+				// the store's buttons, the lot's preview with its price input and buttons, the store's settings
+				var u = g.AddComponent<AuctionHouseUI>();
+				Buttons(g, u.m_objSettingBtn, "OnClickSettingUI");
+				Buttons(g, "OnClickExitHouse", "OnClickRefreshBtn");
+				var pv = u.m_tranPreviewUI.gameObject.AddComponent<AuctionHousePreviewUI>();
+				pv.m_inputAuctionPrice = Input(pv.gameObject, "price");
+				Buttons(pv.gameObject, "OnClickLeftBtn", "OnClickRightBtn", "OnClickVisitBtn", "OnClickCloseBtn");
+				var st = Player.Child(g, "AuctionHouseSettingUI", typeof(AuctionHouseSettingUI)).GetComponent<AuctionHouseSettingUI>();
+				(st.input_Name = Input(st.gameObject, "name")).label = st.inputStoreName;
+				(st.input_Des = Input(st.gameObject, "des")).label = st.inputDeclare;
+				(st.input_RateMoney = Input(st.gameObject, "rate")).label = st.storeRateNum;
+				Buttons(st.gameObject, "OnClickModifyBtn", "OnClickCancelBtn");
+			});
+			Level("AuctionMarketUI", g =>
+			{
+				// the bag's tabs and list (goods rows and dog cards) and the put-up form with its prices
+				var m = g.AddComponent<AuctionMarketUI>();
+				var bag = m.m_bagUI = Player.Child(g, "bag", typeof(AuctionMarketBgUI)).GetComponent<AuctionMarketBgUI>();
+				var add = bag.m_addUI = Player.Child(g, "add", typeof(AuctionMarketAddUI)).GetComponent<AuctionMarketAddUI>();
+				add.m_inputBasePrice = Input(add.gameObject, "base");
+				add.m_inputFixedPrice = Input(add.gameObject, "fixed");
+				add.m_inputDes = Input(add.gameObject, "des");
+				List(bag.m_listViewChild, bag.m_marketItemPrefab, typeof(AuctionMarketItemAttr));
+				Row(bag.m_dogCardPrefab, typeof(AuctionDogCardAttr));
+				Tabs(bag.gameObject, bag.m_tabs);
+				NguiButtons(g);
+			});
 			Level("AuctionMarketDetailUI", typeof(AuctionMarketDetailUI));
 			Level("AuctionEmailUI", g =>
 			{
@@ -408,6 +440,20 @@ namespace GameHost
 			list.gameObject.AddComponent<UITable>();
 			Row(prefab, row);
 		}
+		/// <summary>A text input under the window, its label a text beside it.</summary>
+		static YxInput Input(GameObject window, string name) => Player.Child(window, name, typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+
+		/// <summary>A bag window's tabs, each sending OnBtnClick to the window.</summary>
+		static void Tabs(GameObject window, TabItemAttr[] tabs)
+		{
+			for (int k = 0; k < tabs.Length; k++)
+			{
+				tabs[k] = Player.Child(window, "tab" + k, typeof(TabItemAttr), typeof(UIButtonMessage)).GetComponent<TabItemAttr>();
+				tabs[k].GetComponent<UIButtonMessage>().target = window;
+				tabs[k].GetComponent<UIButtonMessage>().functionName = "OnBtnClick";
+			}
+		}
+
 		/// <summary>A row prefab: its script, and its buttons, the row itself one of them.</summary>
 		static void Row(GameObject prefab, Type row)
 		{

@@ -264,25 +264,30 @@ namespace Server
 					break;
 				case "2":
 				{
-					if (!r.St.Stores.Any(s => s.Id == storeId) || r.I("bid_price") <= 0 || r.I("fixed_price") > 0 && r.I("fixed_price") < r.I("bid_price")) { r.Fail(); r["ret_type"] = "1"; break; }
+					// the store's rate (bones) is paid for each lot put up
+					var stall = r.St.Stores.Find(s => s.Id == storeId);
+					if (stall == null || r.I("bid_price") <= 0 || r.I("fixed_price") > 0 && r.I("fixed_price") < r.I("bid_price")) { r.Fail(); r["ret_type"] = "1"; break; }
+					if (u.Rmb + u.BindRmb < stall.Rate) { r.Fail(); r["ret_type"] = "3"; break; }
 					var add = Take(r, u, r.I("type") == 2);
 					if (add == null) { r["ret_type"] = "1"; break; }
+					r.Pay(0, stall.Rate);
 					add.Id = r.St.NextLot++;
 					add.Store = storeId;
 					add.Slot = r.I("auction_idx");
 					add.Price = r.I("bid_price");
 					add.Fixed = r.I("fixed_price");
-					add.Gold = r.S("money_type") == "1" || r.S("money_type") == "True";
+					add.Gold = r.S("money_type") == "2"; // the client's money types: 1 bones, 2 game money
 					add.Des = r.S("des");
 					add.End = DateTime.Now.AddDays(1);
 					r.St.Auctions.Add(add);
 					break;
 				}
 				case "3":
+					// withdrawn: the goods come back by mail
 					if (lot == null || lot.Seller != u.Id || lot.Bidder != null) { r.Fail(); break; }
 					storeId = lot.Store;
 					r.St.Auctions.Remove(lot);
-					Hand(r, u, lot);
+					r.St.Mail(u, 4, lot, 0);
 					break;
 				case "4":
 				case "5":
@@ -298,12 +303,20 @@ namespace Server
 					if (before != null) r.St.Mail(before, 1, lot, lot.Price);
 					lot.Bidder = u.Id;
 					lot.Price = price;
-					if (r.Cmd == "5") EndLot(r.St, lot, true);
+					if (r.Cmd == "5")
+					{
+						// bought at the fixed price: the goods to the buyer (mail 6), the price to the seller (mail 7)
+						r.St.Auctions.Remove(lot);
+						r.St.Mail(u, 6, lot, 0);
+						r.St.Mail(r.St.Get(lot.Seller), 7, lot, price);
+					}
 					r["md"] = u.Money();
 					break;
 				}
 			}
-			r["auction_data"] = r.St.Auctions.Where(l => l.Store == storeId).ToDictionary(l => l.Id.ToString(), l => (object)l.Data(r.St));
+			// a bid is answered with its lot, the rest with the store's lots
+			r["auction_data"] = r.Cmd == "4" && (string)r["rm"] == "0" ? lot.Data(r.St)
+				: r.St.Auctions.Where(l => l.Store == storeId).ToDictionary(l => l.Id.ToString(), l => (object)l.Data(r.St));
 		}
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameHost;
 using UnityEngine;
@@ -152,6 +153,98 @@ public class AuctionJobMailTests
 		finally
 		{
 			AuctionJobStreetTests.Leave();
+		}
+	}
+}
+
+[Collection("game")]
+public class AuctionJobLotTests
+{
+	readonly GameRun run;
+
+	public AuctionJobLotTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>The player's family's store alone on the street, its rate 2 bones, with lots of another seller's in the slots given.</summary>
+	Server.Stall Store(params int[] othersSlots)
+	{
+		var clan = run.FamilyHead();
+		return run.Held(() =>
+		{
+			var st = run.Server.State;
+			var store = new Server.Stall { Id = st.NextLot++, Owner = run.Me.Id, Name = CommonUtils.Base64Encode("Bones"), Type = 1, Family = clan.Id, Rate = 2, Days = 7, Expire = DateTime.Now.AddDays(7) };
+			st.Stores.Clear();
+			st.Stores.Add(store);
+			var seller = st.Add("auction-seller");
+			foreach (int slot in othersSlots)
+				st.Auctions.Add(new Server.Lot { Id = st.NextLot++, Seller = seller.Id, Store = store.Id, Slot = slot, Price = 20, Fixed = 100, Gold = true, Item = new Server.Item { Id = "20110002", Idx = slot, Num = 1 }, End = DateTime.Now.AddDays(1) });
+			return store;
+		});
+	}
+
+	/// <summary>On the street, the card of the first store shows; its visit button enters the store.</summary>
+	static void Visit(GameRun run)
+	{
+		var p = run.P;
+		AuctionJobStreetTests.ToStreet(run, 0);
+		Assert.True(p.RunUntil(() => AuctionHomeInfoUI.i.homeInfoPanel.activeSelf, 100), p.State());
+		AuctionJobStreetTests.Tap(p, AuctionHomeInfoUI.i.homeInfoPanel.transform.Find("Visit").gameObject);
+		Assert.True(p.RunUntil(() => AuctionHouseUI.i != null && Global.i.loc == Locale.AuctionHouse && !NewDarkUI.i.isAct, 300), p.State());
+		p.Frames(2);
+	}
+
+	static ShowItemInHouse Slot(int k) => AuctionHouseScene.i.grid.transform.GetChild(k).GetComponent<ShowItemInHouse>();
+
+	/// <summary>Leaving as the game does when another place takes the camera; the store and its mail go, the next test starts anew.</summary>
+	void Leave(Server.Stall store)
+	{
+		if (AuctionHouseScene.i != null) AuctionHouseScene.i.LeaveHouse();
+		AuctionJobStreetTests.Leave();
+		run.Held(() => run.Server.State.Stores.Remove(store) && run.Me.Mails.RemoveAll(m => m.Lot.Store == store.Id) >= 0);
+	}
+
+	[Fact]
+	public void TheHeadPutsUpABagItemInTheFamilyStoreAndWithdrawsIt()
+	{
+		var p = run.InHouse();
+		var store = Store();
+		var item = run.Held(() => run.Me.Give("20110002"));
+		BagMgr.i.AddItem(item.Id, item.Idx.ToString());
+		run.Held(() => run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 10);
+		try
+		{
+			Visit(run);
+			// the empty slot's add button, the bag's first kind, the item, its prices in game money, put up, confirm
+			AuctionJobStreetTests.Tap(p, Slot(0).sprTopAdd.gameObject);
+			Assert.True(p.RunUntil(() => AuctionMarketUI.i != null, 100), p.State());
+			p.Frames(2);
+			AuctionJobStreetTests.Tap(p, AuctionMarketUI.i.m_bagUI.m_tabs[1].gameObject);
+			AuctionJobStreetTests.Tap(p, AuctionMarketUI.i.m_bagUI.m_listViewChild.Find("item_" + item.Key).gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_inputBasePrice");
+			p.Command("type 10");
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_inputFixedPrice");
+			p.Command("type 50");
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_btnAdd");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => AuctionMarketUI.i == null && Slot(0).texTopIcon.gameObject.activeSelf, 200), p.State());
+			var lot = run.Held(() => Assert.Single(run.Server.State.Auctions, l => l.Seller == run.Me.Id));
+			Assert.Equal((store.Id, 0, 10, 50, true, "20110002"), (lot.Store, lot.Slot, lot.Price, lot.Fixed, lot.Gold, lot.Item.Id));
+			Assert.DoesNotContain(item, run.Me.Bag);
+			Assert.Equal(8, run.Me.Rmb + run.Me.BindRmb);
+			p.Click("TipDlg.m_btn");
+
+			// the lot, the withdraw button, confirm: the lot leaves the shelf and its goods come back by mail
+			AuctionJobStreetTests.Tap(p, Slot(0).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => !run.Server.State.Auctions.Contains(lot) && Slot(0).sprTopAdd.gameObject.activeSelf, 200), p.State());
+			Assert.Contains(run.Held(() => run.Me.Mails.ToList()), m => m.Type == 4 && m.Lot == lot);
+		}
+		finally
+		{
+			Leave(store);
 		}
 	}
 }
