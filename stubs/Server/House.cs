@@ -332,6 +332,7 @@ namespace Server
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it == null || it.Num <= 0) { r.Fail(); return; }
 					if (r.Data.ItemVal(it.Id, "max_val") <= 0 && --it.Num <= 0) u.Bag.Remove(it);
+					if (Card(u, it.Id)) r["upda"] = u.Props();
 					// a chest or pack (sub 0x20600000, 0x20700000, 0x20A00000) holds a shop good and coins
 					int sub = TypeOf(it.Id) | (int)(Convert.ToInt64(it.Id, 16) & 0x0FF00000);
 					if ((sub & 0x7FF00000) == 0x20600000 || (sub & 0x7FF00000) == 0x20700000 || (sub & 0x7FF00000) == 0x20A00000)

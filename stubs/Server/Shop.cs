@@ -56,11 +56,7 @@ namespace Server
 				u.RoomType = r.Data.ItemVal(id, "val1");
 				r["idx"] = u.Give(id).Idx;
 			}
-			else if (id == "30600201") u.StoreLevel++;
-			else if (id == "30600301") u.FriendCard = DateTime.Now.AddDays(30);
-			else if (id == "30600401" || id == "30600402" || id == "30600403") { u.ExpCard = DateTime.Now.AddDays(7); u.ExpCardType = id[7] - '0'; }
-			else if (id == "30600302") u.Energy += 100;
-			else r["idx"] = u.Give(id).Idx;
+			else if (!Card(u, id)) r["idx"] = u.Give(id).Idx;
 			if (id == "30600101") r["dcd"] = new List<object> { new Dictionary<string, object> { ["i"] = id, ["e"] = DateTime.Now.AddDays(30) } };
 			if (id.StartsWith("306")) r["upda"] = u.Props();
 			int type = TypeOf(id);
@@ -69,6 +65,17 @@ namespace Server
 			r["md"] = u.Money();
 			r["rmb"] = u.Rmb;
 			r["gm"] = u.Gm;
+		}
+
+		// a limited card (sub 0x30600000) takes effect when bought or used from the bag: storage, friend, exp card, care energy
+		static bool Card(Player u, string id)
+		{
+			if (id == "30600201") u.StoreLevel++;
+			else if (id == "30600301") u.FriendCard = DateTime.Now.AddDays(30);
+			else if (id == "30600401" || id == "30600402" || id == "30600403") { u.ExpCard = DateTime.Now.AddDays(7); u.ExpCardType = id[7] - '0'; }
+			else if (id == "30600302") u.Energy += 100;
+			else return false;
+			return true;
 		}
 
 		// a store receipt ({item_id, order_id}) of bone item i: its bones (item val3) once per order, and VIP value

@@ -197,4 +197,28 @@ public class BagJobTests
 			HouseMenu.Close(p);
 		}
 	}
+
+	[Fact]
+	public void AnExpCardUsedFromTheBagStartsOnTheServer()
+	{
+		var p = run.InHouse();
+		// a card won earlier: in the bag on both sides
+		var card = run.Held(() => run.Me.Give("30600401"));
+		BagMgr.i.AddItem(card.Id, card.Idx.ToString());
+		HouseMenu.Open(p);
+		try
+		{
+			p.Click("CatShopUI.tfShop");
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30600401"));
+			Assert.Contains(ItemMgr.i["30600401"].name, p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => BagMgr.i[card.Key] == null, 200), p.State());
+			Assert.True(run.Me.ExpCard > System.DateTime.Now.AddDays(6));
+			Assert.DoesNotContain(card, run.Held(() => run.Me.Bag.ToList()));
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+	}
 }
