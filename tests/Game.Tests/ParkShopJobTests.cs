@@ -209,7 +209,8 @@ public class BagJobTests
 		try
 		{
 			p.Click("CatShopUI.tfShop");
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30600401"));
+			HouseMenu.BagCell(p, "30600401");
+			HouseMenu.DragOut(CatShopUI.i.t_goodsLVParent.Find(card.Key).gameObject);
 			Assert.Contains(ItemMgr.i["30600401"].name, p.Alert);
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => BagMgr.i[card.Key] == null, 200), p.State());
