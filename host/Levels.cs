@@ -52,11 +52,51 @@ namespace GameHost
 				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
 				// the floors: the dogs' walking scope in a room is taken from their size
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
+				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
+				// but not under it (what is under the house is the house's to tap), with a collider for its taps; its info panel,
+				// its control panel with the water, shake and three shake-level buttons, its two fruits, the start-picking
+				// question, the tip and the leaf that falls when it is shaken
+				var tree = Player.Child(Global.i.gameObject, "RainbowTree", typeof(MeshRenderer), typeof(BoxCollider));
+				tree.SetActive(false);
+				tree.transform.position = h.yard.position + new Vector3(-400, 0, 1200);
+				tree.GetComponent<BoxCollider>().size = new Vector3(200, 400, 10);
+				// (the parts first: they start before the tree, which hides them)
+				GameObject Btn(Component ui, string name) { var b = Player.Child(ui.gameObject, name, typeof(UISprite)); Player.Child(b, "Background", typeof(UISlicedSprite)); return b; }
+				var info = Player.Child(tree, "TreeInfoUI", typeof(TreeInfoUI)).GetComponent<TreeInfoUI>();
+				info.m_progressCtrl = Player.Child(info.gameObject, "progress", typeof(ProgressCtrl)).GetComponent<ProgressCtrl>();
+				Buttons(info.gameObject, "OnClickShakeByBones", "OnClickDuihuanBtn", "OnClickTitle");
+				var ctrl = Player.Child(tree, "TreeCtrlUI", typeof(TreeCtrlUI)).GetComponent<TreeCtrlUI>();
+				ctrl.m_btnWater = Btn(ctrl, "water").transform;
+				ctrl.m_btnShakeTree = Btn(ctrl, "shake").transform;
+				ctrl.m_btnPrimaryShake = Btn(ctrl, "primary").GetComponent<UISprite>();
+				ctrl.m_btnMiddleShake = Btn(ctrl, "middle").GetComponent<UISprite>();
+				ctrl.m_btnAdvancedShake = Btn(ctrl, "advanced").GetComponent<UISprite>();
+				var fruit = Player.Child(tree, "FruitCtrl", typeof(FruitCtrl)).GetComponent<FruitCtrl>();
+				fruit.m_fruit = Btn(fruit, "fruit").transform;
+				fruit.m_goldFruit = Btn(fruit, "goldFruit").transform;
+				var pick = Player.Child(tree, "DlgUI", typeof(DlgUI)).GetComponent<DlgUI>();
+				Buttons(pick.gameObject, "OnClickOK", "OnClickCancel");
+				var tip = Player.Child(tree, "TreeTip", typeof(LotteryTipUI)).GetComponent<LotteryTipUI>();
+				Buttons(tip.gameObject, "OnClickClose");
+				var tm = tree.AddComponent<TreeMgr>();
+				(tm.m_treeInfoUI, tm.m_treeCtrlUI, tm.m_fruitCtrl, tm.m_startPickTip, tm.m_tipUI) = (info, ctrl, fruit, pick, tip);
+				tm.m_shakingGet = Player.Child(tree, "leaf", typeof(MeshRenderer));
+				Art(tree);
+				tree.SetActive(true);
 			});
 			Level("Empty");
 			Level("RobotUI", g => g.AddComponent<CareRobotMgr>().m_robotUI = g.AddComponent<CareRobotUI>());
 			// the other levels the game loads: its windows and places
-			Level("Shop", typeof(ShopUi));
+			Level("Shop", g =>
+			{
+				// the old shop: its six kinds' tabs, and each kind's sub tabs (as many as the shop's data has), each with its lit twin
+				var s = g.AddComponent<ShopUi>();
+				GUITexture[] Tabs(string name, int n) => Array.ConvertAll(new int[n], k => Player.Child(g, name, typeof(GUITexture)).GetComponent<GUITexture>());
+				(s.types, s.typeOns) = (Tabs("type", 6), Tabs("typeOn", 6));
+				(s.feedSubs, s.feedSubOns, s.dressSubs, s.dressSubOns) = (Tabs("sub", 9), Tabs("subOn", 9), Tabs("sub", 8), Tabs("subOn", 8));
+				(s.paintSubs, s.paintSubOns, s.yardSubs, s.yardSubOns) = (Tabs("sub", 14), Tabs("subOn", 14), Tabs("sub", 3), Tabs("subOn", 3));
+				(s.houseSubs, s.houseSubOns, s.boneSubs, s.boneSubOns) = (Tabs("sub", 9), Tabs("subOn", 9), Tabs("sub", 2), Tabs("subOn", 2));
+			});
 			Level("CatShopUI", g =>
 			{
 				// the tabs, the type list, the twenty goods cells and the detail panel with its buttons
@@ -128,8 +168,38 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			Level("CatchFresbee", typeof(FresbeeMgr));
-			Level("BigStomachDog", typeof(BigStomachDog));
+			// the two mini-games' windows: the rules with start, cancel and get-bones, and the game's bar with the bone button,
+			// the bone that falls on the stake, and the screen that takes the presses
+			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
+			{
+				var ready = Player.Child(g, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
+				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
+				var ing = Player.Child(g, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
+				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
+				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");
+				Buttons(ing.gameObject, ing.btnInputBone, "InputBone");
+				var screen = Player.Child(ing.gameObject, "screen");
+				foreach (var (fn, on) in new[] { ("onClickBegin", UIButtonMessage.Trigger.OnPress), ("OnReleaseBegin", UIButtonMessage.Trigger.OnRelease) })
+				{
+					var m = screen.AddComponent<UIButtonMessage>();
+					(m.target, m.functionName, m.trigger) = (ing.gameObject, fn, on);
+				}
+				ing.boneFlowDown = Player.Child(ing.gameObject, "bone", typeof(BoneFlowDown)).GetComponent<BoneFlowDown>();
+				(ing.boneFlowDown.receiver, ing.boneFlowDown.functionName, ing.boneFlowDown.destination, ing.boneFlowDown.a) = (ing.gameObject, "BoneInputed", new Vector3(0, -100, 0), 2000);
+				return (ready, ing);
+			}
+			Level("CatchFresbee", g =>
+			{
+				var f = g.AddComponent<FresbeeMgr>();
+				Player.Camera(f.m_camera.gameObject);
+				(f.m_gameDiscUI, f.m_gameCtrlUI) = SmallGame(g);
+			});
+			Level("BigStomachDog", g =>
+			{
+				var b = g.AddComponent<BigStomachDog>();
+				Player.Camera(b.m_camera.gameObject);
+				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
+			});
 			Level("PaintUi", typeof(PaintUi));
 			Level("NPaintUI", typeof(NPaintUI));
 			Level("SelfInfo", g =>

@@ -120,9 +120,9 @@ namespace Server
 			["star"] = Star, ["love"] = Love, ["vipv"] = VipVal, ["cl"] = Leaf, ["p_n"] = Plate, ["store_lvl"] = StoreLevel, ["cfe"] = FriendCard, ["cexpe"] = ExpCard, ["cexpt"] = ExpCardType, ["beauty_cnt"] = BeautyCnt, ["c_t"] = CareType, ["guard_dog_id"] = Guard,
 			["today_battle_cnt"] = TodayBattles, ["today_conquer_cnt"] = TodayConquers, ["today_tower_cnt"] = TodayTowers, ["cme"] = Energy, ["mte"] = TotalEnergy, ["acdf"] = AutoCare ? 1 : 0,
 			["acdt"] = CareHours, ["acst"] = CareStart, ["ltcnt"] = Lotteries,
-			["tr_ttl_ts"] = Tree.Total, ["tr_td_ts"] = Tree.Day == DateTime.Today ? Tree.Waterers.Count : 0, ["tr_i_td_ts"] = Tree.Day == DateTime.Today && Tree.Waterers.Contains(Id) ? 1 : 0,
+			["tr_ttl_ts"] = Tree.Total, ["tr_td_ts"] = Tree.Today().Waterers.Values.Sum(), ["tr_i_td_ts"] = Tree.Waterers.GetValueOrDefault(Id), ["t_u"] = string.Join(",", Tree.Helped),
 			["s_tr_t"] = Tree.Shakes, ["s_c_b_t"] = Tree.BoneShakes, ["ft"] = Tree.Fruit, ["fppl"] = string.Join(",", Tree.Pickers), ["gfppl"] = string.Join(",", Tree.GoldPickers),
-			["fpst"] = Tree.PickStart, ["gfpt"] = Tree.PickStart
+			["fpst"] = Tree.PickStart, ["gfpt"] = Tree.GoldPickStart
 		};
 
 		public Dictionary<string, object> Money() => new Dictionary<string, object> { ["gm"] = Gm, ["rmb"] = Rmb, ["bind_rmb"] = BindRmb };
@@ -200,12 +200,26 @@ namespace Server
 		}
 	}
 
+	/// <summary>A rainbow tree: its waterings in all (its growth), today's by waterer, the trees of others its owner watered
+	/// today, today's shakes, its fruit (1 fruit, 2 gold fruit) and who picked them.</summary>
 	public sealed class TreeState
 	{
 		public int Total, Shakes, BoneShakes, Fruit;
-		public DateTime Day, PickStart;
-		public readonly HashSet<string> Waterers = new HashSet<string>();
+		public DateTime Day, PickStart, GoldPickStart;
+		public readonly Dictionary<string, int> Waterers = new Dictionary<string, int>();
+		public readonly HashSet<string> Helped = new HashSet<string>();
 		public readonly List<string> Pickers = new List<string>(), GoldPickers = new List<string>();
+
+		/// <summary>The tree with a new day's counts.</summary>
+		public TreeState Today()
+		{
+			if (Day == DateTime.Today) return this;
+			Day = DateTime.Today;
+			Waterers.Clear();
+			Helped.Clear();
+			Shakes = BoneShakes = 0;
+			return this;
+		}
 	}
 
 	public sealed class BeautyEntry

@@ -265,59 +265,94 @@ namespace Server
 			};
 		}
 
-		// the rainbow tree of a player: watering (1, once a day for each waterer) grows it; shaking (2) after it was
-		// watered gives money, bones for the bone shake (stt 8); fruit (3) appears after five waterings
+		// the rainbow tree of a player: watering (1) grows it, four times a day by its owner and once by each friend, fourteen
+		// times in all (rt 3, 4, 5 when past); every fifth watering brings a fruit, every twentieth a gold one. Its owner shakes
+		// it (2, sts the shake 4 to 6, stt 7 for coins or 8 for bones) once it was watered six times that day, six times a day
+		// (srt 9, 11), paying what the client shows (srt 10 when short): a row of xml/shakeTree by its rate, rarely a rare one,
+		// and leaves. Fruit (3, ft 1 or 2) gives each of its two pickers coins, exp and leaves, the gold one an item too.
 		void Tree(Req r)
 		{
 			var u = r.U;
 			var owner = r.St.Get(r.S(r.Cmd == "1" ? "t_u" : r.Cmd == "2" ? "stoi" : "foid")) ?? u;
-			var tr = owner.Tree;
+			var tr = owner.Tree.Today();
+			u.Tree.Today();
+			var rows = r.Data.Rows("xml/shakeTree").Select(x => x.Value).ToList();
+			var md = u.Money();
+			int gm = 0, rmb = 0, exp = 0, leaf = 0;
+			var bd = new List<object>();
+			Action<string, int> give = (item, n) => { if (r.Data.Items.ContainsKey(item)) for (int k = 0; k < n; k++) bd.Add(u.Give(item).Data()); };
 			switch (r.Cmd)
 			{
 				case "1":
-					if (tr.Waterers.Contains(u.Id) && tr.Day == DateTime.Today) { r.Fail(); r["rt"] = owner == u ? "3" : "4"; return; }
-					if (tr.Day != DateTime.Today) { tr.Day = DateTime.Today; tr.Waterers.Clear(); tr.Shakes = 0; }
-					tr.Waterers.Add(u.Id);
+				{
+					int mine = tr.Waterers.GetValueOrDefault(u.Id);
+					string rt = owner == u ? (mine >= 4 ? "3" : null) : mine > 0 ? "4" : tr.Waterers.Values.Sum() >= 14 ? "5" : null;
+					if (rt != null) { r.Fail(); r["rt"] = rt; return; }
+					tr.Waterers[u.Id] = mine + 1;
 					tr.Total++;
 					if (tr.Total % 5 == 0) tr.Fruit |= 1;
 					if (tr.Total % 20 == 0) tr.Fruit |= 2;
-					if (owner != u) Post(owner, u, 5, "10254", u.Nick);
-					break;
+					if (owner != u) { u.Tree.Helped.Add(owner.Id); Post(owner, u, 5, "10254", u.Nick); }
+					r["upda"] = r.St.Props(owner);
+					return;
+				}
 				case "2":
 				{
-					if (tr.Day != DateTime.Today || tr.Waterers.Count == 0) { r.Fail(); r["srt"] = "9"; return; }
-					if (tr.Shakes >= 3) { r.Fail(); r["srt"] = "11"; return; }
+					int stage = Math.Min(3, Math.Max(1, r.I("sts") - 3));
 					bool bone = r.S("stt") == "8";
-					if (bone && !r.Pay(0, 2)) return;
-					tr.Shakes++;
+					if (!bone && tr.Waterers.Values.Sum() < 6) { r.Fail(); r["srt"] = "9"; return; }
+					if (!bone && tr.Shakes >= 6) { r.Fail(); r["srt"] = "11"; return; }
+					int[][] coins = { new[] { 0, 0, 200, 300, 500, 600 }, new[] { 0, 0, 400, 600, 4000, 1200 }, new[] { 0, 0, 600, 900, 1500, 1800 } };
+					int first = 4 + stage, step = 1 + stage, cost = 0;
+					for (int k = 0; k < tr.BoneShakes + 1; k += 2) cost += first + step * (k / 2);
+					if (bone ? !r.Pay(0, cost) : !r.Pay(coins[stage - 1][tr.Shakes], 0)) { r["srt"] = "10"; return; }
 					if (bone) tr.BoneShakes++;
-					int gm = 20 * tr.Waterers.Count, leaf = bone ? 2 : 1, exp = 5;
-					u.Gm += gm; u.Leaf += leaf; u.Exp += exp; u.Level = r.Data.Level(u.Exp);
-					var md = u.Money();
-					md["agm"] = gm; md["arm"] = 0;
-					r["md"] = md;
-					r["waexp"] = exp;
-					var up = r.St.Props(owner);
-					up["add_exp"] = exp; up["acl"] = leaf;
-					r["upda"] = up;
-					return;
+					else tr.Shakes++;
+					var row = Pick(rows.Where(x => Int(x, "id") <= 6).ToList());
+					switch (row == null ? 0 : Int(row, "type"))
+					{
+						case 1: gm = 100 * stage + rnd.Next(100 * stage); break;
+						case 2: rmb = stage; break;
+						case 3: exp = 100 * stage; break;
+						case 4: give(row["val"], stage); break;
+						case 5: tr.Total += stage; r["waexp"] = stage; break;
+					}
+					foreach (var rare in rows.Where(x => Int(x, "id") >= 7 && Int(x, "id") <= 10))
+						if (rnd.Next(1000) < Int(rare, "rate") * stage) give(rare["val"], 1);
+					leaf = stage + (bone ? 1 : 0);
+					break;
 				}
 				case "3":
 				{
-					int ft = r.I("ft");
+					int ft = r.I("ft") == 2 ? 2 : 1;
 					var pickers = ft == 2 ? tr.GoldPickers : tr.Pickers;
 					if ((tr.Fruit & ft) == 0) { r.Fail(); r["frt"] = "frot"; return; }
 					if (pickers.Contains(u.Id)) { r.Fail(); r["frt"] = "frp"; return; }
 					pickers.Add(u.Id);
-					if (tr.PickStart == default(DateTime)) tr.PickStart = DateTime.Now;
+					if (pickers.Count == 1 && ft == 1) tr.PickStart = DateTime.Now;
+					if (pickers.Count == 1 && ft == 2) tr.GoldPickStart = DateTime.Now;
+					gm = 100 * ft; exp = 50 * ft; leaf = 2 * ft - 1;
+					if (ft == 2) give(Pick(rows.Where(x => Int(x, "id") >= 7 && Int(x, "id") <= 10).ToList())?["val"] ?? "", 1);
+					// two pickers take the fruit
+					if (pickers.Count >= 2) { tr.Fruit &= ~ft; pickers.Clear(); }
 					break;
 				}
 			}
-			r["upda"] = r.St.Props(owner);
+			u.Gm += gm; u.Rmb += rmb; u.Exp += exp; u.Leaf += leaf;
+			u.Level = r.Data.Level(u.Exp);
+			md = u.Money();
+			md["agm"] = gm; md["arm"] = rmb;
+			r["md"] = md;
+			var up = r.St.Props(owner);
+			up["add_exp"] = exp; up["acl"] = leaf; up["exp"] = u.Exp; up["cl"] = u.Leaf;
+			r["upda"] = up;
+			if (bd.Count > 0) r["bd"] = bd;
 		}
 
 		// mini-games (game_type 3 frisbee, 4 big stomach): msg_type 1 opens the game item for its bones, 2 settles a bet of
-		// bc_10 bones at the rate row "6": won with one chance in the rate, paying the rate times the bet in game money
+		// bc_10 bones on the dog (row id "6" of xml/catchFresbeeDog) or the food (row idx "6" of xml/bigStomachDog) picked:
+		// won with one chance in its rate, better for the quick clicks ("5") at the end, paying the rate times the bet in
+		// coins, ten to a bone
 		void MiniGame(Req r)
 		{
 			var u = r.U;
@@ -330,9 +365,12 @@ namespace Server
 			}
 			else
 			{
-				int bet = r.I("bc_10"), rate = Math.Max(2, r.I("6") + 1);
-				if (bet <= 0 || !r.Pay(0, bet)) return;
-				bool won = rnd.Next(rate) == 0 || r.I("5") > 10 * rate;
+				bool food = r.S("game_type") == "4";
+				var row = r.Data.Rows(food ? "xml/bigStomachDog" : "xml/catchFresbeeDog").Select(x => x.Value).FirstOrDefault(x => x.GetValueOrDefault(food ? "idx" : "id") == r.S("6"));
+				int bet = r.I("bc_10"), rate = row == null ? 0 : Int(row, "rate");
+				if (bet <= 0 || rate <= 0) { r.Fail(); return; }
+				if (!r.Pay(0, bet)) return;
+				bool won = rnd.Next(rate) < 1 + r.I("5") / 10;
 				if (won) u.Gm += bet * rate * 10;
 				r["result"] = won ? "7" : "8";
 			}

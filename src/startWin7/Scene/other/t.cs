@@ -142,12 +142,12 @@ public class PaintTier : MouseGo {
 		case (int)Sub.ClickInfo:
 			switch (item.std.sId)
 			{
-			case "0x41210001":
+			case "41210001":
 				PaintMgr.i.Gc();
     			DogMgr.i.Gc();
 				FresbeeMgr.OpenUI(item);
 				break;
-			case "0x41210002":
+			case "41210002":
 				PaintMgr.i.Gc();
     			DogMgr.i.Gc();
 				BigStomachDog.OpenUI(item);
