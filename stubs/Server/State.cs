@@ -82,7 +82,7 @@ namespace Server
 		public News Status;
 		public readonly TreeState Tree = new TreeState();
 		/// <summary>Bones bought, rewards claimed, sign-ins; Children's Day candies; lottery spins; the race track.</summary>
-		public int Charged, SignDays, Candies, CandyPoints, CandyDays, CandyMakeUp, Lotteries, Practices, Matches;
+		public int Charged, SignDays, Candies, CandyPoints, CandyDays, CandyMakeUp, Lotteries, Practices, Matches, MatchWins;
 		public DateTime LastSign, CandySign, SportDay;
 		public readonly HashSet<string> Claimed = new HashSet<string>();
 		public DateTime LastMarketAdd;

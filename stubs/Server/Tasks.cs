@@ -377,8 +377,11 @@ namespace Server
 			r["md"] = u.Money();
 		}
 
-		// the race track: 1 today's counts, 2 the other racers, 4 / 6 the end of a practice or match (pr: racers in the
-		// order they finished) pays the place's coins and exp (xml/sport params); 7 a bet race run by the client
+		// the race track: 1 today's counts and the matches won, 2 the other racers, 4 / 6 the end of a practice or match (pr:
+		// racers in the order they finished): a practice pays each place its coins and exp, a match its winner the coins and
+		// exp of the match level that the matches won reach (xml/sport params), and a win that reaches the next level that
+		// level's coins and bones; 7 a bet race (bu: the racers, the player's pick first): the server ranks them, and the
+		// bet bc is won or lost in coins when bcn, else in bones
 		void Sport(Req r)
 		{
 			var u = r.U;
@@ -388,11 +391,12 @@ namespace Server
 				var vals = e == null ? new string[0] : e.GetAttribute("val").Split('_');
 				return place < vals.Length && int.TryParse(vals[place], out int v) ? v : 0;
 			};
+			Func<int, int> level = wins => Enumerable.Range(0, 10).LastOrDefault(k => k == 0 || param("match_lv_num", k) > 0 && wins >= param("match_lv_num", k));
 			switch (r.Cmd)
 			{
 				case "1":
 					if (u.SportDay != DateTime.Today) { u.SportDay = DateTime.Today; u.Practices = u.Matches = 0; }
-					r["pc"] = u.Practices; r["mc"] = u.Matches; r["mn"] = u.Matches;
+					r["pc"] = u.Practices; r["mc"] = u.Matches; r["mn"] = u.MatchWins;
 					break;
 				case "2":
 					r["sd"] = new[] { u }.Concat(r.St.Players.Where(p => p != u && p.Dogs.Count > 0).OrderBy(p => rnd.Next()).Take(5)).Select(p => Card(p, r.St)).ToList();
@@ -402,7 +406,7 @@ namespace Server
 					break;
 				case "5":
 					u.Matches++;
-					u.Power = Math.Max(0, u.Power - param("match_cost_power", 0));
+					u.Power = Math.Max(0, u.Power - param("match_cost_power", level(u.MatchWins)));
 					break;
 				case "4":
 				case "6":
@@ -410,7 +414,13 @@ namespace Server
 					int place = Array.IndexOf(r.S("pr").Split('_'), u.Id);
 					if (place < 0) { r.Fail(); return; }
 					bool pract = r.Cmd == "4";
-					int coin = param(pract ? "pract_gain_coins" : "match_gain_coin", place), exp = param(pract ? "pract_gain_exps" : "match_gain_exp", place);
+					int lv = level(u.MatchWins), coin = 0, exp = 0;
+					if (pract) { coin = param("pract_gain_coins", place); exp = param("pract_gain_exps", place); }
+					else if (place == 0)
+					{
+						coin = param("match_gain_coin", lv); exp = param("match_gain_exp", lv);
+						if (level(++u.MatchWins) > lv) { coin += param("match_lv_coin", lv + 1); u.Rmb += param("match_lv_bone", lv + 1); }
+					}
 					u.Gm += coin;
 					var d = u.Dog(r.I("di"));
 					if (d != null) { d.Exp += exp; d.Level = r.Data.Level(d.Exp); }
@@ -418,8 +428,19 @@ namespace Server
 					break;
 				}
 				case "7":
-					r["bu"] = r.S("bu");
+				{
+					var racers = r.S("bu").Split('_').Where(x => x.Length > 0).ToList();
+					int bet = r.I("bc");
+					bool coins = r.S("bcn").ToLowerInvariant() == "true" || r.S("bcn") == "1";
+					if (racers.Count == 0 || bet <= 0 || (coins ? u.Gm : u.Rmb + u.BindRmb) < bet) { r.Fail(); return; }
+					var ranked = racers.OrderBy(x => rnd.Next()).ToList();
+					if (ranked[0] == racers[0]) { if (coins) u.Gm += bet; else u.Rmb += bet; }
+					else if (coins) r.Pay(bet, 0);
+					else r.Pay(0, bet);
+					r["bu"] = string.Join("_", ranked);
+					r["md"] = u.Money();
 					break;
+				}
 			}
 		}
 

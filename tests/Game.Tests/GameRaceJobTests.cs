@@ -42,4 +42,28 @@ public class GameRaceJobRaceTests
 		// the track is left for the house by the next test's start
 		Assert.Equal(Locale.Sport, Global.i.loc);
 	}
+
+	[Fact]
+	public void TheServerRanksABetRaceAndMovesTheBetInCoinsOrBonesAndPaysAMatchOnlyToItsWinner()
+	{
+		run.InHouse();
+		var me = run.Me;
+		string session = me.Session, rival = run.Server.State.Add("rival-" + me.Id).Id;
+		var bet = new Dictionary<string, string> { ["m"] = "sp", ["cmd"] = "7", ["bu"] = me.Id + "_" + rival, ["bc"] = "3" };
+		for (int k = 0; k < 20; k++)
+		{
+			bool coins = k % 2 == 0;
+			bet["bcn"] = coins ? "true" : "false";
+			(long gm, long rmb) = (me.Gm = 10, me.Rmb = 10);
+			string ranked = System.Text.Json.JsonDocument.Parse(run.Server.Answer(bet, session)).RootElement.GetProperty("bu").GetString();
+			int won = ranked.StartsWith(me.Id) ? 3 : -3;
+			Assert.Equal(coins ? (gm + won, rmb) : (gm, rmb + won), (me.Gm, me.Rmb));
+		}
+		int wins = me.MatchWins;
+		long before = me.Gm;
+		run.Server.Answer(new Dictionary<string, string> { ["m"] = "sp", ["cmd"] = "6", ["pr"] = rival + "_" + me.Id }, session);
+		Assert.Equal((before, wins), (me.Gm, me.MatchWins));
+		run.Server.Answer(new Dictionary<string, string> { ["m"] = "sp", ["cmd"] = "6", ["pr"] = me.Id + "_" + rival }, session);
+		Assert.Equal((before + 50, wins + 1), (me.Gm, me.MatchWins));
+	}
 }
