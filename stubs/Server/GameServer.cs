@@ -163,6 +163,10 @@ namespace Server
 			d.Level = r.Data.Level(d.Exp);
 		}
 
+		/// <summary>Tells a player that the server changed his money where the reply's handler does not read it: a money message
+		/// (90001, the change as its param) for his news poll, whose reply carries his money ("md"), read with that message.</summary>
+		internal static void MoneyNews(Player to, long change) => Post(to, to, 5, "90001", change.ToString());
+
 		static Dictionary<string, string> ParseForm(string s)
 		{
 			var f = new Dictionary<string, string>();

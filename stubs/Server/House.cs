@@ -21,7 +21,8 @@ namespace Server
 				switch (r.Cmd)
 				{
 					case "1":
-						owner.Poops.Add(new Poop { Id = Guid.NewGuid().ToString("N"), X = r.I("px"), Z = r.I("pz") });
+						// the client names its dog's new poop itself: the id stays open until the poop is scooped
+						owner.Poops.Add(new Poop { X = r.I("px"), Z = r.I("pz") });
 						break;
 					case "4":
 						// a new poop for each dog every ten minutes since the last
@@ -36,11 +37,15 @@ namespace Server
 						break;
 					case "3":
 					case "5":
-						if (owner.Poops.RemoveAll(p => p.Id == r.S("uuid")) == 0) { r.Fail(); return; }
+						var scooped = owner.Poops.Find(p => p.Id == r.S("uuid")) ?? owner.Poops.Find(p => p.Id == null);
+						if (scooped == null) { r.Fail(); return; }
+						owner.Poops.Remove(scooped);
 						r.U.Gm += 5;
+						MoneyNews(r.U, 5);
 						Achieve(r, 2, 1);
 						break;
 					default:
+						foreach (var p in owner.Poops) p.Id = p.Id ?? Guid.NewGuid().ToString("N");
 						r["std"] = owner.Poops.Select(p => p.Data()).ToList();
 						break;
 				}
@@ -141,9 +146,11 @@ namespace Server
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it != null)
 					{
-						it.Num = r.I("n");
+						// what is left in all the bowls after the use, the last one full: its value (v) once the others are gone
 						int used = r.I("ahu") + r.I("aw") + r.I("ac") + r.I("aj"), max = r.Data.ItemVal(it.Id, "max_val");
-						if (max > 0 && it.V >= 0) it.V = Math.Max(0, it.V - used);
+						int left = (it.Num - 1) * max + (it.V < 0 ? max : it.V) - used;
+						it.Num = r.I("n");
+						if (max > 0) it.V = Math.Max(0, left - (it.Num - 1) * max);
 						if (it.Num <= 0) u.Bag.Remove(it);
 					}
 					break;
@@ -331,9 +338,19 @@ namespace Server
 				{
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it == null || it.Num <= 0) { r.Fail(); return; }
-					if (r.Data.ItemVal(it.Id, "max_val") <= 0 && --it.Num <= 0) u.Bag.Remove(it);
 					// a chest or pack (sub 0x20600000, 0x20700000) holds a shop good and coins
 					int sub = TypeOf(it.Id) | (int)(Convert.ToInt64(it.Id, 16) & 0x0FF00000);
+					// a medicine (sub 0x30400000) heals a sick dog (ut's dog di): its owner hears of it through the news poll (10053)
+					var owner = r.St.Get(r.S("ut")) ?? u;
+					var sick = owner.Dog(r.I("di"));
+					if ((sub & 0x7FF00000) == 0x30400000 && (sick == null || sick.Health >= 100)) { r.Fail(); return; }
+					if (r.Data.ItemVal(it.Id, "max_val") <= 0 && --it.Num <= 0) u.Bag.Remove(it);
+					if ((sub & 0x7FF00000) == 0x30400000)
+					{
+						sick.Health = 100;
+						owner.Drugged = sick;
+						Post(owner, u, 5, "10053", u.Nick + "," + sick.Name);
+					}
 					if ((sub & 0x7FF00000) == 0x20600000 || (sub & 0x7FF00000) == 0x20700000)
 					{
 						var goods = r.Data.Cheapest(s => TypeOf(s) != 0x70000000 && TypeOf(s) != 0x60000000).ToList();

@@ -53,6 +53,16 @@ namespace Server
 						if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => n.Time < st).ToList();
 						r["msd"] = list.OrderByDescending(n => n.Time).Take(RankPage).Select(n => n.Data(r.St)).ToList();
 						r["st"] = DateTime.Now;
+						if (p != r.U) break;
+						// the player's own poll carries his money (read with a money message: 10057, 10009, 90001) and the dog a
+						// medicine healed (read with 10053)
+						r["md"] = p.Money();
+						if (p.Drugged != null && list.Exists(n => n.MsgId == "10053"))
+						{
+							r["use_drug"] = "2";
+							r["dd"] = p.Drugged.Data();
+							p.Drugged = null;
+						}
 						break;
 					}
 					case "5":

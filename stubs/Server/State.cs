@@ -93,6 +93,8 @@ namespace Server
 		public readonly List<Dog> Dogs = new List<Dog>();
 		public readonly List<Item> Bag = new List<Item>();
 		public readonly List<Poop> Poops = new List<Poop>();
+		/// <summary>The dog a medicine healed since the player's last news poll.</summary>
+		public Dog Drugged;
 		/// <summary>Tasks done (ids), daily tasks done today, achievement values by id.</summary>
 		public readonly HashSet<string> TasksDone = new HashSet<string>();
 		public readonly Dictionary<string, DateTime> DailyDone = new Dictionary<string, DateTime>();

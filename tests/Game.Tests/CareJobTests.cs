@@ -14,12 +14,13 @@ public class CareJobPoopTests
 	}
 
 	[Fact]
-	public void PoopDraggedIntoTheBinIsGoneAndPaysFiveCoins()
+	public void PoopAVisitorSawIsDraggedIntoTheBinAndItsFiveCoinsReachTheHud()
 	{
-		var p = run.InHouse();
+		var p = run.PastTutorial();
 		run.Me.LastPoop = DateTime.MinValue;
-		// the news poll's money change asks for the new poops
-		ShitManager.UpdBB();
+		// a neighbour came by: the news poll's visit asks for the new poops
+		run.Held(() => { var ann = run.Server.State.Add("ann-" + p.FrameCount); ann.Nick = "Ann"; run.Me.News.Add(new Server.News { From = ann.Id, Type = 5, MsgId = "10003", Param = "Ann", Time = DateTime.Now.AddSeconds(1) }); return 0; });
+		HouseMenu.MinutePasses(p);
 		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Shit)) != null, 300), p.State());
 		Shit s = (Shit)UnityEngine.Object.FindObjectOfType(typeof(Shit));
 		string id = s.GetDustData<ShitData>().UUID;
@@ -37,6 +38,10 @@ public class CareJobPoopTests
 		Assert.True(p.RunUntil(() => !run.Me.Poops.Exists(x => x.Id == id), 300), p.State());
 		Assert.Equal(gm + 5, run.Me.Gm);
 		Assert.True(p.RunUntil(() => s == null, 10), p.State());
+		// the server's money message comes with the next news poll
+		HouseMenu.MinutePasses(p);
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == gm + 5, 300), p.State());
+		Assert.Equal((gm + 5).ToString(), p.Find("UserUi.txtMoney").GetComponent<GUIText>().text);
 	}
 }
 
@@ -137,12 +142,14 @@ public class CareJobFeedTests
 		// hours without food
 		run.Me.Dogs[0].Hunger = dog.Hunger = 10;
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 20;
+		string bowl = null;
 		HouseMenu.Open(p);
 		try
 		{
 			HouseMenu.Buy(p, "30110001");
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30110001");
+			bowl = ((BagItem)cell.GetComponent<GoodsItemAttr>().data).key;
 			// a finger drags the bowl up out of the bag onto the floor
 			HouseMenu.DragOut(cell);
 			p.Frames(5);
@@ -151,8 +158,36 @@ public class CareJobFeedTests
 		{
 			HouseMenu.Close(p);
 		}
-		// the dog walks to the bowl and eats: its hunger bar rises
-		Assert.True(p.RunUntil(() => dog.Hunger > 10, 1500), p.State() + " " + dog.Hunger);
+		// the dog walks to the bowl and eats it up: a full bowl (40) more, and the empty bowl is gone from the bag
+		Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Bag.Exists(i => i.Key == bowl)), 1500), p.State() + " " + dog.Hunger);
+		Assert.Equal(50, dog.Hunger);
+		Assert.Equal(50, run.Me.Dogs[0].Hunger);
 		run.Me.Dogs[0].Hunger = 100;
+	}
+
+	[Fact]
+	public void MedicineGivenToASickDogHealsIt()
+	{
+		var p = run.PastTutorial();
+		GameData dog = DataFactory.MyGameData;
+		run.Me.Dogs[0].Health = dog.Health = 40;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 30;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "30410001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30410001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30410001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Health == 100, 300), p.State());
+		Assert.False(run.Held(() => run.Me.Bag.Exists(i => i.Id == "30410001")));
+		// the owner learns of it with the news poll
+		HouseMenu.MinutePasses(p);
+		Assert.True(p.RunUntil(() => dog.Health == 100, 300), p.State() + " " + dog.Health);
 	}
 }

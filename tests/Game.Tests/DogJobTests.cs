@@ -55,14 +55,7 @@ public class DogJobAiTests
 	/// <summary>The player logs in again and enters the house; the state of the main dog once it acts on its own.</summary>
 	string Relogin()
 	{
-		// a new start with the same saved preferences: the same account or guest
-		var p = run.P = Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(Host.PrefsFile));
-		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
-		Global.i.DoChkBusi("1");
-		p.Command("close");
-		Assert.True(p.RunUntil(() => p.InGame && DogMgr.i.iDog != null, 3000), p.State());
-		// a returning player is first shown the daily reward: closed
-		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		var p = run.Relogin();
 		var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
 		p.RunUntil(() => c.NowState != "stand", 100);
 		return c.NowState;

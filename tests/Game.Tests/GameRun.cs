@@ -49,6 +49,28 @@ public sealed class GameRun : IDisposable
 		return P;
 	}
 
+	/// <summary>The player logs in again (the same saved account or guest) and enters the house, run until the main dog is there.</summary>
+	public Player Relogin()
+	{
+		var p = P = Player.Setup(Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => p.InGame && DogMgr.i.iDog != null, 3000), p.State());
+		// a returning player is first shown the daily reward: closed
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		return p;
+	}
+
+	/// <summary>The game in the house of a player past the tutorial (its last task done): the news poll runs.</summary>
+	public Player PastTutorial()
+	{
+		var p = InHouse();
+		if (!TaskManager.IsOnGuide) return p;
+		Held(() => Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		return Relogin();
+	}
+
 	/// <summary>Reads what the server holds while it answers no command.</summary>
 	public T Held<T>(Func<T> read)
 	{

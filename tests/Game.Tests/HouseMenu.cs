@@ -47,5 +47,12 @@ static class HouseMenu
 		UICamera.Notify(cell, "OnPress", false);
 	}
 
+	/// <summary>A minute of play: the poller's minute (the news poll) comes round.</summary>
+	public static void MinutePasses(GameHost.Player p)
+	{
+		typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+		p.Frames(2);
+	}
+
 	static string Kind(string itemId) => "type" + (ShopMgr.i.GetAnyData(itemId).subIdx + 1);
 }
