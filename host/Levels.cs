@@ -166,6 +166,10 @@ namespace GameHost
 				var input = Player.Child(g, "InputName", typeof(YxInput));
 				c.InputNameText.transform.parent = c.InputNameBackground.transform.parent = input.transform;
 				input.GetComponent<YxInput>().label = c.InputNameText;
+				// the window's buttons, each calling its handler
+				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
+					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
+				Buttons(g, "OnClickClose");
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", typeof(ActivityUI));

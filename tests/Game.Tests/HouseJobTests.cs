@@ -13,30 +13,54 @@ public class HouseJobDogProfileTests
 		this.run = run;
 	}
 
-	[Fact]
-	public void RenamedDogKeepsItsNewNameOnTheServer()
+	/// <summary>My profile's card of my dog opens the dog's profile.</summary>
+	static void OpenDogProfile(GameHost.Player p)
 	{
-		var p = run.InHouse();
-		// the dog's details button of its info window
-		CatInfo.OpenCatInfo(DataFactory.MyGameData);
-		Assert.True(p.RunUntil(() => CatInfo.i != null, 100), p.State());
+		p.Frames(20);
+		p.Click("UserUi.user");
+		Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
 		p.Frames(2);
-		string name = run.Me.Dogs[0].Name;
-		Assert.Equal(name, CatInfo.i.txtNick.text);
-		// modify, type the new name, save
-		CatInfo.i.OnClickModifyOrSave();
-		p.Click("CatInfo/InputName");
-		p.Command("type Max");
-		CatInfo.i.OnClickModifyOrSave();
-		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Name == "Max", 100), p.State());
-		Assert.Equal("Max", DataFactory.MyGameData.Name);
-		// and back, for the tests after this one
-		CatInfo.i.OnClickModifyOrSave();
+		p.Click(SelfInfo.i.parentTransform.GetComponentsInChildren<CatItem>()[0].gameObject.name);
+		Assert.True(p.RunUntil(() => CatInfo.i != null && CatInfo.i.gameObject.activeInHierarchy, 100), p.State());
+		p.Frames(2);
+	}
+
+	static void Rename(GameHost.Player p, string name)
+	{
+		p.Click("CatInfo.btnModifyOrSave");
 		p.Click("CatInfo/InputName");
 		p.Command("type " + name);
-		CatInfo.i.OnClickModifyOrSave();
-		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Name == name, 100), p.State());
-		CatInfo.i.OnClickClose();
+		p.Click("CatInfo.btnModifyOrSave");
+	}
+
+	[Fact]
+	public void RenamedDogKeepsItsNewNameAndAChangedSexOnTheServer()
+	{
+		var p = run.InHouse();
+		var dog = run.Me.Dogs[0];
+		OpenDogProfile(p);
+		string name = dog.Name;
+		int sex = dog.Sex;
+		Assert.Equal(name, CatInfo.i.txtNick.text);
+		// modify, type the new name, save
+		Rename(p, "Max");
+		Assert.True(p.RunUntil(() => dog.Name == "Max", 100), p.State());
+		Assert.Equal("Max", DataFactory.MyGameData.Name);
+		// modify, the other sex, save, and the change confirmed (the first change is free)
+		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 50;
+		p.Click("CatInfo.btnModifyOrSave");
+		p.Click(sex == 1 ? "CatInfo.btnFemale" : "CatInfo.btnMale");
+		p.Click("CatInfo.btnModifyOrSave");
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => dog.Sex != sex && DataFactory.MyGameData.IsBoy == (dog.Sex == 1), 100), p.State());
+		// and back, for the tests after this one
+		p.Click("CatInfo.btnModifyOrSave");
+		p.Click(sex == 1 ? "CatInfo.btnMale" : "CatInfo.btnFemale");
+		p.Click("CatInfo.btnModifyOrSave");
+		p.Command("ok");
+		Rename(p, name);
+		Assert.True(p.RunUntil(() => dog.Name == name && dog.Sex == sex, 100), p.State());
+		p.Click("CatInfo/OnClickClose");
 	}
 }
 

@@ -468,7 +468,6 @@ public class CatInfo : MonoBehaviour {
 
     private void ConfirmModifySex(object sex)
     {
-        FinishSave();
         sex = (string)sex;
         m_catData.IsBoy = bMale;
         m_catData.FirstSex = 2;
@@ -478,7 +477,6 @@ public class CatInfo : MonoBehaviour {
 
     private void CancleModifySex(object param)
     {
-        FinishSave();
         UpDataCatData(m_catData);
         GameUtils.SendMsg("d", "16", new object[] { "di", m_catData.dogId, "name", CommonUtils.Base64Encode(m_catData.Name) });
     }
