@@ -93,7 +93,12 @@ namespace GameHost
 				// neighbour's card and the find bar
 				var park = g.AddComponent<Park>();
 				Player.Camera(park.cam.gameObject);
-				park.currUnit = Player.Child(g, "unit", typeof(CatParkUnit)).GetComponent<CatParkUnit>();
+				var unit = Player.Child(g, "unit");
+				// beauty street: the entry its nine places copy (a picture at the item layer), there when the unit wakes
+				var entry = Player.Child(unit, "Player0", typeof(CatUnitRoom));
+				entry.layer = Constants.LAYER_ITEM;
+				park.currUnit = unit.AddComponent<CatParkUnit>();
+				park.currUnit.bPlayer = entry.GetComponent<CatUnitRoom>();
 				park.currUnit.rooms = new CatUnitRoom[CatParkUnit.ROOM_CNT];
 				for (int k = 0; k < CatParkUnit.ROOM_CNT; k++)
 				{
@@ -356,6 +361,17 @@ namespace GameHost
 				var line = up.gameO_item.AddComponent<ItemArrLine>();
 				foreach (var gift in new[] { line.left, line.right }) Buttons(gift.AddComponent<ItemArr>().gameObject, gift, "click");
 				Buttons(g, "fun_btnSend", "fun_btnFinishClose");
+				// the gift received (its buttons are set by its code) and the thank-you card with its message field
+				var rec = ui.panel_recGift.AddComponent<RecDlg>();
+				rec.gameO_global = g;
+				Buttons(rec.gameObject, rec.gameO_btnAdd, "addFriend");
+				Buttons(g, Player.Child(rec.gameObject, "close"), "fun_btnRecClose");
+				var ack = ui.panel_acknowledage.AddComponent<Acknowledge>();
+				ack.gameO_global = g;
+				ack.script_input = Player.Child(ack.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				Buttons(ack.gameObject, ack.gameO_btnAdd, "addFriend");
+				Buttons(ack.gameObject, ack.gameO_btnBlackList, "fun_clickBlackList");
+				Buttons(ack.gameObject, "close");
 			});
 			Level(BaseUI.ICON_DATA_VIEW_UI, typeof(IconDataViewUI));
 			Level(BaseUI.ICON_VIEW_TIER, typeof(IconViewMng));

@@ -211,3 +211,63 @@ public class ParkJobFriendTests
 		}
 	}
 }
+
+[Collection("game")]
+public class ParkJobBeautyTests
+{
+	readonly GameRun run;
+
+	public ParkJobBeautyTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void BeautyStreetShowsTheEntriesAndAVoteNeedsTheLevelThenCountsOnTheServer()
+	{
+		var p = run.InHouse();
+		// another player with a house far down the street, her dog entered in beauty street
+		var bea = run.Held(() => run.Server.State.Players.Find(x => x.Nick == "Bella") ?? run.Server.State.Add("beauty-bella"));
+		bea.Nick = "Bella";
+		bea.Plate = 900;
+		var entry = run.Held(() =>
+		{
+			var e = run.Server.State.Beauty.Find(x => x.Owner == bea.Id);
+			if (e == null) run.Server.State.Beauty.Add(e = new Server.BeautyEntry { Owner = bea.Id, Dog = bea.MainDog });
+			e.Voters.Remove(run.Me.Id);
+			return e;
+		});
+		int level = DataFactory.MyUserData.level, tickets = entry.Tickets;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			p.Click("FixUi.guiMenuPark");
+			p.Frames(30);
+			p.Click("FixUi.buty");
+			string place = (run.Server.State.Beauty.IndexOf(entry) + 1).ToString();
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Buty && Park.i != null && !DarkUi.i.isAct && GameObject.Find(place) != null, 600), p.State());
+			var room = GameObject.Find(place).GetComponent<CatUnitRoom>();
+			Assert.Equal(LocalLang.Park.bTkt + tickets, room.tktNum.text);
+			Assert.NotNull(room.bDog);
+
+			// a vote below the level the street asks: the level's alert, nothing sent
+			DataFactory.MyUserData.level = Constants.butyVoteLv - 1;
+			// her card: open on the street's first place already, else a tap on her place opens it
+			if (p.Find("NbInfo.vote")?.activeInHierarchy != true || NbInfo.i.nick.text != bea.Nick) p.Click(place);
+			Assert.Equal(bea.Nick, NbInfo.i.nick.text);
+			p.Click("NbInfo.vote");
+			p.Frames(30);
+			Assert.Equal(tickets, entry.Tickets);
+
+			DataFactory.MyUserData.level = Constants.butyVoteLv;
+			p.Click("NbInfo.vote");
+			Assert.True(p.RunUntil(() => entry.Tickets == tickets + 1, 200), p.State());
+			Assert.Contains(run.Me.Id, entry.Voters);
+		}
+		finally
+		{
+			DataFactory.MyUserData.level = level;
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
