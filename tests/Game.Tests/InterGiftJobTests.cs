@@ -192,3 +192,46 @@ public class InterGiftJobInterTests
 		}
 	}
 }
+
+[Collection("game")]
+public class InterGiftJobReceiveTests
+{
+	readonly GameRun run;
+
+	public InterGiftJobReceiveTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AGiftAnotherPlayerSendsDuringTheGameRingsAtTheDoor()
+	{
+		run.InHouse();
+		// past the first steps' guide, during which no gift is fetched
+		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		run.Start();
+		var p = run.InHouse();
+		try
+		{
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			var mia = InterGiftJobRankTests.Mia(run);
+			mia.Session = "session-mia";
+			mia.Gm = 1000;
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "g", ["cmd"] = "2", ["u"] = run.Me.Id, ["i"] = "30110002", ["sm"] = CommonUtils.Base64Encode("For you") }, mia.Session);
+			Assert.Equal(1000 - 80, mia.Gm);
+			// a minute later the game asks for new gifts, and the door rings
+			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			Assert.True(p.RunUntil(() => House.i.doorGiftAct, 300), p.State());
+			Assert.Contains(run.Server.Received, f => f["m"] == "g" && f["cmd"] == "1" && f["gt"] == "2");
+			// the messenger dog brings it in
+			p.Click("House.doorGift");
+			Assert.True(p.RunUntil(() => DogMgr.i.oDog != null && DogMgr.i.oDog.name.StartsWith(mia.Id), 100), p.State());
+		}
+		finally
+		{
+			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			run.Start();
+		}
+	}
+}

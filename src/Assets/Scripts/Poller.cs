@@ -58,6 +58,7 @@ public class Poller
         prevMinTime = DateTime.Now;
         UpdDogAttr();
         MsgManager.Instance.UpdatePerMin();
+        GiftManager.i.UpdatePerMin();
         GetMsgPer5Min();
         GetMsgPer10Min();
         MoneyManager.Instance.UpdatePerMin();
