@@ -74,7 +74,9 @@ public class DogJobAiTests
 		run.InHouse();
 		var me = run.Me;
 		var dog = me.Dogs[0];
-		me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		// the whole tutorial done
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
 		try
 		{
 			bool night = System.DateTime.Now.Hour >= Constants.sleepStartHour && System.DateTime.Now.Hour < Constants.sleepEndHour;
@@ -87,7 +89,7 @@ public class DogJobAiTests
 		finally
 		{
 			dog.Health = 100;
-			me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			me.TasksDone.ExceptWith(tutorial);
 		}
 	}
 }

@@ -51,9 +51,9 @@ public class RewardJobTests
 		p.Click("NActivity.m_btn_start");
 		Assert.Contains("60", TipDlg.i.m_content.text);
 		p.Click("TipDlg.m_btn");
-		Assert.True(p.RunUntil(() => p.Notice != null, 600), p.State());
+		// the notice of the item it stops on (over the tutorial's)
+		Assert.True(p.RunUntil(() => p.Notice != null && p.Notice.Contains(ItemMgr.i[NActivityMgr.i.GetFinalItemId()].name), 600), p.State());
 		string won = NActivityMgr.i.GetFinalItemId();
-		Assert.Contains(ItemMgr.i[won].name, p.Notice);
 		Assert.Equal(40, run.Me.Rmb);
 		Assert.Equal(40, DataFactory.MyUserData.rmbMoney);
 		Assert.Equal(bag + 1, run.Held(() => run.Me.Bag.Sum(i => i.Num)));

@@ -35,7 +35,8 @@ public sealed class GameRun : IDisposable
 		Global.i.DoChkBusi("1");
 		P.Command("close");
 		P.RunUntil(() => P.InGame || Adopt.i != null, 3000);
-		if (Adopt.i != null)
+		bool adopted = Adopt.i != null;
+		if (adopted)
 		{
 			P.Frames(5);
 			P.Command("click AdoptHouse.ok");
@@ -46,6 +47,13 @@ public sealed class GameRun : IDisposable
 			P.Command("click ConfirmUi/OnBuy");
 		}
 		Assert.True(P.RunUntil(() => P.InGame, 3000), P.State());
+		// a new player's tutorial begins with a welcome: closed with its OK
+		if (adopted && P.RunUntil(() => P.Find("TaskComUI.btnOK")?.activeInHierarchy == true, 900))
+		{
+			P.Click("TaskComUI.btnOK");
+			// its reward paid on the server and on the client
+			Assert.True(P.RunUntil(() => Held(() => Me.TasksDone.Contains(TaskManager.TASK_ID_WELCOM) && Me.Gm == DataFactory.MyUserData.gameMoney), 300), P.State());
+		}
 		return P;
 	}
 
