@@ -187,7 +187,13 @@ namespace GameHost
 			});
 			Level("ChildrenActivity", typeof(ChildrenActivityUI));
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
-			Level("LvMsg", typeof(LeaveMsgUI));
+			Level("LvMsg", g =>
+			{
+				var l = g.AddComponent<LeaveMsgUI>();
+				l.yx_input = Player.Child(g, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				l.yx_input.label = l.yx_input.GetComponent<TextMesh>();
+				Buttons(g, "SendMsg", "Close");
+			});
 			Level("storage", g =>
 			{
 				// the claim tab's code field and its OK button
@@ -206,17 +212,66 @@ namespace GameHost
 				m.t_FJuanXianUI = j.transform;
 				j.yx_input = Player.Child(j.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
 				j.yx_input.label = j.yx_input.GetComponent<TextMesh>();
-				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop, m.btn_fneweventpage, m.btn_fbroadcastpage, m.btn_look, m.btn_fmembermgr, m.btn_fstorage }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				Buttons(m.gameObject, m.btn_lvmsg.gameObject, "LvMsgToFamily");
+				Buttons(m.gameObject, m.btn_more.gameObject, "GetMore");
+				// the board's rows
+				foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) m.prefab.AddComponent(t);
+				m.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
+				// the members' page and the member management: four member rows a page, each with its visit button
+				foreach (Transform p in new[] { m.t_FMemberLookUI, m.t_FMemberMgrUI, m.t_FStorageUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				var look = m.t_FMemberLookUI.gameObject.AddComponent<FMemberLookUI>();
+				MemberRows(look.t_itemParent, look.gameObject);
+				Buttons(look.gameObject, look.t_lastPage.gameObject, "ShowLastPage");
+				Buttons(look.gameObject, look.t_nextPage.gameObject, "ShowNextPage");
+				Buttons(look.gameObject, "Close");
+				var mm = m.t_FMemberMgrUI.gameObject.AddComponent<FMembermgrUI>();
+				MemberRows(mm.t_proitems, mm.gameObject);
+				MemberRows(mm.t_otheritems, mm.gameObject);
+				foreach (Transform b in new[] { mm.btn_proTab, mm.btn_applyTab, mm.btn_dropTab, mm.btn_inviteTab }) Buttons(mm.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(mm.gameObject, mm.btn_yellow.gameObject, "YellowBtn");
+				Buttons(mm.gameObject, mm.btn_green.gameObject, "GreenBtn");
+				Buttons(mm.gameObject, mm.btn_lastPage.gameObject, "ShowLastPage");
+				Buttons(mm.gameObject, mm.btn_nextPage.gameObject, "ShowNextPage");
+				Buttons(mm.gameObject, "Close");
+				// the family storage: my dogs and the stored ones, each row with its put-in / take-out button
+				var st = m.t_FStorageUI.gameObject.AddComponent<FStorageUI>();
+				foreach (Type t in new[] { typeof(FStorageItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) st.prefab.AddComponent(t);
+				Buttons(st.prefab, st.prefab.GetComponent<FStorageItemEvent>().inOrOut.gameObject, "InputGetOut");
+				Buttons(st.gameObject, "ClickOk", "Close");
 				foreach (Transform b in new[] { j.btn_ok, j.btn_cancel, j.btn_close }) Buttons(j.gameObject, b.gameObject, "Clickbuttons");
 				// the management menu, its info page and the declaration editor: hidden panels beside the home page, each opened by the button before it
 				Buttons(m.gameObject, m.btn_fmgr.gameObject, "Clickbuttons");
 				m.t_FamilyMgrUI.parent = m.tfFInfoMgrUI.parent = g.transform;
 				m.t_FamilyMgrUI.gameObject.SetActive(false);
 				var mg = m.t_FamilyMgrUI.gameObject.AddComponent<FamilyMgrUI>();
-				Buttons(mg.gameObject, mg.btn_xuanyan.gameObject, "ClickButtons");
+				foreach (Transform b in new[] { mg.btn_xuanyan, mg.btn_upgrade, mg.btn_promgr, mg.btn_zhuanrang, mg.btn_dismiss }) Buttons(mg.gameObject, b.gameObject, "ClickButtons");
+				Buttons(mg.gameObject, "Close");
+				// the management's pages: upgrades, post rights, handing over
+				foreach (Transform p in new[] { mg.t_UpGradeUI, mg.t_PostMgrUI, mg.t_AssignUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				var up = mg.t_UpGradeUI.gameObject.AddComponent<FUpgradeUI>();
+				foreach (Transform b in new[] { up.t_familyTab, up.t_storageTab, up.t_shopTab }) Buttons(up.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(up.gameObject, up.t_ok.gameObject, "UpGrage");
+				Buttons(up.gameObject, "Close");
+				var pm = mg.t_PostMgrUI.gameObject.AddComponent<FPostMgrUI>();
+				// the six posts (100 to 105) on the left, each with its rename button and field; the rights' rows on the right, each a check box
+				for (int k = 0; k < 6; k++)
+				{
+					var row = Buttons(pm.gameObject, Player.Child(pm.t_leftListView.gameObject, "post" + k, typeof(FPLItemEvent)), "ClickLeftItem").GetComponent<FPLItemEvent>();
+					Buttons(row.gameObject, row.btn_right.gameObject, "ClickRight");
+					row.yx_input = Player.Child(row.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+					row.yx_input.label = row.yx_input.GetComponent<TextMesh>();
+				}
+				foreach (Type t in new[] { typeof(FPRItemEvent), typeof(UIDragCamera) }) pm.rightPrefab.AddComponent(t);
+				pm.rightPrefab.GetComponent<FPRItemEvent>().checkBox.eventReceiver = pm.rightPrefab;
+				Buttons(pm.gameObject, "Close");
+				var asg = mg.t_AssignUI.gameObject.AddComponent<FamilyAssignUI>();
+				asg.yx_input = Player.Child(asg.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				asg.yx_input.label = asg.yx_input.GetComponent<TextMesh>();
+				foreach (Transform b in new[] { asg.btn_ok, asg.btn_close }) Buttons(asg.gameObject, b.gameObject, "ClickButton");
 				m.tfFInfoMgrUI.gameObject.SetActive(false);
 				var fi = m.tfFInfoMgrUI.gameObject.AddComponent<FInfoMgrUI>();
-				Buttons(fi.gameObject, "OnModifyXY");
+				Buttons(fi.gameObject, "OnModifyXY", "OnModifyGG", "OnModifyFName", "Close");
 				fi.tfDelcareUI.gameObject.SetActive(false);
 				var d = fi.tfDelcareUI.gameObject.AddComponent<FDelcareUI>();
 				d.yx_input = Player.Child(d.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
@@ -232,6 +287,7 @@ namespace GameHost
 				var h = Player.Child(g, "HomePageUI", typeof(HomePageUI)).GetComponent<HomePageUI>();
 				var c = Player.Child(g, "CreateFamilyUI", typeof(CreateFamilyUI)).GetComponent<CreateFamilyUI>();
 				h.t_CreateFamilyUI = c.transform;
+				h.bgClose = g.AddComponent<BgClose>();
 				h.t_listView.gameObject.AddComponent<UIGrid>();
 				foreach (Type t in new[] { typeof(HFamilyItem), typeof(UIDragCamera), typeof(UIButtonMessage) }) h.prefab.AddComponent(t);
 				h.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
@@ -395,6 +451,16 @@ namespace GameHost
 			Art(g);
 			g.SetActive(true);
 		});
+
+		/// <summary>Four family member rows under parent, each selected by a click on it and with its visit button.</summary>
+		static void MemberRows(Transform parent, GameObject window)
+		{
+			for (int k = 0; k < FMembermgrUI.ONEPAGESIZE; k++)
+			{
+				var row = Buttons(window, Player.Child(parent.gameObject, "member" + k, typeof(FMItemEvent)), "ClickItem").GetComponent<FMItemEvent>();
+				Buttons(row.gameObject, row.t_visit.gameObject, "Visit");
+			}
+		}
 
 		/// <summary>A list the scene laid out: its grid and table, and the prefab of its rows.</summary>
 		static void List(Transform list, GameObject prefab, Type row)

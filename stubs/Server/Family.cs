@@ -9,8 +9,9 @@ namespace Server
 {
 	public sealed partial class GameServer
 	{
-		/// <summary>Game money a family costs; family money each upgrade costs per level.</summary>
-		public const int ClanCost = 5000, ClanUpgrade = 100;
+		/// <summary>Game money a family costs; family money an upgrade from level lv costs, lv times these (the client's
+		/// table, FUpgradeMgr): the family's level, its storage and shop.</summary>
+		public const int ClanCost = 5000, ClanUpgrade = 5000, PartUpgrade = 3000;
 		const int Head = 100, Vice = 101, Member = 105, Applicant = 106;
 
 		void AddFamily()
@@ -151,7 +152,7 @@ namespace Server
 				case "11":
 				{
 					if (post > Vice) { r.Fail(); return; }
-					int lv = r.Cmd == "9" ? c.Level : r.Cmd == "10" ? c.StoreLevel + 1 : c.ShopLevel + 1, cost = ClanUpgrade * lv;
+					int lv = r.Cmd == "9" ? c.Level : r.Cmd == "10" ? c.StoreLevel : c.ShopLevel, cost = (r.Cmd == "9" ? ClanUpgrade : PartUpgrade) * lv;
 					if (c.Money < cost) { r.Fail(); return; }
 					c.Money -= cost;
 					if (r.Cmd == "9") c.Level++;
