@@ -212,14 +212,14 @@ namespace GameHost
 				m.t_FJuanXianUI = j.transform;
 				j.yx_input = Player.Child(j.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
 				j.yx_input.label = j.yx_input.GetComponent<TextMesh>();
-				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop, m.btn_fneweventpage, m.btn_fbroadcastpage, m.btn_look, m.btn_fmembermgr, m.btn_fstorage }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop, m.btn_fneweventpage, m.btn_fbroadcastpage, m.btn_look, m.btn_fmembermgr, m.btn_fstorage, m.btn_fsheshimgr }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
 				Buttons(m.gameObject, m.btn_lvmsg.gameObject, "LvMsgToFamily");
 				Buttons(m.gameObject, m.btn_more.gameObject, "GetMore");
 				// the board's rows
 				foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) m.prefab.AddComponent(t);
 				m.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
 				// the members' page and the member management: four member rows a page, each with its visit button
-				foreach (Transform p in new[] { m.t_FMemberLookUI, m.t_FMemberMgrUI, m.t_FStorageUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				foreach (Transform p in new[] { m.t_FMemberLookUI, m.t_FMemberMgrUI, m.t_FStorageUI, m.t_FDeviceMgrUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
 				var look = m.t_FMemberLookUI.gameObject.AddComponent<FMemberLookUI>();
 				MemberRows(look.t_itemParent, look.gameObject);
 				Buttons(look.gameObject, look.t_lastPage.gameObject, "ShowLastPage");
@@ -239,6 +239,15 @@ namespace GameHost
 				foreach (Type t in new[] { typeof(FStorageItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) st.prefab.AddComponent(t);
 				Buttons(st.prefab, st.prefab.GetComponent<FStorageItemEvent>().inOrOut.gameObject, "InputGetOut");
 				Buttons(st.gameObject, "ClickOk", "Close");
+				// the facilities: what each storage or shop level asks a member to have given, a field on each row
+				var dv = m.t_FDeviceMgrUI.gameObject.AddComponent<FDeviceMgrUI>();
+				dv.prefab.AddComponent<UIDragCamera>();
+				var dr = dv.prefab.AddComponent<FDItemEvent>();
+				dr.yx_input = Player.Child(dv.prefab, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				dr.yx_input.label = dr.yx_input.GetComponent<TextMesh>();
+				foreach (Transform b in new[] { dv.t_tabStorage, dv.t_tabShop }) Buttons(dv.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(dv.gameObject, dv.t_modifyOk.gameObject, "ClickOk");
+				Buttons(dv.gameObject, "Close");
 				foreach (Transform b in new[] { j.btn_ok, j.btn_cancel, j.btn_close }) Buttons(j.gameObject, b.gameObject, "Clickbuttons");
 				// the management menu, its info page and the declaration editor: hidden panels beside the home page, each opened by the button before it
 				Buttons(m.gameObject, m.btn_fmgr.gameObject, "Clickbuttons");

@@ -171,6 +171,17 @@ public class FamilyMgrJobTests
 		Assert.True(p.RunUntil(() => !run.Held(() => clan.Members.ContainsKey(asker.Id)), 60), p.State());
 		p.Click("t_FMemberMgrUI/Close");
 		Assert.True(FMainPageUI.i.isAct);
+		// the facilities: storage level 1 asks fifty given
+		p.Click("FMainPageUI.btn_fsheshimgr");
+		Assert.True(p.RunUntil(() => FDeviceMgrUI.i != null && FDeviceMgrUI.i.isAct, 30), p.State());
+		p.Click("FDeviceMgrUI.t_modifyOk");
+		var level1 = FDeviceMgrUI.i.t_listView.GetChild(0).GetComponent<FDItemEvent>();
+		Assert.True(level1.yx_input.gameObject.activeInHierarchy);
+		UICamera.Notify(level1.yx_input.gameObject, "OnSelect", true);
+		p.Command("type 50");
+		p.Click("FDeviceMgrUI.t_modifyOk");
+		Assert.True(p.RunUntil(() => run.Held(() => clan.StoreVals) == "50|0|0|0|0", 60), p.State());
+		p.Click("t_FDeviceMgrUI/Close");
 		FamilyUI.i.GC();
 		p.Frames(2);
 	}
