@@ -59,6 +59,7 @@ public class AuctionJobStreetTests
 		try
 		{
 			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI/OnClickOpenShopBtn");
 			Tap(p, "IWantOpenStoreUI.m_ltIWantOpenStoreItem[1]");
 			Tap(p, "AuctionStoreItemDetailUI.input_Name");
 			p.Command("type Bones");
@@ -90,6 +91,7 @@ public class AuctionJobStreetTests
 		{
 			// the rent of the second kind is 200: the alert, and nothing sent
 			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI/OnClickOpenShopBtn");
 			Tap(p, "IWantOpenStoreUI.m_ltIWantOpenStoreItem[1]");
 			Tap(p, "AuctionStoreItemDetailUI.input_Name");
 			p.Command("type Bones");
@@ -104,6 +106,42 @@ public class AuctionJobStreetTests
 			Assert.False(IWantOpenStoreUI.i.gameObject.activeSelf);
 			Assert.DoesNotContain(run.Held(() => run.Server.Received.Skip(sent).ToList()), c => c["m"] == "auction_street" && c["cmd"] == "3");
 			Assert.Equal(100, clan.Money);
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void TheHeadRenewsTheFamilyStoreForTheRentAndClosesIt()
+	{
+		var p = run.InHouse();
+		var clan = run.FamilyHead();
+		var store = run.Held(() =>
+		{
+			var s = new Server.Stall { Id = run.Server.State.NextLot++, Owner = run.Me.Id, Name = CommonUtils.Base64Encode("Bones"), Type = 1, Family = clan.Id, Rate = 2, Days = 7, Expire = System.DateTime.Now.AddDays(1) };
+			run.Server.State.Stores.Add(s);
+			return s;
+		});
+		ToStreet(run, 500);
+		try
+		{
+			// my stores: the first one's renew button, confirm: a week more for the rent of its kind
+			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI/OnClickMyShopBtn");
+			var row = IWantOpenStoreUI.i.m_ltIWantOpenStoreItem[0].gameObject;
+			Tap(p, row.transform.Find("OnClickReNewBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => TipDlg.i.m_content.text == LocalLang.RENEW_SUCC, 100), p.State());
+			Assert.True(store.Expire > System.DateTime.Now.AddDays(7.9));
+			Assert.Equal(400, clan.Money);
+			p.Click("TipDlg.m_btn");
+
+			// its close button, confirm: the store leaves the street
+			Tap(p, row.transform.Find("OnClickCloseStoreBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => !run.Held(() => run.Server.State.Stores.Contains(store)), 100), p.State());
 		}
 		finally
 		{
@@ -149,6 +187,12 @@ public class AuctionJobMailTests
 			Assert.True(p.RunUntil(() => mail.Opened && DataFactory.MyUserData.gameMoney == gm + 150, 100), p.State());
 			Assert.Equal(gm + 150, run.Me.Gm);
 			Assert.Equal(LocalLang.READED, row.m_lblReadState.text);
+			Assert.Contains("150", AuctionEmailUI.i.m_lblContent.text);
+
+			// the opened mail cleared away
+			AuctionJobStreetTests.Tap(p, "AuctionEmailUI/OnClickClearBtn");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => !run.Me.Mails.Contains(mail)), 100), p.State());
 		}
 		finally
 		{
@@ -241,6 +285,44 @@ public class AuctionJobLotTests
 			p.Click("TipDlg.m_okBtn");
 			Assert.True(p.RunUntil(() => !run.Server.State.Auctions.Contains(lot) && Slot(0).sprTopAdd.gameObject.activeSelf, 200), p.State());
 			Assert.Contains(run.Held(() => run.Me.Mails.ToList()), m => m.Type == 4 && m.Lot == lot);
+		}
+		finally
+		{
+			Leave(store);
+		}
+	}
+
+
+	[Fact]
+	public void ABidTopsALotAndTheFixedPriceBuysAnother()
+	{
+		var p = run.InHouse();
+		var store = Store(1, 2);
+		run.Held(() => run.Me.Gm = DataFactory.MyUserData.gameMoney = 500);
+		try
+		{
+			Visit(run);
+			var (bid, buy) = run.Held(() => (run.Server.State.Auctions.Find(l => l.Slot == 1 && l.Seller != run.Me.Id && l.Bidder == null), run.Server.State.Auctions.Find(l => l.Slot == 2 && l.Seller != run.Me.Id)));
+			// the first lot: a price above the current one, bid, confirm
+			AuctionJobStreetTests.Tap(p, Slot(1).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_inputAuctionPrice");
+			p.Command("type 30");
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => bid.Bidder == run.Me.Id, 100), p.State());
+			Assert.Equal((30, 470L, 470), (bid.Price, run.Me.Gm, DataFactory.MyUserData.gameMoney));
+			p.Frames(2);
+			p.Click("TipDlg.m_btn");
+
+			// the second lot: the fixed price instead of a bid, buy, confirm; the goods come by mail, the price goes to the seller
+			AuctionJobStreetTests.Tap(p, Slot(2).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_CheckAuction");
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => !run.Server.State.Auctions.Contains(buy) && !Slot(2).texTopIcon.gameObject.activeSelf, 100), p.State());
+			Assert.Equal((370L, 370), (run.Me.Gm, DataFactory.MyUserData.gameMoney));
+			Assert.Contains(run.Held(() => run.Me.Mails.ToList()), m => m.Type == 6 && m.Lot == buy);
+			Assert.Contains(run.Held(() => run.Server.State.Get(buy.Seller).Mails.ToList()), m => m.Type == 7 && m.Money == 100);
 		}
 		finally
 		{
