@@ -88,9 +88,8 @@ public class BattleJobGearTests
 		var bag = OpenSkills(p);
 
 		p.Click("BattleBag/slot5");
-		p.Frames(2);
+		Assert.True(p.RunUntil(() => p.Notice == string.Format(LocalLang.Battle.poor_bone_or_level, 1, 5), 100), p.State());
 		Assert.Null(p.Alert);
-		Assert.Equal(string.Format(LocalLang.Battle.poor_bone_or_level, 1, 5), p.Notice);
 		Assert.False(bag.curCatData.battleData.selectSkills[SkillField.RightBtm].isUnLock);
 		Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
 		Assert.Equal(4, run.Me.Rmb);

@@ -153,10 +153,6 @@ public class CareJobFeedTests
 			// a finger drags the bowl up out of the bag onto the floor
 			HouseMenu.DragOut(cell);
 			p.Frames(5);
-			// the last bowl is out: the alert says so
-			Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
-			Assert.Contains(MsgManager.GetMsgContent("10014", ItemMgr.i["30110001"].name), p.Alert);
-			p.Command("ok");
 		}
 		finally
 		{

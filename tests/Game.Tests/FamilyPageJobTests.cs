@@ -91,6 +91,19 @@ public class FamilyPageJobTests
 			d.Store = 200;
 			return d;
 		});
+		try
+		{
+			Store(p, dog);
+		}
+		finally
+		{
+			// one dog again, as the other tests expect
+			run.Held(() => run.Me.Dogs.Remove(dog));
+		}
+	}
+
+	void Store(Player p, Server.Dog dog)
+	{
 		FamilyPage.Open(run, p);
 		p.Click("FMainPageUI.btn_fstorage");
 		Assert.True(p.RunUntil(() => FStorageUI.i != null && FStorageUI.i.isAct, 60), p.State());

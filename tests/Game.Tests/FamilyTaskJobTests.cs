@@ -52,7 +52,7 @@ public class RewardJobTests
 		Assert.Contains("60", TipDlg.i.m_content.text);
 		p.Click("TipDlg.m_btn");
 		// the notice of the item it stops on (over the tutorial's)
-		Assert.True(p.RunUntil(() => p.Notice != null && p.Notice.Contains(ItemMgr.i[NActivityMgr.i.GetFinalItemId()].name), 600), p.State());
+		Assert.True(p.RunUntil(() => p.Notice != null && ItemMgr.i[NActivityMgr.i.GetFinalItemId()] != null && p.Notice.Contains(ItemMgr.i[NActivityMgr.i.GetFinalItemId()].name), 600), p.State());
 		string won = NActivityMgr.i.GetFinalItemId();
 		Assert.Equal(40, run.Me.Rmb);
 		Assert.Equal(40, DataFactory.MyUserData.rmbMoney);

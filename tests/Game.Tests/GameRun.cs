@@ -27,7 +27,7 @@ public sealed class GameRun : IDisposable
 	/// <summary>The game in the house, behind the permission check: a new guest adopts a dog first.</summary>
 	public Player InHouse()
 	{
-		if (P != null && P.InGame && !P.Quit && Global.i.loc == Locale.Room && Global.i.IsMyRoom)
+		if (P != null && P.InGame && !P.Quit && Global.i.loc == Locale.Room && Global.i.IsMyRoom && P.Alert == null)
 		{
 			return P;
 		}

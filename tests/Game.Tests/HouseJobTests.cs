@@ -107,6 +107,7 @@ public class HouseJobCareRobotTests
 		int sent = run.Server.Received.Count;
 
 		p.Click("CareRobotUI.btns[1]");
+		Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
 		Assert.Equal(MsgManager.GetMsgContent("10263"), p.Alert.Substring(p.Alert.IndexOf(": ") + 2).Replace("\n", ""));
 		p.Command("ok");
 		p.Frames(10);

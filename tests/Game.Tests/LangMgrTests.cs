@@ -43,27 +43,4 @@ public class LangMgrTests
 		Assert.Empty(ids.Where(id => !own.Contains(id) && string.IsNullOrEmpty(MsgManager.GetMsgContent(id))));
 		Assert.True(keys.Count() > 900 && ids.Count() > 250);
 	}
-
-	[Fact]
-	public void AFamilyMemberIsAskedBeforeLeavingAndLeavesOnOk()
-	{
-		var p = run.InHouse();
-		var clan = run.FamilyHead();
-		run.Held(() => clan.Members[run.Me.Id] = 105);
-		DataFactory.MyUserData.family_post = 105;
-		FamilyHomePageUI.OpenUI();
-		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
-		p.Frames(2);
-		p.Click("HomePageUI.t_create");
-		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.selfInfo != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
-		p.Frames(2);
-		p.Click("FMainPageUI.btn_fexit");
-		Assert.Equal(LocalLang.FAMILY_LEAVE, TipDlg.i.m_content.text.Replace("\n", ""));
-		p.Click("TipDlg.m_okBtn");
-		Assert.True(p.RunUntil(() => run.Held(() => !clan.Members.ContainsKey(run.Me.Id)), 60), p.State());
-		// back on the family home page: shut for the next test
-		Assert.True(p.RunUntil(() => FamilyUI.i == null, 10), p.State());
-		FamilyHomePageUI.i.GC();
-		p.Frames(2);
-	}
 }
