@@ -52,11 +52,51 @@ namespace GameHost
 				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
 				// the floors: the dogs' walking scope in a room is taken from their size
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
+				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
+				// but not under it (what is under the house is the house's to tap), with a collider for its taps; its info panel,
+				// its control panel with the water, shake and three shake-level buttons, its two fruits, the start-picking
+				// question, the tip and the leaf that falls when it is shaken
+				var tree = Player.Child(Global.i.gameObject, "RainbowTree", typeof(MeshRenderer), typeof(BoxCollider));
+				tree.SetActive(false);
+				tree.transform.position = h.yard.position + new Vector3(-400, 0, 1200);
+				tree.GetComponent<BoxCollider>().size = new Vector3(200, 400, 10);
+				// (the parts first: they start before the tree, which hides them)
+				GameObject Btn(Component ui, string name) { var b = Player.Child(ui.gameObject, name, typeof(UISprite)); Player.Child(b, "Background", typeof(UISlicedSprite)); return b; }
+				var info = Player.Child(tree, "TreeInfoUI", typeof(TreeInfoUI)).GetComponent<TreeInfoUI>();
+				info.m_progressCtrl = Player.Child(info.gameObject, "progress", typeof(ProgressCtrl)).GetComponent<ProgressCtrl>();
+				Buttons(info.gameObject, "OnClickShakeByBones", "OnClickDuihuanBtn", "OnClickTitle");
+				var ctrl = Player.Child(tree, "TreeCtrlUI", typeof(TreeCtrlUI)).GetComponent<TreeCtrlUI>();
+				ctrl.m_btnWater = Btn(ctrl, "water").transform;
+				ctrl.m_btnShakeTree = Btn(ctrl, "shake").transform;
+				ctrl.m_btnPrimaryShake = Btn(ctrl, "primary").GetComponent<UISprite>();
+				ctrl.m_btnMiddleShake = Btn(ctrl, "middle").GetComponent<UISprite>();
+				ctrl.m_btnAdvancedShake = Btn(ctrl, "advanced").GetComponent<UISprite>();
+				var fruit = Player.Child(tree, "FruitCtrl", typeof(FruitCtrl)).GetComponent<FruitCtrl>();
+				fruit.m_fruit = Btn(fruit, "fruit").transform;
+				fruit.m_goldFruit = Btn(fruit, "goldFruit").transform;
+				var pick = Player.Child(tree, "DlgUI", typeof(DlgUI)).GetComponent<DlgUI>();
+				Buttons(pick.gameObject, "OnClickOK", "OnClickCancel");
+				var tip = Player.Child(tree, "TreeTip", typeof(LotteryTipUI)).GetComponent<LotteryTipUI>();
+				Buttons(tip.gameObject, "OnClickClose");
+				var tm = tree.AddComponent<TreeMgr>();
+				(tm.m_treeInfoUI, tm.m_treeCtrlUI, tm.m_fruitCtrl, tm.m_startPickTip, tm.m_tipUI) = (info, ctrl, fruit, pick, tip);
+				tm.m_shakingGet = Player.Child(tree, "leaf", typeof(MeshRenderer));
+				Art(tree);
+				tree.SetActive(true);
 			});
 			Level("Empty");
 			Level("RobotUI", g => g.AddComponent<CareRobotMgr>().m_robotUI = g.AddComponent<CareRobotUI>());
 			// the other levels the game loads: its windows and places
-			Level("Shop", typeof(ShopUi));
+			Level("Shop", g =>
+			{
+				// the old shop: its six kinds' tabs, and each kind's sub tabs (as many as the shop's data has), each with its lit twin
+				var s = g.AddComponent<ShopUi>();
+				GUITexture[] Tabs(string name, int n) => Array.ConvertAll(new int[n], k => Player.Child(g, name, typeof(GUITexture)).GetComponent<GUITexture>());
+				(s.types, s.typeOns) = (Tabs("type", 6), Tabs("typeOn", 6));
+				(s.feedSubs, s.feedSubOns, s.dressSubs, s.dressSubOns) = (Tabs("sub", 9), Tabs("subOn", 9), Tabs("sub", 8), Tabs("subOn", 8));
+				(s.paintSubs, s.paintSubOns, s.yardSubs, s.yardSubOns) = (Tabs("sub", 14), Tabs("subOn", 14), Tabs("sub", 3), Tabs("subOn", 3));
+				(s.houseSubs, s.houseSubOns, s.boneSubs, s.boneSubOns) = (Tabs("sub", 9), Tabs("subOn", 9), Tabs("sub", 2), Tabs("subOn", 2));
+			});
 			Level("CatShopUI", g =>
 			{
 				// the tabs, the type list, the twenty goods cells and the detail panel with its buttons
@@ -98,7 +138,12 @@ namespace GameHost
 				// neighbour's card and the find bar
 				var park = g.AddComponent<Park>();
 				Player.Camera(park.cam.gameObject);
-				park.currUnit = Player.Child(g, "unit", typeof(CatParkUnit)).GetComponent<CatParkUnit>();
+				var unit = Player.Child(g, "unit");
+				// beauty street: the entry its nine places copy (a picture at the item layer), there when the unit wakes
+				var entry = Player.Child(unit, "Player0", typeof(CatUnitRoom));
+				entry.layer = Constants.LAYER_ITEM;
+				park.currUnit = unit.AddComponent<CatParkUnit>();
+				park.currUnit.bPlayer = entry.GetComponent<CatUnitRoom>();
 				park.currUnit.rooms = new CatUnitRoom[CatParkUnit.ROOM_CNT];
 				for (int k = 0; k < CatParkUnit.ROOM_CNT; k++)
 				{
@@ -133,8 +178,38 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			Level("CatchFresbee", typeof(FresbeeMgr));
-			Level("BigStomachDog", typeof(BigStomachDog));
+			// the two mini-games' windows: the rules with start, cancel and get-bones, and the game's bar with the bone button,
+			// the bone that falls on the stake, and the screen that takes the presses
+			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
+			{
+				var ready = Player.Child(g, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
+				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
+				var ing = Player.Child(g, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
+				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
+				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");
+				Buttons(ing.gameObject, ing.btnInputBone, "InputBone");
+				var screen = Player.Child(ing.gameObject, "screen");
+				foreach (var (fn, on) in new[] { ("onClickBegin", UIButtonMessage.Trigger.OnPress), ("OnReleaseBegin", UIButtonMessage.Trigger.OnRelease) })
+				{
+					var m = screen.AddComponent<UIButtonMessage>();
+					(m.target, m.functionName, m.trigger) = (ing.gameObject, fn, on);
+				}
+				ing.boneFlowDown = Player.Child(ing.gameObject, "bone", typeof(BoneFlowDown)).GetComponent<BoneFlowDown>();
+				(ing.boneFlowDown.receiver, ing.boneFlowDown.functionName, ing.boneFlowDown.destination, ing.boneFlowDown.a) = (ing.gameObject, "BoneInputed", new Vector3(0, -100, 0), 2000);
+				return (ready, ing);
+			}
+			Level("CatchFresbee", g =>
+			{
+				var f = g.AddComponent<FresbeeMgr>();
+				Player.Camera(f.m_camera.gameObject);
+				(f.m_gameDiscUI, f.m_gameCtrlUI) = SmallGame(g);
+			});
+			Level("BigStomachDog", g =>
+			{
+				var b = g.AddComponent<BigStomachDog>();
+				Player.Camera(b.m_camera.gameObject);
+				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
+			});
 			Level("PaintUi", typeof(PaintUi));
 			Level("NPaintUI", typeof(NPaintUI));
 			Level("SelfInfo", g =>
@@ -171,6 +246,10 @@ namespace GameHost
 				var input = Player.Child(g, "InputName", typeof(YxInput));
 				c.InputNameText.transform.parent = c.InputNameBackground.transform.parent = input.transform;
 				input.GetComponent<YxInput>().label = c.InputNameText;
+				// the window's buttons, each calling its handler
+				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
+					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
+				Buttons(g, "OnClickClose");
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", typeof(ActivityUI));
@@ -192,7 +271,13 @@ namespace GameHost
 			});
 			Level("ChildrenActivity", typeof(ChildrenActivityUI));
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
-			Level("LvMsg", typeof(LeaveMsgUI));
+			Level("LvMsg", g =>
+			{
+				var l = g.AddComponent<LeaveMsgUI>();
+				l.yx_input = Player.Child(g, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				l.yx_input.label = l.yx_input.GetComponent<TextMesh>();
+				Buttons(g, "SendMsg", "Close");
+			});
 			Level("storage", g =>
 			{
 				// the claim tab's code field and its OK button
@@ -211,17 +296,75 @@ namespace GameHost
 				m.t_FJuanXianUI = j.transform;
 				j.yx_input = Player.Child(j.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
 				j.yx_input.label = j.yx_input.GetComponent<TextMesh>();
-				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop, m.btn_fneweventpage, m.btn_fbroadcastpage, m.btn_look, m.btn_fmembermgr, m.btn_fstorage, m.btn_fsheshimgr }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				Buttons(m.gameObject, m.btn_lvmsg.gameObject, "LvMsgToFamily");
+				Buttons(m.gameObject, m.btn_more.gameObject, "GetMore");
+				// the board's rows
+				foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) m.prefab.AddComponent(t);
+				m.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
+				// the members' page and the member management: four member rows a page, each with its visit button
+				foreach (Transform p in new[] { m.t_FMemberLookUI, m.t_FMemberMgrUI, m.t_FStorageUI, m.t_FDeviceMgrUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				var look = m.t_FMemberLookUI.gameObject.AddComponent<FMemberLookUI>();
+				MemberRows(look.t_itemParent, look.gameObject);
+				Buttons(look.gameObject, look.t_lastPage.gameObject, "ShowLastPage");
+				Buttons(look.gameObject, look.t_nextPage.gameObject, "ShowNextPage");
+				Buttons(look.gameObject, "Close");
+				var mm = m.t_FMemberMgrUI.gameObject.AddComponent<FMembermgrUI>();
+				MemberRows(mm.t_proitems, mm.gameObject);
+				MemberRows(mm.t_otheritems, mm.gameObject);
+				foreach (Transform b in new[] { mm.btn_proTab, mm.btn_applyTab, mm.btn_dropTab, mm.btn_inviteTab }) Buttons(mm.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(mm.gameObject, mm.btn_yellow.gameObject, "YellowBtn");
+				Buttons(mm.gameObject, mm.btn_green.gameObject, "GreenBtn");
+				Buttons(mm.gameObject, mm.btn_lastPage.gameObject, "ShowLastPage");
+				Buttons(mm.gameObject, mm.btn_nextPage.gameObject, "ShowNextPage");
+				Buttons(mm.gameObject, "Close");
+				// the family storage: my dogs and the stored ones, each row with its put-in / take-out button
+				var st = m.t_FStorageUI.gameObject.AddComponent<FStorageUI>();
+				foreach (Type t in new[] { typeof(FStorageItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) st.prefab.AddComponent(t);
+				Buttons(st.prefab, st.prefab.GetComponent<FStorageItemEvent>().inOrOut.gameObject, "InputGetOut");
+				Buttons(st.gameObject, "ClickOk", "Close");
+				// the facilities: what each storage or shop level asks a member to have given, a field on each row
+				var dv = m.t_FDeviceMgrUI.gameObject.AddComponent<FDeviceMgrUI>();
+				dv.prefab.AddComponent<UIDragCamera>();
+				var dr = dv.prefab.AddComponent<FDItemEvent>();
+				dr.yx_input = Player.Child(dv.prefab, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				dr.yx_input.label = dr.yx_input.GetComponent<TextMesh>();
+				foreach (Transform b in new[] { dv.t_tabStorage, dv.t_tabShop }) Buttons(dv.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(dv.gameObject, dv.t_modifyOk.gameObject, "ClickOk");
+				Buttons(dv.gameObject, "Close");
 				foreach (Transform b in new[] { j.btn_ok, j.btn_cancel, j.btn_close }) Buttons(j.gameObject, b.gameObject, "Clickbuttons");
 				// the management menu, its info page and the declaration editor: hidden panels beside the home page, each opened by the button before it
 				Buttons(m.gameObject, m.btn_fmgr.gameObject, "Clickbuttons");
 				m.t_FamilyMgrUI.parent = m.tfFInfoMgrUI.parent = g.transform;
 				m.t_FamilyMgrUI.gameObject.SetActive(false);
 				var mg = m.t_FamilyMgrUI.gameObject.AddComponent<FamilyMgrUI>();
-				Buttons(mg.gameObject, mg.btn_xuanyan.gameObject, "ClickButtons");
+				foreach (Transform b in new[] { mg.btn_xuanyan, mg.btn_upgrade, mg.btn_promgr, mg.btn_zhuanrang, mg.btn_dismiss }) Buttons(mg.gameObject, b.gameObject, "ClickButtons");
+				Buttons(mg.gameObject, "Close");
+				// the management's pages: upgrades, post rights, handing over
+				foreach (Transform p in new[] { mg.t_UpGradeUI, mg.t_PostMgrUI, mg.t_AssignUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				var up = mg.t_UpGradeUI.gameObject.AddComponent<FUpgradeUI>();
+				foreach (Transform b in new[] { up.t_familyTab, up.t_storageTab, up.t_shopTab }) Buttons(up.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(up.gameObject, up.t_ok.gameObject, "UpGrage");
+				Buttons(up.gameObject, "Close");
+				var pm = mg.t_PostMgrUI.gameObject.AddComponent<FPostMgrUI>();
+				// the six posts (100 to 105) on the left, each with its rename button and field; the rights' rows on the right, each a check box
+				for (int k = 0; k < 6; k++)
+				{
+					var row = Buttons(pm.gameObject, Player.Child(pm.t_leftListView.gameObject, "post" + k, typeof(FPLItemEvent)), "ClickLeftItem").GetComponent<FPLItemEvent>();
+					Buttons(row.gameObject, row.btn_right.gameObject, "ClickRight");
+					row.yx_input = Player.Child(row.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+					row.yx_input.label = row.yx_input.GetComponent<TextMesh>();
+				}
+				foreach (Type t in new[] { typeof(FPRItemEvent), typeof(UIDragCamera) }) pm.rightPrefab.AddComponent(t);
+				pm.rightPrefab.GetComponent<FPRItemEvent>().checkBox.eventReceiver = pm.rightPrefab;
+				Buttons(pm.gameObject, "Close");
+				var asg = mg.t_AssignUI.gameObject.AddComponent<FamilyAssignUI>();
+				asg.yx_input = Player.Child(asg.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				asg.yx_input.label = asg.yx_input.GetComponent<TextMesh>();
+				foreach (Transform b in new[] { asg.btn_ok, asg.btn_close }) Buttons(asg.gameObject, b.gameObject, "ClickButton");
 				m.tfFInfoMgrUI.gameObject.SetActive(false);
 				var fi = m.tfFInfoMgrUI.gameObject.AddComponent<FInfoMgrUI>();
-				Buttons(fi.gameObject, "OnModifyXY");
+				Buttons(fi.gameObject, "OnModifyXY", "OnModifyGG", "OnModifyFName", "Close");
 				fi.tfDelcareUI.gameObject.SetActive(false);
 				var d = fi.tfDelcareUI.gameObject.AddComponent<FDelcareUI>();
 				d.yx_input = Player.Child(d.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
@@ -237,6 +380,7 @@ namespace GameHost
 				var h = Player.Child(g, "HomePageUI", typeof(HomePageUI)).GetComponent<HomePageUI>();
 				var c = Player.Child(g, "CreateFamilyUI", typeof(CreateFamilyUI)).GetComponent<CreateFamilyUI>();
 				h.t_CreateFamilyUI = c.transform;
+				h.bgClose = g.AddComponent<BgClose>();
 				h.t_listView.gameObject.AddComponent<UIGrid>();
 				foreach (Type t in new[] { typeof(HFamilyItem), typeof(UIDragCamera), typeof(UIButtonMessage) }) h.prefab.AddComponent(t);
 				h.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
@@ -263,16 +407,11 @@ namespace GameHost
 				m.m_bagUI = Player.Child(g, "bag", typeof(MarketBagUI)).GetComponent<MarketBagUI>();
 				m.m_bagUI.m_addUI = Player.Child(g, "add", typeof(MarketAddUI)).GetComponent<MarketAddUI>();
 				var add = m.m_bagUI.m_addUI;
-				add.m_input = Player.Child(add.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
-				add.m_inputDes = Player.Child(add.gameObject, "des", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				add.m_input = Input(add.gameObject, "input");
+				add.m_inputDes = Input(add.gameObject, "des");
 				List(m.m_bagUI.m_listViewChild, m.m_bagUI.m_marketItemPrefab, typeof(MarketItemAttr));
 				Row(m.m_bagUI.m_dogCardPrefab, typeof(DogCardAttr));
-				for (int k = 0; k < m.m_bagUI.m_tabs.Length; k++)
-				{
-					m.m_bagUI.m_tabs[k] = Player.Child(m.m_bagUI.gameObject, "tab" + k, typeof(TabItemAttr), typeof(UIButtonMessage)).GetComponent<TabItemAttr>();
-					m.m_bagUI.m_tabs[k].GetComponent<UIButtonMessage>().target = m.m_bagUI.gameObject;
-					m.m_bagUI.m_tabs[k].GetComponent<UIButtonMessage>().functionName = "OnBtnClick";
-				}
+				Tabs(m.m_bagUI.gameObject, m.m_bagUI.m_tabs);
 				NguiButtons(g);
 			});
 			Level("AuctionStreet", g =>
@@ -291,6 +430,7 @@ namespace GameHost
 				Buttons(g, s.m_objOpenStoreBtn, "OnClickAddNewShopBtn");
 				Buttons(g, "OnClickAuctionEmailBtn");
 				s.houmeInfoUI = Player.Child(g, "AuctionHomeInfoUI", typeof(AuctionHomeInfoUI)).GetComponent<AuctionHomeInfoUI>();
+				Buttons(s.houmeInfoUI.gameObject, Player.Child(s.houmeInfoUI.homeInfoPanel, "Visit"), "Visit");
 				var grid = Player.Child(Player.Child(g, "IWantOpenStoreUI"), "grid", typeof(UIGrid));
 				for (int k = 0; k < 3; k++)
 				{
@@ -312,9 +452,45 @@ namespace GameHost
 				d.input_RateMoney.label = d.storeRateNum;
 				Buttons(d.gameObject, "OnClickBuyBtn", "OnClickCancelBtn");
 			});
-			Level("AuctionHouse", typeof(AuctionHouseScene));
-			Level("AuctionHouseUI", typeof(AuctionHouseUI));
-			Level("AuctionMarketUI", typeof(AuctionMarketUI));
+			Level("AuctionHouse", g =>
+			{
+				// the store's camera, the shelf's slot prefab (its add button; the goods put on it call OnClickItem themselves)
+				// and the card of the lot in the middle
+				var a = g.AddComponent<AuctionHouseScene>();
+				Player.Camera(a.cam.gameObject);
+				a.draggableCamera.gameObject.AddComponent<Camera>();
+				a.showInfo = Player.Child(g, "showInfo", typeof(AuctionHouseShowInfo)).GetComponent<AuctionHouseShowInfo>();
+				Buttons(a.goItemPrefab, a.goItemPrefab.AddComponent<ShowItemInHouse>().sprTopAdd.gameObject, "OnClickAddItem");
+			});
+			Level("AuctionHouseUI", g =>
+			{
+				// the store's buttons, the lot's preview with its price input and buttons, the store's settings
+				var u = g.AddComponent<AuctionHouseUI>();
+				Buttons(g, u.m_objSettingBtn, "OnClickSettingUI");
+				Buttons(g, "OnClickExitHouse", "OnClickRefreshBtn");
+				var pv = u.m_tranPreviewUI.gameObject.AddComponent<AuctionHousePreviewUI>();
+				pv.m_inputAuctionPrice = Input(pv.gameObject, "price");
+				Buttons(pv.gameObject, "OnClickLeftBtn", "OnClickRightBtn", "OnClickVisitBtn", "OnClickCloseBtn");
+				var st = Player.Child(g, "AuctionHouseSettingUI", typeof(AuctionHouseSettingUI)).GetComponent<AuctionHouseSettingUI>();
+				(st.input_Name = Input(st.gameObject, "name")).label = st.inputStoreName;
+				(st.input_Des = Input(st.gameObject, "des")).label = st.inputDeclare;
+				(st.input_RateMoney = Input(st.gameObject, "rate")).label = st.storeRateNum;
+				Buttons(st.gameObject, "OnClickModifyBtn", "OnClickCancelBtn");
+			});
+			Level("AuctionMarketUI", g =>
+			{
+				// the bag's tabs and list (goods rows and dog cards) and the put-up form with its prices
+				var m = g.AddComponent<AuctionMarketUI>();
+				var bag = m.m_bagUI = Player.Child(g, "bag", typeof(AuctionMarketBgUI)).GetComponent<AuctionMarketBgUI>();
+				var add = bag.m_addUI = Player.Child(g, "add", typeof(AuctionMarketAddUI)).GetComponent<AuctionMarketAddUI>();
+				add.m_inputBasePrice = Input(add.gameObject, "base");
+				add.m_inputFixedPrice = Input(add.gameObject, "fixed");
+				add.m_inputDes = Input(add.gameObject, "des");
+				List(bag.m_listViewChild, bag.m_marketItemPrefab, typeof(AuctionMarketItemAttr));
+				Row(bag.m_dogCardPrefab, typeof(AuctionDogCardAttr));
+				Tabs(bag.gameObject, bag.m_tabs);
+				NguiButtons(g);
+			});
 			Level("AuctionMarketDetailUI", typeof(AuctionMarketDetailUI));
 			Level("AuctionEmailUI", g =>
 			{
@@ -413,6 +589,17 @@ namespace GameHost
 				var line = up.gameO_item.AddComponent<ItemArrLine>();
 				foreach (var gift in new[] { line.left, line.right }) Buttons(gift.AddComponent<ItemArr>().gameObject, gift, "click");
 				Buttons(g, "fun_btnSend", "fun_btnFinishClose");
+				// the gift received (its buttons are set by its code) and the thank-you card with its message field
+				var rec = ui.panel_recGift.AddComponent<RecDlg>();
+				rec.gameO_global = g;
+				Buttons(rec.gameObject, rec.gameO_btnAdd, "addFriend");
+				Buttons(g, Player.Child(rec.gameObject, "close"), "fun_btnRecClose");
+				var ack = ui.panel_acknowledage.AddComponent<Acknowledge>();
+				ack.gameO_global = g;
+				ack.script_input = Player.Child(ack.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				Buttons(ack.gameObject, ack.gameO_btnAdd, "addFriend");
+				Buttons(ack.gameObject, ack.gameO_btnBlackList, "fun_clickBlackList");
+				Buttons(ack.gameObject, "close");
 			});
 			Level(BaseUI.ICON_DATA_VIEW_UI, typeof(IconDataViewUI));
 			Level(BaseUI.ICON_VIEW_TIER, typeof(IconViewMng));
@@ -473,6 +660,16 @@ namespace GameHost
 			g.SetActive(true);
 		});
 
+		/// <summary>Four family member rows under parent, each selected by a click on it and with its visit button.</summary>
+		static void MemberRows(Transform parent, GameObject window)
+		{
+			for (int k = 0; k < FMembermgrUI.ONEPAGESIZE; k++)
+			{
+				var row = Buttons(window, Player.Child(parent.gameObject, "member" + k, typeof(FMItemEvent)), "ClickItem").GetComponent<FMItemEvent>();
+				Buttons(row.gameObject, row.t_visit.gameObject, "Visit");
+			}
+		}
+
 		/// <summary>A list the scene laid out: its grid and table, and the prefab of its rows.</summary>
 		static void List(Transform list, GameObject prefab, Type row)
 		{
@@ -480,6 +677,20 @@ namespace GameHost
 			list.gameObject.AddComponent<UITable>();
 			Row(prefab, row);
 		}
+		/// <summary>A text input under the window, its label a text beside it.</summary>
+		static YxInput Input(GameObject window, string name) => Player.Child(window, name, typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+
+		/// <summary>A bag window's tabs, each sending OnBtnClick to the window.</summary>
+		static void Tabs(GameObject window, TabItemAttr[] tabs)
+		{
+			for (int k = 0; k < tabs.Length; k++)
+			{
+				tabs[k] = Player.Child(window, "tab" + k, typeof(TabItemAttr), typeof(UIButtonMessage)).GetComponent<TabItemAttr>();
+				tabs[k].GetComponent<UIButtonMessage>().target = window;
+				tabs[k].GetComponent<UIButtonMessage>().functionName = "OnBtnClick";
+			}
+		}
+
 		/// <summary>A row prefab: its script, and its buttons, the row itself one of them.</summary>
 		static void Row(GameObject prefab, Type row)
 		{
