@@ -124,7 +124,6 @@ namespace Server
 					if (d == null) d = NewDog(u, t, r.I("s") == 2 ? 2 : 1, r.T("name"));
 					else { d.Type = t; d.Sex = r.I("s") == 2 ? 2 : 1; d.Name = r.T("name"); }
 					r["dd"] = d.Data();
-					Achieve(r, 13, u.Dogs.Count, true);
 					break;
 				}
 				case "3":

@@ -47,7 +47,6 @@ namespace Server
 				int t = r.Data.ItemVal(id, "val1");
 				var d = NewDog(u, t >= 1 && t <= 14 ? t : 1, rnd.Next(1, 3), "");
 				r["dd"] = d.Data();
-				Achieve(r, 13, u.Dogs.Count, true);
 			}
 			else if ((nid & 0x7FFFF000) == 0x601FF000)
 				u.Gm += r.Data.ItemVal(id, "val3") > 0 ? r.Data.ItemVal(id, "val3") : price * 10; // bones into game money

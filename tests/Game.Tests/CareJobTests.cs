@@ -25,6 +25,7 @@ public class CareJobPoopTests
 		string id = s.GetDustData<ShitData>().UUID;
 		Assert.True(run.Me.Poops.Exists(x => x.Id == id));
 		long gm = run.Me.Gm;
+		int cleaned = DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("2");
 		// dragged from where it lies onto the bin
 		Rect bin = p.Find("RMenuUi.dustCCC").GetComponent<GUITexture>().GetScreenRect();
 		var from = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(s.transform.position) };
@@ -37,6 +38,9 @@ public class CareJobPoopTests
 		Assert.True(p.RunUntil(() => !run.Me.Poops.Exists(x => x.Id == id), 300), p.State());
 		Assert.Equal(gm + 5, run.Me.Gm);
 		Assert.True(p.RunUntil(() => s == null, 10), p.State());
+		// the cleaning achievement one further, on the server and the client
+		Assert.True(p.RunUntil(() => DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("2") == cleaned + 1, 60), p.State());
+		Assert.Equal(cleaned + 1, run.Me.Achieves[2]);
 	}
 }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameHost;
 using Xunit;
 
@@ -51,8 +52,9 @@ public sealed class GameRun : IDisposable
 		if (adopted && P.RunUntil(() => P.Find("TaskComUI.btnOK")?.activeInHierarchy == true, 900))
 		{
 			P.Click("TaskComUI.btnOK");
-			// its reward paid on the server and on the client
-			Assert.True(P.RunUntil(() => Held(() => Me.TasksDone.Contains(TaskManager.TASK_ID_WELCOM) && Me.Gm == DataFactory.MyUserData.gameMoney), 300), P.State());
+			// its reward paid on the server and on the client, and its stars flown (they cover what is under them)
+			Assert.True(P.RunUntil(() => Held(() => Me.TasksDone.Contains(TaskManager.TASK_ID_WELCOM) && Me.Gm == DataFactory.MyUserData.gameMoney)
+				&& !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star")), 300), P.State());
 		}
 		return P;
 	}

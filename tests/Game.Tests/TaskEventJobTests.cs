@@ -77,6 +77,9 @@ public class TaskEventJobAchieveTests
 		p.Frames(20);
 		p.Click("UserUi.user");
 		Assert.True(p.RunUntil(() => run.Me.Achieves.GetValueOrDefault(13) == 1 && run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)) == bag + 1, 60), p.State());
+		// each such award of the server's in the client's bag too (the adoption's none of them)
+		var awards = run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Select(i => i.Key).ToList());
+		Assert.True(p.RunUntil(() => awards.All(k => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == k))), 60), p.State());
 		Assert.True(p.RunUntil(() => p.Notice == "初级 " + LocalLang.AchieveConst.PROCESS_COMPLETE, 300), p.State() + p.Notice);
 		Assert.Equal(1, DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("13"));
 		// the achievements tab: the first stage done, the next one at 1 of 3
