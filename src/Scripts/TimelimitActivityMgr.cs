@@ -168,6 +168,13 @@ public class TimelimitActivityMgr
     /// <param name="json"></param>
     public void ParseRewardMsg(JSONObject json)
     {
+        // 骨头
+        TimelimitActivityData award = GetActivityData(json.GetSend<int>("reward_id"));
+        if (award != null)
+        {
+            DataFactory.MyUserData.AddRMBMoney(award.boneNum);
+        }
+
         // 道具
         if (json.RecdHasKey("bd"))
         {

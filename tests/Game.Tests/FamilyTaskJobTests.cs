@@ -17,10 +17,17 @@ public class RewardJobTests
 	[Fact]
 	public void DailyRewardBoxGivesTheDrawnRewardOnce()
 	{
-		var p = run.InHouse();
-		run.Me.RwdTimes = DataFactory.MyUserData.rwdTimes = 1;
-		RwdUI.OpenUI();
-		Assert.True(p.RunUntil(() => RwdUI.IsOpen, 60), p.State());
+		run.InHouse();
+		// past the tutorial, a start with a draw left shows the daily reward by itself
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !run.Me.TasksDone.Contains(t)).ToList();
+		run.Me.TasksDone.UnionWith(tutorial);
+		run.Me.RwdTimes = 1;
+		var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => p.InGame && RwdUI.IsOpen, 3000), p.State());
+		Assert.False(TaskManager.IsOnGuide);
 		long gm = run.Me.Gm;
 		int items = run.Held(() => run.Me.Bag.Sum(i => i.Num));
 		p.Click("RwdUI.guiItemBoxArr[4]");
@@ -36,6 +43,7 @@ public class RewardJobTests
 		Assert.False(p.Find("RwdUI.guiItemBoxArr[5]").activeInHierarchy);
 		p.Click("RwdUI.guiClose");
 		Assert.False(RwdUI.IsOpen);
+		run.Me.TasksDone.ExceptWith(tutorial);
 	}
 
 	[Fact]
@@ -52,7 +60,7 @@ public class RewardJobTests
 		Assert.Contains("60", TipDlg.i.m_content.text);
 		p.Click("TipDlg.m_btn");
 		// the notice of the item it stops on (over the tutorial's)
-		Assert.True(p.RunUntil(() => p.Notice != null && p.Notice.Contains(ItemMgr.i[NActivityMgr.i.GetFinalItemId()].name), 600), p.State());
+		Assert.True(p.RunUntil(() => p.Notice != null && ItemMgr.i[NActivityMgr.i.GetFinalItemId()] is StdItem w && p.Notice.Contains(w.name), 600), p.State());
 		string won = NActivityMgr.i.GetFinalItemId();
 		Assert.Equal(40, run.Me.Rmb);
 		Assert.Equal(40, DataFactory.MyUserData.rmbMoney);

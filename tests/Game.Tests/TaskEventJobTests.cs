@@ -42,6 +42,7 @@ public class TaskEventJobLimitedOfferTests
 		Assert.Contains("t1", run.Me.Claimed);
 		Assert.Equal(bag + 1, run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)));
 		Assert.Equal(rmb + 10, run.Me.Rmb);
+		Assert.Equal(run.Me.Rmb, DataFactory.MyUserData.rmbMoney);
 		p.Click("TipDlg.m_btn");
 		// opened again: the claimed offer stays shut
 		TimelimitActivityUI.i.CloseUI();
