@@ -44,6 +44,8 @@ public class RewardJobTests
 		p.Click("RwdUI.guiClose");
 		Assert.False(RwdUI.IsOpen);
 		run.Me.TasksDone.ExceptWith(tutorial);
+		// the next test on a new start
+		run.Start();
 	}
 
 	[Fact]

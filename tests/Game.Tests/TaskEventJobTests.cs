@@ -71,25 +71,26 @@ public class TaskEventJobAchieveTests
 	public void OwningADogEarnsTheFirstPetAchievementWithItsAward()
 	{
 		var p = run.InHouse();
+		int dogs = run.Me.Dogs.Count;
 		run.Me.Achieves.Remove(13);
 		DataFactory.GetData<AchieveData>(DataFactory.MyUserId).SetTargetVal("13", 0);
-		int bag = run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num));
-		// the profile counts the dogs: one dog reaches the first stage of "own pets"
+		var had = run.Held(() => run.Me.Bag.Select(i => i.Key).ToList());
+		// the profile counts the dogs: one or two reach the first stage of "own pets"
 		p.Frames(20);
 		p.Click("UserUi.user");
-		Assert.True(p.RunUntil(() => run.Me.Achieves.GetValueOrDefault(13) == 1 && run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)) == bag + 1, 60), p.State());
-		// each such award of the server's in the client's bag too (the adoption's none of them)
-		var awards = run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Select(i => i.Key).ToList());
-		Assert.True(p.RunUntil(() => awards.All(k => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == k))), 60), p.State());
+		Assert.True(p.RunUntil(() => run.Me.Achieves.GetValueOrDefault(13) == dogs && run.Held(() => run.Me.Bag.Exists(i => i.Id == "30110001" && !had.Contains(i.Key))), 60), p.State());
+		// its award in the client's bag too
+		string award = run.Held(() => run.Me.Bag.First(i => i.Id == "30110001" && !had.Contains(i.Key)).Key);
+		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == award)), 60), p.State());
 		Assert.True(p.RunUntil(() => p.Notice == "初级 " + LocalLang.AchieveConst.PROCESS_COMPLETE, 300), p.State() + p.Notice);
-		Assert.Equal(1, DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("13"));
-		// the achievements tab: the first stage done, the next one at 1 of 3
+		Assert.Equal(dogs, DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("13"));
+		// the achievements tab: the first stage done, the next one at the dogs of 3
 		p.Frames(2);
 		p.Click("SelfInfo.uiSpriteAchieve");
 		var rows = SelfInfo.i.trans_grid.GetComponentsInChildren<AchieveArrItem>().Where(r => r.txt_desc.text.Contains(AchieveManager.GetAchieveProp("13").content.Split('{')[0])).ToArray();
 		Assert.Equal(3, rows.Length);
 		Assert.Equal(LocalLang.AchieveConst.PROCESS_COMPLETE, rows[0].txt_progress.text);
-		Assert.Equal(LocalLang.AchieveConst.PROCESS_PREFIX + "1/3", rows[1].txt_progress.text);
+		Assert.Equal(LocalLang.AchieveConst.PROCESS_PREFIX + dogs + "/3", rows[1].txt_progress.text);
 		// opened again: nothing new to send
 		int sent = run.Server.Received.Count(c => c.GetValueOrDefault("m") == "a");
 		SelfInfo.i.OnClickClose();
