@@ -252,7 +252,33 @@ namespace GameHost
 				Buttons(g, "OnClickClose");
 			});
 			Level("Achieve", typeof(Achieve));
-			Level("Activity", typeof(ActivityUI));
+			Level("Activity", g =>
+			{
+				// the sign-in and recharge pages: each its list of award rows (a prefab: its awards and its receive button) and
+				// its title; the tabs and buttons
+				var a = g.AddComponent<ActivityUI>();
+				a.m_item_parent = new Transform[2];
+				a.m_top_notice = new GameObject[2];
+				a.m_activityItemPrefab = new GameObject[2];
+				var prefabs = Player.Child(g, "prefabs");
+				prefabs.SetActive(false);
+				for (int k = 0; k < 2; k++)
+				{
+					a.m_item_parent[k] = Player.Child(g, "items" + k).transform;
+					a.m_top_notice[k] = Player.Child(g, "notice" + k);
+					var row = a.m_activityItemPrefab[k] = Player.Child(prefabs, "row" + k);
+					var receive = Buttons(g, Player.Child(row, "Btn_receive", typeof(BoxCollider)), "OnReceiveAward");
+					Player.Child(receive, "lbl_receive", typeof(TextMesh), typeof(MeshRenderer)).renderer.materials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
+					Player.Child(receive, "Background", typeof(UISprite));
+					var award = Player.Child(row, "award");
+					Player.Child(award, "lbl_num", typeof(TextMesh));
+					Player.Child(award, "icon", typeof(UITexture));
+					if (k == 0) { var r = row.AddComponent<ActivityItemUI>(); r.m_btn_receive = receive; r.m_awardPrefab = award; r.m_awardParent = row.transform; }
+					else { var r = row.AddComponent<ActivityRechargeItemUI>(); r.m_btn_receive = receive; r.m_awardPrefab = award; r.m_awardParent = row.transform; }
+				}
+				NguiButtons(g);
+				a.m_btn_register.AddComponent<BoxCollider>();
+			});
 			Level("NActivity", g =>
 			{
 				// the wheel's nine cells and its buttons

@@ -21,6 +21,8 @@ namespace Server
 		public int NextLot = 1;
 		/// <summary>The limited-time recharge offers' days, none when default.</summary>
 		public DateTime ActStart, ActEnd;
+		/// <summary>The holiday events' days (sign-in and recharge awards; Children's Day), none when default.</summary>
+		public DateTime EventStart, EventEnd;
 		/// <summary>Notices on the city, friend, love and system boards; the world marquee (id, text as sent).</summary>
 		public readonly List<News> Notices = new List<News>();
 		public readonly List<Tuple<int, string>> World = new List<Tuple<int, string>>();

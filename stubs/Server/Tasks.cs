@@ -182,7 +182,7 @@ namespace Server
 			}
 			var json = new Dictionary<string, object>
 			{
-				["received_award_id"] = string.Join(",", u.Claimed.Where(c => c.StartsWith(act + "_")).Select(c => c.Substring(2)))
+				["received_award_id"] = string.Join("_", u.Claimed.Where(c => c.StartsWith(act + "_")).Select(c => c.Substring(2)))
 			};
 			if (act == 1)
 			{

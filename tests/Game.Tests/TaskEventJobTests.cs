@@ -146,3 +146,59 @@ public class TaskEventJobFamilyMgrTests
 		p.Frames(2);
 	}
 }
+
+[Collection("game")]
+public class TaskEventJobSignInTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobSignInTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void WhileTheSpringActivityRunsAStartOpensItsSignInAndADaySignedPaysTheFirstAward()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
+		me.SignDays = 0;
+		me.LastSign = default;
+		me.Claimed.RemoveWhere(c => c.StartsWith("1_"));
+		run.Server.State.EventStart = System.DateTime.Today.AddDays(-1);
+		run.Server.State.EventEnd = System.DateTime.Today.AddDays(6);
+		try
+		{
+			// past the tutorial, a start during the activity opens its sign-in page
+			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+			Global.i.DoChkBusi("1");
+			p.Command("close");
+			Assert.True(p.RunUntil(() => p.InGame && ActivityUI.i != null && ActivityUI.i.m_item_parent[0].childCount == 3, 3000), p.State());
+			Assert.True(p.RunUntil(() => ActivityUI.i.m_lbl_register.text == LocalLang.ACTIVITY.BTN_REGISTER, 60), p.State());
+			// signed today: one day, and the first award (one day) can be received
+			p.Click("ActivityUI.m_btn_register");
+			Assert.True(p.RunUntil(() => me.SignDays == 1 && ActivityUI.i.m_lbl_register.text == LocalLang.ACTIVITY.BTN_HAVE_REGISTER, 60), p.State());
+			var rows = ActivityUI.i.m_item_parent[0].GetComponentsInChildren<ActivityItemUI>().OrderBy(r => r.AwardID).ToArray();
+			Assert.True(rows[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			Assert.False(rows[1].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			var had = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+			p.Click("item_0/Btn_receive");
+			Assert.True(p.RunUntil(() => me.Claimed.Contains("1_1"), 60), p.State());
+			var got = run.Held(() => me.Bag.Where(i => !had.Contains(i.Key)).ToList());
+			Assert.Equal(new[] { "30110001", "30110001" }, got.Select(i => i.Id));
+			Assert.True(p.RunUntil(() => got.All(i => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == i.Key))), 60), p.State());
+			Assert.False(rows[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			p.Click("ActivityUI.m_btn_close");
+			Assert.True(ActivityUI.i == null);
+		}
+		finally
+		{
+			me.TasksDone.ExceptWith(tutorial);
+			run.Server.State.EventStart = run.Server.State.EventEnd = default;
+			run.Start();
+		}
+	}
+}

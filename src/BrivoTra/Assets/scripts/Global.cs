@@ -406,6 +406,11 @@ public class Global : MonoBehaviour {
             MsgConfirmUI.i.Alert("10161", new string[] { d.addBoneCnt.ToString() });
         }
 
+        //__ The spring activity's sign-in and recharge awards while it is open.
+        if (BaseData.actSpringView == 1) {
+            ActivityUI.OpenUI();
+        }
+
         //__ 4. Dog obsolete message.
         DogMgr.i.FreshCareMsg();
         CacheMng.i.SyncData(true);
