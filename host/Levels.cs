@@ -45,6 +45,8 @@ namespace GameHost
 			Level("House", g =>
 			{
 				var h = g.AddComponent<House>();
+				// the placed furniture under the scene's PaintTier, which takes the taps on it
+				h.paintTier = PaintTier.i.transform;
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
@@ -296,6 +298,14 @@ namespace GameHost
 				Buttons(g, t.btnRecharge, "OnBtnClick");
 			});
 			Level("ChildrenActivity", typeof(ChildrenActivityUI));
+			// the Christmas trees' model: the panel of its shake and harvest buttons
+			foreach (string tree in new[] { "40430002", "40430003", "40430004" })
+				Host.Prefabs["ItemRes/paint/" + tree] = t =>
+				{
+					var c = Player.Child(t, "ChristmasUI", typeof(ChristmasTree)).GetComponent<ChristmasTree>();
+					c.btnShake.SetActive(false);
+					c.btnGain.SetActive(false);
+				};
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
 			Level("LvMsg", g =>
 			{

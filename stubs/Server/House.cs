@@ -333,6 +333,11 @@ namespace Server
 			var u = r.U;
 			switch (r.Cmd)
 			{
+				case "9":
+				case "10":
+					// shaking and harvesting a Christmas tree: the Children's Day candies
+					Candy(r);
+					return;
 				case "1":
 				{
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));

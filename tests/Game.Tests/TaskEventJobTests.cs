@@ -202,3 +202,49 @@ public class TaskEventJobSignInTests
 		}
 	}
 }
+
+[Collection("game")]
+public class TaskEventJobChristmasTreeTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobChristmasTreeTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>A finger on a scene object: what FingerManager does with the object its ray hits.</summary>
+	static void Tap(GameHost.Player p, UnityEngine.Transform t)
+	{
+		Global.i.GoMouseDown(t, UnityEngine.Vector3.zero);
+		p.Frames(1);
+		Global.i.GoMouseUp(t, UnityEngine.Vector3.zero);
+		p.Frames(1);
+	}
+
+	[Fact]
+	public void AChristmasTreePlacedInTheRoomAndShakenDropsCandies()
+	{
+		run.InHouse();
+		// a tree (the candy exchange's reward) standing in the room: built at the next start
+		var tree = run.Held(() => run.Me.Give("40430002"));
+		tree.Pos = "0_0_1";
+		var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => p.InGame && PaintMgr.i.HasTf(tree.Key), 3000), p.State());
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		// a tap on the tree shows its shake button; a shake costs three power and gives candies
+		DataFactory.MyUserData.power = 10;
+		int candies = run.Me.Candies;
+		UnityEngine.Transform tf = PaintMgr.i.GetTf(tree.Key);
+		var shake = tf.FindChild("ChristmasUI").GetComponent<ChristmasTree>().btnShake;
+		Assert.False(shake.activeInHierarchy);
+		Tap(p, tf);
+		Assert.True(shake.activeInHierarchy);
+		Tap(p, shake.transform);
+		Assert.True(p.RunUntil(() => run.Me.Candies > candies, 60), p.State());
+		Assert.Equal(7, DataFactory.MyUserData.power);
+	}
+}
