@@ -120,7 +120,21 @@ namespace GameHost
 				Buttons(s.detail.gameObject, s.detail.btnClose.gameObject, "ClickFunc");
 				Buttons(s.detail.gameObject, s.detail.btnGetBone.gameObject, "ClickFunc");
 			});
-			Level("TaskUI", typeof(TaskUI));
+			Level("TaskUI", g =>
+			{
+				// the list's row prefab (a row selects its task) and the detail page: its award places and goods, its buttons
+				var t = g.AddComponent<TaskUI>();
+				foreach (Type c in new[] { typeof(TaskItem), typeof(UIDragCamera) }) t.m_taskItemPrefab.AddComponent(c);
+				Buttons(t.m_taskItemPrefab, t.m_taskItemPrefab, "OnSelectItem");
+				t.m_taskItemPrefab.SetActive(false);
+				var info = t.m_taskInfoUI = Player.Child(g, "TaskInfo").AddComponent<TaskInfo>();
+				info.awardsObj = new GameObject[6];
+				for (int k = 0; k < 6; k++) info.awardsObj[k] = Player.Child(info.gameObject, "award" + k);
+				var goods = Player.Child(info.m_parent, "goods");
+				for (int k = 0; k < 6; k++) Player.Child(goods, "good" + k, typeof(UITexture));
+				Buttons(info.gameObject, "OnClickBack", "OnClickExit");
+				Buttons(g, "OnClickExit");
+			});
 			Level("Friend", g =>
 			{
 				// the friends' and the blacklist's strips: six cells each, copied from the first, each cell a picture at the item layer

@@ -248,3 +248,39 @@ public class TaskEventJobChristmasTreeTests
 		Assert.Equal(7, DataFactory.MyUserData.power);
 	}
 }
+
+[Collection("game")]
+public class TaskEventJobTaskListTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobTaskListTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void ANewPlayersWelcomePaysAndTheTaskButtonListsTheNextStepWithItsReward()
+	{
+		run.Start();
+		var p = run.InHouse();
+		// the welcome done and paid (xml/lang/task: 50 game money, 10 exp), on the server and the client
+		var welcome = TaskManager.GetTask(TaskManager.TASK_ID_WELCOM);
+		Assert.Contains(TaskManager.TASK_ID_WELCOM, run.Me.TasksDone);
+		Assert.Equal(welcome.exp, run.Me.Exp);
+		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
+		// the task button: the list holds the tutorial's next step, calling the dog
+		p.Click("FixUi.m_taskGUI");
+		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount == 1, 60), p.State());
+		var call = TaskManager.GetTask(TaskManager.TASK_ID_CALL);
+		var row = TaskUI.i.m_itemParent.GetComponentInChildren<TaskItem>();
+		Assert.Equal(call.name, row.m_txtTitle.text);
+		// the row opens the task's page: its text and its reward
+		p.Click(TaskUI.i.m_itemParent.GetChild(0).gameObject.name);
+		Assert.Equal(call.name, TaskInfo.i.m_txtTitle.text);
+		Assert.Equal(call.money.ToString(), TaskInfo.i.m_txtCoin.text);
+		Assert.Equal(call.exp.ToString(), TaskInfo.i.m_txtExp.text);
+		p.Click("TaskInfo/OnClickExit");
+		Assert.True(p.RunUntil(() => TaskUI.i == null, 10), p.State());
+	}
+}
