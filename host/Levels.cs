@@ -311,7 +311,28 @@ namespace GameHost
 				Buttons(g, t.btnClose, "OnBtnClick");
 				Buttons(g, t.btnRecharge, "OnBtnClick");
 			});
-			Level("ChildrenActivity", typeof(ChildrenActivityUI));
+			Level("ChildrenActivity", g =>
+			{
+				// the tabs and buttons (each with its bg), the sign-in page's sixteen days (awards, flag, hat) and their locks
+				var c = g.AddComponent<ChildrenActivityUI>();
+				foreach (GameObject b in new[] { c.tabHuoDong, c.tabQianDao, c.tabDuiHuan, c.tabJiFen, c.tabClose, c.btnQianDao, c.btnBuQian })
+				{
+					Player.Child(b, "bg", typeof(UISprite));
+					b.AddComponent<BoxCollider>();
+					Buttons(g, b, "OnBtnClick");
+				}
+				var days = Player.Child(c.panelQianDao.gameObject, "items");
+				c.locks = new Transform[16];
+				for (int k = 1; k <= 16; k++)
+				{
+					var day = Player.Child(days, "item" + k.ToString("00"));
+					var awards = Player.Child(day, "awards", typeof(UITexture));
+					Player.Child(awards, "num", typeof(TextMesh));
+					Player.Child(day, "flag");
+					Player.Child(day, "hat");
+					c.locks[k - 1] = Player.Child(c.lockParent.gameObject, "lock" + k).transform;
+				}
+			});
 			// the Christmas trees' model: the panel of its shake and harvest buttons
 			foreach (string tree in new[] { "40430002", "40430003", "40430004" })
 				Host.Prefabs["ItemRes/paint/" + tree] = t =>

@@ -25,7 +25,8 @@ namespace Server
 				r["act_limit_end"] = r.St.ActEnd == default ? "" : r.St.ActEnd.ToString("yyyy-MM-dd");
 				// the holiday events: open while today is within their days
 				bool ev = r.St.EventStart <= DateTime.Now && DateTime.Now <= r.St.EventEnd;
-				r["act_view"] = r["act_spring_view"] = ev ? 1 : 0;
+				r["act_view"] = ev && r.St.ChildrenDay ? 1 : 0;
+				r["act_spring_view"] = ev && !r.St.ChildrenDay ? 1 : 0;
 				r["act_start_time"] = r.St.EventStart == default ? "" : r.St.EventStart.ToString("yyyy-MM-dd HH:mm:ss");
 				r["act_end_time"] = r.St.EventEnd == default ? "" : r.St.EventEnd.ToString("yyyy-MM-dd HH:mm:ss");
 			});

@@ -23,6 +23,8 @@ namespace Server
 		public DateTime ActStart, ActEnd;
 		/// <summary>The holiday events' days (sign-in and recharge awards; Children's Day), none when default.</summary>
 		public DateTime EventStart, EventEnd;
+		/// <summary>The event running in those days: Children's Day (else the spring activity).</summary>
+		public bool ChildrenDay;
 		/// <summary>Notices on the city, friend, love and system boards; the world marquee (id, text as sent).</summary>
 		public readonly List<News> Notices = new List<News>();
 		public readonly List<Tuple<int, string>> World = new List<Tuple<int, string>>();

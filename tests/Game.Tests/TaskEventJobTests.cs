@@ -284,3 +284,56 @@ public class TaskEventJobTaskListTests
 		Assert.True(p.RunUntil(() => TaskUI.i == null, 10), p.State());
 	}
 }
+
+[Collection("game")]
+public class TaskEventJobChildrenDayTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobChildrenDayTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void OnChildrensDayAStartOpensTheEventAndSigningInGivesTenCandies()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
+		me.CandySign = default;
+		run.Server.State.EventStart = System.DateTime.Today.AddDays(-1);
+		run.Server.State.EventEnd = System.DateTime.Today.AddDays(6);
+		run.Server.State.ChildrenDay = true;
+		try
+		{
+			// past the tutorial, a start during the event opens its window
+			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+			Global.i.DoChkBusi("1");
+			p.Command("close");
+			Assert.True(p.RunUntil(() => p.InGame && ChildrenActivityUI.i != null, 3000), p.State());
+			Assert.True(ActivityUI.i == null);
+			p.Frames(2);
+			// the sign-in tab, then its sign button: ten candies, the day flagged
+			int candies = me.Candies;
+			p.Click("ChildrenActivityUI.tabQianDao");
+			Assert.True(p.RunUntil(() => ChildrenActivityUI.i.btnQianDao.GetComponent<UnityEngine.BoxCollider>().enabled, 60), p.State());
+			p.Click("ChildrenActivityUI.btnQianDao");
+			Assert.True(p.RunUntil(() => me.CandyDays > 0 && ChildrenActivityMgr.i.candyNum == me.Candies, 60), p.State());
+			Assert.Equal(candies + 10, me.Candies);
+			Assert.Equal(me.CandyDays, ChildrenActivityMgr.i.registerDays);
+			Assert.True(ChildrenActivityUI.i.panelQianDao.FindChild("items/item01/flag").gameObject.activeSelf);
+			p.Click("ChildrenActivityUI.tabClose");
+			Assert.True(ChildrenActivityUI.i == null);
+		}
+		finally
+		{
+			me.TasksDone.ExceptWith(tutorial);
+			run.Server.State.EventStart = run.Server.State.EventEnd = default;
+			run.Server.State.ChildrenDay = false;
+			run.Start();
+		}
+	}
+}

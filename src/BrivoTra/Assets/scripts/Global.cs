@@ -410,6 +410,11 @@ public class Global : MonoBehaviour {
         if (BaseData.actSpringView == 1) {
             ActivityUI.OpenUI();
         }
+        //__ The Children's Day activity's sign-in, candy exchange and points while it is open.
+        ChildrenActivityMgr.i.Init();
+        if (BaseData.actView == 1 && ChildrenActivityMgr.isVisible) {
+            ChildrenActivityUI.OpenUI();
+        }
 
         //__ 4. Dog obsolete message.
         DogMgr.i.FreshCareMsg();
