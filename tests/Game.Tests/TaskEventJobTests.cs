@@ -158,7 +158,7 @@ public class TaskEventJobSignInTests
 	}
 
 	[Fact]
-	public void WhileTheSpringActivityRunsAStartOpensItsSignInAndADaySignedPaysTheFirstAward()
+	public void WhileTheSpringActivityRunsAStartOpensItsSignInAndADaySignedOrBonesBoughtPayTheirFirstAwards()
 	{
 		run.InHouse();
 		var me = run.Me;
@@ -166,7 +166,7 @@ public class TaskEventJobSignInTests
 		me.TasksDone.UnionWith(tutorial);
 		me.SignDays = 0;
 		me.LastSign = default;
-		me.Claimed.RemoveWhere(c => c.StartsWith("1_"));
+		me.Claimed.RemoveWhere(c => c.StartsWith("1_") || c.StartsWith("2_"));
 		run.Server.State.EventStart = System.DateTime.Today.AddDays(-1);
 		run.Server.State.EventEnd = System.DateTime.Today.AddDays(6);
 		try
@@ -191,6 +191,19 @@ public class TaskEventJobSignInTests
 			Assert.Equal(new[] { "30110001", "30110001" }, got.Select(i => i.Id));
 			Assert.True(p.RunUntil(() => got.All(i => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == i.Key))), 60), p.State());
 			Assert.False(rows[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			// the recharge tab: 60 bones bought this week reach its first award
+			me.Charged = 60;
+			p.Click("ActivityUI.m_btn_rch");
+			Assert.True(p.RunUntil(() => ActivityUI.i.m_item_parent[1].childCount == 2 && ActivityUI.i.txtRechargeBones.text.Contains("【60】"), 60), p.State());
+			var offers = ActivityUI.i.m_item_parent[1].GetComponentsInChildren<ActivityRechargeItemUI>().OrderBy(r => r.AwardID).ToArray();
+			Assert.True(offers[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			Assert.False(offers[1].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			had = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+			p.Click("item_0/Btn_receive");
+			Assert.True(p.RunUntil(() => me.Claimed.Contains("2_1"), 60), p.State());
+			got = run.Held(() => me.Bag.Where(i => !had.Contains(i.Key)).ToList());
+			Assert.Equal(new[] { "30110001" }, got.Select(i => i.Id));
+			Assert.True(p.RunUntil(() => got.All(i => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == i.Key))), 60), p.State());
 			p.Click("ActivityUI.m_btn_close");
 			Assert.True(ActivityUI.i == null);
 		}
