@@ -41,6 +41,16 @@ namespace GameHost
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
+				// the tutorial's guide: the dark frame around what to touch (its four sides) and the four arrows
+				Player.Child(g, "GuideUI", typeof(GuideUI));
+				var guid = Player.Child(g, "TaskGuidUi").AddComponent<TaskGuidUi>();
+				guid.child_frame = new Transform[4];
+				guid.Arrows = new Transform[4];
+				for (int k = 0; k < 4; k++)
+				{
+					guid.child_frame[k] = Player.Child(guid.gameObject, "frame" + k).transform;
+					guid.Arrows[k] = Player.Child(guid.gameObject, "arrow" + k).transform;
+				}
 			});
 			Level("House", g =>
 			{

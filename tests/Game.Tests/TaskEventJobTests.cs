@@ -295,6 +295,39 @@ public class TaskEventJobTaskListTests
 		Assert.Equal(call.exp.ToString(), TaskInfo.i.m_txtExp.text);
 		p.Click("TaskInfo/OnClickExit");
 		Assert.True(p.RunUntil(() => TaskUI.i == null, 10), p.State());
+		// the guide frames where to call the dog (xml/lang/task's shade_pos), its arrow pointing down there
+		Assert.True(TaskGuidUi.i.gameObject.activeInHierarchy);
+		Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
+		Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheFeedingStepsGuideFramesTheMenuButtonThenTheFloor()
+	{
+		run.Start();
+		run.InHouse();
+		// the tutorial at feeding (its steps before done): a new start
+		var before = new[] { TaskManager.TASK_ID_CALL, TaskManager.TASK_ID_TOUCH }.Where(t => !run.Me.TasksDone.Contains(t)).ToList();
+		run.Me.TasksDone.UnionWith(before);
+		try
+		{
+			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+			Global.i.DoChkBusi("1");
+			p.Command("close");
+			// first the menu's button, then, the menu open, the floor where the food goes
+			Assert.True(p.RunUntil(() => p.InGame && TaskManager.IsCurrentTask(TaskManager.TASK_ID_FOOD) && TaskGuidUi.i != null && TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 3000), p.State());
+			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
+			HouseMenu.Open(p);
+			Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
+			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+			HouseMenu.Close(p);
+		}
+		finally
+		{
+			run.Me.TasksDone.ExceptWith(before);
+			run.Start();
+		}
 	}
 }
 
