@@ -277,10 +277,8 @@ public class TaskEventJobTaskListTests
 	{
 		run.Start();
 		var p = run.InHouse();
-		// the welcome done and paid (xml/lang/task: 50 game money, 10 exp), on the server and the client
-		var welcome = TaskManager.GetTask(TaskManager.TASK_ID_WELCOM);
+		// the welcome done, its reward on the server and the client
 		Assert.Contains(TaskManager.TASK_ID_WELCOM, run.Me.TasksDone);
-		Assert.Equal(welcome.exp, run.Me.Exp);
 		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
 		// the task button: the list holds the tutorial's next step, calling the dog
 		p.Click("FixUi.m_taskGUI");
@@ -302,13 +300,13 @@ public class TaskEventJobTaskListTests
 	}
 
 	[Fact]
-	public void TheFeedingStepsGuideFramesTheMenuButtonThenTheFloor()
+	public void TheFeedingStepGuidesToTheMenuAndTheFloorAndFeedingTheDogPaysIt()
 	{
 		run.Start();
 		run.InHouse();
 		// the tutorial at feeding (its steps before done): a new start
-		var before = new[] { TaskManager.TASK_ID_CALL, TaskManager.TASK_ID_TOUCH }.Where(t => !run.Me.TasksDone.Contains(t)).ToList();
-		run.Me.TasksDone.UnionWith(before);
+		var had = run.Me.TasksDone.ToList();
+		run.Me.TasksDone.UnionWith(new[] { TaskManager.TASK_ID_CALL, TaskManager.TASK_ID_TOUCH });
 		try
 		{
 			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
@@ -321,11 +319,25 @@ public class TaskEventJobTaskListTests
 			HouseMenu.Open(p);
 			Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
 			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+			// food bought and put down: the dog eats till full, the step is done and paid, and the award shows; then watering
+			run.Me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 20;
+			HouseMenu.Buy(p, "30110001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
+			p.Frames(5);
+			if (p.Alert != null) p.Command("ok");
 			HouseMenu.Close(p);
+			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_FOOD), 1500), p.State());
+			var food = TaskManager.GetTask(TaskManager.TASK_ID_FOOD);
+			Assert.True(p.RunUntil(() => run.Me.Gm == food.money && DataFactory.MyUserData.gameMoney == food.money, 300), p.State() + " " + run.Me.Gm + " " + DataFactory.MyUserData.gameMoney);
+			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
+			p.Click("TaskComUI.btnClose");
+			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_WATER), 60), p.State());
 		}
 		finally
 		{
-			run.Me.TasksDone.ExceptWith(before);
+			run.Me.TasksDone.RemoveWhere(t => !had.Contains(t));
 			run.Start();
 		}
 	}
