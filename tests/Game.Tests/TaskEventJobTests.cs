@@ -300,7 +300,7 @@ public class TaskEventJobTaskListTests
 	}
 
 	[Fact]
-	public void TheFeedingStepGuidesToTheMenuAndTheFloorAndFeedingTheDogPaysIt()
+	public void TheFeedingStepGuidesToTheMenuAndTheFloorAndFeedingThenWateringTheDogPayThem()
 	{
 		run.Start();
 		run.InHouse();
@@ -334,6 +334,17 @@ public class TaskEventJobTaskListTests
 			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
 			p.Click("TaskComUI.btnClose");
 			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_WATER), 60), p.State());
+			// water the same way: the watering step done
+			run.Me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 10;
+			HouseMenu.Open(p);
+			HouseMenu.Buy(p, "30210001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30210001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
+			p.Frames(5);
+			if (p.Alert != null) p.Command("ok");
+			HouseMenu.Close(p);
+			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_WATER), 1500), p.State());
 		}
 		finally
 		{
