@@ -111,6 +111,7 @@ namespace Server
 					if (r.St.ClanOf(u) != null && r.St.ClanOf(u).Members[u.Id] != Applicant) { r.Fail(); return; }
 					if (r.St.Clans.Any(x => Text(x.Name) == r.T("name")) || r.T("name").Length == 0) { r.Fail(); r["ret_type"] = "2"; return; }
 					if (!r.Pay(ClanCost, 0)) return;
+					MoneyNews(u, -ClanCost);
 					r.St.ClanOf(u)?.Members.Remove(u.Id);
 					c = new Clan { Id = r.St.NextLot++, Name = r.S("name"), Expire = DateTime.Now.AddDays(30) };
 					c.Members[u.Id] = Head;

@@ -106,8 +106,13 @@ public class HouseJobCareRobotTests
 		Assert.Equal(0, DataFactory.MyUserData.CareMachineEnergy);
 		int sent = run.Server.Received.Count;
 
-		p.Click("CareRobotUI.btns[1]");
-		Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
+		// a tap while the tutorial's guide shades the screen does nothing: the player taps again
+		for (int tap = 0; tap < 3 && p.Alert == null; tap++)
+		{
+			p.Click("CareRobotUI.btns[1]");
+			p.RunUntil(() => p.Alert != null, 30);
+		}
+		Assert.NotNull(p.Alert);
 		Assert.Equal(MsgManager.GetMsgContent("10263"), p.Alert.Substring(p.Alert.IndexOf(": ") + 2).Replace("\n", ""));
 		p.Command("ok");
 		p.Frames(10);

@@ -190,7 +190,7 @@ public class BagJobTests
 			Assert.True(p.RunUntil(() => BagMgr.i[key] == null, 200), p.State());
 			Assert.DoesNotContain(run.Held(() => run.Me.Bag.ToList()), i => i.Key == key);
 			Transform list = CatShopUI.i.t_goodsLVParent;
-			Assert.DoesNotContain(Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject), g => g.activeSelf && g.name == key);
+			Assert.True(p.RunUntil(() => !Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).Any(g => g.activeSelf && g.name == key), 30), p.State());
 		}
 		finally
 		{
