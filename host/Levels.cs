@@ -15,8 +15,31 @@ namespace GameHost
 		internal static void Register(Player p)
 		{
 			count = 0;
-			// the dog model's own scripts
-			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g => { g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); };
+			// the dog model: its own scripts, its animation on its root, and the boxes a finger touches, one a part (at the dog's
+			// layer, in the model's own size: about 40 long and 30 high, facing +z; the whole body's box is on only while bathing)
+			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g =>
+			{
+				g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); g.AddComponent<Animation>();
+				foreach (var (part, at, size) in new (string, Vector3, Vector3)[] { (PartConstants.PATH_HEAD, new Vector3(0, 26, 16), new Vector3(14, 14, 14)),
+					(PartConstants.PATH_FUBU, new Vector3(0, 14, 0), new Vector3(14, 12, 22)), (PartConstants.PATH_ASS, new Vector3(0, 18, -15), new Vector3(14, 12, 8)),
+					(PartConstants.PATH_TAIL, new Vector3(0, 24, -22), new Vector3(6, 8, 6)), (PartConstants.PATH_LHAND, new Vector3(5, 4, 14), new Vector3(6, 8, 6)),
+					(PartConstants.PATH_RHAND, new Vector3(-5, 4, 14), new Vector3(6, 8, 6)), (PartConstants.PATH_LLEG, new Vector3(5, 4, -12), new Vector3(6, 8, 6)),
+					(PartConstants.PATH_RLEG, new Vector3(-5, 4, -12), new Vector3(6, 8, 6)), (PartConstants.PATH_BODY, new Vector3(0, 16, 0), new Vector3(18, 32, 44)) })
+				{
+					var box = g.transform.Find(part).gameObject.AddComponent<BoxCollider>();
+					box.center = at;
+					box.size = size;
+					box.gameObject.layer = Constants.LAYER_DOG;
+				}
+			};
+			// a dog that has walked its path to the end goes on to its command's next step, or, having none, stands
+			AIFollow.reachedEndOfPath = dog =>
+			{
+				var c = DataFactory.GetData<CmdData>(dog.name);
+				string step = c.NowState + "/" + c.NowBehav;
+				c.Now.PlayNext();
+				if (step == c.NowState + "/" + c.NowBehav) DogMgr.i.DogStand(dog);
+			};
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -37,7 +60,7 @@ namespace GameHost
 			{
 				// the menu's four buttons: feed, dress, paint, shop
 				g.AddComponent<RMenuUi>().picMenus = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI) }) Player.Child(g, t.Name, t);
+				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi) }) Player.Child(g, t.Name, t);
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
@@ -48,10 +71,13 @@ namespace GameHost
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
-				// the room cameras stand back from the floor, so that what is dropped from the screen lands on it
-				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
-				// the floors: the dogs' walking scope in a room is taken from their size
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
+				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
+				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
+				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
+				// the floors: the dogs' walking scope in a room is taken from their size; a finger drags the room's view on them and the yard's ground
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(200, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				h.ground.gameObject.AddComponent<BoxCollider>();
+				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 			});
 			Level("Empty");
 			Level("RobotUI", g => g.AddComponent<CareRobotMgr>().m_robotUI = g.AddComponent<CareRobotUI>());
@@ -61,6 +87,8 @@ namespace GameHost
 			{
 				// the tabs, the type list, the twenty goods cells and the detail panel with its buttons
 				var s = g.AddComponent<CatShopUI>();
+				// its NGUI camera draws and touches only the UI's layer, not the scene's objects
+				s.cursorCamera.camera.cullingMask = 1 << 5;
 				Buttons(g, s.tfShop.gameObject, "ClickShop");
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
 				for (int k = 0; k < 15; k++) Buttons(g, Player.Child(s.t_typesLVParent.gameObject, "type" + k, typeof(TypeItemAttr)), "ClickGoodsType");

@@ -1,6 +1,7 @@
 // Stand-in for AIFollow, the sample walker script of the A* Pathfinding Project 2.x, as this game
 // changed it: it walks its transform over the ground along the path its Seeker found, or straight at
-// a point the game steers it to each frame (MoveTowards), turning to face where it goes.
+// a point the game steers it to each frame (MoveTowards), turning to face where it goes; at a path's end
+// it calls the game's own step (reachedEndOfPath).
 using UnityEngine;
 
 // the walker asks for its paths through a Seeker on the same object
@@ -10,6 +11,10 @@ public class AIFollow : MonoBehaviour
 	public float speed = 100f;                   // units a second
 	public float rotationSpeed = 8f;             // share of the turn done a second
 	public float pickNextWaypointDistance = 5f;  // how near a waypoint counts as passed
+
+	// The game's own step at the end of a path its Seeker found (its copy of the sample called into the dog there):
+	// handed in by the program that runs the game
+	public static System.Action<Transform> reachedEndOfPath;
 
 	Vector3[] points;
 	int next;
@@ -54,6 +59,9 @@ public class AIFollow : MonoBehaviour
 		}
 		if (next >= points.Length) {
 			points = null;
+			if (reachedEndOfPath != null) {
+				reachedEndOfPath(transform);
+			}
 			return;
 		}
 		Step(points[next]);

@@ -200,10 +200,12 @@ namespace UnityEngine
 			foreach (var c in comps) if (type.IsInstanceOfType(c)) return c;
 			return Art(type);
 		}
-		/// <summary>The engine or NGUI component art would have held on a placeholder (a renderer with a blank material), or null.</summary>
+		/// <summary>The engine or NGUI component art would have held on a placeholder (a renderer with a blank material), or null.
+		/// A model's Animation is on its root: a part under an object that holds one has none of its own.</summary>
 		Component Art(Type type)
 		{
 			Type t = placeholder ? Engine.Concrete(type) : null;
+			for (var p = tr.par; t == typeof(Animation) && p != null; p = p.par) if (p.go.comps.Exists(c => c is Animation)) t = null;
 			var c = t != null ? AddComponent(t) : null;
 			if (c is Renderer r && r.sharedMaterials.Length == 0) r.sharedMaterial = new Material(Shader.Find("Diffuse"));
 			return c;
