@@ -549,9 +549,10 @@ namespace UnityEngine
 			RunAll("OnGUI");
 			GUI.EndFrame();
 			RunCoroutines(2);
-			Application.RunPendingLoad();
+			// what was destroyed is gone before a level asked for loads, as in Unity
 			foreach (var d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
+			Application.RunPendingLoad();
 			behaviours.RemoveAll(b => b.destroyed);
 		}
 

@@ -68,4 +68,40 @@ public class TouchWalkTests
 		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
 		Assert.Equal("stand", c.NowState);
 	}
+
+	[Fact]
+	public void AGuestLoggingOutBindsAnAccountAndLogsInWithItWithNoException()
+	{
+		var p = run.InHouse();
+		var me = run.Me;
+		string account = "max" + me.Id + "@dog.cn";
+		int ex = Host.Exceptions.Count;
+		p.Click("FixUi.opt");
+		Assert.True(p.RunUntil(() => p.Find("OptUI.btnLogout")?.activeInHierarchy == true, 30), p.State());
+		p.Frames(20);
+		p.Click("OptUI.btnLogout");
+		Assert.True(p.RunUntil(() => p.Alert != null, 10), p.State());
+		p.Command("ok");
+		// the new start passes the permission check again, then the account to bind
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => LoginUi.i != null && p.Find("LoginUi.goOn") != null && p.Find("LoginUi.goOn").activeInHierarchy, 600), p.State());
+		p.Text("emailStr", account);
+		p.Text("pw1Str", "secret2");
+		p.Text("pw2Str", "secret2");
+		p.Click("LoginUi.goOn");
+		Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
+		p.Command("ok");
+		p.Click("LoginUi.choose");
+		p.Text("idStr", account);
+		p.Text("pwStr", "secret2");
+		p.Click("LoginUi.ok");
+		Assert.True(p.RunUntil(() => p.InGame && Global.i.loc == Locale.Room, 3000), p.State());
+		Assert.Equal(me.Id, DataFactory.MyUserId);
+		Assert.Equal("", string.Join("\n", Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex)));
+		// out to the yard: the next test starts anew, with a new guest
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
+	}
 }
