@@ -60,7 +60,7 @@ namespace GameHost
 			{
 				// the menu's four buttons: feed, dress, paint, shop
 				g.AddComponent<RMenuUi>().picMenus = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi) }) Player.Child(g, t.Name, t);
+				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi), typeof(GuideUI) }) Player.Child(g, t.Name, t);
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
@@ -101,7 +101,22 @@ namespace GameHost
 				Buttons(s.detail.gameObject, s.detail.btnBuy.gameObject, "ClickFunc");
 				Buttons(s.detail.gameObject, s.detail.btnClose.gameObject, "ClickFunc");
 			});
-			Level("TaskUI", typeof(TaskUI));
+			Level("TaskUI", g =>
+			{
+				// the list's row prefab (selecting a row shows its task), the task's detail panel beside the list, the buttons
+				var t = g.AddComponent<TaskUI>();
+				t.m_taskItemPrefab.AddComponent<UIDragCamera>();
+				Buttons(t.m_taskItemPrefab, t.m_taskItemPrefab.AddComponent<TaskItem>().gameObject, "OnSelectItem");
+				var info = Player.Child(g, "TaskInfo");
+				info.SetActive(false);
+				t.m_taskInfoUI = info.AddComponent<TaskInfo>();
+				// the task's texts on its panel; the places of its rewards
+				t.m_taskInfoUI.m_txtContent.transform.parent = t.m_taskInfoUI.m_parent.transform;
+				t.m_taskInfoUI.awardsObj = new[] { Player.Child(info, "award0"), Player.Child(info, "award1"), Player.Child(info, "award2"), Player.Child(info, "award3") };
+				info.SetActive(true);
+				Buttons(t.m_taskInfoUI.gameObject, t.m_taskInfoUI.m_btnBack, "OnClickBack");
+				Buttons(g, "OnClickExit");
+			});
 			Level("Friend", g =>
 			{
 				// the friends' and the blacklist's strips: six cells each, copied from the first, each cell a picture at the item layer

@@ -26,6 +26,8 @@ public class TouchWalkTests
 		Host.SetTouches();
 	}
 
+	static void NoExceptionSince(int ex) => Assert.True(Host.Exceptions.Count == ex, string.Join("\n", Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex)));
+
 	[Fact]
 	public void AFingerOnTheDogOpensItsInfoAndStrokingItRaisesItsJoy()
 	{
@@ -99,9 +101,28 @@ public class TouchWalkTests
 		p.Click("LoginUi.ok");
 		Assert.True(p.RunUntil(() => p.InGame && Global.i.loc == Locale.Room, 3000), p.State());
 		Assert.Equal(me.Id, DataFactory.MyUserId);
-		Assert.Equal("", string.Join("\n", Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex)));
+		NoExceptionSince(ex);
 		// out to the yard: the next test starts anew, with a new guest
 		p.Click("FixUi.roomYard");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
+	}
+
+	[Fact]
+	public void TheTaskButtonOpensTheTaskListAndARowShowsItsTask()
+	{
+		var p = run.InHouse();
+		int ex = Host.Exceptions.Count;
+		p.Click("FixUi.m_taskGUI");
+		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount > 0, 60), p.State());
+		p.Frames(2);
+		var tasks = TaskManager.GetTaskList();
+		Assert.Equal(tasks.Count, TaskUI.i.m_itemParent.childCount);
+		var row = TaskUI.i.m_itemParent.GetChild(0).GetComponent<TaskItem>();
+		AuctionJobTests.AuctionJobStreetTests.Tap(p, row.gameObject);
+		Assert.Equal(row.GetTaskProp().name, TaskInfo.i.m_txtTitle.text);
+		Assert.False(TaskUI.i.m_listView.activeInHierarchy);
+		p.Click("OnClickExit");
+		Assert.True(p.RunUntil(() => TaskUI.i == null, 10));
+		NoExceptionSince(ex);
 	}
 }
