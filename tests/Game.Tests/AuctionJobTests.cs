@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using GameHost;
 using UnityEngine;
@@ -58,6 +59,7 @@ public class AuctionJobStreetTests
 		try
 		{
 			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI/OnClickOpenShopBtn");
 			Tap(p, "IWantOpenStoreUI.m_ltIWantOpenStoreItem[1]");
 			Tap(p, "AuctionStoreItemDetailUI.input_Name");
 			p.Command("type Bones");
@@ -89,6 +91,7 @@ public class AuctionJobStreetTests
 		{
 			// the rent of the second kind is 200: the alert, and nothing sent
 			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI/OnClickOpenShopBtn");
 			Tap(p, "IWantOpenStoreUI.m_ltIWantOpenStoreItem[1]");
 			Tap(p, "AuctionStoreItemDetailUI.input_Name");
 			p.Command("type Bones");
@@ -103,6 +106,42 @@ public class AuctionJobStreetTests
 			Assert.False(IWantOpenStoreUI.i.gameObject.activeSelf);
 			Assert.DoesNotContain(run.Held(() => run.Server.Received.Skip(sent).ToList()), c => c["m"] == "auction_street" && c["cmd"] == "3");
 			Assert.Equal(100, clan.Money);
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	[Fact]
+	public void TheHeadRenewsTheFamilyStoreForTheRentAndClosesIt()
+	{
+		var p = run.InHouse();
+		var clan = run.FamilyHead();
+		var store = run.Held(() =>
+		{
+			var s = new Server.Stall { Id = run.Server.State.NextLot++, Owner = run.Me.Id, Name = CommonUtils.Base64Encode("Bones"), Type = 1, Family = clan.Id, Rate = 2, Days = 7, Expire = System.DateTime.Now.AddDays(1) };
+			run.Server.State.Stores.Add(s);
+			return s;
+		});
+		ToStreet(run, 500);
+		try
+		{
+			// my stores: the first one's renew button, confirm: a week more for the rent of its kind
+			Tap(p, "AuctionStreetUI.m_objOpenStoreBtn");
+			Tap(p, "IWantOpenStoreUI/OnClickMyShopBtn");
+			var row = IWantOpenStoreUI.i.m_ltIWantOpenStoreItem[0].gameObject;
+			Tap(p, row.transform.Find("OnClickReNewBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => TipDlg.i.m_content.text == LocalLang.RENEW_SUCC, 100), p.State());
+			Assert.True(store.Expire > System.DateTime.Now.AddDays(7.9));
+			Assert.Equal(400, clan.Money);
+			p.Click("TipDlg.m_btn");
+
+			// its close button, confirm: the store leaves the street
+			Tap(p, row.transform.Find("OnClickCloseStoreBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => !run.Held(() => run.Server.State.Stores.Contains(store)), 100), p.State());
 		}
 		finally
 		{
@@ -148,10 +187,146 @@ public class AuctionJobMailTests
 			Assert.True(p.RunUntil(() => mail.Opened && DataFactory.MyUserData.gameMoney == gm + 150, 100), p.State());
 			Assert.Equal(gm + 150, run.Me.Gm);
 			Assert.Equal(LocalLang.READED, row.m_lblReadState.text);
+			Assert.Contains("150", AuctionEmailUI.i.m_lblContent.text);
+
+			// the opened mail cleared away
+			AuctionJobStreetTests.Tap(p, "AuctionEmailUI/OnClickClearBtn");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => !run.Me.Mails.Contains(mail)), 100), p.State());
 		}
 		finally
 		{
 			AuctionJobStreetTests.Leave();
+		}
+	}
+}
+
+[Collection("game")]
+public class AuctionJobLotTests
+{
+	readonly GameRun run;
+
+	public AuctionJobLotTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>The player's family's store alone on the street, its rate 2 bones, with lots of another seller's in the slots given.</summary>
+	Server.Stall Store(params int[] othersSlots)
+	{
+		var clan = run.FamilyHead();
+		return run.Held(() =>
+		{
+			var st = run.Server.State;
+			var store = new Server.Stall { Id = st.NextLot++, Owner = run.Me.Id, Name = CommonUtils.Base64Encode("Bones"), Type = 1, Family = clan.Id, Rate = 2, Days = 7, Expire = DateTime.Now.AddDays(7) };
+			st.Stores.Clear();
+			st.Stores.Add(store);
+			var seller = st.Add("auction-seller");
+			foreach (int slot in othersSlots)
+				st.Auctions.Add(new Server.Lot { Id = st.NextLot++, Seller = seller.Id, Store = store.Id, Slot = slot, Price = 20, Fixed = 100, Gold = true, Item = new Server.Item { Id = "20110002", Idx = slot, Num = 1 }, End = DateTime.Now.AddDays(1) });
+			return store;
+		});
+	}
+
+	/// <summary>On the street, the card of the first store shows; its visit button enters the store.</summary>
+	static void Visit(GameRun run)
+	{
+		var p = run.P;
+		AuctionJobStreetTests.ToStreet(run, 0);
+		Assert.True(p.RunUntil(() => AuctionHomeInfoUI.i.homeInfoPanel.activeSelf, 100), p.State());
+		AuctionJobStreetTests.Tap(p, AuctionHomeInfoUI.i.homeInfoPanel.transform.Find("Visit").gameObject);
+		Assert.True(p.RunUntil(() => AuctionHouseUI.i != null && Global.i.loc == Locale.AuctionHouse && !NewDarkUI.i.isAct, 300), p.State());
+		p.Frames(2);
+	}
+
+	static ShowItemInHouse Slot(int k) => AuctionHouseScene.i.grid.transform.GetChild(k).GetComponent<ShowItemInHouse>();
+
+	/// <summary>Leaving as the game does when another place takes the camera; the store and its mail go, the next test starts anew.</summary>
+	void Leave(Server.Stall store)
+	{
+		if (AuctionHouseScene.i != null) AuctionHouseScene.i.LeaveHouse();
+		AuctionJobStreetTests.Leave();
+		run.Held(() => run.Server.State.Stores.Remove(store) && run.Me.Mails.RemoveAll(m => m.Lot.Store == store.Id) >= 0);
+	}
+
+	[Fact]
+	public void TheHeadPutsUpABagItemInTheFamilyStoreAndWithdrawsIt()
+	{
+		var p = run.InHouse();
+		var store = Store();
+		var item = run.Held(() => run.Me.Give("20110002"));
+		BagMgr.i.AddItem(item.Id, item.Idx.ToString());
+		run.Held(() => run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 10);
+		try
+		{
+			Visit(run);
+			// the empty slot's add button, the bag's first kind, the item, its prices in game money, put up, confirm
+			AuctionJobStreetTests.Tap(p, Slot(0).sprTopAdd.gameObject);
+			Assert.True(p.RunUntil(() => AuctionMarketUI.i != null, 100), p.State());
+			p.Frames(2);
+			AuctionJobStreetTests.Tap(p, AuctionMarketUI.i.m_bagUI.m_tabs[1].gameObject);
+			AuctionJobStreetTests.Tap(p, AuctionMarketUI.i.m_bagUI.m_listViewChild.Find("item_" + item.Key).gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_inputBasePrice");
+			p.Command("type 10");
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_inputFixedPrice");
+			p.Command("type 50");
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_btnAdd");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => AuctionMarketUI.i == null && Slot(0).texTopIcon.gameObject.activeSelf, 200), p.State());
+			var lot = run.Held(() => Assert.Single(run.Server.State.Auctions, l => l.Seller == run.Me.Id));
+			Assert.Equal((store.Id, 0, 10, 50, true, "20110002"), (lot.Store, lot.Slot, lot.Price, lot.Fixed, lot.Gold, lot.Item.Id));
+			Assert.DoesNotContain(item, run.Me.Bag);
+			Assert.Equal(8, run.Me.Rmb + run.Me.BindRmb);
+			p.Click("TipDlg.m_btn");
+
+			// the lot, the withdraw button, confirm: the lot leaves the shelf and its goods come back by mail
+			AuctionJobStreetTests.Tap(p, Slot(0).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => !run.Server.State.Auctions.Contains(lot) && Slot(0).sprTopAdd.gameObject.activeSelf, 200), p.State());
+			Assert.Contains(run.Held(() => run.Me.Mails.ToList()), m => m.Type == 4 && m.Lot == lot);
+		}
+		finally
+		{
+			Leave(store);
+		}
+	}
+
+
+	[Fact]
+	public void ABidTopsALotAndTheFixedPriceBuysAnother()
+	{
+		var p = run.InHouse();
+		var store = Store(1, 2);
+		run.Held(() => run.Me.Gm = DataFactory.MyUserData.gameMoney = 500);
+		try
+		{
+			Visit(run);
+			var (bid, buy) = run.Held(() => (run.Server.State.Auctions.Find(l => l.Slot == 1 && l.Seller != run.Me.Id && l.Bidder == null), run.Server.State.Auctions.Find(l => l.Slot == 2 && l.Seller != run.Me.Id)));
+			// the first lot: a price above the current one, bid, confirm
+			AuctionJobStreetTests.Tap(p, Slot(1).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_inputAuctionPrice");
+			p.Command("type 30");
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => bid.Bidder == run.Me.Id, 100), p.State());
+			Assert.Equal((30, 470L, 470), (bid.Price, run.Me.Gm, DataFactory.MyUserData.gameMoney));
+			p.Frames(2);
+			p.Click("TipDlg.m_btn");
+
+			// the second lot: the fixed price instead of a bid, buy, confirm; the goods come by mail, the price goes to the seller
+			AuctionJobStreetTests.Tap(p, Slot(2).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_CheckAuction");
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => !run.Server.State.Auctions.Contains(buy) && !Slot(2).texTopIcon.gameObject.activeSelf, 100), p.State());
+			Assert.Equal((370L, 370), (run.Me.Gm, DataFactory.MyUserData.gameMoney));
+			Assert.Contains(run.Held(() => run.Me.Mails.ToList()), m => m.Type == 6 && m.Lot == buy);
+			Assert.Contains(run.Held(() => run.Server.State.Get(buy.Seller).Mails.ToList()), m => m.Type == 7 && m.Money == 100);
+		}
+		finally
+		{
+			Leave(store);
 		}
 	}
 }

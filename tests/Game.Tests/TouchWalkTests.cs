@@ -110,6 +110,8 @@ public class TouchWalkTests
 	[Fact]
 	public void TheTaskButtonOpensTheTaskListAndARowShowsItsTask()
 	{
+		// a new guest, with the first steps' tasks
+		run.Start();
 		var p = run.InHouse();
 		int ex = Host.Exceptions.Count;
 		p.Click("FixUi.m_taskGUI");
