@@ -32,13 +32,16 @@ namespace GameHost
 					box.gameObject.layer = Constants.LAYER_DOG;
 				}
 			};
-			// a dog that has walked its path to the end goes on to its command's next step, or, having none, stands
+			// a dog that has walked its path to the end goes on to its command's next step; having none, an interaction ends there
+			// (as leaving the room ends it) and any other command stands
 			AIFollow.reachedEndOfPath = dog =>
 			{
 				var c = DataFactory.GetData<CmdData>(dog.name);
 				string step = c.NowState + "/" + c.NowBehav;
 				c.Now.PlayNext();
-				if (step == c.NowState + "/" + c.NowBehav) DogMgr.i.DogStand(dog);
+				if (step != c.NowState + "/" + c.NowBehav) return;
+				if (c.NowCmdBaseData.Type == "7") AnimationManager.PlayTargetAnimation(dog, "cmd_ia_end");
+				else DogMgr.i.DogStand(dog);
 			};
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
@@ -60,7 +63,7 @@ namespace GameHost
 			{
 				// the menu's four buttons: feed, dress, paint, shop
 				g.AddComponent<RMenuUi>().picMenus = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi), typeof(GuideUI) }) Player.Child(g, t.Name, t);
+				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi) }) Player.Child(g, t.Name, t);
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");

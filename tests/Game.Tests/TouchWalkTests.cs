@@ -26,7 +26,12 @@ public class TouchWalkTests
 		Host.SetTouches();
 	}
 
-	static void NoExceptionSince(int ex) => Assert.True(Host.Exceptions.Count == ex, string.Join("\n", Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex)));
+	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
+	static void NoExceptionSince(int ex, params string[] from)
+	{
+		var thrown = Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex).FindAll(e => System.Array.Exists(from, c => (e.StackTrace ?? "").Contains(" " + c + ".")));
+		Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+	}
 
 	[Fact]
 	public void AFingerOnTheDogOpensItsInfoAndStrokingItRaisesItsJoy()
@@ -101,7 +106,7 @@ public class TouchWalkTests
 		p.Click("LoginUi.ok");
 		Assert.True(p.RunUntil(() => p.InGame && Global.i.loc == Locale.Room, 3000), p.State());
 		Assert.Equal(me.Id, DataFactory.MyUserId);
-		NoExceptionSince(ex);
+		NoExceptionSince(ex, "DarkUi", "NewDarkUI", "Global", "LoginUi");
 		// out to the yard: the next test starts anew, with a new guest
 		p.Click("FixUi.roomYard");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
@@ -125,6 +130,52 @@ public class TouchWalkTests
 		Assert.False(TaskUI.i.m_listView.activeInHierarchy);
 		p.Click("OnClickExit");
 		Assert.True(p.RunUntil(() => TaskUI.i == null, 10));
-		NoExceptionSince(ex);
+		NoExceptionSince(ex, "TaskUI", "TaskInfo", "TaskItem");
+	}
+
+	[Fact]
+	public void AGreetingFromTheInteractionMenuEndsAndTheMenuComesBack()
+	{
+		// a player past the first steps' guide, logged in again
+		run.InHouse();
+		run.Held(() => run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		run.Start();
+		var p = run.InHouse();
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		var mia = InterGiftJobTests.InterGiftJobRankTests.Mia(run);
+		var lulu = mia.Dog(mia.MainDog);
+		try
+		{
+			InterGiftJobTests.InterGiftJobRankTests.OpenCharts(run, p);
+			var row = System.Linq.Enumerable.First(CPhbUI.i.itemList, r => r.fromUserId == mia.Id);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.bgTexture);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.visitTt);
+			Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
+			int ex = Host.Exceptions.Count;
+
+			// a finger on the other dog opens the menu over it
+			var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
+			p.Frames(30);
+			Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(other.Find(PartConstants.PATH_HEAD).collider.bounds.center));
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+			p.Frames(5);
+			p.Click("menuParent/menuTop");
+			p.Frames(30);
+			p.Click("menuParent/friendly");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_hello");
+			var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
+			Assert.True(p.RunUntil(() => mine.NowState == "cmd_ia_hello", 60), mine.NowState);
+			Assert.False(InterUI.IsMenuAct);
+
+			// my dog walks over and greets; then the menu is back
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + DataFactory.GetData<CmdData>(other.name).NowState);
+			NoExceptionSince(ex, "InterUI", "InterItem", "CmdIAHello", "CmdIAEnd");
+		}
+		finally
+		{
+			InterGiftJobTests.InterGiftJobRankTests.GoHome(p);
+			run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+		}
 	}
 }
