@@ -1,0 +1,181 @@
+using UnityEngine;
+using Xunit;
+
+[Collection("game")]
+public class TouchWalkTests
+{
+	readonly GameRun run;
+
+	public TouchWalkTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>A finger on the screen at a point: down, held or moved frame by frame, and up.</summary>
+	static void Finger(GameHost.Player p, Vector2 at, int held = 0)
+	{
+		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
+		p.Frames(1);
+		for (int k = 0; k < held; k++)
+		{
+			Host.SetTouches(Host.Touch(0, at + new Vector2(k % 2, 0), TouchPhase.Moved));
+			p.Frames(1);
+		}
+		Host.SetTouches(Host.Touch(0, at, TouchPhase.Ended));
+		p.Frames(1);
+		Host.SetTouches();
+	}
+
+	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
+	static void NoExceptionSince(int ex, params string[] from)
+	{
+		var thrown = Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex).FindAll(e => System.Array.Exists(from, c => (e.StackTrace ?? "").Contains(" " + c + ".")));
+		Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+	}
+
+	[Fact]
+	public void AFingerOnTheDogOpensItsInfoAndStrokingItRaisesItsJoy()
+	{
+		var p = run.InHouse();
+		var dog = DogMgr.i.iDog;
+		var gd = DataFactory.GetData<GameData>(dog.name);
+		DogMgr.i.DogStand(dog);
+		p.Frames(20);
+		InfoUi.Unact();
+		// the dog's head on the screen
+		Vector2 head = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center);
+
+		Finger(p, head);
+		Assert.True(InfoUi.IsAct);
+		Assert.Equal(dog.name, InfoUi.i.NowGameKey);
+
+		// held and stroked for two seconds
+		gd.Joyful = 10;
+		Finger(p, head, 60);
+		Assert.True(gd.Joyful > 10, DataFactory.GetData<CmdData>(dog.name).NowState + " " + gd.Joyful);
+	}
+
+	[Fact]
+	public void ADoubleTapOnTheFloorCallsTheDogAndItComes()
+	{
+		var p = run.InHouse();
+		var dog = DogMgr.i.iDog;
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		DogMgr.i.DogStand(dog);
+		dog.position = new Vector3(-40, 0, -40);
+		p.Frames(20);
+
+		Finger(p, new Vector2(480, 200));
+		Finger(p, new Vector2(480, 200));
+		Assert.Equal("callWalkQuick", c.NowState);
+
+		// it walks to the point before the camera and its call ends there
+		Assert.True(p.RunUntil(() => c.NowState != "callWalkQuick", 300), c.NowState + " " + dog.position);
+		Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
+		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
+		Assert.Equal("stand", c.NowState);
+	}
+
+	[Fact]
+	public void AGuestLoggingOutBindsAnAccountAndLogsInWithItWithNoException()
+	{
+		var p = run.InHouse();
+		var me = run.Me;
+		string account = "max" + me.Id + "@dog.cn";
+		int ex = Host.Exceptions.Count;
+		p.Click("FixUi.opt");
+		Assert.True(p.RunUntil(() => p.Find("OptUI.btnLogout")?.activeInHierarchy == true, 30), p.State());
+		p.Frames(20);
+		p.Click("OptUI.btnLogout");
+		Assert.True(p.RunUntil(() => p.Alert != null, 10), p.State());
+		p.Command("ok");
+		// the new start passes the permission check again, then the account to bind
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => LoginUi.i != null && p.Find("LoginUi.goOn") != null && p.Find("LoginUi.goOn").activeInHierarchy, 600), p.State());
+		p.Text("emailStr", account);
+		p.Text("pw1Str", "secret2");
+		p.Text("pw2Str", "secret2");
+		p.Click("LoginUi.goOn");
+		Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
+		p.Command("ok");
+		p.Click("LoginUi.choose");
+		p.Text("idStr", account);
+		p.Text("pwStr", "secret2");
+		p.Click("LoginUi.ok");
+		Assert.True(p.RunUntil(() => p.InGame && Global.i.loc == Locale.Room, 3000), p.State());
+		Assert.Equal(me.Id, DataFactory.MyUserId);
+		NoExceptionSince(ex, "DarkUi", "NewDarkUI", "Global", "LoginUi");
+		// out to the yard: the next test starts anew, with a new guest
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
+	}
+
+	[Fact]
+	public void TheTaskButtonOpensTheTaskListAndARowShowsItsTask()
+	{
+		// a new guest, with the first steps' tasks
+		run.Start();
+		var p = run.InHouse();
+		int ex = Host.Exceptions.Count;
+		p.Click("FixUi.m_taskGUI");
+		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount > 0, 60), p.State());
+		p.Frames(2);
+		var tasks = TaskManager.GetTaskList();
+		Assert.Equal(tasks.Count, TaskUI.i.m_itemParent.childCount);
+		var row = TaskUI.i.m_itemParent.GetChild(0).GetComponent<TaskItem>();
+		AuctionJobTests.AuctionJobStreetTests.Tap(p, row.gameObject);
+		Assert.Equal(row.GetTaskProp().name, TaskInfo.i.m_txtTitle.text);
+		Assert.False(TaskUI.i.m_listView.activeInHierarchy);
+		p.Click("OnClickExit");
+		Assert.True(p.RunUntil(() => TaskUI.i == null, 10));
+		NoExceptionSince(ex, "TaskUI", "TaskInfo", "TaskItem");
+	}
+
+	[Fact]
+	public void AGreetingFromTheInteractionMenuEndsAndTheMenuComesBack()
+	{
+		// a player past the first steps' guide, logged in again
+		run.InHouse();
+		run.Held(() => run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		run.Start();
+		var p = run.InHouse();
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		var mia = InterGiftJobTests.InterGiftJobRankTests.Mia(run);
+		var lulu = mia.Dog(mia.MainDog);
+		try
+		{
+			InterGiftJobTests.InterGiftJobRankTests.OpenCharts(run, p);
+			var row = System.Linq.Enumerable.First(CPhbUI.i.itemList, r => r.fromUserId == mia.Id);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.bgTexture);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.visitTt);
+			Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
+			int ex = Host.Exceptions.Count;
+
+			// a finger on the other dog opens the menu over it
+			var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
+			p.Frames(30);
+			Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(other.Find(PartConstants.PATH_HEAD).collider.bounds.center));
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+			p.Frames(5);
+			p.Click("menuParent/menuTop");
+			p.Frames(30);
+			p.Click("menuParent/friendly");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_hello");
+			var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
+			Assert.True(p.RunUntil(() => mine.NowState == "cmd_ia_hello", 60), mine.NowState);
+			Assert.False(InterUI.IsMenuAct);
+
+			// my dog walks over and greets; then the menu is back
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + DataFactory.GetData<CmdData>(other.name).NowState);
+			NoExceptionSince(ex, "InterUI", "InterItem", "CmdIAHello", "CmdIAEnd");
+		}
+		finally
+		{
+			InterGiftJobTests.InterGiftJobRankTests.GoHome(p);
+			run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+		}
+	}
+}
