@@ -350,7 +350,7 @@ namespace Server
 					if (r.Cmd == "103" && rnd.Next(100) < Math.Max(5, b.Rate))
 					{
 						b.Baby = 8;
-						b.BabyDue = DateTime.Now.AddDays(3);
+						b.BabyDue = (mine.Sex == 2 ? mine : theirs).BabyDue = DateTime.Now.AddDays(3);
 						b.PuppySex = rnd.Next(1, 3);
 					}
 					r["bb"] = b.Baby;

@@ -133,8 +133,8 @@ namespace Server
 		public string Owner, Name = "", Skin = "", SendCode = "", Master, CaredBy, CarerName;
 		public int Id, Type, Sex = 1, Level = 1, Exp, Hunger = 100, Water = 100, Clean = 300, Joy = 100, Health = 100, Store;
 		public int Strength = 15, Agile = 15, Stamina = 15;
-		/// <summary>Minutes a puppy has grown, up to 4320 (three days); more is a grown dog.</summary>
-		public int BabyTime = 4321;
+		/// <summary>A mother's puppy due date: it goes out as the minutes left (bt, up to 4320, three days; 4321 for none).</summary>
+		public DateTime BabyDue;
 		public DateTime Born, MasterEnd, CareEnd;
 		/// <summary>Servants ("userId_dogId"), skills learnt (id: field worn in, 0 none), skill fields open (1 to 6).</summary>
 		public readonly List<string> Servants = new List<string>();
@@ -144,7 +144,7 @@ namespace Server
 		public Dictionary<string, object> Data() => new Dictionary<string, object>
 		{
 			["ui"] = Owner, ["di"] = Id, ["name"] = GameServer.B64(Name), ["t"] = Type, ["lv"] = Level, ["s"] = Sex, ["skin"] = Skin,
-			["e"] = Exp, ["hu"] = Hunger, ["w"] = Water, ["c"] = Clean, ["j"] = Joy, ["h"] = Health, ["store"] = Store == 0 ? 1 : Store, ["g_c"] = Born, ["bt"] = BabyTime,
+			["e"] = Exp, ["hu"] = Hunger, ["w"] = Water, ["c"] = Clean, ["j"] = Joy, ["h"] = Health, ["store"] = Store == 0 ? 1 : Store, ["g_c"] = Born, ["bt"] = BabyDue == default(DateTime) ? 4321 : Math.Max(0, (int)(BabyDue - DateTime.Now).TotalMinutes),
 			["c_i"] = CaredBy ?? "0", ["c_n"] = GameServer.B64(CaredBy == null ? "" : CarerName), ["care_time"] = CaredBy == null ? "" : GameServer.Time(CareEnd),
 			["battle_prop"] = new Dictionary<string, object> { ["strength"] = Strength, ["agile"] = Agile, ["stamina"] = Stamina },
 			["skills"] = Skills.ToDictionary(k => k.Key.ToString(), k => (object)new Dictionary<string, object> { ["bteqsklid"] = k.Key, ["eqsklfld"] = k.Value }),

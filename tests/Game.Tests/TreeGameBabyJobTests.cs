@@ -75,3 +75,29 @@ public class RainbowTreeJobTests : System.IDisposable
 		p.Click("ShopUi.close");
 	}
 }
+
+[Collection("game")]
+public class BreedingRuleTests
+{
+	readonly GameRun run;
+	public BreedingRuleTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void AMatingThatTakesMakesTheMotherPregnantUntilHerPuppyIsNamed()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var her = GamesNewsJob.NewsJobTests.Other(run, "Bella" + me.Id);
+		var (dad, mum) = (me.Dogs[0], her.Dogs[0]);
+		(dad.Sex, mum.Sex, mum.Type) = (1, 2, 3);
+		var bond = new Server.Bond { From = me.Id, To = her.Id, Dog = dad.Id, ToDog = mum.Id, Rate = 100 };
+		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "103", ["tu"] = her.Id, ["di"] = dad.Id.ToString(), ["tdi"] = mum.Id.ToString() }, me.Session);
+		Assert.InRange(int.Parse(mum.Data()["bt"].ToString()), 4300, 4320);
+		Assert.Equal(4321, dad.Data()["bt"]);
+		string uuid = me.Id + "_" + dad.Id + "_" + her.Id + "_" + mum.Id;
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "bb", ["cmd"] = "1", ["uuid"] = uuid, ["name"] = CommonUtils.Base64Encode("Pup") }, me.Session);
+		Assert.Contains(me.Dogs, d => d.Name == "Pup" && d.Type == 3);
+		Assert.Equal(4321, mum.Data()["bt"]);
+	}
+}
