@@ -138,7 +138,12 @@ namespace GameHost
 				// neighbour's card and the find bar
 				var park = g.AddComponent<Park>();
 				Player.Camera(park.cam.gameObject);
-				park.currUnit = Player.Child(g, "unit", typeof(CatParkUnit)).GetComponent<CatParkUnit>();
+				var unit = Player.Child(g, "unit");
+				// beauty street: the entry its nine places copy (a picture at the item layer), there when the unit wakes
+				var entry = Player.Child(unit, "Player0", typeof(CatUnitRoom));
+				entry.layer = Constants.LAYER_ITEM;
+				park.currUnit = unit.AddComponent<CatParkUnit>();
+				park.currUnit.bPlayer = entry.GetComponent<CatUnitRoom>();
 				park.currUnit.rooms = new CatUnitRoom[CatParkUnit.ROOM_CNT];
 				for (int k = 0; k < CatParkUnit.ROOM_CNT; k++)
 				{
@@ -241,6 +246,10 @@ namespace GameHost
 				var input = Player.Child(g, "InputName", typeof(YxInput));
 				c.InputNameText.transform.parent = c.InputNameBackground.transform.parent = input.transform;
 				input.GetComponent<YxInput>().label = c.InputNameText;
+				// the window's buttons, each calling its handler
+				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
+					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
+				Buttons(g, "OnClickClose");
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", typeof(ActivityUI));
@@ -262,7 +271,13 @@ namespace GameHost
 			});
 			Level("ChildrenActivity", typeof(ChildrenActivityUI));
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
-			Level("LvMsg", typeof(LeaveMsgUI));
+			Level("LvMsg", g =>
+			{
+				var l = g.AddComponent<LeaveMsgUI>();
+				l.yx_input = Player.Child(g, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				l.yx_input.label = l.yx_input.GetComponent<TextMesh>();
+				Buttons(g, "SendMsg", "Close");
+			});
 			Level("storage", g =>
 			{
 				// the claim tab's code field and its OK button
@@ -281,17 +296,75 @@ namespace GameHost
 				m.t_FJuanXianUI = j.transform;
 				j.yx_input = Player.Child(j.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
 				j.yx_input.label = j.yx_input.GetComponent<TextMesh>();
-				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop, m.btn_fneweventpage, m.btn_fbroadcastpage, m.btn_look, m.btn_fmembermgr, m.btn_fstorage, m.btn_fsheshimgr }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
+				Buttons(m.gameObject, m.btn_lvmsg.gameObject, "LvMsgToFamily");
+				Buttons(m.gameObject, m.btn_more.gameObject, "GetMore");
+				// the board's rows
+				foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) m.prefab.AddComponent(t);
+				m.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
+				// the members' page and the member management: four member rows a page, each with its visit button
+				foreach (Transform p in new[] { m.t_FMemberLookUI, m.t_FMemberMgrUI, m.t_FStorageUI, m.t_FDeviceMgrUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				var look = m.t_FMemberLookUI.gameObject.AddComponent<FMemberLookUI>();
+				MemberRows(look.t_itemParent, look.gameObject);
+				Buttons(look.gameObject, look.t_lastPage.gameObject, "ShowLastPage");
+				Buttons(look.gameObject, look.t_nextPage.gameObject, "ShowNextPage");
+				Buttons(look.gameObject, "Close");
+				var mm = m.t_FMemberMgrUI.gameObject.AddComponent<FMembermgrUI>();
+				MemberRows(mm.t_proitems, mm.gameObject);
+				MemberRows(mm.t_otheritems, mm.gameObject);
+				foreach (Transform b in new[] { mm.btn_proTab, mm.btn_applyTab, mm.btn_dropTab, mm.btn_inviteTab }) Buttons(mm.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(mm.gameObject, mm.btn_yellow.gameObject, "YellowBtn");
+				Buttons(mm.gameObject, mm.btn_green.gameObject, "GreenBtn");
+				Buttons(mm.gameObject, mm.btn_lastPage.gameObject, "ShowLastPage");
+				Buttons(mm.gameObject, mm.btn_nextPage.gameObject, "ShowNextPage");
+				Buttons(mm.gameObject, "Close");
+				// the family storage: my dogs and the stored ones, each row with its put-in / take-out button
+				var st = m.t_FStorageUI.gameObject.AddComponent<FStorageUI>();
+				foreach (Type t in new[] { typeof(FStorageItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) st.prefab.AddComponent(t);
+				Buttons(st.prefab, st.prefab.GetComponent<FStorageItemEvent>().inOrOut.gameObject, "InputGetOut");
+				Buttons(st.gameObject, "ClickOk", "Close");
+				// the facilities: what each storage or shop level asks a member to have given, a field on each row
+				var dv = m.t_FDeviceMgrUI.gameObject.AddComponent<FDeviceMgrUI>();
+				dv.prefab.AddComponent<UIDragCamera>();
+				var dr = dv.prefab.AddComponent<FDItemEvent>();
+				dr.yx_input = Player.Child(dv.prefab, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				dr.yx_input.label = dr.yx_input.GetComponent<TextMesh>();
+				foreach (Transform b in new[] { dv.t_tabStorage, dv.t_tabShop }) Buttons(dv.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(dv.gameObject, dv.t_modifyOk.gameObject, "ClickOk");
+				Buttons(dv.gameObject, "Close");
 				foreach (Transform b in new[] { j.btn_ok, j.btn_cancel, j.btn_close }) Buttons(j.gameObject, b.gameObject, "Clickbuttons");
 				// the management menu, its info page and the declaration editor: hidden panels beside the home page, each opened by the button before it
 				Buttons(m.gameObject, m.btn_fmgr.gameObject, "Clickbuttons");
 				m.t_FamilyMgrUI.parent = m.tfFInfoMgrUI.parent = g.transform;
 				m.t_FamilyMgrUI.gameObject.SetActive(false);
 				var mg = m.t_FamilyMgrUI.gameObject.AddComponent<FamilyMgrUI>();
-				Buttons(mg.gameObject, mg.btn_xuanyan.gameObject, "ClickButtons");
+				foreach (Transform b in new[] { mg.btn_xuanyan, mg.btn_upgrade, mg.btn_promgr, mg.btn_zhuanrang, mg.btn_dismiss }) Buttons(mg.gameObject, b.gameObject, "ClickButtons");
+				Buttons(mg.gameObject, "Close");
+				// the management's pages: upgrades, post rights, handing over
+				foreach (Transform p in new[] { mg.t_UpGradeUI, mg.t_PostMgrUI, mg.t_AssignUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
+				var up = mg.t_UpGradeUI.gameObject.AddComponent<FUpgradeUI>();
+				foreach (Transform b in new[] { up.t_familyTab, up.t_storageTab, up.t_shopTab }) Buttons(up.gameObject, b.gameObject, "ClickTabBtn");
+				Buttons(up.gameObject, up.t_ok.gameObject, "UpGrage");
+				Buttons(up.gameObject, "Close");
+				var pm = mg.t_PostMgrUI.gameObject.AddComponent<FPostMgrUI>();
+				// the six posts (100 to 105) on the left, each with its rename button and field; the rights' rows on the right, each a check box
+				for (int k = 0; k < 6; k++)
+				{
+					var row = Buttons(pm.gameObject, Player.Child(pm.t_leftListView.gameObject, "post" + k, typeof(FPLItemEvent)), "ClickLeftItem").GetComponent<FPLItemEvent>();
+					Buttons(row.gameObject, row.btn_right.gameObject, "ClickRight");
+					row.yx_input = Player.Child(row.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+					row.yx_input.label = row.yx_input.GetComponent<TextMesh>();
+				}
+				foreach (Type t in new[] { typeof(FPRItemEvent), typeof(UIDragCamera) }) pm.rightPrefab.AddComponent(t);
+				pm.rightPrefab.GetComponent<FPRItemEvent>().checkBox.eventReceiver = pm.rightPrefab;
+				Buttons(pm.gameObject, "Close");
+				var asg = mg.t_AssignUI.gameObject.AddComponent<FamilyAssignUI>();
+				asg.yx_input = Player.Child(asg.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				asg.yx_input.label = asg.yx_input.GetComponent<TextMesh>();
+				foreach (Transform b in new[] { asg.btn_ok, asg.btn_close }) Buttons(asg.gameObject, b.gameObject, "ClickButton");
 				m.tfFInfoMgrUI.gameObject.SetActive(false);
 				var fi = m.tfFInfoMgrUI.gameObject.AddComponent<FInfoMgrUI>();
-				Buttons(fi.gameObject, "OnModifyXY");
+				Buttons(fi.gameObject, "OnModifyXY", "OnModifyGG", "OnModifyFName", "Close");
 				fi.tfDelcareUI.gameObject.SetActive(false);
 				var d = fi.tfDelcareUI.gameObject.AddComponent<FDelcareUI>();
 				d.yx_input = Player.Child(d.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
@@ -307,6 +380,7 @@ namespace GameHost
 				var h = Player.Child(g, "HomePageUI", typeof(HomePageUI)).GetComponent<HomePageUI>();
 				var c = Player.Child(g, "CreateFamilyUI", typeof(CreateFamilyUI)).GetComponent<CreateFamilyUI>();
 				h.t_CreateFamilyUI = c.transform;
+				h.bgClose = g.AddComponent<BgClose>();
 				h.t_listView.gameObject.AddComponent<UIGrid>();
 				foreach (Type t in new[] { typeof(HFamilyItem), typeof(UIDragCamera), typeof(UIButtonMessage) }) h.prefab.AddComponent(t);
 				h.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
@@ -333,16 +407,11 @@ namespace GameHost
 				m.m_bagUI = Player.Child(g, "bag", typeof(MarketBagUI)).GetComponent<MarketBagUI>();
 				m.m_bagUI.m_addUI = Player.Child(g, "add", typeof(MarketAddUI)).GetComponent<MarketAddUI>();
 				var add = m.m_bagUI.m_addUI;
-				add.m_input = Player.Child(add.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
-				add.m_inputDes = Player.Child(add.gameObject, "des", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				add.m_input = Input(add.gameObject, "input");
+				add.m_inputDes = Input(add.gameObject, "des");
 				List(m.m_bagUI.m_listViewChild, m.m_bagUI.m_marketItemPrefab, typeof(MarketItemAttr));
 				Row(m.m_bagUI.m_dogCardPrefab, typeof(DogCardAttr));
-				for (int k = 0; k < m.m_bagUI.m_tabs.Length; k++)
-				{
-					m.m_bagUI.m_tabs[k] = Player.Child(m.m_bagUI.gameObject, "tab" + k, typeof(TabItemAttr), typeof(UIButtonMessage)).GetComponent<TabItemAttr>();
-					m.m_bagUI.m_tabs[k].GetComponent<UIButtonMessage>().target = m.m_bagUI.gameObject;
-					m.m_bagUI.m_tabs[k].GetComponent<UIButtonMessage>().functionName = "OnBtnClick";
-				}
+				Tabs(m.m_bagUI.gameObject, m.m_bagUI.m_tabs);
 				NguiButtons(g);
 			});
 			Level("AuctionStreet", g =>
@@ -361,6 +430,7 @@ namespace GameHost
 				Buttons(g, s.m_objOpenStoreBtn, "OnClickAddNewShopBtn");
 				Buttons(g, "OnClickAuctionEmailBtn");
 				s.houmeInfoUI = Player.Child(g, "AuctionHomeInfoUI", typeof(AuctionHomeInfoUI)).GetComponent<AuctionHomeInfoUI>();
+				Buttons(s.houmeInfoUI.gameObject, Player.Child(s.houmeInfoUI.homeInfoPanel, "Visit"), "Visit");
 				var grid = Player.Child(Player.Child(g, "IWantOpenStoreUI"), "grid", typeof(UIGrid));
 				for (int k = 0; k < 3; k++)
 				{
@@ -382,9 +452,45 @@ namespace GameHost
 				d.input_RateMoney.label = d.storeRateNum;
 				Buttons(d.gameObject, "OnClickBuyBtn", "OnClickCancelBtn");
 			});
-			Level("AuctionHouse", typeof(AuctionHouseScene));
-			Level("AuctionHouseUI", typeof(AuctionHouseUI));
-			Level("AuctionMarketUI", typeof(AuctionMarketUI));
+			Level("AuctionHouse", g =>
+			{
+				// the store's camera, the shelf's slot prefab (its add button; the goods put on it call OnClickItem themselves)
+				// and the card of the lot in the middle
+				var a = g.AddComponent<AuctionHouseScene>();
+				Player.Camera(a.cam.gameObject);
+				a.draggableCamera.gameObject.AddComponent<Camera>();
+				a.showInfo = Player.Child(g, "showInfo", typeof(AuctionHouseShowInfo)).GetComponent<AuctionHouseShowInfo>();
+				Buttons(a.goItemPrefab, a.goItemPrefab.AddComponent<ShowItemInHouse>().sprTopAdd.gameObject, "OnClickAddItem");
+			});
+			Level("AuctionHouseUI", g =>
+			{
+				// the store's buttons, the lot's preview with its price input and buttons, the store's settings
+				var u = g.AddComponent<AuctionHouseUI>();
+				Buttons(g, u.m_objSettingBtn, "OnClickSettingUI");
+				Buttons(g, "OnClickExitHouse", "OnClickRefreshBtn");
+				var pv = u.m_tranPreviewUI.gameObject.AddComponent<AuctionHousePreviewUI>();
+				pv.m_inputAuctionPrice = Input(pv.gameObject, "price");
+				Buttons(pv.gameObject, "OnClickLeftBtn", "OnClickRightBtn", "OnClickVisitBtn", "OnClickCloseBtn");
+				var st = Player.Child(g, "AuctionHouseSettingUI", typeof(AuctionHouseSettingUI)).GetComponent<AuctionHouseSettingUI>();
+				(st.input_Name = Input(st.gameObject, "name")).label = st.inputStoreName;
+				(st.input_Des = Input(st.gameObject, "des")).label = st.inputDeclare;
+				(st.input_RateMoney = Input(st.gameObject, "rate")).label = st.storeRateNum;
+				Buttons(st.gameObject, "OnClickModifyBtn", "OnClickCancelBtn");
+			});
+			Level("AuctionMarketUI", g =>
+			{
+				// the bag's tabs and list (goods rows and dog cards) and the put-up form with its prices
+				var m = g.AddComponent<AuctionMarketUI>();
+				var bag = m.m_bagUI = Player.Child(g, "bag", typeof(AuctionMarketBgUI)).GetComponent<AuctionMarketBgUI>();
+				var add = bag.m_addUI = Player.Child(g, "add", typeof(AuctionMarketAddUI)).GetComponent<AuctionMarketAddUI>();
+				add.m_inputBasePrice = Input(add.gameObject, "base");
+				add.m_inputFixedPrice = Input(add.gameObject, "fixed");
+				add.m_inputDes = Input(add.gameObject, "des");
+				List(bag.m_listViewChild, bag.m_marketItemPrefab, typeof(AuctionMarketItemAttr));
+				Row(bag.m_dogCardPrefab, typeof(AuctionDogCardAttr));
+				Tabs(bag.gameObject, bag.m_tabs);
+				NguiButtons(g);
+			});
 			Level("AuctionMarketDetailUI", typeof(AuctionMarketDetailUI));
 			Level("AuctionEmailUI", g =>
 			{
@@ -437,7 +543,15 @@ namespace GameHost
 				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");
 				Buttons(c, "AddStone", "DecreaseStone", "OnClickClose");
 			};
-			Level("Pvp", typeof(PvpScene), typeof(PvpUI));
+			Level("Pvp", g =>
+			{
+				// the fight's camera, and its screen (the awards' OK and repeat, the way out) on an object of its own
+				var ui = Player.Child(g, "PvpUI", typeof(PvpUI));
+				var s = g.AddComponent<PvpScene>();
+				s.pvpUi = ui.transform;
+				Player.Camera(s.pvpCam.gameObject);
+				Buttons(ui, "OnClickOk", "OnClickRepeat", "OnClickExitScene");
+			});
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));
 			Level(BaseUI.BABY_UI, typeof(BabyUI));
@@ -455,6 +569,17 @@ namespace GameHost
 				var line = up.gameO_item.AddComponent<ItemArrLine>();
 				foreach (var gift in new[] { line.left, line.right }) Buttons(gift.AddComponent<ItemArr>().gameObject, gift, "click");
 				Buttons(g, "fun_btnSend", "fun_btnFinishClose");
+				// the gift received (its buttons are set by its code) and the thank-you card with its message field
+				var rec = ui.panel_recGift.AddComponent<RecDlg>();
+				rec.gameO_global = g;
+				Buttons(rec.gameObject, rec.gameO_btnAdd, "addFriend");
+				Buttons(g, Player.Child(rec.gameObject, "close"), "fun_btnRecClose");
+				var ack = ui.panel_acknowledage.AddComponent<Acknowledge>();
+				ack.gameO_global = g;
+				ack.script_input = Player.Child(ack.gameObject, "input", typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+				Buttons(ack.gameObject, ack.gameO_btnAdd, "addFriend");
+				Buttons(ack.gameObject, ack.gameO_btnBlackList, "fun_clickBlackList");
+				Buttons(ack.gameObject, "close");
 			});
 			Level(BaseUI.ICON_DATA_VIEW_UI, typeof(IconDataViewUI));
 			Level(BaseUI.ICON_VIEW_TIER, typeof(IconViewMng));
@@ -495,6 +620,16 @@ namespace GameHost
 			g.SetActive(true);
 		});
 
+		/// <summary>Four family member rows under parent, each selected by a click on it and with its visit button.</summary>
+		static void MemberRows(Transform parent, GameObject window)
+		{
+			for (int k = 0; k < FMembermgrUI.ONEPAGESIZE; k++)
+			{
+				var row = Buttons(window, Player.Child(parent.gameObject, "member" + k, typeof(FMItemEvent)), "ClickItem").GetComponent<FMItemEvent>();
+				Buttons(row.gameObject, row.t_visit.gameObject, "Visit");
+			}
+		}
+
 		/// <summary>A list the scene laid out: its grid and table, and the prefab of its rows.</summary>
 		static void List(Transform list, GameObject prefab, Type row)
 		{
@@ -502,6 +637,20 @@ namespace GameHost
 			list.gameObject.AddComponent<UITable>();
 			Row(prefab, row);
 		}
+		/// <summary>A text input under the window, its label a text beside it.</summary>
+		static YxInput Input(GameObject window, string name) => Player.Child(window, name, typeof(TextMesh), typeof(YxInput)).GetComponent<YxInput>();
+
+		/// <summary>A bag window's tabs, each sending OnBtnClick to the window.</summary>
+		static void Tabs(GameObject window, TabItemAttr[] tabs)
+		{
+			for (int k = 0; k < tabs.Length; k++)
+			{
+				tabs[k] = Player.Child(window, "tab" + k, typeof(TabItemAttr), typeof(UIButtonMessage)).GetComponent<TabItemAttr>();
+				tabs[k].GetComponent<UIButtonMessage>().target = window;
+				tabs[k].GetComponent<UIButtonMessage>().functionName = "OnBtnClick";
+			}
+		}
+
 		/// <summary>A row prefab: its script, and its buttons, the row itself one of them.</summary>
 		static void Row(GameObject prefab, Type row)
 		{

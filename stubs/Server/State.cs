@@ -93,6 +93,8 @@ namespace Server
 		public readonly List<Dog> Dogs = new List<Dog>();
 		public readonly List<Item> Bag = new List<Item>();
 		public readonly List<Poop> Poops = new List<Poop>();
+		/// <summary>The dog a medicine healed since the player's last news poll.</summary>
+		public Dog Drugged;
 		/// <summary>Tasks done (ids), daily tasks done today, achievement values by id.</summary>
 		public readonly HashSet<string> TasksDone = new HashSet<string>();
 		public readonly Dictionary<string, DateTime> DailyDone = new Dictionary<string, DateTime>();
@@ -298,7 +300,7 @@ namespace Server
 			return new Dictionary<string, object>
 			{
 				["id"] = Id, ["auction_idx"] = Slot, ["user_id"] = Seller, ["t_user_id"] = Bidder ?? "0", ["bid_price"] = Price, ["fixed_price"] = Fixed,
-				["state"] = Bidder == null ? 1 : 2, ["auction_key"] = Store + "_" + Slot, ["money_type"] = Gold ? 1 : 0, ["type"] = Item != null ? 1 : 2, ["expire"] = End,
+				["state"] = Bidder == null ? 1 : 2, ["auction_key"] = Store + "_" + Slot, ["money_type"] = Gold ? 2 : 1, ["type"] = Item != null ? 1 : 2, ["expire"] = End,
 				["auction_data_json"] = Goods(new Dictionary<string, object>
 				{
 					["name"] = GameServer.B64(s?.Nick), ["us"] = s?.Sex ?? "1", ["img"] = s?.Img ?? "", ["t_name"] = GameServer.B64(st.Get(Bidder)?.Nick), ["des"] = Des

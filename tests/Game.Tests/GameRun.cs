@@ -35,7 +35,8 @@ public sealed class GameRun : IDisposable
 		Global.i.DoChkBusi("1");
 		P.Command("close");
 		P.RunUntil(() => P.InGame || Adopt.i != null, 3000);
-		if (Adopt.i != null)
+		bool adopted = Adopt.i != null;
+		if (adopted)
 		{
 			P.Frames(5);
 			P.Command("click AdoptHouse.ok");
@@ -46,7 +47,36 @@ public sealed class GameRun : IDisposable
 			P.Command("click ConfirmUi/OnBuy");
 		}
 		Assert.True(P.RunUntil(() => P.InGame, 3000), P.State());
+		// a new player's tutorial begins with a welcome: closed with its OK
+		if (adopted && P.RunUntil(() => P.Find("TaskComUI.btnOK")?.activeInHierarchy == true, 900))
+		{
+			P.Click("TaskComUI.btnOK");
+			// its reward paid on the server and on the client
+			Assert.True(P.RunUntil(() => Held(() => Me.TasksDone.Contains(TaskManager.TASK_ID_WELCOM) && Me.Gm == DataFactory.MyUserData.gameMoney), 300), P.State());
+		}
 		return P;
+	}
+
+	/// <summary>The player logs in again (the same saved account or guest) and enters the house, run until the main dog is there.</summary>
+	public Player Relogin()
+	{
+		var p = P = Player.Setup(Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => p.InGame && DogMgr.i.iDog != null, 3000), p.State());
+		// a returning player is first shown the daily reward: closed
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		return p;
+	}
+
+	/// <summary>The game in the house of a player past the tutorial (its last task done): the news poll runs.</summary>
+	public Player PastTutorial()
+	{
+		var p = InHouse();
+		if (!TaskManager.IsOnGuide) return p;
+		Held(() => Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		return Relogin();
 	}
 
 	/// <summary>Reads what the server holds while it answers no command.</summary>
