@@ -89,6 +89,7 @@ public class BreedingRuleTests
 		var me = run.Me;
 		var her = GamesNewsJob.NewsJobTests.Other(run, "Bella" + me.Id);
 		var (dad, mum) = (me.Dogs[0], her.Dogs[0]);
+		int sex = dad.Sex;
 		(dad.Sex, mum.Sex, mum.Type) = (1, 2, 3);
 		var bond = new Server.Bond { From = me.Id, To = her.Id, Dog = dad.Id, ToDog = mum.Id, Rate = 100 };
 		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
@@ -97,7 +98,10 @@ public class BreedingRuleTests
 		Assert.Equal(4321, dad.Data()["bt"]);
 		string uuid = me.Id + "_" + dad.Id + "_" + her.Id + "_" + mum.Id;
 		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "bb", ["cmd"] = "1", ["uuid"] = uuid, ["name"] = CommonUtils.Base64Encode("Pup") }, me.Session);
-		Assert.Contains(me.Dogs, d => d.Name == "Pup" && d.Type == 3);
+		var pup = me.Dogs.Find(d => d.Name == "Pup" && d.Type == 3);
+		// the puppy and the pair go again, for the next tests
+		run.Held(() => (dad.Sex = sex) > 0 && me.Dogs.Remove(pup) && run.Server.State.Bonds.Remove(bond));
+		Assert.NotNull(pup);
 		Assert.Equal(4321, mum.Data()["bt"]);
 	}
 }
