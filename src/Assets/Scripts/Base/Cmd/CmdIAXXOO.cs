@@ -23,4 +23,12 @@ public class CmdIAXXOO : CmdIAApproach
 		BuildPath (anotherPos - Another.forward * 20f);
 		return true;
 	}
+
+	public override bool End()
+	{
+		// 表演完了, 在别人家里就向对方的狗狗求婚
+		if (!Global.i.IsMyRoom && iGameData != null && tGameData != null)
+			BabyUI.OpenUI(BabyUI.TYPE_REQ, iGameData.key, tGameData.key);
+		return base.End();
+	}
 }
