@@ -48,6 +48,8 @@ namespace GameHost
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
+				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
+				h.paintTier = PaintTier.i.transform;
 				// the room cameras stand back from the floor, so that what is dropped from the screen lands on it
 				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
 				// the floors: the dogs' walking scope in a room is taken from their size
@@ -178,13 +180,16 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			// the two mini-games' windows: the rules with start, cancel and get-bones, and the game's bar with the bone button,
-			// the bone that falls on the stake, and the screen that takes the presses
+			// the two mini-games' windows, on a root of their own (not under the game, whose taps are the game's): the rules
+			// with start, cancel and get-bones, and the game's bar with the bone button, the bone that falls on the stake, and
+			// the screen that takes the presses
+			// (each game's camera is the main camera, which the games' runners are placed by)
 			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
 			{
-				var ready = Player.Child(g, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
+				var ui = Player.Child(null, g.name + "UI");
+				var ready = Player.Child(ui, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
 				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
-				var ing = Player.Child(g, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
+				var ing = Player.Child(ui, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
 				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
 				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");
 				Buttons(ing.gameObject, ing.btnInputBone, "InputBone");
@@ -201,13 +206,15 @@ namespace GameHost
 			Level("CatchFresbee", g =>
 			{
 				var f = g.AddComponent<FresbeeMgr>();
-				Player.Camera(f.m_camera.gameObject);
+				Player.Camera(f.m_camera.gameObject).tag = "MainCamera";
 				(f.m_gameDiscUI, f.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("BigStomachDog", g =>
 			{
 				var b = g.AddComponent<BigStomachDog>();
-				Player.Camera(b.m_camera.gameObject);
+				// the bowls the foods come in are prefabs, with their food and pod parts
+				foreach (string bowl in new[] { "ItemRes/use/30110000", "ItemRes/use/30140000" }) Host.Prefabs[bowl] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
+				Player.Camera(b.m_camera.gameObject).tag = "MainCamera";
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("PaintUi", typeof(PaintUi));

@@ -46,7 +46,7 @@ namespace UnityEngine
 			if (res == null && type != typeof(TextAsset))
 			{
 				if (type == null || type == typeof(Object))
-					type = path.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 ? typeof(GameObject) : typeof(Texture2D);
+					type = path.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || Host.Prefabs.ContainsKey(path) ? typeof(GameObject) : typeof(Texture2D);
 				res = type == typeof(GameObject) ? GameObject.Placeholder(Path.GetFileName(path), null) : Engine.Placeholder(type, Path.GetFileName(path), null);
 				if (res is GameObject g && Host.Prefabs.TryGetValue(path, out var build)) build(g);
 			}

@@ -105,3 +105,64 @@ public class BreedingRuleTests
 		Assert.Equal(4321, mum.Data()["bt"]);
 	}
 }
+
+[Collection("game")]
+public class MiniGameJobTests
+{
+	readonly GameRun run;
+	public MiniGameJobTests(GameRun run) { this.run = run; }
+
+	/// <summary>The game item, placed in the yard before this start, tapped there.</summary>
+	GameHost.Player PlaceAndTap(string itemId)
+	{
+		run.InHouse();
+		var placed = run.Held(() => run.Me.Bag.Find(i => i.Id == itemId) ?? run.Me.Give(itemId));
+		placed.Pos = "0_40_0";
+		run.Me.Rmb = 5;
+		run.Start();
+		var p = run.InHouse();
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+		Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(placed.Key), 200), p.State());
+		p.Frames(30);
+		p.Click(placed.Key);
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Game && SmallGameReady.i != null && SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
+		p.Frames(5);
+		return p;
+	}
+
+	/// <summary>Start, one bone on the stake, then the screen pressed to pick and to cheer; the server's settlement.</summary>
+	void BetOneBone(GameHost.Player p)
+	{
+		long gm = run.Me.Gm;
+		p.Click("SmallGameReady/OnClickStart");
+		p.Click("SmallGameIng.btnInputBone");
+		Assert.True(p.RunUntil(() => SmallGameIng.i.pointer.gameObject.activeInHierarchy, 100), p.State());
+		p.Frames(20);
+		p.Click("SmallGameIng/screen");
+		int sent = run.Server.Received.Count;
+		for (int k = 0; k < 400 && !run.Server.Received.Skip(sent).Any(f => f["m"] == "game"); k++) { p.Click("SmallGameIng/screen"); p.RunUntil(() => false, 5); }
+		var bet = run.Server.Received.Skip(sent).First(f => f["m"] == "game");
+		Assert.Equal(("2", "1"), (bet["msg_type"], bet["bc_10"]));
+		Assert.Equal(4, run.Me.Rmb);
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == 4, 100), p.State());
+		Assert.True(run.Me.Gm == gm || run.Me.Gm > gm && SmallGameReady.i.m_instruction.text != LocalLang.Game_1_Const.GAME_OVER);
+	}
+
+	[Fact]
+	public void TheFrisbeeGameItemPlacedAndTappedTakesABetOfBonesThatTheServerSettles()
+	{
+		var p = PlaceAndTap("41210001");
+		Assert.NotNull(FresbeeMgr.i);
+		BetOneBone(p);
+	}
+
+	[Fact]
+	public void TheBigStomachGameItemPlacedAndTappedTakesABetOfBonesThatTheServerSettles()
+	{
+		var p = PlaceAndTap("41210002");
+		Assert.Equal(GameType.ENUM_BigStomach, Global.i.m_gameType);
+		BetOneBone(p);
+	}
+}
