@@ -189,6 +189,7 @@ namespace GameHost
 				var ui = Player.Child(null, g.name + "UI");
 				var ready = Player.Child(ui, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
 				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
+				ready.m_getBone.transform.parent = ready.transform.Find("OnClickGetBones");
 				var ing = Player.Child(ui, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
 				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
 				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");

@@ -25,6 +25,14 @@ public class RainbowTreeJobTests : System.IDisposable
 
 	int exp;
 
+	/// <summary>From the yard back into the house, where the next tests begin.</summary>
+	internal static void Indoors(GameHost.Player p)
+	{
+		p.Frames(10);
+		p.Click("FixUi.roomYard");
+		p.RunUntil(() => Global.i.loc == Locale.Room && !DarkUi.i.isAct, 300);
+	}
+
 	/// <summary>A player of level 21, past the first steps' guide, logged in again and in the yard, the tree's panels opened
 	/// by a tap on it.</summary>
 	GameHost.Player AtTree()
@@ -63,6 +71,7 @@ public class RainbowTreeJobTests : System.IDisposable
 		Assert.Equal((gm + 100, leaf + 1), (run.Me.Gm, run.Me.Leaf));
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.m_nLeaf == leaf + 1, 100), p.State());
 		Assert.True(TreeMgr.i.m_myTreeData.m_fruitData.m_myFruitInfo.m_bStartPick);
+		Indoors(p);
 	}
 
 	[Fact]
@@ -142,12 +151,18 @@ public class MiniGameJobTests
 		p.Frames(20);
 		p.Click("SmallGameIng/screen");
 		int sent = run.Server.Received.Count;
-		for (int k = 0; k < 400 && !run.Server.Received.Skip(sent).Any(f => f["m"] == "game"); k++) { p.Click("SmallGameIng/screen"); p.RunUntil(() => false, 5); }
+		// the game settles some seconds after the pick, the screen pressed meanwhile
+		for (int k = 0; k < 2000 && !run.Server.Received.Skip(sent).Any(f => f["m"] == "game"); k++) { p.Click("SmallGameIng/screen"); p.RunUntil(() => false, 5); }
 		var bet = run.Server.Received.Skip(sent).First(f => f["m"] == "game");
 		Assert.Equal(("2", "1"), (bet["msg_type"], bet["bc_10"]));
 		Assert.Equal(4, run.Me.Rmb);
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == 4, 100), p.State());
+		// the result over the rules, then back to the yard
+		Assert.True(p.RunUntil(() => SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
 		Assert.True(run.Me.Gm == gm || run.Me.Gm > gm && SmallGameReady.i.m_instruction.text != LocalLang.Game_1_Const.GAME_OVER);
+		p.Click("SmallGameReady/OnClickCancle");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+		RainbowTreeJobTests.Indoors(p);
 	}
 
 	[Fact]
