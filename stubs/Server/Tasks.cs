@@ -352,7 +352,7 @@ namespace Server
 		// mini-games (game_type 3 frisbee, 4 big stomach): msg_type 1 opens the game item for its bones, 2 settles a bet of
 		// bc_10 bones on the dog (row id "6" of xml/catchFresbeeDog) or the food (row idx "6" of xml/bigStomachDog) picked:
 		// won with one chance in its rate, better for the quick clicks ("5") at the end, paying the rate times the bet in
-		// coins, ten to a bone
+		// bones (the client shows the bones won and takes the bones from the reply)
 		void MiniGame(Req r)
 		{
 			var u = r.U;
@@ -371,7 +371,7 @@ namespace Server
 				if (bet <= 0 || rate <= 0) { r.Fail(); return; }
 				if (!r.Pay(0, bet)) return;
 				bool won = rnd.Next(rate) < 1 + r.I("5") / 10;
-				if (won) u.Gm += bet * rate * 10;
+				if (won) u.Rmb += bet * rate;
 				r["result"] = won ? "7" : "8";
 			}
 			r["md"] = u.Money();

@@ -144,7 +144,6 @@ public class MiniGameJobTests
 	/// <summary>Start, one bone on the stake, then the screen pressed to pick and to cheer; the server's settlement.</summary>
 	void BetOneBone(GameHost.Player p)
 	{
-		long gm = run.Me.Gm;
 		p.Click("SmallGameReady/OnClickStart");
 		p.Click("SmallGameIng.btnInputBone");
 		Assert.True(p.RunUntil(() => SmallGameIng.i.pointer.gameObject.activeInHierarchy, 100), p.State());
@@ -155,11 +154,12 @@ public class MiniGameJobTests
 		for (int k = 0; k < 2000 && !run.Server.Received.Skip(sent).Any(f => f["m"] == "game"); k++) { p.Click("SmallGameIng/screen"); p.RunUntil(() => false, 5); }
 		var bet = run.Server.Received.Skip(sent).First(f => f["m"] == "game");
 		Assert.Equal(("2", "1"), (bet["msg_type"], bet["bc_10"]));
-		Assert.Equal(4, run.Me.Rmb);
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == 4, 100), p.State());
-		// the result over the rules, then back to the yard
+		// the bone staked is lost, or won back the rate times over; the result over the rules, then back to the yard
+		long rmb = run.Held(() => run.Me.Rmb);
 		Assert.True(p.RunUntil(() => SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
-		Assert.True(run.Me.Gm == gm || run.Me.Gm > gm && SmallGameReady.i.m_instruction.text != LocalLang.Game_1_Const.GAME_OVER);
+		Assert.Equal(rmb, DataFactory.MyUserData.rmbMoney);
+		Assert.Equal(rmb == 4, SmallGameReady.i.m_instruction.text == LocalLang.Game_1_Const.GAME_OVER);
+		Assert.True(rmb == 4 || rmb > 5, rmb.ToString());
 		p.Click("SmallGameReady/OnClickCancle");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
 		RainbowTreeJobTests.Indoors(p);
