@@ -74,6 +74,8 @@ namespace GameHost
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
+				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
+				h.paintTier = PaintTier.i.transform;
 				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
 				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
@@ -224,13 +226,17 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			// the two mini-games' windows: the rules with start, cancel and get-bones, and the game's bar with the bone button,
-			// the bone that falls on the stake, and the screen that takes the presses
+			// the two mini-games' windows, on a root of their own (not under the game, whose taps are the game's): the rules
+			// with start, cancel and get-bones, and the game's bar with the bone button, the bone that falls on the stake, and
+			// the screen that takes the presses
+			// (each game's camera is the main camera, which the games' runners are placed by)
 			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
 			{
-				var ready = Player.Child(g, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
+				var ui = Player.Child(null, g.name + "UI");
+				var ready = Player.Child(ui, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
 				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
-				var ing = Player.Child(g, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
+				ready.m_getBone.transform.parent = ready.transform.Find("OnClickGetBones");
+				var ing = Player.Child(ui, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
 				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
 				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");
 				Buttons(ing.gameObject, ing.btnInputBone, "InputBone");
@@ -247,13 +253,15 @@ namespace GameHost
 			Level("CatchFresbee", g =>
 			{
 				var f = g.AddComponent<FresbeeMgr>();
-				Player.Camera(f.m_camera.gameObject);
+				Player.Camera(f.m_camera.gameObject).tag = "MainCamera";
 				(f.m_gameDiscUI, f.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("BigStomachDog", g =>
 			{
 				var b = g.AddComponent<BigStomachDog>();
-				Player.Camera(b.m_camera.gameObject);
+				// the bowls the foods come in are prefabs, with their food and pod parts
+				foreach (string bowl in new[] { "ItemRes/use/30110000", "ItemRes/use/30140000" }) Host.Prefabs[bowl] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
+				Player.Camera(b.m_camera.gameObject).tag = "MainCamera";
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("PaintUi", typeof(PaintUi));

@@ -25,6 +25,14 @@ public class RainbowTreeJobTests : System.IDisposable
 
 	int exp;
 
+	/// <summary>From the yard back into the house, where the next tests begin.</summary>
+	internal static void Indoors(GameHost.Player p)
+	{
+		p.Frames(10);
+		p.Click("FixUi.roomYard");
+		p.RunUntil(() => Global.i.loc == Locale.Room && !DarkUi.i.isAct, 300);
+	}
+
 	/// <summary>A player of level 21, past the first steps' guide, logged in again and in the yard, the tree's panels opened
 	/// by a tap on it.</summary>
 	GameHost.Player AtTree()
@@ -63,6 +71,7 @@ public class RainbowTreeJobTests : System.IDisposable
 		Assert.Equal((gm + 100, leaf + 1), (run.Me.Gm, run.Me.Leaf));
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.m_nLeaf == leaf + 1, 100), p.State());
 		Assert.True(TreeMgr.i.m_myTreeData.m_fruitData.m_myFruitInfo.m_bStartPick);
+		Indoors(p);
 	}
 
 	[Fact]
@@ -73,5 +82,102 @@ public class RainbowTreeJobTests : System.IDisposable
 		Assert.True(p.RunUntil(() => p.Find("30110003")?.activeInHierarchy == true, 300), p.State());
 		Assert.Same(ShopUi.i.m_picColorLeaf, p.Find("30110003price").GetComponent<GUITexture>().texture);
 		p.Click("ShopUi.close");
+	}
+}
+
+[Collection("game")]
+public class BreedingRuleTests
+{
+	readonly GameRun run;
+	public BreedingRuleTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void AMatingThatTakesMakesTheMotherPregnantUntilHerPuppyIsNamed()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var her = GamesNewsJob.NewsJobTests.Other(run, "Bella" + me.Id);
+		var (dad, mum) = (me.Dogs[0], her.Dogs[0]);
+		int sex = dad.Sex;
+		(dad.Sex, mum.Sex, mum.Type) = (1, 2, 3);
+		var bond = new Server.Bond { From = me.Id, To = her.Id, Dog = dad.Id, ToDog = mum.Id, Rate = 100 };
+		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "103", ["tu"] = her.Id, ["di"] = dad.Id.ToString(), ["tdi"] = mum.Id.ToString() }, me.Session);
+		Assert.InRange(int.Parse(mum.Data()["bt"].ToString()), 4300, 4320);
+		Assert.Equal(4321, dad.Data()["bt"]);
+		string uuid = me.Id + "_" + dad.Id + "_" + her.Id + "_" + mum.Id;
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "bb", ["cmd"] = "1", ["uuid"] = uuid, ["name"] = CommonUtils.Base64Encode("Pup") }, me.Session);
+		var pup = me.Dogs.Find(d => d.Name == "Pup" && d.Type == 3);
+		// the puppy and the pair go again, for the next tests
+		run.Held(() => (dad.Sex = sex) > 0 && me.Dogs.Remove(pup) && run.Server.State.Bonds.Remove(bond));
+		Assert.NotNull(pup);
+		Assert.Equal(4321, mum.Data()["bt"]);
+	}
+}
+
+[Collection("game")]
+public class MiniGameJobTests
+{
+	readonly GameRun run;
+	public MiniGameJobTests(GameRun run) { this.run = run; }
+
+	/// <summary>The game item, placed in the yard before this start, tapped there.</summary>
+	GameHost.Player PlaceAndTap(string itemId)
+	{
+		run.InHouse();
+		var placed = run.Held(() => run.Me.Bag.Find(i => i.Id == itemId) ?? run.Me.Give(itemId));
+		placed.Pos = "0_40_0";
+		run.Me.Rmb = 5;
+		run.Start();
+		var p = run.InHouse();
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+		Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(placed.Key), 200), p.State());
+		p.Frames(30);
+		p.Click(placed.Key);
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Game && SmallGameReady.i != null && SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
+		p.Frames(5);
+		return p;
+	}
+
+	/// <summary>Start, one bone on the stake, then the screen pressed to pick and to cheer; the server's settlement.</summary>
+	void BetOneBone(GameHost.Player p)
+	{
+		p.Click("SmallGameReady/OnClickStart");
+		p.Click("SmallGameIng.btnInputBone");
+		Assert.True(p.RunUntil(() => SmallGameIng.i.pointer.gameObject.activeInHierarchy, 100), p.State());
+		p.Frames(20);
+		p.Click("SmallGameIng/screen");
+		int sent = run.Server.Received.Count;
+		// the game settles some seconds after the pick, the screen pressed meanwhile
+		for (int k = 0; k < 2000 && !run.Server.Received.Skip(sent).Any(f => f["m"] == "game"); k++) { p.Click("SmallGameIng/screen"); p.RunUntil(() => false, 5); }
+		var bet = run.Server.Received.Skip(sent).First(f => f["m"] == "game");
+		Assert.Equal(("2", "1"), (bet["msg_type"], bet["bc_10"]));
+		// the bone staked is lost, or won back the rate times over; the result over the rules, then back to the yard
+		long rmb = run.Held(() => run.Me.Rmb);
+		Assert.True(p.RunUntil(() => SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
+		Assert.Equal(rmb, DataFactory.MyUserData.rmbMoney);
+		Assert.Equal(rmb == 4, SmallGameReady.i.m_instruction.text == LocalLang.Game_1_Const.GAME_OVER);
+		Assert.True(rmb == 4 || rmb > 5, rmb.ToString());
+		p.Click("SmallGameReady/OnClickCancle");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+		RainbowTreeJobTests.Indoors(p);
+	}
+
+	[Fact]
+	public void TheFrisbeeGameItemPlacedAndTappedTakesABetOfBonesThatTheServerSettles()
+	{
+		var p = PlaceAndTap("41210001");
+		Assert.NotNull(FresbeeMgr.i);
+		BetOneBone(p);
+	}
+
+	[Fact]
+	public void TheBigStomachGameItemPlacedAndTappedTakesABetOfBonesThatTheServerSettles()
+	{
+		var p = PlaceAndTap("41210002");
+		Assert.Equal(GameType.ENUM_BigStomach, Global.i.m_gameType);
+		BetOneBone(p);
 	}
 }
