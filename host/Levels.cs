@@ -17,6 +17,9 @@ namespace GameHost
 			count = 0;
 			// the dog model's own scripts
 			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g => { g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); };
+			// the money furniture's icon: its hourglass and its digits
+			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
+			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -404,7 +407,13 @@ namespace GameHost
 			Level(BaseUI.NEWS_UI, typeof(NewsUI));
 			Level(BaseUI.PHB_UI, typeof(CPhbUI));
 			Level(BaseUI.RWD_UI, typeof(RwdUI));
-			Level(BaseUI.SETTLE_UI, typeof(SettleUi));
+			Level(BaseUI.SETTLE_UI, g =>
+			{
+				// the rows' parents, named after their settle's index
+				var st = g.AddComponent<SettleUi>();
+				st.itemParents = new Transform[6];
+				for (int k = 0; k < 6; k++) st.itemParents[k] = Player.Child(g, "item_" + k).transform;
+			});
 			Level(BaseUI.TASK_COM_UI, typeof(TaskComUI));
 			Level(BaseUI.NEW_MSG_UI, typeof(NewMsgUI));
 		}

@@ -236,8 +236,9 @@ namespace Server
 					if (it.SettleType > 0 || p == null || owner != r.U) { r.Fail(); return; }
 					if (!r.Pay(p.GetValueOrDefault("cost", 0), 0)) { r["rt"] = "4"; return; }
 					it.SettleType = r.I("st");
-					it.SettleEnd = DateTime.Now.AddSeconds(p.GetValueOrDefault("time", 0));
-					r["sl"] = p.GetValueOrDefault("time", 0);
+					// the prototype's time is in minutes
+					it.SettleEnd = DateTime.Now.AddMinutes(p.GetValueOrDefault("time", 0));
+					r["sl"] = p.GetValueOrDefault("time", 0) * 60;
 					break;
 				}
 				case "3":

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -98,29 +99,17 @@ public class CareJobFurnishTests
 	{
 		var p = run.InHouse();
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
-		HouseMenu.Open(p);
-		try
-		{
-			// the furnishing page of the menu, the chair shown in place and bought
-			p.Click("RMenuUi.menus[2]");
-			p.Frames(5);
-			HouseMenu.Buy(p, "40200001");
-			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "40200001"), 200), p.State());
-			Assert.Equal(0, run.Me.Gm);
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
-			// then placed from the bag
-			GameObject cell = HouseMenu.BagCell(p, "40200001");
-			p.Click(cell.name);
-			p.Frames(5);
-		}
-		finally
-		{
-			HouseMenu.Close(p);
-		}
-		var chair = run.Me.Bag.Find(i => i.Id == "40200001");
+		int chairs = run.Held(() => run.Me.Bag.Count(i => i.Id == "40200001"));
+		// the furnishing page of the menu, the chair shown in place and bought, then placed from the bag
+		HouseMenu.PlaceChair(p);
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Count(i => i.Id == "40200001")) == chairs + 1, 200), p.State());
+		Assert.Equal(0, run.Me.Gm);
 		// placed at a spot of the room's floor ("h_v_floor"), and shown there
-		Assert.True(p.RunUntil(() => chair.Pos.EndsWith("_" + House.i.m_nCurFloor) && chair.Pos.Split('_').Length == 3, 200), p.State() + " " + chair.Pos);
-		Assert.True(PaintMgr.i.HasTf(chair.Key));
+		Func<Server.Item> placed = () => run.Held(() => run.Me.Bag.Find(i => i.Id == "40200001" && i.Pos.EndsWith("_" + House.i.m_nCurFloor) && i.Pos.Split('_').Length == 3));
+		Assert.True(p.RunUntil(() => placed() != null, 200), p.State());
+		Assert.True(PaintMgr.i.HasTf(placed().Key));
+		// the placement names only the bag's items
+		Assert.All(run.Server.Received.Where(r => r.GetValueOrDefault("m") == "b" && r.GetValueOrDefault("cmd") == "3"), r => Assert.DoesNotMatch("40200001_[0-9]{4,}", r["ip"]));
 	}
 }
 

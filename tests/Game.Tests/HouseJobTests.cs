@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -74,16 +75,46 @@ public class HouseJobCoinTests
 		this.run = run;
 	}
 
+	/// <summary>A finger's tap on a scene object (what FingerManager sends the object its ray hits).</summary>
+	static void Tap(GameHost.Player p, GameObject g)
+	{
+		var t = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) };
+		g.SendMessage("FingerBegin", t);
+		p.Frames(1);
+		g.SendMessage("FingerEnd", t);
+		p.Frames(1);
+	}
+
 	[Fact]
-	public void TappedCoinTheDogDroppedReachesTheServer()
+	public void ASettleOnTheChairPaysItsCoinsOnceItsTimeIsOver()
 	{
 		var p = run.InHouse();
-		long gm = run.Me.Gm;
-		// the coin a petted dog drops (BaseDogScript.GenCoin)
-		Coin c = ItemFactory.DropCoin(DogMgr.i.iDog.position, true);
+		if (!run.Held(() => run.Me.Bag.Exists(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3)))
+		{
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
+			HouseMenu.PlaceChair(p);
+		}
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Exists(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3)), 200), p.State() + string.Join("\n", run.Server.Received.Skip(run.Server.Received.Count - 8).Select(r => string.Join("&", r))) + string.Join(",", run.Me.Bag.Select(i => i.Key + ":" + i.Pos)));
+		string key = run.Held(() => run.Me.Bag.Find(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3).Key);
+		Assert.True(p.RunUntil(() => MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_START, 100), p.State());
+		run.Me.Power = DataFactory.MyUserData.power = 50;
+		// the coin icon on the chair opens the settle window: its first settle started
+		Tap(p, MoneyManager.Instance.GetMoneyOpt(key).gameObject);
+		Assert.True(p.RunUntil(() => SettleUi.i != null && SettleUi.i.IsAct, 100), p.State());
 		p.Frames(2);
-		c.gameObject.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position) });
-		Assert.True(p.RunUntil(() => run.Me.Gm == gm + c.ParVal, 3000), p.State() + " " + run.Me.Gm + " " + gm + " " + c.ParVal + " " + MoneyManager.collectMoney);
+		p.Click("SettleUi.items[0]");
+		var chair = run.Held(() => run.Me.Find(key));
+		Assert.True(p.RunUntil(() => chair.SettleType == 1 && MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_PROCESS, 100), p.State());
+		// its hour passes; the icon's coins are collected and dropped, and the coins tapped
+		run.Held(() => chair.SettleEnd = DateTime.Now);
+		MoneyManager.Instance.GetMoneyOpt(key).itemData.settleNow = DateTime.Now.AddHours(-1);
+		Assert.True(p.RunUntil(() => MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_COLLECT, 100), p.State());
+		long gm = run.Me.Gm;
+		Tap(p, MoneyManager.Instance.GetMoneyOpt(key).gameObject);
+		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Coin)) != null, 100), p.State());
+		Assert.Equal(0, chair.SettleType);
+		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.gameObject.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position) });
+		Assert.True(p.RunUntil(() => run.Me.Gm == gm + 50, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 	}
 }
 

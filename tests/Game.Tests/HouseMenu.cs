@@ -47,6 +47,25 @@ static class HouseMenu
 		UICamera.Notify(cell, "OnPress", false);
 	}
 
+	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>
+	public static void PlaceChair(GameHost.Player p)
+	{
+		Open(p);
+		try
+		{
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			Buy(p, "40200001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
+			p.Click(BagCell(p, "40200001").name);
+			p.Frames(5);
+		}
+		finally
+		{
+			Close(p);
+		}
+	}
+
 	/// <summary>A minute of play: the poller's minute (the news poll) comes round.</summary>
 	public static void MinutePasses(GameHost.Player p)
 	{

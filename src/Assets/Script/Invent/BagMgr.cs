@@ -606,11 +606,11 @@ public class BagMgr : AbstractBaseAction
   }
 
   /// <summary>
-  /// 记下待提交的位置
+  /// 记下待提交的位置（商店里预览摆出的道具 isShop 不算）
   /// </summary>
   public void RecPlaceItem(BagItem item, string posi)
   {
-    if (item == null || !item.isMy)
+    if (item == null || !item.isMy || item.isShop)
     {
       return;
     }
