@@ -346,6 +346,7 @@ namespace Server
 					var sick = owner.Dog(r.I("di"));
 					if ((sub & 0x7FF00000) == 0x30400000 && (sick == null || sick.Health >= 100)) { r.Fail(); return; }
 					if (r.Data.ItemVal(it.Id, "max_val") <= 0 && --it.Num <= 0) u.Bag.Remove(it);
+					if (Card(u, it.Id)) r["upda"] = u.Props();
 					if ((sub & 0x7FF00000) == 0x30400000)
 					{
 						sick.Health = 100;
