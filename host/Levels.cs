@@ -106,11 +106,14 @@ namespace GameHost
 				var s = g.AddComponent<CatShopUI>();
 				Buttons(g, s.tfShop.gameObject, "ClickShop");
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
+				// the bag's back button: a back (sell) button on each cell, and back again sells what was picked
+				Buttons(g, s.tfBtnBack.gameObject, "OnClickBack");
 				for (int k = 0; k < 15; k++) Buttons(g, Player.Child(s.t_typesLVParent.gameObject, "type" + k, typeof(TypeItemAttr)), "ClickGoodsType");
 				for (int k = 0; k <= CONST.Pg.ItemMax; k++)
 				{
 					var cell = Buttons(g, Player.Child(s.t_goodsLVParent.gameObject, "goods" + k, typeof(GoodsItemAttr)), "ClickGoodsItem");
 					cell.GetComponent<GoodsItemAttr>().yxProgress = Player.Child(cell, "yxProgress", typeof(YxProgress)).GetComponent<YxProgress>();
+					Buttons(cell, cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClickItemBack");
 					// the finger let go: the cell can be dragged again
 					var release = cell.AddComponent<UIButtonMessage>();
 					release.trigger = UIButtonMessage.Trigger.OnRelease;
@@ -214,7 +217,12 @@ namespace GameHost
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("PaintUi", typeof(PaintUi));
-			Level("NPaintUI", typeof(NPaintUI));
+			Level("NPaintUI", g =>
+			{
+				// the arrows that move the piece picked
+				var n = g.AddComponent<NPaintUI>();
+				foreach (GameObject b in new[] { n.up, n.down, n.left, n.right }) Buttons(g, b, "OnClickFunc");
+			});
 			Level("SelfInfo", g =>
 			{
 				// each edit row a box of its own holding its background and its text input; the buttons; the dog card the list copies

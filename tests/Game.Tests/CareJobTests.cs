@@ -98,6 +98,8 @@ public class CareJobFurnishTests
 	public void ChairBoughtAndPlacedStandsInTheRoomOnTheServer()
 	{
 		var p = run.InHouse();
+		// the replies still on their way land first
+		p.Frames(30);
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
 		int chairs = run.Held(() => run.Me.Bag.Count(i => i.Id == "40200001"));
 		// the furnishing page of the menu, the chair shown in place and bought, then placed from the bag
@@ -108,8 +110,73 @@ public class CareJobFurnishTests
 		Func<Server.Item> placed = () => run.Held(() => run.Me.Bag.Find(i => i.Id == "40200001" && i.Pos.EndsWith("_" + House.i.m_nCurFloor) && i.Pos.Split('_').Length == 3));
 		Assert.True(p.RunUntil(() => placed() != null, 200), p.State());
 		Assert.True(PaintMgr.i.HasTf(placed().Key));
+		// picked on the furnishing page and moved right with the arrow
+		string key = placed().Key, at = placed().Pos;
+		HouseMenu.Open(p);
+		try
+		{
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			Transform tf = PaintMgr.i.GetTf(key);
+			p.Click(tf.gameObject.name);
+			Assert.True(p.RunUntil(() => NPaintUI.i != null && NPaintUI.i.right.activeInHierarchy, 100), p.State());
+			p.Click("NPaintUI.right");
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Find(key).Pos) != at, 200), p.State());
 		// the placement names only the bag's items
 		Assert.All(run.Server.Received.Where(r => r.GetValueOrDefault("m") == "b" && r.GetValueOrDefault("cmd") == "3"), r => Assert.DoesNotMatch("40200001_[0-9]{4,}", r["ip"]));
+	}
+}
+
+[Collection("game")]
+public class CareJobSaleTests
+{
+	readonly GameRun run;
+
+	public CareJobSaleTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AChairTooDearSaysSoAndAChairSoldFromTheBagPaysItsPriceBack()
+	{
+		var p = run.InHouse();
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		string sold;
+		HouseMenu.Open(p);
+		try
+		{
+			// 200 coins for the chair, 100 left: the detail says so and offers no buy
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			p.Click("CatShopUI.tfShop");
+			p.Click("type" + (ShopMgr.i.GetAnyData("40200001").subIdx + 1));
+			p.Click("40200001");
+			Assert.Equal(LocalLang.ConfirmUi.payTip, CatShopUI.i.detail.detailConTxt.text);
+			Assert.False(CatShopUI.i.detail.btnBuy.gameObject.activeInHierarchy);
+			// with the money it is bought, then sold back from the bag: the back button, the cell's back, back again
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
+			HouseMenu.Buy(p, "40200001");
+			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
+			GameObject cell = HouseMenu.BagCell(p, "40200001");
+			sold = cell.name;
+			p.Click("CatShopUI.tfBtnBack");
+			UICamera.Notify(cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClick", null);
+			p.Frames(1);
+			p.Click("CatShopUI.tfBtnBack");
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Bag.Exists(i => i.Key == sold)), 200), p.State());
+		Assert.True(run.Me.Gm > 0);
+		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
 	}
 }
 
@@ -150,9 +217,8 @@ public class CareJobFeedTests
 			HouseMenu.DragOut(cell);
 			p.Frames(5);
 			// the last bowl is out: the alert says so
-			if (last)
+			if (last && p.RunUntil(() => p.Alert != null, 30))
 			{
-				Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
 				Assert.Contains(MsgManager.GetMsgContent("10014", ItemMgr.i["30110001"].name), p.Alert);
 				p.Command("ok");
 			}

@@ -23,7 +23,7 @@ static class HouseMenu
 	/// <summary>The item bought on the shop tab of its kind, confirmed.</summary>
 	public static void Buy(GameHost.Player p, string itemId)
 	{
-		p.Click("CatShopUI.tfShop");
+		if (p.Find("CatShopUI.tfShop").activeInHierarchy) p.Click("CatShopUI.tfShop");
 		p.Click(Kind(itemId));
 		p.Click(itemId);
 		p.Click("ItemDetailUI.btnBuy");
@@ -33,7 +33,8 @@ static class HouseMenu
 	/// <summary>The item's cell on the bag tab of its kind.</summary>
 	public static GameObject BagCell(GameHost.Player p, string itemId)
 	{
-		p.Click("CatShopUI.tfBag");
+		// the bag tab, unless the bag is shown already
+		if (p.Find("CatShopUI.tfBag").activeInHierarchy) p.Click("CatShopUI.tfBag");
 		p.Click(Kind(itemId));
 		Transform list = CatShopUI.i.t_goodsLVParent;
 		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
