@@ -57,10 +57,12 @@ public class CareJobDressTests
 	}
 
 	[Fact]
-	public void HatBoughtAndPutOnIsWornOnTheServer()
+	public void HatAndScarfBoughtAndPutOnAreWornOnTheServer()
 	{
 		var p = run.InHouse();
+		p.Frames(30);
 		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 5;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
 		HouseMenu.Open(p);
 		try
 		{
@@ -71,16 +73,21 @@ public class CareJobDressTests
 			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "10100001"), 200), p.State());
 			Assert.Equal(0, run.Me.Rmb);
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10100001"), 200), p.State());
-			// then put on from the bag
-			GameObject cell = HouseMenu.BagCell(p, "10100001");
-			p.Click(cell.name);
+			// and a scarf, for the neck, with coins
+			HouseMenu.Buy(p, "10200001");
+			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && BagMgr.i.itemTypeList[1].Exists(b => b.sId == "10200001"), 200), p.State());
+			// then both put on from the bag
+			p.Click(HouseMenu.BagCell(p, "10100001").name);
+			p.Click(HouseMenu.BagCell(p, "10200001").name);
 		}
 		finally
 		{
 			HouseMenu.Close(p);
 		}
+		string worn = run.Me.Id + "_" + DataFactory.MyGameData.dogId;
 		var hat = run.Me.Bag.Find(i => i.Id == "10100001");
-		Assert.True(p.RunUntil(() => hat.Pos == run.Me.Id + "_" + DataFactory.MyGameData.dogId, 200), p.State() + " " + hat.Pos);
+		var scarf = run.Me.Bag.Find(i => i.Id == "10200001");
+		Assert.True(p.RunUntil(() => hat.Pos == worn && scarf.Pos == worn, 200), p.State() + " " + hat.Pos + " " + scarf.Pos);
 	}
 }
 
