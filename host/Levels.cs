@@ -297,6 +297,22 @@ namespace GameHost
 				s.lyInput.label = s.lyInput.GetComponent<TextMesh>();
 				Buttons(g, "OnClickLYOK");
 				Buttons(g, s.close.gameObject, "OnClickButtons");
+				// the two tabs with their backgrounds, the floor buttons with their sprites, ok; the dog cell the lists copy
+				Buttons(g, s.tfBtnStore.gameObject, "OnClickStore");
+				Buttons(g, s.tfBtnLingyang.gameObject, "OnClickLingyang");
+				foreach (Transform t in new[] { s.tfBtnStore, s.tfBtnLingyang }) Player.Child(t.gameObject, "Background", typeof(UISlicedSprite));
+				foreach (Transform t in new[] { s.firstFloor, s.secondFloor, s.ok })
+				{
+					Buttons(g, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Sprite", typeof(UISprite));
+				}
+				foreach (Type t in new[] { typeof(StorageItem), typeof(UIButtonMessage), typeof(UIDragCamera) }) s.prefab.AddComponent(t);
+				var cell = s.prefab.GetComponent<StorageItem>();
+				foreach (Transform t in new[] { cell.upOrDown, cell.storeDog })
+				{
+					Buttons(s.prefab, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Label", typeof(TextMesh));
+				}
 			});
 			Level("Family", g =>
 			{

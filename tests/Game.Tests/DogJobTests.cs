@@ -189,6 +189,44 @@ public class DogJobStorageTests
 	}
 
 	[Fact]
+	public void TheStorageTabListsTheFirstFloorsDogsAndOkSendsTheKennel()
+	{
+		run.InHouse();
+		var me = run.Me;
+		Server.Dog ann = null;
+		int exp = me.Exp, lv = me.Level;
+		run.Held(() =>
+		{
+			// a level-30 player with room for one dog in storage
+			me.Exp = 10000000;
+			me.StoreLevel = 1;
+			ann = new Server.Dog { Owner = me.Id, Id = me.NextDogId++, Type = 2, Sex = 2, Name = "Ann", Born = System.DateTime.Now };
+			me.Dogs.Add(ann);
+			return 0;
+		});
+		var p = run.Relogin();
+		try
+		{
+			OpenClaimTab(p);
+			// the storage tab lists the first floor's dogs; ok, confirmed, sends the kennel's layout
+			int sent = run.Server.Received.Count;
+			p.Click("StorageUI.tfBtnStore");
+			var cells = StorageUI.i.rightListParent.GetComponentsInChildren<StorageItem>();
+			Assert.Equal(new[] { 1, ann.Id }, cells.Select(c => c.gameData.dogId).OrderBy(x => x));
+			p.Click(cells[1].name);
+			p.Click("StorageUI.ok");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "19" && r["store"].Contains("\"1\":\"1|" + ann.Id + "\"")), 200), p.State());
+		}
+		finally
+		{
+			// back to one dog on the first floor, for the tests after this one
+			run.Held(() => { me.Dogs.Remove(ann); me.Exp = exp; me.Level = lv; return 0; });
+			run.Relogin();
+		}
+	}
+
+	[Fact]
 	public void AnEmptyCodeAsksForOneAndAnUnknownCodeMovesNoDog()
 	{
 		var p = run.InHouse();
