@@ -20,6 +20,8 @@ namespace GameHost
 			// the money furniture's icon: its hourglass and its digits
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
+			// the balloon's model carries its script
+			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);

@@ -339,7 +339,7 @@ namespace Server
 				{
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it == null || it.Num <= 0) { r.Fail(); return; }
-					// a chest or pack (sub 0x20600000, 0x20700000, 0x20A00000) holds a shop good and coins
+					// a chest or pack (sub 0x20600000, 0x20A00000) holds a shop good and coins (0x20700000 is a balloon)
 					int sub = TypeOf(it.Id) | (int)(Convert.ToInt64(it.Id, 16) & 0x0FF00000);
 					// a medicine (sub 0x30400000) heals a sick dog (ut's dog di): its owner hears of it through the news poll (10053)
 					var owner = r.St.Get(r.S("ut")) ?? u;
@@ -353,7 +353,7 @@ namespace Server
 						owner.Drugged = sick;
 						Post(owner, u, 5, "10053", u.Nick + "," + sick.Name);
 					}
-					if ((sub & 0x7FF00000) == 0x20600000 || (sub & 0x7FF00000) == 0x20700000 || (sub & 0x7FF00000) == 0x20A00000)
+					if ((sub & 0x7FF00000) == 0x20600000 || (sub & 0x7FF00000) == 0x20A00000)
 					{
 						var goods = r.Data.Cheapest(s => TypeOf(s) != 0x70000000 && TypeOf(s) != 0x60000000).ToList();
 						var bd = new List<object>();

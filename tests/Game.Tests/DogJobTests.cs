@@ -111,6 +111,29 @@ public class DogJobPlayTests
 	}
 
 	[Fact]
+	public void ABalloonDraggedOutOfTheBagIsReleasedIntoTheRoom()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 30;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20710001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20710001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20710001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(Balloon)));
+		// put in the room: the bag's placement names it
+		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "b" && r.GetValueOrDefault("cmd") == "3" && r["ip"].Contains("20710001_")), 200), p.State());
+	}
+
+	[Fact]
 	public void ADoubleTapOnTheFloorCallsTheDogOver()
 	{
 		var p = run.InHouse();
