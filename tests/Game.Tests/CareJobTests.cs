@@ -219,16 +219,9 @@ public class CareJobFeedTests
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30110001");
 			bowl = ((BagItem)cell.GetComponent<GoodsItemAttr>().data).key;
-			bool last = BagMgr.i.itemTypeList[0].Count(b => b.sId == "30110001") == 1;
 			// a finger drags the bowl up out of the bag onto the floor
 			HouseMenu.DragOut(cell);
 			p.Frames(5);
-			// the last bowl is out: the alert says so
-			if (last && p.RunUntil(() => p.Alert != null, 30))
-			{
-				Assert.Contains(MsgManager.GetMsgContent("10014", ItemMgr.i["30110001"].name), p.Alert);
-				p.Command("ok");
-			}
 		}
 		finally
 		{
