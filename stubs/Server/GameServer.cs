@@ -164,8 +164,9 @@ namespace Server
 		}
 
 		/// <summary>Tells a player that the server changed his money where the reply's handler does not read it: a money message
-		/// (90001, the change as its param) for his news poll, whose reply carries his money ("md"), read with that message.</summary>
-		internal static void MoneyNews(Player to, long change) => Post(to, to, 5, "90001", change.ToString());
+		/// (10009, "your coins and bones changed"; the change as its param) for his news poll, whose reply carries his money
+		/// ("md"), read with that message (as with 10057 and 90001).</summary>
+		internal static void MoneyNews(Player to, long change) => Post(to, to, 5, "10009", change.ToString());
 
 		static Dictionary<string, string> ParseForm(string s)
 		{
