@@ -43,6 +43,11 @@ namespace GameHost
 				if (c.NowCmdBaseData.Type == "7") AnimationManager.PlayTargetAnimation(dog, "cmd_ia_end");
 				else DogMgr.i.DogStand(dog);
 			};
+			// the money furniture's icon: its hourglass and its digits
+			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
+			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
+			// the balloon's model carries its script
+			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -136,11 +141,14 @@ namespace GameHost
 				s.cursorCamera.camera.cullingMask = 1 << 5;
 				Buttons(g, s.tfShop.gameObject, "ClickShop");
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
+				// the bag's back button: a back (sell) button on each cell, and back again sells what was picked
+				Buttons(g, s.tfBtnBack.gameObject, "OnClickBack");
 				for (int k = 0; k < 15; k++) Buttons(g, Player.Child(s.t_typesLVParent.gameObject, "type" + k, typeof(TypeItemAttr)), "ClickGoodsType");
 				for (int k = 0; k <= CONST.Pg.ItemMax; k++)
 				{
 					var cell = Buttons(g, Player.Child(s.t_goodsLVParent.gameObject, "goods" + k, typeof(GoodsItemAttr)), "ClickGoodsItem");
 					cell.GetComponent<GoodsItemAttr>().yxProgress = Player.Child(cell, "yxProgress", typeof(YxProgress)).GetComponent<YxProgress>();
+					Buttons(cell, cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClickItemBack");
 					// the finger let go: the cell can be dragged again
 					var release = cell.AddComponent<UIButtonMessage>();
 					release.trigger = UIButtonMessage.Trigger.OnRelease;
@@ -265,7 +273,12 @@ namespace GameHost
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("PaintUi", typeof(PaintUi));
-			Level("NPaintUI", typeof(NPaintUI));
+			Level("NPaintUI", g =>
+			{
+				// the arrows that move the piece picked
+				var n = g.AddComponent<NPaintUI>();
+				foreach (GameObject b in new[] { n.up, n.down, n.left, n.right }) Buttons(g, b, "OnClickFunc");
+			});
 			Level("SelfInfo", g =>
 			{
 				// each edit row a box of its own holding its background and its text input; the buttons; the dog card the list copies
@@ -340,6 +353,22 @@ namespace GameHost
 				s.lyInput.label = s.lyInput.GetComponent<TextMesh>();
 				Buttons(g, "OnClickLYOK");
 				Buttons(g, s.close.gameObject, "OnClickButtons");
+				// the two tabs with their backgrounds, the floor buttons with their sprites, ok; the dog cell the lists copy
+				Buttons(g, s.tfBtnStore.gameObject, "OnClickStore");
+				Buttons(g, s.tfBtnLingyang.gameObject, "OnClickLingyang");
+				foreach (Transform t in new[] { s.tfBtnStore, s.tfBtnLingyang }) Player.Child(t.gameObject, "Background", typeof(UISlicedSprite));
+				foreach (Transform t in new[] { s.firstFloor, s.secondFloor, s.ok })
+				{
+					Buttons(g, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Sprite", typeof(UISprite));
+				}
+				foreach (Type t in new[] { typeof(StorageItem), typeof(UIButtonMessage), typeof(UIDragCamera) }) s.prefab.AddComponent(t);
+				var cell = s.prefab.GetComponent<StorageItem>();
+				foreach (Transform t in new[] { cell.upOrDown, cell.storeDog })
+				{
+					Buttons(s.prefab, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Label", typeof(TextMesh));
+				}
 			});
 			Level("Family", g =>
 			{
@@ -649,7 +678,13 @@ namespace GameHost
 			Level(BaseUI.NEWS_UI, typeof(NewsUI));
 			Level(BaseUI.PHB_UI, typeof(CPhbUI));
 			Level(BaseUI.RWD_UI, typeof(RwdUI));
-			Level(BaseUI.SETTLE_UI, typeof(SettleUi));
+			Level(BaseUI.SETTLE_UI, g =>
+			{
+				// the rows' parents, named after their settle's index
+				var st = g.AddComponent<SettleUi>();
+				st.itemParents = new Transform[6];
+				for (int k = 0; k < 6; k++) st.itemParents[k] = Player.Child(g, "item_" + k).transform;
+			});
 			Level(BaseUI.TASK_COM_UI, typeof(TaskComUI));
 			Level(BaseUI.NEW_MSG_UI, typeof(NewMsgUI));
 		}

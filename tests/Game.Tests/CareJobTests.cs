@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -56,10 +57,12 @@ public class CareJobDressTests
 	}
 
 	[Fact]
-	public void HatBoughtAndPutOnIsWornOnTheServer()
+	public void HatAndScarfBoughtAndPutOnAreWornOnTheServer()
 	{
 		var p = run.InHouse();
+		p.Frames(30);
 		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 5;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
 		HouseMenu.Open(p);
 		try
 		{
@@ -70,16 +73,21 @@ public class CareJobDressTests
 			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "10100001"), 200), p.State());
 			Assert.Equal(0, run.Me.Rmb);
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10100001"), 200), p.State());
-			// then put on from the bag
-			GameObject cell = HouseMenu.BagCell(p, "10100001");
-			p.Click(cell.name);
+			// and a scarf, for the neck, with coins
+			HouseMenu.Buy(p, "10200001");
+			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && BagMgr.i.itemTypeList[1].Exists(b => b.sId == "10200001"), 200), p.State());
+			// then both put on from the bag
+			p.Click(HouseMenu.BagCell(p, "10100001").name);
+			p.Click(HouseMenu.BagCell(p, "10200001").name);
 		}
 		finally
 		{
 			HouseMenu.Close(p);
 		}
+		string worn = run.Me.Id + "_" + DataFactory.MyGameData.dogId;
 		var hat = run.Me.Bag.Find(i => i.Id == "10100001");
-		Assert.True(p.RunUntil(() => hat.Pos == run.Me.Id + "_" + DataFactory.MyGameData.dogId, 200), p.State() + " " + hat.Pos);
+		var scarf = run.Me.Bag.Find(i => i.Id == "10200001");
+		Assert.True(p.RunUntil(() => hat.Pos == worn && scarf.Pos == worn, 200), p.State() + " " + hat.Pos + " " + scarf.Pos);
 	}
 }
 
@@ -97,30 +105,85 @@ public class CareJobFurnishTests
 	public void ChairBoughtAndPlacedStandsInTheRoomOnTheServer()
 	{
 		var p = run.InHouse();
+		// the replies still on their way land first
+		p.Frames(30);
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
+		int chairs = run.Held(() => run.Me.Bag.Count(i => i.Id == "40200001"));
+		// the furnishing page of the menu, the chair shown in place and bought, then placed from the bag
+		HouseMenu.PlaceChair(p);
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Count(i => i.Id == "40200001")) == chairs + 1, 200), p.State());
+		Assert.Equal(0, run.Me.Gm);
+		// placed at a spot of the room's floor ("h_v_floor"), and shown there
+		Func<Server.Item> placed = () => run.Held(() => run.Me.Bag.Find(i => i.Id == "40200001" && i.Pos.EndsWith("_" + House.i.m_nCurFloor) && i.Pos.Split('_').Length == 3));
+		Assert.True(p.RunUntil(() => placed() != null, 200), p.State());
+		Assert.True(PaintMgr.i.HasTf(placed().Key));
+		// picked on the furnishing page and moved right with the arrow
+		string key = placed().Key, at = placed().Pos;
 		HouseMenu.Open(p);
 		try
 		{
-			// the furnishing page of the menu, the chair shown in place and bought
 			p.Click("RMenuUi.menus[2]");
 			p.Frames(5);
-			HouseMenu.Buy(p, "40200001");
-			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "40200001"), 200), p.State());
-			Assert.Equal(0, run.Me.Gm);
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
-			// then placed from the bag
-			GameObject cell = HouseMenu.BagCell(p, "40200001");
-			p.Click(cell.name);
-			p.Frames(5);
+			Transform tf = PaintMgr.i.GetTf(key);
+			p.Click(tf.gameObject.name);
+			Assert.True(p.RunUntil(() => NPaintUI.i != null && NPaintUI.i.right.activeInHierarchy, 100), p.State());
+			p.Click("NPaintUI.right");
 		}
 		finally
 		{
 			HouseMenu.Close(p);
 		}
-		var chair = run.Me.Bag.Find(i => i.Id == "40200001");
-		// placed at a spot of the room's floor ("h_v_floor"), and shown there
-		Assert.True(p.RunUntil(() => chair.Pos.EndsWith("_" + House.i.m_nCurFloor) && chair.Pos.Split('_').Length == 3, 200), p.State() + " " + chair.Pos);
-		Assert.True(PaintMgr.i.HasTf(chair.Key));
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Find(key).Pos) != at, 200), p.State());
+		// the placement names only the bag's items
+		Assert.All(run.Server.Received.Where(r => r.GetValueOrDefault("m") == "b" && r.GetValueOrDefault("cmd") == "3"), r => Assert.DoesNotMatch("40200001_[0-9]{4,}", r["ip"]));
+	}
+}
+
+[Collection("game")]
+public class CareJobSaleTests
+{
+	readonly GameRun run;
+
+	public CareJobSaleTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AChairTooDearSaysSoAndAChairSoldFromTheBagPaysItsPriceBack()
+	{
+		var p = run.InHouse();
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		string sold;
+		HouseMenu.Open(p);
+		try
+		{
+			// 200 coins for the chair, 100 left: the detail says so and offers no buy
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			p.Click("CatShopUI.tfShop");
+			p.Click("type" + (ShopMgr.i.GetAnyData("40200001").subIdx + 1));
+			p.Click("40200001");
+			Assert.Equal(LocalLang.ConfirmUi.payTip, CatShopUI.i.detail.detailConTxt.text);
+			Assert.False(CatShopUI.i.detail.btnBuy.gameObject.activeInHierarchy);
+			// with the money it is bought, then sold back from the bag: the back button, the cell's back, back again
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
+			HouseMenu.Buy(p, "40200001");
+			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
+			GameObject cell = HouseMenu.BagCell(p, "40200001");
+			sold = cell.name;
+			p.Click("CatShopUI.tfBtnBack");
+			UICamera.Notify(cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClick", null);
+			p.Frames(1);
+			p.Click("CatShopUI.tfBtnBack");
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Bag.Exists(i => i.Key == sold)), 200), p.State());
+		Assert.True(run.Me.Gm > 0);
+		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
 	}
 }
 
@@ -138,6 +201,12 @@ public class CareJobFeedTests
 	public void FoodPutDownIsEatenAndTheDogIsLessHungry()
 	{
 		var p = run.InHouse();
+		// a sick dog eats nothing: one left sick before comes back well
+		if (DataFactory.MyGameData.IsSick)
+		{
+			run.Me.Dogs[0].Health = 100;
+			p = run.Relogin();
+		}
 		GameData dog = DataFactory.MyGameData;
 		// hours without food
 		run.Me.Dogs[0].Hunger = dog.Hunger = 10;

@@ -23,7 +23,7 @@ static class HouseMenu
 	/// <summary>The item bought on the shop tab of its kind, confirmed.</summary>
 	public static void Buy(GameHost.Player p, string itemId)
 	{
-		p.Click("CatShopUI.tfShop");
+		if (p.Find("CatShopUI.tfShop").activeInHierarchy) p.Click("CatShopUI.tfShop");
 		p.Click(Kind(itemId));
 		p.Click(itemId);
 		p.Click("ItemDetailUI.btnBuy");
@@ -33,7 +33,8 @@ static class HouseMenu
 	/// <summary>The item's cell on the bag tab of its kind.</summary>
 	public static GameObject BagCell(GameHost.Player p, string itemId)
 	{
-		p.Click("CatShopUI.tfBag");
+		// the bag tab, unless the bag is shown already
+		if (p.Find("CatShopUI.tfBag").activeInHierarchy) p.Click("CatShopUI.tfBag");
 		p.Click(Kind(itemId));
 		Transform list = CatShopUI.i.t_goodsLVParent;
 		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
@@ -45,6 +46,25 @@ static class HouseMenu
 		UICamera.Notify(cell, "OnPress", true);
 		UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
 		UICamera.Notify(cell, "OnPress", false);
+	}
+
+	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>
+	public static void PlaceChair(GameHost.Player p)
+	{
+		Open(p);
+		try
+		{
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			Buy(p, "40200001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
+			p.Click(BagCell(p, "40200001").name);
+			p.Frames(5);
+		}
+		finally
+		{
+			Close(p);
+		}
 	}
 
 	/// <summary>A minute of play: the poller's minute (the news poll) comes round.</summary>
