@@ -1,13 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 
 // Stand-in of the native plug-in: the device and its platform SDKs (store billing,
 // 91 / Renren / OPPO / 360 sign-in, analytics, camera and album).
 // It answers as a native plug-in does, by UnitySendMessage to the "Global" object.
 // The permission check always refuses ("0"). Purchases answer unpaid; only a test
-// may set purchasesPaid. This device has no SDK account signed in, no camera and
-// no picture to pick.
+// may set purchasesPaid. This device has no SDK account signed in; its album and
+// camera hand over the newest picture of its camera folder, and refuse when it has none.
 public static class NativeToolkitBinding
 {
 	// Set by tests only: the store then answers a purchase as paid.
@@ -113,16 +115,42 @@ public static class NativeToolkitBinding
 		return string.Empty;
 	}
 
-	// The camera view is dismissed without a picture.
+	// The camera view hands over a picture (as the head the game asked for), or is dismissed when the device has none.
 	public static void activateUIWithController(NativeToolParam param)
 	{
 		Debug.Log("[NativeToolkitBinding.activateUIWithController] " + param.viewController);
+		string picture = NewestPicture();
+		if (picture != null)
+		{
+			Answer("CallbackLocalImgPath", Deliver(picture, param.rwPath));
+		}
 	}
 
-	// The album is closed without a choice.
+	// The album hands over a picture at the path asked for, or is closed without a choice when the device has none.
 	public static void ChooseImg(string path, int width, int height)
 	{
-		Answer("ChooseOk", "close");
+		string picture = NewestPicture();
+		Answer("ChooseOk", picture == null ? "close" : Deliver(picture, path));
+	}
+
+	// The device's newest picture: in its camera folder, where the game saves the photos it takes.
+	private static string NewestPicture()
+	{
+		DirectoryInfo camera = new DirectoryInfo(GetExternalStorageDirectory() + "DCIM/Camera/");
+		if (!camera.Exists)
+		{
+			return null;
+		}
+		return camera.GetFiles().Where(f => f.Extension == ".png" || f.Extension == ".jpg" || f.Extension == ".jpeg")
+			.OrderByDescending(f => f.LastWriteTimeUtc).Select(f => f.FullName).FirstOrDefault();
+	}
+
+	// The plug-in writes the chosen picture where the game asked for it.
+	private static string Deliver(string picture, string path)
+	{
+		Directory.CreateDirectory(Path.GetDirectoryName(path));
+		File.Copy(picture, path, true);
+		return path;
 	}
 
 	// The crop tool keeps the whole picture.

@@ -86,6 +86,39 @@ public class ProfileJobTests
 	}
 
 	[Fact]
+	public void TheAvatarIsTheNewestPhotoOfTheDeviceAndIsUploadedWithTheProfile()
+	{
+		var p = run.InHouse();
+		try
+		{
+			// a photo taken with the camera button, saved to the device's album
+			p.Frames(20);
+			p.Click("UserUi.guiCamera");
+			p.Click("ScreenShot/OnCapture");
+			Assert.True(p.RunUntil(() => ScreenShotShow.i.txt_time.text.Length > 0, 30), p.State());
+			p.Click("ScreenShotShow/OnSave");
+			string photo = System.IO.Directory.GetFiles(Native.i.ablumSavePath)[0];
+
+			p.Click("UserUi.user");
+			Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
+			p.Frames(2);
+			p.Click("SelfInfo.modifyOrSave");
+			p.Click("SelfInfo.portChange");
+			p.Click("SelfInfo.modifyOrSave");
+			string img = run.Me.Id + "_head.jpg";
+			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(img), 100), p.State());
+			Assert.Equal(img, run.Me.Img);
+			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[img]);
+			SelfInfo.i.OnClickClose();
+		}
+		finally
+		{
+			// the album has a photo more: the next test starts a new game
+			run.P = null;
+		}
+	}
+
+	[Fact]
 	public void BackLeavesTheEditWithoutSaving()
 	{
 		var p = run.InHouse();
