@@ -256,7 +256,8 @@ public class ParkJobBeautyTests
 			if (p.Find("NbInfo.vote")?.activeInHierarchy != true || NbInfo.i.nick.text != bea.Nick) p.Click(place);
 			Assert.Equal(bea.Nick, NbInfo.i.nick.text);
 			p.Click("NbInfo.vote");
-			p.Frames(30);
+			Assert.Contains(string.Format(LangMgr.GetMsgContent("10216"), Constants.butyVoteLv), p.Alert);
+			p.Command("ok");
 			Assert.Equal(tickets, entry.Tickets);
 
 			DataFactory.MyUserData.level = Constants.butyVoteLv;
@@ -267,6 +268,64 @@ public class ParkJobBeautyTests
 		finally
 		{
 			DataFactory.MyUserData.level = level;
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
+public class ParkJobBlacklistTests
+{
+	readonly GameRun run;
+
+	public ParkJobBlacklistTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AVisitorIsBlacklistedFromHisNewsAndTheParksBlacklistRemovesHim()
+	{
+		run.InHouse();
+		// past the first steps' guide, during which no news is fetched; another player visits
+		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		var cal = GamesNewsJob.NewsJobTests.Other(run, "Cal");
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = run.Me.Id, ["vr"] = "1" }, cal.Session);
+		run.Start();
+		var p = run.InHouse();
+		try
+		{
+			Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(run.Me.Id, 5).Exists(m => m.fromId == cal.Id), 100), p.State());
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			p.Click("UserUi.guiMsgs");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
+			p.Frames(2);
+			// his row (a finger on its text), then its blacklist button
+			var row = NewsUI.i.itemList.First(r => r.fromUserId == cal.Id);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.guiAddBlackList);
+			Assert.Contains(MsgManager.GetMsgContent("10260"), p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Black.Contains(cal.Id)) && ParkMgr.i.IsInBlackList(cal.Id), 100), p.State());
+			p.Click("NewsUI.btnClose");
+
+			// the park's friends strip, its blacklist: his cell, then its button (the delete picture there)
+			ParkJobStreet.Enter(p);
+			Assert.True(p.RunUntil(() => Friend.i != null, 100), p.State());
+			p.Click("Friend.m_blacklistBtn");
+			Assert.True(p.RunUntil(() => p.Find(cal.Id) != null, 100), p.State());
+			p.Click(cal.Id + "/bg");
+			p.Click("Friend.visit");
+			Assert.Contains(MsgManager.GetMsgContent("10258", new[] { cal.Nick }), p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Black.Contains(cal.Id)), 100), p.State());
+			Assert.False(ParkMgr.i.IsInBlackList(cal.Id));
+		}
+		finally
+		{
+			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			if (NewsUI.IsOpen) NewsUI.Unact();
 			ParkJobStreet.Home(run, p);
 		}
 	}
