@@ -206,6 +206,50 @@ public class CityNoticeJobTests
 }
 
 [Collection("game")]
+public class CityNoticeSendJobTests
+{
+	readonly GameRun run;
+	public CityNoticeSendJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void ACityNoticeWrittenFromTheCityNewsCostsBonesAndPlaysInTheMarquee()
+	{
+		var p = run.InHouse();
+		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 20;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			// the park menu's city news, then its button to write one
+			p.Click("FixUi.guiMenuPark");
+			p.Frames(30);
+			p.Click("FixUi.guiCity");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
+			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "2");
+			p.Click("NewsUI.guiBtnCity");
+			Assert.True(p.RunUntil(() => GGUI.IsOpen, 100), p.State());
+			p.Frames(2);
+			p.Text("inputMsg", "Lost ball found");
+			p.Click("GGUI.guiBtnFB");
+			Assert.Contains(MsgManager.GetMsgContent("10097", new[] { Constants.NOTICE_CITY_RMB.ToString() }), p.Alert.Replace("\n", ""));
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Server.State.Notices.Exists(n => n.From == run.Me.Id && CommonUtils.Base64Decode(n.Param) == "Lost ball found"), 100), p.State());
+			Assert.Equal(20 - Constants.NOTICE_CITY_RMB, run.Me.Rmb);
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == run.Me.Rmb, 100), p.State());
+			p.Command("ok");
+			// the marquee plays it when the game next asks for the world's messages
+			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			Assert.True(p.RunUntil(() => BrodcastUI.i.sysMsg.text == "Lost ball found", 200), p.State());
+		}
+		finally
+		{
+			if (NewsUI.IsOpen) NewsUI.Unact();
+			GGUI.Unact();
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
 public class PhotoJobTests
 {
 	readonly GameRun run;
