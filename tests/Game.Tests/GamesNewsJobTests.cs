@@ -156,31 +156,37 @@ public class NewsJobTests
 	}
 
 	[Fact]
-	public void AVisitWhileIWasAwayShowsInMyVisitorNews()
+	public void AVisitDuringTheGameShowsInMyVisitorNewsAtTheNextPoll()
 	{
 		run.InHouse();
 		string me = DataFactory.MyUserId;
 		// past the first steps' guide, during which no news is fetched
 		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
-		var ann = Other(run, "Ann");
-		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
 		run.Start();
 		var p = run.InHouse();
-		Assert.Equal(me, DataFactory.MyUserId);
-		Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Count > 0, 100), p.State());
-		// the day's reward window comes first
-		p.Frames(20);
-		if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
-		p.Click("UserUi.guiMsgs");
-		Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
-		p.Frames(2);
-		Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
-		p.Click("NewsUI.btnClose");
-		Assert.False(NewsUI.IsOpen);
-		// back in the guide for the next tests: to the yard, so that the next start logs in again
-		run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
-		p.Click("FixUi.roomYard");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+		try
+		{
+			Assert.Equal(me, DataFactory.MyUserId);
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			var ann = Other(run, "Ann");
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
+			// a minute later the game asks for the news since its last look
+			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Exists(m => m.fromId == ann.Id), 100), p.State());
+			p.Click("UserUi.guiMsgs");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
+			p.Frames(2);
+			Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
+			p.Click("NewsUI.btnClose");
+			Assert.False(NewsUI.IsOpen);
+		}
+		finally
+		{
+			// back in the guide for the next tests: a new start logs in again
+			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			run.P = null;
+		}
 	}
 }
 
