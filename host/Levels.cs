@@ -41,6 +41,8 @@ namespace GameHost
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
+				// a picture frame's photo, seen full size
+				Player.Child(g, "PicViewUi", typeof(PicViewUi));
 			});
 			Level("House", g =>
 			{
@@ -52,6 +54,8 @@ namespace GameHost
 				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
 				// the floors: the dogs' walking scope in a room is taken from their size
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
+				// the placed furniture goes under the furniture's touch script, which hands its taps on
+				h.paintTier = PaintTier.i.transform;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
 				// but not under it (what is under the house is the house's to tap), with a collider for its taps; its info panel,
 				// its control panel with the water, shake and three shake-level buttons, its two fruits, the start-picking

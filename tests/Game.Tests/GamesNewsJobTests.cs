@@ -221,6 +221,7 @@ public class CityNoticeSendJobTests
 	public void ACityNoticeWrittenFromTheCityNewsCostsBonesAndPlaysInTheMarquee()
 	{
 		var p = run.InHouse();
+		long rmb = run.Me.Rmb;
 		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 20;
 		ParkJobStreet.Enter(p);
 		try
@@ -248,6 +249,7 @@ public class CityNoticeSendJobTests
 		}
 		finally
 		{
+			run.Me.Rmb = DataFactory.MyUserData.rmbMoney = (int)rmb;
 			if (NewsUI.IsOpen) NewsUI.Unact();
 			GGUI.Unact();
 			ParkJobStreet.Home(run, p);
@@ -260,6 +262,54 @@ public class PhotoJobTests
 {
 	readonly GameRun run;
 	public PhotoJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void APictureFramePlacedInTheRoomGetsTheNewestPhotoAndNoneWhileThereIsNone()
+	{
+		// a new game: a device with no photo yet
+		run.P = null;
+		var p = run.InHouse();
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		try
+		{
+			p.Frames(20);
+			// a frame bought and placed from the bag
+			HouseMenu.Open(p);
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			HouseMenu.Buy(p, "40d00001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40d00001"), 200), p.State());
+			p.Click(HouseMenu.BagCell(p, "40d00001").name);
+			p.Frames(5);
+			HouseMenu.Close(p);
+			var frame = run.Me.Bag.Find(i => i.Id == "40d00001");
+			Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(frame.Key), 200), p.State());
+			// a finger on the empty frame while the device has no photo: the album closes, nothing is sent
+			int sent = run.Server.Received.Count;
+			p.Click("PaintTier/" + frame.Key);
+			p.Frames(10);
+			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u" && f["cmd"] == "13");
+
+			// a photo taken with the camera button, saved to the device's album; the frame gets it
+			p.Click("UserUi.guiCamera");
+			p.Click("ScreenShot/OnCapture");
+			Assert.True(p.RunUntil(() => ScreenShotShow.i.txt_time.text.Length > 0, 30), p.State());
+			p.Click("ScreenShotShow/OnSave");
+			string photo = System.IO.Directory.GetFiles(Native.i.ablumSavePath)[0];
+			p.Click("PaintTier/" + frame.Key);
+			Assert.True(p.RunUntil(() => run.Server.Received.Exists(f => f["m"] == "u" && f["cmd"] == "13" && f["item_id"] == "40d00001"), 100), p.State());
+			string name = run.Server.Received.FindLast(f => f["m"] == "u" && f["cmd"] == "13")["item_p"];
+			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(name), 100), p.State());
+			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[name]);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+			run.Me.Gm = gm;
+			run.P = null;
+		}
+	}
 
 	[Fact]
 	public void ThePhotoTakenWithTheCameraButtonIsShownAndSavedToTheAlbum()

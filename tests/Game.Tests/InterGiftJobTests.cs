@@ -140,6 +140,49 @@ public class InterGiftJobGiftTests
 }
 
 [Collection("game")]
+public class InterGiftJobMoneyTests
+{
+	readonly GameRun run;
+
+	public InterGiftJobMoneyTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AGiftDearerThanTheCoinsLeftAsksToGoToTheShopAndSendsNothing()
+	{
+		var p = run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 50;
+		int sent = run.Server.Received.Count;
+		try
+		{
+			InterGiftJobRankTests.OpenCharts(run, p);
+			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
+			InterGiftJobRankTests.Tap(p, row.bgTexture);
+			InterGiftJobRankTests.Tap(p, row.guiSend);
+			Assert.True(p.RunUntil(() => GiftUp.i != null && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
+			p.Frames(3);
+			// the 80-coin gift
+			var cell = Object.FindObjectsOfType(typeof(ItemArr)).Cast<ItemArr>().First(a => a.GetData() != null && a.GetData().sId == "30110002");
+			UICamera.Notify(cell.gameObject, "OnClick", null);
+			p.Frames(1);
+			Assert.Contains(MsgManager.GetMsgContent("10011"), TipDlg.i.m_content.text);
+			p.Click("TipDlg.m_cancalBtn");
+			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "g" && f["cmd"] == "2");
+		}
+		finally
+		{
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = (int)gm;
+			if (GiftUI.IsOpen) p.Click("GiftUI/fun_btnFinishClose");
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
+}
+
+[Collection("game")]
 public class InterGiftJobInterTests
 {
 	readonly GameRun run;
