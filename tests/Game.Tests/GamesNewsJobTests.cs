@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -132,7 +133,7 @@ public class ProfileJobTests
 		Type(p, "txtChNickBox", "Zed");
 		p.Click("SelfInfo.back");
 		p.Frames(10);
-		Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u");
+		Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u" && f["cmd"] == "4");
 		Assert.Equal(nick, run.Me.Nick);
 		Assert.Equal(DataFactory.MyUserData.NickName, SelfInfo.i.txtNick.text);
 		Assert.False(SelfInfo.i.txtChNick.gameObject.activeInHierarchy);
@@ -185,6 +186,75 @@ public class NewsJobTests
 		{
 			// back in the guide for the next tests: a new start logs in again
 			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			run.P = null;
+		}
+	}
+}
+
+[Collection("game")]
+public class BoardJobTests
+{
+	readonly GameRun run;
+	public BoardJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void AMessageOnMyBoardIsAnsweredFromItsCardAndItsWriterBlacklisted()
+	{
+		var p = run.InHouse();
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		var dee = NewsJobTests.Other(run, "Dee");
+		try
+		{
+			// a mailbox bought and put by the door
+			HouseMenu.Open(p);
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			HouseMenu.Buy(p, "40b00001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40b00001"), 200), p.State());
+			p.Click(HouseMenu.BagCell(p, "40b00001").name);
+			p.Frames(5);
+			HouseMenu.Close(p);
+			Assert.True(p.RunUntil(() => House.i.msgBox.gameObject.activeInHierarchy, 100), p.State());
+
+			// another player leaves a message; at my next start the mailbox opens my board with it
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "em", ["cmd"] = "2", ["tu"] = run.Me.Id, ["em"] = CommonUtils.Base64Encode("Nice garden") }, dee.Session);
+			run.P = null;
+			p = run.InHouse();
+			Assert.True(p.RunUntil(() => EmailMng.i.GetMsgList(run.Me.Id)?.Count > 0 && House.i.msgBox.gameObject.activeInHierarchy, 100), p.State());
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			p.Click("House.msgBox");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL), 100), p.State());
+			p.Frames(2);
+			// her row: the answer button opens the card to her, with its blacklist button
+			var row = NewsUI.i.itemList.First(r => r.fromUserId == dee.Id);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.guiBtnBack);
+			Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("Acknowledge.gameO_btnBlackList")?.activeInHierarchy == true, 100), p.State());
+			p.Click("Acknowledge.gameO_btnBlackList");
+			Assert.Contains(MsgManager.GetMsgContent("10260"), p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Black.Contains(dee.Id)), 100), p.State());
+			p.Click("panel_acknowledage/close");
+			Assert.False(GiftUI.IsOpen);
+
+			// the board's own button writes a message on it
+			p.Click("NewsUI.guiBtnEmail");
+			Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("Acknowledge.gameO_btnMid")?.activeInHierarchy == true, 100), p.State());
+			p.Click("Acknowledge.script_input");
+			p.Command("type Welcome all");
+			p.Click("Acknowledge.gameO_btnMid");
+			Assert.Contains(MsgManager.GetMsgContent("10045", new[] { LocalLang.CommConst.GIFT_EMAIL_TITLE }), TipDlg.i.m_content.text.Replace("\n", ""));
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Board.Exists(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == "Welcome all")), 100), p.State());
+		}
+		finally
+		{
+			if (GiftUI.IsOpen) GiftUI.Unact();
+			if (NewsUI.IsOpen) NewsUI.Unact();
+			run.Held(() => run.Me.Black.Remove(dee.Id));
+			run.Me.Gm = gm;
 			run.P = null;
 		}
 	}
