@@ -31,7 +31,12 @@ public class InterGiftJobRankTests
 	{
 		p.Click("FixUi.park");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && !DarkUi.i.isAct, 600), p.State());
-		p.Click("FixUi.guiMenuPark");
+		// a tap while the park is still busy does nothing: the player taps again
+		for (int tap = 0; tap < 3 && p.Find("FixUi.guiCharts")?.activeInHierarchy != true; tap++)
+		{
+			p.Click("FixUi.guiMenuPark");
+			p.RunUntil(() => p.Find("FixUi.guiCharts")?.activeInHierarchy == true, 60);
+		}
 		p.Frames(30);
 		p.Click("FixUi.guiCharts");
 		Assert.True(p.RunUntil(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, 200), p.State());
@@ -192,32 +197,38 @@ public class InterGiftJobInterTests
 		this.run = run;
 	}
 
+	/// <summary>From the charts, a visit to the other player's house, and a finger on her dog: the menu over it.</summary>
+	internal static Server.Dog OpenMenu(GameRun run, GameHost.Player p, Server.Player mia)
+	{
+		var lulu = mia.Dog(mia.MainDog);
+		InterGiftJobRankTests.OpenCharts(run, p);
+		var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
+		InterGiftJobRankTests.Tap(p, row.bgTexture);
+		InterGiftJobRankTests.Tap(p, row.visitTt);
+		Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
+		// a finger on the other dog, as FingerManager hands it over, opens the menu over it
+		var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
+		var finger = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(other.position) };
+		other.gameObject.SendMessage("FingerBegin", finger);
+		p.Frames(1);
+		other.gameObject.SendMessage("FingerEnd", finger);
+		Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+		p.Frames(5);
+		p.Click("menuParent/menuTop");
+		p.Frames(30);
+		return lulu;
+	}
+
 	[Fact]
 	public void VisitingAnotherDogAndGreetingItFromTheMenuCostsPowerAndGathersIntimacy()
 	{
 		var p = run.InHouse();
 		var mia = InterGiftJobRankTests.Mia(run);
-		var lulu = mia.Dog(mia.MainDog);
 		int power = run.Me.Power;
 		try
 		{
-			// the charts' row of the other player, its visit button
-			InterGiftJobRankTests.OpenCharts(run, p);
-			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
-			InterGiftJobRankTests.Tap(p, row.bgTexture);
-			InterGiftJobRankTests.Tap(p, row.visitTt);
-			Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
-
-			// a finger on the other dog, as FingerManager hands it over, opens the menu over it
+			var lulu = OpenMenu(run, p, mia);
 			var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
-			var finger = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(other.position) };
-			other.gameObject.SendMessage("FingerBegin", finger);
-			p.Frames(1);
-			other.gameObject.SendMessage("FingerEnd", finger);
-			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
-			p.Frames(5);
-			p.Click("menuParent/menuTop");
-			p.Frames(30);
 			p.Click("menuParent/friendly");
 			p.Frames(30);
 			p.Click("menuParent/cmd_ia_hello");
@@ -228,6 +239,30 @@ public class InterGiftJobInterTests
 			// the first points stay with the client until they open the bond
 			Assert.Equal(5, InterMng.Instance.GetInterDataByKey(DogMgr.mySltName, other.name).interVal);
 			p.RunUntil(() => InterUI.IsMenuAct, 300);
+		}
+		finally
+		{
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
+
+	[Fact]
+	public void AHostileInteractionBelowItsIntimacyLevelDoesNothing()
+	{
+		var p = run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		int power = run.Me.Power;
+		try
+		{
+			OpenMenu(run, p, mia);
+			int sent = run.Server.Received.Count;
+			p.Click("menuParent/hostile");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_bite");
+			p.Frames(60);
+			Assert.Equal(power, run.Me.Power);
+			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "i");
+			Assert.True(InterUI.IsMenuAct);
 		}
 		finally
 		{
