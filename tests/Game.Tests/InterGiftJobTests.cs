@@ -282,6 +282,49 @@ public class InterGiftJobReceiveTests
 	}
 
 	[Fact]
+	public void AGiftReceivedIsThankedFromTheGiftNews()
+	{
+		run.InHouse();
+		// past the first steps' guide; a gift from another player, opened before
+		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		var mia = InterGiftJobRankTests.Mia(run);
+		var gift = new Server.Gift { Id = System.Guid.NewGuid().ToString("N"), From = mia.Id, To = run.Me.Id, Item = "30110002", Msg = "For you", Time = System.DateTime.Now, State = 2 };
+		run.Held(() => { run.Server.State.Gifts.Add(gift); return 0; });
+		run.Start();
+		var p = run.InHouse();
+		try
+		{
+			Assert.True(p.RunUntil(() => GiftManager.i.giftMsgList.Exists(m => m.gift.giftUUID == gift.Id), 100), p.State());
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			// the news' gift tab, the gift's row and its detail button: the gift received
+			p.Click("UserUi.guiMsgs");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
+			p.Click("NewsUI.guiMenuGift");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_GIFT), 30), p.State());
+			var row = NewsUI.i.itemList.First(r => r.msgData?.gift?.giftUUID == gift.Id);
+			InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobRankTests.Tap(p, row.guiDetail);
+			Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("RecDlg.gameO_btnLeft")?.activeInHierarchy == true, 100), p.State());
+			Assert.Equal(ItemMgr.i["30110002"].name, p.Find("RecDlg.txt_giftName").GetComponent<TextMesh>().text);
+			// thanks: the card, then its send button
+			p.Click("RecDlg.gameO_btnLeft");
+			Assert.True(p.RunUntil(() => p.Find("Acknowledge.gameO_btnRight")?.activeInHierarchy == true, 30), p.State());
+			p.Click("Acknowledge.gameO_btnRight");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Server.State.Gifts.Exists(g => g.From == run.Me.Id && g.To == mia.Id && g.State == 4)), 100), p.State());
+			Assert.Equal(3, gift.State);
+		}
+		finally
+		{
+			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			if (GiftUI.IsOpen) GiftUI.Unact();
+			if (NewsUI.IsOpen) NewsUI.Unact();
+			run.P = null;
+		}
+	}
+
+	[Fact]
 	public void AGiftAnotherPlayerSendsDuringTheGameRingsAtTheDoor()
 	{
 		run.InHouse();
