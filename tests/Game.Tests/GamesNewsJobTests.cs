@@ -107,8 +107,8 @@ public class ProfileJobTests
 			p.Click("SelfInfo.portChange");
 			p.Click("SelfInfo.modifyOrSave");
 			string img = run.Me.Id + "_head.jpg";
-			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(img), 100), p.State());
-			Assert.Equal(img, run.Me.Img);
+			// the profile and the picture go up in two requests
+			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(img) && run.Me.Img == img, 100), p.State());
 			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[img]);
 			SelfInfo.i.OnClickClose();
 		}
