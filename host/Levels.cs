@@ -72,6 +72,8 @@ namespace GameHost
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
+				// a picture frame's photo, seen full size
+				Player.Child(g, "PicViewUi", typeof(PicViewUi));
 			});
 			Level("House", g =>
 			{

@@ -31,7 +31,12 @@ public class InterGiftJobRankTests
 	{
 		p.Click("FixUi.park");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && !DarkUi.i.isAct, 600), p.State());
-		p.Click("FixUi.guiMenuPark");
+		// a tap while the park is still busy does nothing: the player taps again
+		for (int tap = 0; tap < 3 && p.Find("FixUi.guiCharts")?.activeInHierarchy != true; tap++)
+		{
+			p.Click("FixUi.guiMenuPark");
+			p.RunUntil(() => p.Find("FixUi.guiCharts")?.activeInHierarchy == true, 60);
+		}
 		p.Frames(30);
 		p.Click("FixUi.guiCharts");
 		Assert.True(p.RunUntil(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, 200), p.State());
@@ -140,6 +145,49 @@ public class InterGiftJobGiftTests
 }
 
 [Collection("game")]
+public class InterGiftJobMoneyTests
+{
+	readonly GameRun run;
+
+	public InterGiftJobMoneyTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AGiftDearerThanTheCoinsLeftAsksToGoToTheShopAndSendsNothing()
+	{
+		var p = run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 50;
+		int sent = run.Server.Received.Count;
+		try
+		{
+			InterGiftJobRankTests.OpenCharts(run, p);
+			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
+			InterGiftJobRankTests.Tap(p, row.bgTexture);
+			InterGiftJobRankTests.Tap(p, row.guiSend);
+			Assert.True(p.RunUntil(() => GiftUp.i != null && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
+			p.Frames(3);
+			// the 80-coin gift
+			var cell = Object.FindObjectsOfType(typeof(ItemArr)).Cast<ItemArr>().First(a => a.GetData() != null && a.GetData().sId == "30110002");
+			UICamera.Notify(cell.gameObject, "OnClick", null);
+			p.Frames(1);
+			Assert.Contains(MsgManager.GetMsgContent("10011"), TipDlg.i.m_content.text);
+			p.Click("TipDlg.m_cancalBtn");
+			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "g" && f["cmd"] == "2");
+		}
+		finally
+		{
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = (int)gm;
+			if (GiftUI.IsOpen) p.Click("GiftUI/fun_btnFinishClose");
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
+}
+
+[Collection("game")]
 public class InterGiftJobInterTests
 {
 	readonly GameRun run;
@@ -149,32 +197,38 @@ public class InterGiftJobInterTests
 		this.run = run;
 	}
 
+	/// <summary>From the charts, a visit to the other player's house, and a finger on her dog: the menu over it.</summary>
+	internal static Server.Dog OpenMenu(GameRun run, GameHost.Player p, Server.Player mia)
+	{
+		var lulu = mia.Dog(mia.MainDog);
+		InterGiftJobRankTests.OpenCharts(run, p);
+		var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
+		InterGiftJobRankTests.Tap(p, row.bgTexture);
+		InterGiftJobRankTests.Tap(p, row.visitTt);
+		Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
+		// a finger on the other dog, as FingerManager hands it over, opens the menu over it
+		var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
+		var finger = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(other.position) };
+		other.gameObject.SendMessage("FingerBegin", finger);
+		p.Frames(1);
+		other.gameObject.SendMessage("FingerEnd", finger);
+		Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+		p.Frames(5);
+		p.Click("menuParent/menuTop");
+		p.Frames(30);
+		return lulu;
+	}
+
 	[Fact]
 	public void VisitingAnotherDogAndGreetingItFromTheMenuCostsPowerAndGathersIntimacy()
 	{
 		var p = run.InHouse();
 		var mia = InterGiftJobRankTests.Mia(run);
-		var lulu = mia.Dog(mia.MainDog);
 		int power = run.Me.Power;
 		try
 		{
-			// the charts' row of the other player, its visit button
-			InterGiftJobRankTests.OpenCharts(run, p);
-			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
-			InterGiftJobRankTests.Tap(p, row.bgTexture);
-			InterGiftJobRankTests.Tap(p, row.visitTt);
-			Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
-
-			// a finger on the other dog, as FingerManager hands it over, opens the menu over it
+			var lulu = OpenMenu(run, p, mia);
 			var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
-			var finger = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(other.position) };
-			other.gameObject.SendMessage("FingerBegin", finger);
-			p.Frames(1);
-			other.gameObject.SendMessage("FingerEnd", finger);
-			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
-			p.Frames(5);
-			p.Click("menuParent/menuTop");
-			p.Frames(30);
 			p.Click("menuParent/friendly");
 			p.Frames(30);
 			p.Click("menuParent/cmd_ia_hello");
@@ -191,6 +245,30 @@ public class InterGiftJobInterTests
 			InterGiftJobRankTests.GoHome(p);
 		}
 	}
+
+	[Fact]
+	public void AHostileInteractionBelowItsIntimacyLevelDoesNothing()
+	{
+		var p = run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		int power = run.Me.Power;
+		try
+		{
+			OpenMenu(run, p, mia);
+			int sent = run.Server.Received.Count;
+			p.Click("menuParent/hostile");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_bite");
+			p.Frames(60);
+			Assert.Equal(power, run.Me.Power);
+			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "i");
+			Assert.True(InterUI.IsMenuAct);
+		}
+		finally
+		{
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
 }
 
 [Collection("game")]
@@ -201,6 +279,49 @@ public class InterGiftJobReceiveTests
 	public InterGiftJobReceiveTests(GameRun run)
 	{
 		this.run = run;
+	}
+
+	[Fact]
+	public void AGiftReceivedIsThankedFromTheGiftNews()
+	{
+		run.InHouse();
+		// past the first steps' guide; a gift from another player, opened before
+		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
+		var mia = InterGiftJobRankTests.Mia(run);
+		var gift = new Server.Gift { Id = System.Guid.NewGuid().ToString("N"), From = mia.Id, To = run.Me.Id, Item = "30110002", Msg = "For you", Time = System.DateTime.Now, State = 2 };
+		run.Held(() => { run.Server.State.Gifts.Add(gift); return 0; });
+		run.Start();
+		var p = run.InHouse();
+		try
+		{
+			Assert.True(p.RunUntil(() => GiftManager.i.giftMsgList.Exists(m => m.gift.giftUUID == gift.Id), 100), p.State());
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			// the news' gift tab, the gift's row and its detail button: the gift received
+			p.Click("UserUi.guiMsgs");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
+			p.Click("NewsUI.guiMenuGift");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_GIFT), 30), p.State());
+			var row = NewsUI.i.itemList.First(r => r.msgData?.gift?.giftUUID == gift.Id);
+			InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobRankTests.Tap(p, row.guiDetail);
+			Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("RecDlg.gameO_btnLeft")?.activeInHierarchy == true, 100), p.State());
+			Assert.Equal(ItemMgr.i["30110002"].name, p.Find("RecDlg.txt_giftName").GetComponent<TextMesh>().text);
+			// thanks: the card, then its send button
+			p.Click("RecDlg.gameO_btnLeft");
+			Assert.True(p.RunUntil(() => p.Find("Acknowledge.gameO_btnRight")?.activeInHierarchy == true, 30), p.State());
+			p.Click("Acknowledge.gameO_btnRight");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Server.State.Gifts.Exists(g => g.From == run.Me.Id && g.To == mia.Id && g.State == 4)), 100), p.State());
+			Assert.Equal(3, gift.State);
+		}
+		finally
+		{
+			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			if (GiftUI.IsOpen) GiftUI.Unact();
+			if (NewsUI.IsOpen) NewsUI.Unact();
+			run.P = null;
+		}
 	}
 
 	[Fact]
