@@ -74,10 +74,22 @@ namespace GameHost
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
 				// a picture frame's photo, seen full size
 				Player.Child(g, "PicViewUi", typeof(PicViewUi));
+				// the tutorial's guide: the dark frame around what to touch (its four sides) and the four arrows
+				Player.Child(g, "GuideUI", typeof(GuideUI));
+				var guid = Player.Child(g, "TaskGuidUi").AddComponent<TaskGuidUi>();
+				guid.child_frame = new Transform[4];
+				guid.Arrows = new Transform[4];
+				for (int k = 0; k < 4; k++)
+				{
+					guid.child_frame[k] = Player.Child(guid.gameObject, "frame" + k).transform;
+					guid.Arrows[k] = Player.Child(guid.gameObject, "arrow" + k).transform;
+				}
 			});
 			Level("House", g =>
 			{
 				var h = g.AddComponent<House>();
+				// the placed furniture under the scene's PaintTier, which takes the taps on it
+				h.paintTier = PaintTier.i.transform;
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
@@ -163,18 +175,19 @@ namespace GameHost
 			});
 			Level("TaskUI", g =>
 			{
-				// the list's row prefab (selecting a row shows its task), the task's detail panel beside the list, the buttons
+				// the list's row prefab (a row selects its task) and the detail page: its award places and goods, its buttons
 				var t = g.AddComponent<TaskUI>();
-				t.m_taskItemPrefab.AddComponent<UIDragCamera>();
-				Buttons(t.m_taskItemPrefab, t.m_taskItemPrefab.AddComponent<TaskItem>().gameObject, "OnSelectItem");
-				var info = Player.Child(g, "TaskInfo");
-				info.SetActive(false);
-				t.m_taskInfoUI = info.AddComponent<TaskInfo>();
-				// the task's texts on its panel; the places of its rewards
-				t.m_taskInfoUI.m_txtContent.transform.parent = t.m_taskInfoUI.m_parent.transform;
-				t.m_taskInfoUI.awardsObj = new[] { Player.Child(info, "award0"), Player.Child(info, "award1"), Player.Child(info, "award2"), Player.Child(info, "award3") };
-				info.SetActive(true);
-				Buttons(t.m_taskInfoUI.gameObject, t.m_taskInfoUI.m_btnBack, "OnClickBack");
+				foreach (Type c in new[] { typeof(TaskItem), typeof(UIDragCamera) }) t.m_taskItemPrefab.AddComponent(c);
+				Buttons(t.m_taskItemPrefab, t.m_taskItemPrefab, "OnSelectItem");
+				t.m_taskItemPrefab.SetActive(false);
+				var info = t.m_taskInfoUI = Player.Child(g, "TaskInfo").AddComponent<TaskInfo>();
+				// the task's texts on its panel
+				info.m_txtContent.transform.parent = info.m_parent.transform;
+				info.awardsObj = new GameObject[6];
+				for (int k = 0; k < 6; k++) info.awardsObj[k] = Player.Child(info.gameObject, "award" + k);
+				var goods = Player.Child(info.m_parent, "goods");
+				for (int k = 0; k < 6; k++) Player.Child(goods, "good" + k, typeof(UITexture));
+				Buttons(info.gameObject, "OnClickBack", "OnClickExit");
 				Buttons(g, "OnClickExit");
 			});
 			Level("Friend", g =>
@@ -321,7 +334,33 @@ namespace GameHost
 				Buttons(g, "OnClickClose");
 			});
 			Level("Achieve", typeof(Achieve));
-			Level("Activity", typeof(ActivityUI));
+			Level("Activity", g =>
+			{
+				// the sign-in and recharge pages: each its list of award rows (a prefab: its awards and its receive button) and
+				// its title; the tabs and buttons
+				var a = g.AddComponent<ActivityUI>();
+				a.m_item_parent = new Transform[2];
+				a.m_top_notice = new GameObject[2];
+				a.m_activityItemPrefab = new GameObject[2];
+				var prefabs = Player.Child(g, "prefabs");
+				prefabs.SetActive(false);
+				for (int k = 0; k < 2; k++)
+				{
+					a.m_item_parent[k] = Player.Child(g, "items" + k).transform;
+					a.m_top_notice[k] = Player.Child(g, "notice" + k);
+					var row = a.m_activityItemPrefab[k] = Player.Child(prefabs, "row" + k);
+					var receive = Buttons(g, Player.Child(row, "Btn_receive", typeof(BoxCollider)), "OnReceiveAward");
+					Player.Child(receive, "lbl_receive", typeof(TextMesh), typeof(MeshRenderer)).renderer.materials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
+					Player.Child(receive, "Background", typeof(UISprite));
+					var award = Player.Child(row, "award");
+					Player.Child(award, "lbl_num", typeof(TextMesh));
+					Player.Child(award, "icon", typeof(UITexture));
+					if (k == 0) { var r = row.AddComponent<ActivityItemUI>(); r.m_btn_receive = receive; r.m_awardPrefab = award; r.m_awardParent = row.transform; }
+					else { var r = row.AddComponent<ActivityRechargeItemUI>(); r.m_btn_receive = receive; r.m_awardPrefab = award; r.m_awardParent = row.transform; }
+				}
+				NguiButtons(g);
+				a.m_btn_register.AddComponent<BoxCollider>();
+			});
 			Level("NActivity", g =>
 			{
 				// the wheel's nine cells and its buttons
@@ -338,7 +377,36 @@ namespace GameHost
 				Buttons(g, t.btnClose, "OnBtnClick");
 				Buttons(g, t.btnRecharge, "OnBtnClick");
 			});
-			Level("ChildrenActivity", typeof(ChildrenActivityUI));
+			Level("ChildrenActivity", g =>
+			{
+				// the tabs and buttons (each with its bg), the sign-in page's sixteen days (awards, flag, hat) and their locks
+				var c = g.AddComponent<ChildrenActivityUI>();
+				foreach (GameObject b in new[] { c.tabHuoDong, c.tabQianDao, c.tabDuiHuan, c.tabJiFen, c.tabClose, c.btnQianDao, c.btnBuQian })
+				{
+					Player.Child(b, "bg", typeof(UISprite));
+					b.AddComponent<BoxCollider>();
+					Buttons(g, b, "OnBtnClick");
+				}
+				var days = Player.Child(c.panelQianDao.gameObject, "items");
+				c.locks = new Transform[16];
+				for (int k = 1; k <= 16; k++)
+				{
+					var day = Player.Child(days, "item" + k.ToString("00"));
+					var awards = Player.Child(day, "awards", typeof(UITexture));
+					Player.Child(awards, "num", typeof(TextMesh));
+					Player.Child(day, "flag");
+					Player.Child(day, "hat");
+					c.locks[k - 1] = Player.Child(c.lockParent.gameObject, "lock" + k).transform;
+				}
+			});
+			// the Christmas trees' model: the panel of its shake and harvest buttons
+			foreach (string tree in new[] { "40430002", "40430003", "40430004" })
+				Host.Prefabs["ItemRes/paint/" + tree] = t =>
+				{
+					var c = Player.Child(t, "ChristmasUI", typeof(ChristmasTree)).GetComponent<ChristmasTree>();
+					c.btnShake.SetActive(false);
+					c.btnGain.SetActive(false);
+				};
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
 			Level("LvMsg", g =>
 			{

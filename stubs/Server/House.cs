@@ -129,7 +129,6 @@ namespace Server
 					if (d == null) d = NewDog(u, t, r.I("s") == 2 ? 2 : 1, r.T("name"));
 					else { d.Type = t; d.Sex = r.I("s") == 2 ? 2 : 1; d.Name = r.T("name"); }
 					r["dd"] = d.Data();
-					Achieve(r, 13, u.Dogs.Count, true);
 					break;
 				}
 				case "3":
@@ -335,6 +334,11 @@ namespace Server
 			var u = r.U;
 			switch (r.Cmd)
 			{
+				case "9":
+				case "10":
+					// shaking and harvesting a Christmas tree: the Children's Day candies
+					Candy(r);
+					return;
 				case "1":
 				{
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));

@@ -42,6 +42,7 @@ public class TaskEventJobLimitedOfferTests
 		Assert.Contains("t1", run.Me.Claimed);
 		Assert.Equal(bag + 1, run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)));
 		Assert.Equal(rmb + 10, run.Me.Rmb);
+		Assert.Equal(run.Me.Rmb, DataFactory.MyUserData.rmbMoney);
 		p.Click("TipDlg.m_btn");
 		// opened again: the claimed offer stays shut
 		TimelimitActivityUI.i.CloseUI();
@@ -70,22 +71,26 @@ public class TaskEventJobAchieveTests
 	public void OwningADogEarnsTheFirstPetAchievementWithItsAward()
 	{
 		var p = run.InHouse();
+		int dogs = run.Me.Dogs.Count;
 		run.Me.Achieves.Remove(13);
 		DataFactory.GetData<AchieveData>(DataFactory.MyUserId).SetTargetVal("13", 0);
-		int bag = run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num));
-		// the profile counts the dogs: one dog reaches the first stage of "own pets"
+		var had = run.Held(() => run.Me.Bag.Select(i => i.Key).ToList());
+		// the profile counts the dogs: one or two reach the first stage of "own pets"
 		p.Frames(20);
 		p.Click("UserUi.user");
-		Assert.True(p.RunUntil(() => run.Me.Achieves.GetValueOrDefault(13) == 1 && run.Held(() => run.Me.Bag.Where(i => i.Id == "30110001").Sum(i => i.Num)) == bag + 1, 60), p.State());
+		Assert.True(p.RunUntil(() => run.Me.Achieves.GetValueOrDefault(13) == dogs && run.Held(() => run.Me.Bag.Exists(i => i.Id == "30110001" && !had.Contains(i.Key))), 60), p.State());
+		// its award in the client's bag too
+		string award = run.Held(() => run.Me.Bag.First(i => i.Id == "30110001" && !had.Contains(i.Key)).Key);
+		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == award)), 60), p.State());
 		Assert.True(p.RunUntil(() => p.Notice == "初级 " + LocalLang.AchieveConst.PROCESS_COMPLETE, 300), p.State() + p.Notice);
-		Assert.Equal(1, DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("13"));
-		// the achievements tab: the first stage done, the next one at 1 of 3
+		Assert.Equal(dogs, DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("13"));
+		// the achievements tab: the first stage done, the next one at the dogs of 3
 		p.Frames(2);
 		p.Click("SelfInfo.uiSpriteAchieve");
 		var rows = SelfInfo.i.trans_grid.GetComponentsInChildren<AchieveArrItem>().Where(r => r.txt_desc.text.Contains(AchieveManager.GetAchieveProp("13").content.Split('{')[0])).ToArray();
 		Assert.Equal(3, rows.Length);
 		Assert.Equal(LocalLang.AchieveConst.PROCESS_COMPLETE, rows[0].txt_progress.text);
-		Assert.Equal(LocalLang.AchieveConst.PROCESS_PREFIX + "1/3", rows[1].txt_progress.text);
+		Assert.Equal(LocalLang.AchieveConst.PROCESS_PREFIX + dogs + "/3", rows[1].txt_progress.text);
 		// opened again: nothing new to send
 		int sent = run.Server.Received.Count(c => c.GetValueOrDefault("m") == "a");
 		SelfInfo.i.OnClickClose();
@@ -139,5 +144,254 @@ public class TaskEventJobFamilyMgrTests
 		p.Click("TipDlg.m_btn");
 		FamilyUI.i.GC();
 		p.Frames(2);
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobSignInTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobSignInTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void WhileTheSpringActivityRunsAStartOpensItsSignInAndADaySignedOrBonesBoughtPayTheirFirstAwards()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
+		me.SignDays = 0;
+		me.LastSign = default;
+		me.Claimed.RemoveWhere(c => c.StartsWith("1_") || c.StartsWith("2_"));
+		run.Server.State.EventStart = System.DateTime.Today.AddDays(-1);
+		run.Server.State.EventEnd = System.DateTime.Today.AddDays(6);
+		try
+		{
+			// past the tutorial, a start during the activity opens its sign-in page
+			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+			Global.i.DoChkBusi("1");
+			p.Command("close");
+			Assert.True(p.RunUntil(() => p.InGame && ActivityUI.i != null && ActivityUI.i.m_item_parent[0].childCount == 3, 3000), p.State());
+			Assert.True(p.RunUntil(() => ActivityUI.i.m_lbl_register.text == LocalLang.ACTIVITY.BTN_REGISTER, 60), p.State());
+			// signed today: one day, and the first award (one day) can be received
+			p.Click("ActivityUI.m_btn_register");
+			Assert.True(p.RunUntil(() => me.SignDays == 1 && ActivityUI.i.m_lbl_register.text == LocalLang.ACTIVITY.BTN_HAVE_REGISTER, 60), p.State());
+			var rows = ActivityUI.i.m_item_parent[0].GetComponentsInChildren<ActivityItemUI>().OrderBy(r => r.AwardID).ToArray();
+			Assert.True(rows[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			Assert.False(rows[1].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			var had = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+			p.Click("item_0/Btn_receive");
+			Assert.True(p.RunUntil(() => me.Claimed.Contains("1_1"), 60), p.State());
+			var got = run.Held(() => me.Bag.Where(i => !had.Contains(i.Key)).ToList());
+			Assert.Equal(new[] { "30110001", "30110001" }, got.Select(i => i.Id));
+			Assert.True(p.RunUntil(() => got.All(i => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == i.Key))), 60), p.State());
+			Assert.False(rows[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			// the recharge tab: 60 bones bought this week reach its first award
+			me.Charged = 60;
+			p.Click("ActivityUI.m_btn_rch");
+			Assert.True(p.RunUntil(() => ActivityUI.i.m_item_parent[1].childCount == 2 && ActivityUI.i.txtRechargeBones.text.Contains("【60】"), 60), p.State());
+			var offers = ActivityUI.i.m_item_parent[1].GetComponentsInChildren<ActivityRechargeItemUI>().OrderBy(r => r.AwardID).ToArray();
+			Assert.True(offers[0].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			Assert.False(offers[1].m_btn_receive.GetComponent<UnityEngine.BoxCollider>().enabled);
+			had = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+			p.Click("item_0/Btn_receive");
+			Assert.True(p.RunUntil(() => me.Claimed.Contains("2_1"), 60), p.State());
+			got = run.Held(() => me.Bag.Where(i => !had.Contains(i.Key)).ToList());
+			Assert.Equal(new[] { "30110001" }, got.Select(i => i.Id));
+			Assert.True(p.RunUntil(() => got.All(i => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == i.Key))), 60), p.State());
+			p.Click("ActivityUI.m_btn_close");
+			Assert.True(ActivityUI.i == null);
+		}
+		finally
+		{
+			me.TasksDone.ExceptWith(tutorial);
+			run.Server.State.EventStart = run.Server.State.EventEnd = default;
+			run.Start();
+		}
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobChristmasTreeTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobChristmasTreeTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>A finger on a scene object: what FingerManager does with the object its ray hits.</summary>
+	static void Tap(GameHost.Player p, UnityEngine.Transform t)
+	{
+		Global.i.GoMouseDown(t, UnityEngine.Vector3.zero);
+		p.Frames(1);
+		Global.i.GoMouseUp(t, UnityEngine.Vector3.zero);
+		p.Frames(1);
+	}
+
+	[Fact]
+	public void AChristmasTreePlacedInTheRoomAndShakenDropsCandies()
+	{
+		run.InHouse();
+		// a tree (the candy exchange's reward) standing in the room: built at the next start
+		var tree = run.Held(() => run.Me.Give("40430002"));
+		tree.Pos = "0_0_1";
+		var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+		Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+		Global.i.DoChkBusi("1");
+		p.Command("close");
+		Assert.True(p.RunUntil(() => p.InGame && PaintMgr.i.HasTf(tree.Key), 3000), p.State());
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		// a tap on the tree shows its shake button; a shake costs three power and gives candies
+		DataFactory.MyUserData.power = 10;
+		int candies = run.Me.Candies;
+		UnityEngine.Transform tf = PaintMgr.i.GetTf(tree.Key);
+		var shake = tf.FindChild("ChristmasUI").GetComponent<ChristmasTree>().btnShake;
+		Assert.False(shake.activeInHierarchy);
+		Tap(p, tf);
+		Assert.True(shake.activeInHierarchy);
+		Tap(p, shake.transform);
+		Assert.True(p.RunUntil(() => run.Me.Candies > candies, 60), p.State());
+		Assert.Equal(7, DataFactory.MyUserData.power);
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobTaskListTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobTaskListTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void ANewPlayersWelcomePaysAndTheTaskButtonListsTheNextStepWithItsReward()
+	{
+		run.Start();
+		var p = run.InHouse();
+		// the welcome done, its reward on the server and the client
+		Assert.Contains(TaskManager.TASK_ID_WELCOM, run.Me.TasksDone);
+		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
+		// the task button: the list holds the tutorial's next step, calling the dog
+		p.Click("FixUi.m_taskGUI");
+		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount == 1, 60), p.State());
+		var call = TaskManager.GetTask(TaskManager.TASK_ID_CALL);
+		var row = TaskUI.i.m_itemParent.GetComponentInChildren<TaskItem>();
+		Assert.Equal(call.name, row.m_txtTitle.text);
+		// the row opens the task's page: its text and its reward
+		p.Click(TaskUI.i.m_itemParent.GetChild(0).gameObject.name);
+		Assert.Equal(call.name, TaskInfo.i.m_txtTitle.text);
+		Assert.Equal(call.money.ToString(), TaskInfo.i.m_txtCoin.text);
+		Assert.Equal(call.exp.ToString(), TaskInfo.i.m_txtExp.text);
+		p.Click("TaskInfo/OnClickExit");
+		Assert.True(p.RunUntil(() => TaskUI.i == null, 10), p.State());
+		// the guide frames where to call the dog (xml/lang/task's shade_pos), its arrow pointing down there
+		Assert.True(TaskGuidUi.i.gameObject.activeInHierarchy);
+		Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
+		Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheFeedingStepGuidesToTheMenuAndTheFloorAndFeedingTheDogPaysIt()
+	{
+		run.Start();
+		run.InHouse();
+		// the tutorial at feeding (its steps before done): a new start
+		var had = run.Me.TasksDone.ToList();
+		run.Me.TasksDone.UnionWith(new[] { TaskManager.TASK_ID_CALL, TaskManager.TASK_ID_TOUCH });
+		try
+		{
+			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+			Global.i.DoChkBusi("1");
+			p.Command("close");
+			// first the menu's button, then, the menu open, the floor where the food goes
+			Assert.True(p.RunUntil(() => p.InGame && TaskManager.IsCurrentTask(TaskManager.TASK_ID_FOOD) && TaskGuidUi.i != null && TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 3000), p.State());
+			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
+			HouseMenu.Open(p);
+			Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
+			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+			// food bought and put down: the dog eats till full, the step is done and paid, and the award shows; then watering
+			run.Me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 20;
+			HouseMenu.Buy(p, "30110001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
+			p.Frames(5);
+			if (p.Alert != null) p.Command("ok");
+			HouseMenu.Close(p);
+			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_FOOD), 1500), p.State());
+			var food = TaskManager.GetTask(TaskManager.TASK_ID_FOOD);
+			Assert.True(p.RunUntil(() => run.Me.Gm == food.money && DataFactory.MyUserData.gameMoney == food.money, 300), p.State() + " " + run.Me.Gm + " " + DataFactory.MyUserData.gameMoney);
+			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
+			p.Click("TaskComUI.btnClose");
+			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_WATER), 60), p.State());
+		}
+		finally
+		{
+			run.Me.TasksDone.RemoveWhere(t => !had.Contains(t));
+			run.Start();
+		}
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobChildrenDayTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobChildrenDayTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void OnChildrensDayAStartOpensTheEventAndSigningInGivesTenCandies()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
+		me.CandySign = default;
+		run.Server.State.EventStart = System.DateTime.Today.AddDays(-1);
+		run.Server.State.EventEnd = System.DateTime.Today.AddDays(6);
+		run.Server.State.ChildrenDay = true;
+		try
+		{
+			// past the tutorial, a start during the event opens its window
+			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
+			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
+			Global.i.DoChkBusi("1");
+			p.Command("close");
+			Assert.True(p.RunUntil(() => p.InGame && ChildrenActivityUI.i != null, 3000), p.State());
+			Assert.True(ActivityUI.i == null);
+			p.Frames(2);
+			// the sign-in tab, then its sign button: ten candies, the day flagged
+			int candies = me.Candies;
+			p.Click("ChildrenActivityUI.tabQianDao");
+			Assert.True(p.RunUntil(() => ChildrenActivityUI.i.btnQianDao.GetComponent<UnityEngine.BoxCollider>().enabled, 60), p.State());
+			p.Click("ChildrenActivityUI.btnQianDao");
+			Assert.True(p.RunUntil(() => me.CandyDays > 0 && ChildrenActivityMgr.i.candyNum == me.Candies, 60), p.State());
+			Assert.Equal(candies + 10, me.Candies);
+			Assert.Equal(me.CandyDays, ChildrenActivityMgr.i.registerDays);
+			Assert.True(ChildrenActivityUI.i.panelQianDao.FindChild("items/item01/flag").gameObject.activeSelf);
+			p.Click("ChildrenActivityUI.tabClose");
+			Assert.True(ChildrenActivityUI.i == null);
+		}
+		finally
+		{
+			me.TasksDone.ExceptWith(tutorial);
+			run.Server.State.EventStart = run.Server.State.EventEnd = default;
+			run.Server.State.ChildrenDay = false;
+			run.Start();
+		}
 	}
 }
