@@ -15,8 +15,39 @@ namespace GameHost
 		internal static void Register(Player p)
 		{
 			count = 0;
-			// the dog model's own scripts
-			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g => { g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); };
+			// the dog model: its own scripts, its animation on its root, and the boxes a finger touches, one a part (at the dog's
+			// layer, in the model's own size: about 40 long and 30 high, facing +z; the whole body's box is on only while bathing)
+			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g =>
+			{
+				g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); g.AddComponent<Animation>();
+				foreach (var (part, at, size) in new (string, Vector3, Vector3)[] { (PartConstants.PATH_HEAD, new Vector3(0, 26, 16), new Vector3(14, 14, 14)),
+					(PartConstants.PATH_FUBU, new Vector3(0, 14, 0), new Vector3(14, 12, 22)), (PartConstants.PATH_ASS, new Vector3(0, 18, -15), new Vector3(14, 12, 8)),
+					(PartConstants.PATH_TAIL, new Vector3(0, 24, -22), new Vector3(6, 8, 6)), (PartConstants.PATH_LHAND, new Vector3(5, 4, 14), new Vector3(6, 8, 6)),
+					(PartConstants.PATH_RHAND, new Vector3(-5, 4, 14), new Vector3(6, 8, 6)), (PartConstants.PATH_LLEG, new Vector3(5, 4, -12), new Vector3(6, 8, 6)),
+					(PartConstants.PATH_RLEG, new Vector3(-5, 4, -12), new Vector3(6, 8, 6)), (PartConstants.PATH_BODY, new Vector3(0, 16, 0), new Vector3(18, 32, 44)) })
+				{
+					var box = g.transform.Find(part).gameObject.AddComponent<BoxCollider>();
+					box.center = at;
+					box.size = size;
+					box.gameObject.layer = Constants.LAYER_DOG;
+				}
+			};
+			// a dog that has walked its path to the end goes on to its command's next step; having none, an interaction ends there
+			// (as leaving the room ends it) and any other command stands
+			AIFollow.reachedEndOfPath = dog =>
+			{
+				var c = DataFactory.GetData<CmdData>(dog.name);
+				string step = c.NowState + "/" + c.NowBehav;
+				c.Now.PlayNext();
+				if (step != c.NowState + "/" + c.NowBehav) return;
+				if (c.NowCmdBaseData.Type == "7") AnimationManager.PlayTargetAnimation(dog, "cmd_ia_end");
+				else DogMgr.i.DogStand(dog);
+			};
+			// the money furniture's icon: its hourglass and its digits
+			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
+			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
+			// the balloon's model carries its script
+			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -37,10 +68,12 @@ namespace GameHost
 			{
 				// the menu's four buttons: feed, dress, paint, shop
 				g.AddComponent<RMenuUi>().picMenus = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI) }) Player.Child(g, t.Name, t);
+				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi) }) Player.Child(g, t.Name, t);
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
+				// a picture frame's photo, seen full size
+				Player.Child(g, "PicViewUi", typeof(PicViewUi));
 				// the tutorial's guide: the dark frame around what to touch (its four sides) and the four arrows
 				Player.Child(g, "GuideUI", typeof(GuideUI));
 				var guid = Player.Child(g, "TaskGuidUi").AddComponent<TaskGuidUi>();
@@ -60,10 +93,15 @@ namespace GameHost
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
-				// the room cameras stand back from the floor, so that what is dropped from the screen lands on it
-				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
-				// the floors: the dogs' walking scope in a room is taken from their size
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
+				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
+				h.paintTier = PaintTier.i.transform;
+				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
+				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
+				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
+				// the floors: the dogs' walking scope in a room is taken from their size; a finger drags the room's view on them and the yard's ground
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(200, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				h.ground.gameObject.AddComponent<BoxCollider>();
+				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
 				// but not under it (what is under the house is the house's to tap), with a collider for its taps; its info panel,
 				// its control panel with the water, shake and three shake-level buttons, its two fruits, the start-picking
@@ -113,13 +151,18 @@ namespace GameHost
 			{
 				// the tabs, the type list, the twenty goods cells and the detail panel with its buttons
 				var s = g.AddComponent<CatShopUI>();
+				// its NGUI camera draws and touches only the UI's layer, not the scene's objects
+				s.cursorCamera.camera.cullingMask = 1 << 5;
 				Buttons(g, s.tfShop.gameObject, "ClickShop");
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
+				// the bag's back button: a back (sell) button on each cell, and back again sells what was picked
+				Buttons(g, s.tfBtnBack.gameObject, "OnClickBack");
 				for (int k = 0; k < 15; k++) Buttons(g, Player.Child(s.t_typesLVParent.gameObject, "type" + k, typeof(TypeItemAttr)), "ClickGoodsType");
 				for (int k = 0; k <= CONST.Pg.ItemMax; k++)
 				{
 					var cell = Buttons(g, Player.Child(s.t_goodsLVParent.gameObject, "goods" + k, typeof(GoodsItemAttr)), "ClickGoodsItem");
 					cell.GetComponent<GoodsItemAttr>().yxProgress = Player.Child(cell, "yxProgress", typeof(YxProgress)).GetComponent<YxProgress>();
+					Buttons(cell, cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClickItemBack");
 					// the finger let go: the cell can be dragged again
 					var release = cell.AddComponent<UIButtonMessage>();
 					release.trigger = UIButtonMessage.Trigger.OnRelease;
@@ -138,6 +181,8 @@ namespace GameHost
 				Buttons(t.m_taskItemPrefab, t.m_taskItemPrefab, "OnSelectItem");
 				t.m_taskItemPrefab.SetActive(false);
 				var info = t.m_taskInfoUI = Player.Child(g, "TaskInfo").AddComponent<TaskInfo>();
+				// the task's texts on its panel
+				info.m_txtContent.transform.parent = info.m_parent.transform;
 				info.awardsObj = new GameObject[6];
 				for (int k = 0; k < 6; k++) info.awardsObj[k] = Player.Child(info.gameObject, "award" + k);
 				var goods = Player.Child(info.m_parent, "goods");
@@ -204,13 +249,17 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			// the two mini-games' windows: the rules with start, cancel and get-bones, and the game's bar with the bone button,
-			// the bone that falls on the stake, and the screen that takes the presses
+			// the two mini-games' windows, on a root of their own (not under the game, whose taps are the game's): the rules
+			// with start, cancel and get-bones, and the game's bar with the bone button, the bone that falls on the stake, and
+			// the screen that takes the presses
+			// (each game's camera is the main camera, which the games' runners are placed by)
 			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
 			{
-				var ready = Player.Child(g, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
+				var ui = Player.Child(null, g.name + "UI");
+				var ready = Player.Child(ui, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
 				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
-				var ing = Player.Child(g, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
+				ready.m_getBone.transform.parent = ready.transform.Find("OnClickGetBones");
+				var ing = Player.Child(ui, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
 				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
 				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");
 				Buttons(ing.gameObject, ing.btnInputBone, "InputBone");
@@ -227,17 +276,24 @@ namespace GameHost
 			Level("CatchFresbee", g =>
 			{
 				var f = g.AddComponent<FresbeeMgr>();
-				Player.Camera(f.m_camera.gameObject);
+				Player.Camera(f.m_camera.gameObject).tag = "MainCamera";
 				(f.m_gameDiscUI, f.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("BigStomachDog", g =>
 			{
 				var b = g.AddComponent<BigStomachDog>();
-				Player.Camera(b.m_camera.gameObject);
+				// the bowls the foods come in are prefabs, with their food and pod parts
+				foreach (string bowl in new[] { "ItemRes/use/30110000", "ItemRes/use/30140000" }) Host.Prefabs[bowl] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
+				Player.Camera(b.m_camera.gameObject).tag = "MainCamera";
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("PaintUi", typeof(PaintUi));
-			Level("NPaintUI", typeof(NPaintUI));
+			Level("NPaintUI", g =>
+			{
+				// the arrows that move the piece picked
+				var n = g.AddComponent<NPaintUI>();
+				foreach (GameObject b in new[] { n.up, n.down, n.left, n.right }) Buttons(g, b, "OnClickFunc");
+			});
 			Level("SelfInfo", g =>
 			{
 				// each edit row a box of its own holding its background and its text input; the buttons; the dog card the list copies
@@ -367,6 +423,22 @@ namespace GameHost
 				s.lyInput.label = s.lyInput.GetComponent<TextMesh>();
 				Buttons(g, "OnClickLYOK");
 				Buttons(g, s.close.gameObject, "OnClickButtons");
+				// the two tabs with their backgrounds, the floor buttons with their sprites, ok; the dog cell the lists copy
+				Buttons(g, s.tfBtnStore.gameObject, "OnClickStore");
+				Buttons(g, s.tfBtnLingyang.gameObject, "OnClickLingyang");
+				foreach (Transform t in new[] { s.tfBtnStore, s.tfBtnLingyang }) Player.Child(t.gameObject, "Background", typeof(UISlicedSprite));
+				foreach (Transform t in new[] { s.firstFloor, s.secondFloor, s.ok })
+				{
+					Buttons(g, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Sprite", typeof(UISprite));
+				}
+				foreach (Type t in new[] { typeof(StorageItem), typeof(UIButtonMessage), typeof(UIDragCamera) }) s.prefab.AddComponent(t);
+				var cell = s.prefab.GetComponent<StorageItem>();
+				foreach (Transform t in new[] { cell.upOrDown, cell.storeDog })
+				{
+					Buttons(s.prefab, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Label", typeof(TextMesh));
+				}
 			});
 			Level("Family", g =>
 			{
@@ -581,7 +653,32 @@ namespace GameHost
 				a.m_objEmailItemRes.AddComponent<EmailItemUI>();
 				Buttons(g, "OnClickCloseBtn", "OnClickClearBtn", "OnClickRightCloseBtn", "SendReadMsg");
 			});
-			Level("BattleBeforeUI", typeof(BattleBeforeUI));
+			Level("BattleBeforeUI", g =>
+			{
+				// the tower outside: its camera and drag cursor, the boss's stand, its bag, and the boss's dialogue holding the floors' choice
+				var b = g.AddComponent<BattleBeforeUI>();
+				Player.Camera(b.cam.gameObject);
+				b.uICursorTrans.gameObject.AddComponent<YxUICursor>();
+				foreach (Transform t in new[] { b.NpcRoot, b.BagEquipment, b.Prompt }) t.parent = g.transform;
+				// (the screens are NGUI panels, apart from the scene's objects that the tower's script takes taps on)
+				b.dialogue.transform.parent = Global.i.transform;
+				b.dialogue.SetActive(false);
+				var choice = b.dialogue.AddComponent<BattleChoice>();
+				for (int floor = 1; floor <= 6; floor++) Buttons(b.dialogue, Player.Child(b.dialogue, floor + "_0"), "OnClickFloor");
+				Buttons(b.dialogue, "OnClickClose");
+				// the team panel and its three lists (my team, my dogs, my servants), each row a dog card with its buttons
+				b.TeamBattleList = Player.Child(g, "BattleListView", typeof(UIGrid)).transform;
+				b.TeamLooKList = Player.Child(g, "LookListView", typeof(UIGrid)).transform;
+				b.TeamLookOtherlist = Player.Child(g, "LookOtherListView", typeof(UIGrid)).transform;
+				b.BattleTeamUI.parent = Global.i.transform;
+				b.BattleTeamUI.gameObject.SetActive(false);
+				var team = b.BattleTeamUI.gameObject.AddComponent<TeamUI>();
+				(team.BattlePanel, team.LookPanel, team.LookOtherPanel) = (b.TeamBattleList, b.TeamLooKList, b.TeamLookOtherlist);
+				foreach (Transform t in new[] { b.TeamBattleList, b.TeamLooKList, b.TeamLookOtherlist }) t.gameObject.SetActive(false);
+				Buttons(team.gameObject, "OnClickOk", "OnClickClose");
+				foreach (Type t in new[] { typeof(TeamItem), typeof(UIDragCamera), typeof(UIButtonMessage) }) team.CatPrefab.AddComponent(t);
+				Buttons(team.CatPrefab, Player.Child(team.CatPrefab, "join"), "OnClickJoin");
+			});
 			Level("BattleBag", g =>
 			{
 				var b = g.AddComponent<BattleBagUI>();
@@ -599,7 +696,8 @@ namespace GameHost
 					b.Tag[k] = slot.GetComponent<UISprite>();
 					b.tagObject[k] = Buttons(g, slot, "OnClickEquiped").transform;
 				}
-				// the menu tabs, the shop and bag switches and the recycle button
+				// the menu tabs, the shop and bag switches, the recycle and close buttons
+				Buttons(g, "OnClickClose");
 				foreach (var (tab, h) in new (Component, string)[] { (b.tf_Equip, "OnClickMenuEquip"), (b.tf_Skill, "OnClickMenuSkill"), (b.tf_Ralation, "OnClickMenuRalation"),
 					(b.tf_Other, "OnClickMenuOther"), (b.tf_Shop, "OnClickShop"), (b.tf_Bag, "OnClickBag"), (b.tf_Recover, "OnClickRecovery") }) Buttons(g, tab.gameObject, h);
 				Player.Child(b.tf_Shop.gameObject, "Sprite (left)", typeof(UISprite));
@@ -624,15 +722,9 @@ namespace GameHost
 				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");
 				Buttons(c, "AddStone", "DecreaseStone", "OnClickClose");
 			};
-			Level("Pvp", g =>
-			{
-				// the fight's camera, and its screen (the awards' OK and repeat, the way out) on an object of its own
-				var ui = Player.Child(g, "PvpUI", typeof(PvpUI));
-				var s = g.AddComponent<PvpScene>();
-				s.pvpUi = ui.transform;
-				Player.Camera(s.pvpCam.gameObject);
-				Buttons(ui, "OnClickOk", "OnClickRepeat", "OnClickExitScene");
-			});
+			Level("Pvp", PvpObjects);
+			// a tower's fight: the same scene in a prefab that the Tower level loads for the floor
+			for (int floor = 1; floor <= 6; floor++) Host.Prefabs["battle/Prefab/Tower" + floor] = PvpObjects;
 			Level("Tower", typeof(TowerScene));
 			Level(BaseUI.AD_UI, typeof(AdUi));
 			Level(BaseUI.BABY_UI, typeof(BabyUI));
@@ -676,9 +768,35 @@ namespace GameHost
 			Level(BaseUI.NEWS_UI, typeof(NewsUI));
 			Level(BaseUI.PHB_UI, typeof(CPhbUI));
 			Level(BaseUI.RWD_UI, typeof(RwdUI));
-			Level(BaseUI.SETTLE_UI, typeof(SettleUi));
+			Level(BaseUI.SETTLE_UI, g =>
+			{
+				// the rows' parents, named after their settle's index
+				var st = g.AddComponent<SettleUi>();
+				st.itemParents = new Transform[6];
+				for (int k = 0; k < 6; k++) st.itemParents[k] = Player.Child(g, "item_" + k).transform;
+			});
 			Level(BaseUI.TASK_COM_UI, typeof(TaskComUI));
 			Level(BaseUI.NEW_MSG_UI, typeof(NewMsgUI));
+		}
+
+		/// <summary>A fight's scene: its camera, and its screen (the awards' OK and repeat, the way out) on an object of its own.</summary>
+		static void PvpObjects(GameObject g)
+		{
+			// (the screen on the scene's placeholder, which in a prefab is part of the prefab and wakes only in its copies)
+			var s = g.AddComponent<PvpScene>();
+			var ui = s.pvpUi.gameObject;
+			ui.AddComponent<PvpUI>();
+			Player.Camera(s.pvpCam.gameObject);
+			Buttons(ui, "OnClickRepeat", "OnClickExitScene");
+			Buttons(ui, Player.Child(ui.GetComponent<PvpUI>().awards.gameObject, "ok"), "OnClickOk");
+			// the result banner, the two sides' lists and the fighters' cards (prefabs loaded by code)
+			ui.GetComponent<PvpUI>().result = Player.Child(ui, "result", typeof(resultAnimation)).GetComponent<resultAnimation>();
+			Player.Child(ui, "challengerList");
+			Player.Child(ui, "beChallengerList");
+			Host.Prefabs["battle/Prefab/challenger"] = Host.Prefabs["battle/Prefab/beChallenger"] = c => c.AddComponent<Fighter>();
+			// the states and numbers shown over a hit dog
+			Host.Prefabs["battle/Prefab/state"] = c => c.AddComponent<DamageState>();
+			Host.Prefabs["battle/Prefab/numbers"] = c => c.AddComponent<DamageNumber>();
 		}
 
 		/// <summary>An item of the interaction menu: a kind (its children given) or an interaction (its command).</summary>

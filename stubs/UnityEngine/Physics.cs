@@ -77,7 +77,8 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-		/// <summary>Every hit of enabled colliders on active objects in the layer mask, nearest first.</summary>
+		/// <summary>Every hit of enabled colliders on active objects in the layer mask, nearest first; as in Unity, a collider the
+		/// ray starts inside is not hit.</summary>
 		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			var hits = new List<RaycastHit>();
@@ -85,7 +86,7 @@ namespace UnityEngine
 			{
 				if ((layerMask & (1 << g.layerVal)) == 0 || !g.activeInHierarchy) continue;
 				foreach (var c in g.comps)
-					if (c is Collider col && col.enabled && col.bounds.IntersectRay(ray, out float d) && d <= distance)
+					if (c is Collider col && col.enabled && !col.bounds.Contains(ray.origin) && col.bounds.IntersectRay(ray, out float d) && d <= distance)
 						hits.Add(new RaycastHit { collider = col, distance = d, point = ray.GetPoint(d) });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
