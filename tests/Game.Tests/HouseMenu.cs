@@ -9,6 +9,8 @@ static class HouseMenu
 	{
 		Assert.True(p.RunUntil(() => p.Find("RMenuUi.boxC") != null && p.Find("RMenuUi.boxC").activeInHierarchy, 300), p.State());
 		p.Frames(5);
+		// a tutorial step's award that came meanwhile (the dog called over) closed first
+		if (p.Find("TaskComUI.btnClose")?.activeInHierarchy == true) p.Click("TaskComUI.btnClose");
 		p.Click("RMenuUi.boxC");
 		Assert.True(p.RunUntil(() => CatShopUI.IsOpen, 30), p.State());
 		p.Frames(10);
