@@ -30,6 +30,8 @@ public sealed class GameRun : IDisposable
 	{
 		if (P != null && P.InGame && !P.Quit && Global.i.loc == Locale.Room && Global.i.IsMyRoom && P.Alert == null)
 		{
+			// a tutorial step done meanwhile (the dog called over): its award closed
+			if (P.Find("TaskComUI.btnClose")?.activeInHierarchy == true) P.Click("TaskComUI.btnClose");
 			return P;
 		}
 		Start();
