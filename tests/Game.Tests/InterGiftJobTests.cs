@@ -238,7 +238,8 @@ public class InterGiftJobInterTests
 			Assert.True(run.Server.State.Bonds.Exists(b => b.From == run.Me.Id && b.Dog == my.dogId && b.To == mia.Id && b.ToDog == lulu.Id));
 			// the first points stay with the client until they open the bond
 			Assert.Equal(5, InterMng.Instance.GetInterDataByKey(DogMgr.mySltName, other.name).interVal);
-			p.RunUntil(() => InterUI.IsMenuAct, 300);
+			// the dog walks to the other, greets it, and the menu comes back for the next one
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), p.State());
 		}
 		finally
 		{
