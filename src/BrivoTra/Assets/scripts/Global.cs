@@ -406,6 +406,16 @@ public class Global : MonoBehaviour {
             MsgConfirmUI.i.Alert("10161", new string[] { d.addBoneCnt.ToString() });
         }
 
+        //__ The spring activity's sign-in and recharge awards while it is open.
+        if (BaseData.actSpringView == 1) {
+            ActivityUI.OpenUI();
+        }
+        //__ The Children's Day activity's sign-in, candy exchange and points while it is open.
+        ChildrenActivityMgr.i.Init();
+        if (BaseData.actView == 1 && ChildrenActivityMgr.isVisible) {
+            ChildrenActivityUI.OpenUI();
+        }
+
         //__ 4. Dog obsolete message.
         DogMgr.i.FreshCareMsg();
         CacheMng.i.SyncData(true);
