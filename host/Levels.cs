@@ -15,8 +15,39 @@ namespace GameHost
 		internal static void Register(Player p)
 		{
 			count = 0;
-			// the dog model's own scripts
-			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g => { g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); };
+			// the dog model: its own scripts, its animation on its root, and the boxes a finger touches, one a part (at the dog's
+			// layer, in the model's own size: about 40 long and 30 high, facing +z; the whole body's box is on only while bathing)
+			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g =>
+			{
+				g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); g.AddComponent<Animation>();
+				foreach (var (part, at, size) in new (string, Vector3, Vector3)[] { (PartConstants.PATH_HEAD, new Vector3(0, 26, 16), new Vector3(14, 14, 14)),
+					(PartConstants.PATH_FUBU, new Vector3(0, 14, 0), new Vector3(14, 12, 22)), (PartConstants.PATH_ASS, new Vector3(0, 18, -15), new Vector3(14, 12, 8)),
+					(PartConstants.PATH_TAIL, new Vector3(0, 24, -22), new Vector3(6, 8, 6)), (PartConstants.PATH_LHAND, new Vector3(5, 4, 14), new Vector3(6, 8, 6)),
+					(PartConstants.PATH_RHAND, new Vector3(-5, 4, 14), new Vector3(6, 8, 6)), (PartConstants.PATH_LLEG, new Vector3(5, 4, -12), new Vector3(6, 8, 6)),
+					(PartConstants.PATH_RLEG, new Vector3(-5, 4, -12), new Vector3(6, 8, 6)), (PartConstants.PATH_BODY, new Vector3(0, 16, 0), new Vector3(18, 32, 44)) })
+				{
+					var box = g.transform.Find(part).gameObject.AddComponent<BoxCollider>();
+					box.center = at;
+					box.size = size;
+					box.gameObject.layer = Constants.LAYER_DOG;
+				}
+			};
+			// a dog that has walked its path to the end goes on to its command's next step; having none, an interaction ends there
+			// (as leaving the room ends it) and any other command stands
+			AIFollow.reachedEndOfPath = dog =>
+			{
+				var c = DataFactory.GetData<CmdData>(dog.name);
+				string step = c.NowState + "/" + c.NowBehav;
+				c.Now.PlayNext();
+				if (step != c.NowState + "/" + c.NowBehav) return;
+				if (c.NowCmdBaseData.Type == "7") AnimationManager.PlayTargetAnimation(dog, "cmd_ia_end");
+				else DogMgr.i.DogStand(dog);
+			};
+			// the money furniture's icon: its hourglass and its digits
+			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
+			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
+			// the balloon's model carries its script
+			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -37,21 +68,40 @@ namespace GameHost
 			{
 				// the menu's four buttons: feed, dress, paint, shop
 				g.AddComponent<RMenuUi>().picMenus = new[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
-				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI) }) Player.Child(g, t.Name, t);
+				foreach (Type t in new[] { typeof(UserUi), typeof(FixUi), typeof(IconViewMng), typeof(BrodcastUI), typeof(InfoUi) }) Player.Child(g, t.Name, t);
 				// the camera button's screens: the capture bar, then the photo taken
 				Buttons(Player.Child(g, "ScreenShot", typeof(ScreenShot)), "OnCapture", "OnCancel");
 				Buttons(Player.Child(g, "ScreenShotShow", typeof(ScreenShotShow)), "OnClose", "OnShare", "OnSave");
+				// a picture frame's photo, seen full size
+				Player.Child(g, "PicViewUi", typeof(PicViewUi));
+				// the tutorial's guide: the dark frame around what to touch (its four sides) and the four arrows
+				Player.Child(g, "GuideUI", typeof(GuideUI));
+				var guid = Player.Child(g, "TaskGuidUi").AddComponent<TaskGuidUi>();
+				guid.child_frame = new Transform[4];
+				guid.Arrows = new Transform[4];
+				for (int k = 0; k < 4; k++)
+				{
+					guid.child_frame[k] = Player.Child(guid.gameObject, "frame" + k).transform;
+					guid.Arrows[k] = Player.Child(guid.gameObject, "arrow" + k).transform;
+				}
 			});
 			Level("House", g =>
 			{
 				var h = g.AddComponent<House>();
+				// the placed furniture under the scene's PaintTier, which takes the taps on it
+				h.paintTier = PaintTier.i.transform;
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
-				// the room cameras stand back from the floor, so that what is dropped from the screen lands on it
-				h.m_firstCamera.localPosition = h.m_secondCamera.localPosition = new Vector3(0, 0, -200);
-				// the floors: the dogs' walking scope in a room is taken from their size
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) f.localScale = new Vector3(200, 1, 160);
+				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
+				h.paintTier = PaintTier.i.transform;
+				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
+				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
+				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
+				// the floors: the dogs' walking scope in a room is taken from their size; a finger drags the room's view on them and the yard's ground
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(200, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				h.ground.gameObject.AddComponent<BoxCollider>();
+				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
 				// but not under it (what is under the house is the house's to tap), with a collider for its taps; its info panel,
 				// its control panel with the water, shake and three shake-level buttons, its two fruits, the start-picking
@@ -101,13 +151,18 @@ namespace GameHost
 			{
 				// the tabs, the type list, the twenty goods cells and the detail panel with its buttons
 				var s = g.AddComponent<CatShopUI>();
+				// its NGUI camera draws and touches only the UI's layer, not the scene's objects
+				s.cursorCamera.camera.cullingMask = 1 << 5;
 				Buttons(g, s.tfShop.gameObject, "ClickShop");
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
+				// the bag's back button: a back (sell) button on each cell, and back again sells what was picked
+				Buttons(g, s.tfBtnBack.gameObject, "OnClickBack");
 				for (int k = 0; k < 15; k++) Buttons(g, Player.Child(s.t_typesLVParent.gameObject, "type" + k, typeof(TypeItemAttr)), "ClickGoodsType");
 				for (int k = 0; k <= CONST.Pg.ItemMax; k++)
 				{
 					var cell = Buttons(g, Player.Child(s.t_goodsLVParent.gameObject, "goods" + k, typeof(GoodsItemAttr)), "ClickGoodsItem");
 					cell.GetComponent<GoodsItemAttr>().yxProgress = Player.Child(cell, "yxProgress", typeof(YxProgress)).GetComponent<YxProgress>();
+					Buttons(cell, cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClickItemBack");
 					// the finger let go: the cell can be dragged again
 					var release = cell.AddComponent<UIButtonMessage>();
 					release.trigger = UIButtonMessage.Trigger.OnRelease;
@@ -118,7 +173,23 @@ namespace GameHost
 				Buttons(s.detail.gameObject, s.detail.btnClose.gameObject, "ClickFunc");
 				Buttons(s.detail.gameObject, s.detail.btnGetBone.gameObject, "ClickFunc");
 			});
-			Level("TaskUI", typeof(TaskUI));
+			Level("TaskUI", g =>
+			{
+				// the list's row prefab (a row selects its task) and the detail page: its award places and goods, its buttons
+				var t = g.AddComponent<TaskUI>();
+				foreach (Type c in new[] { typeof(TaskItem), typeof(UIDragCamera) }) t.m_taskItemPrefab.AddComponent(c);
+				Buttons(t.m_taskItemPrefab, t.m_taskItemPrefab, "OnSelectItem");
+				t.m_taskItemPrefab.SetActive(false);
+				var info = t.m_taskInfoUI = Player.Child(g, "TaskInfo").AddComponent<TaskInfo>();
+				// the task's texts on its panel
+				info.m_txtContent.transform.parent = info.m_parent.transform;
+				info.awardsObj = new GameObject[6];
+				for (int k = 0; k < 6; k++) info.awardsObj[k] = Player.Child(info.gameObject, "award" + k);
+				var goods = Player.Child(info.m_parent, "goods");
+				for (int k = 0; k < 6; k++) Player.Child(goods, "good" + k, typeof(UITexture));
+				Buttons(info.gameObject, "OnClickBack", "OnClickExit");
+				Buttons(g, "OnClickExit");
+			});
 			Level("Friend", g =>
 			{
 				// the friends' and the blacklist's strips: six cells each, copied from the first, each cell a picture at the item layer
@@ -178,13 +249,17 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			// the two mini-games' windows: the rules with start, cancel and get-bones, and the game's bar with the bone button,
-			// the bone that falls on the stake, and the screen that takes the presses
+			// the two mini-games' windows, on a root of their own (not under the game, whose taps are the game's): the rules
+			// with start, cancel and get-bones, and the game's bar with the bone button, the bone that falls on the stake, and
+			// the screen that takes the presses
+			// (each game's camera is the main camera, which the games' runners are placed by)
 			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
 			{
-				var ready = Player.Child(g, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
+				var ui = Player.Child(null, g.name + "UI");
+				var ready = Player.Child(ui, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
 				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
-				var ing = Player.Child(g, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
+				ready.m_getBone.transform.parent = ready.transform.Find("OnClickGetBones");
+				var ing = Player.Child(ui, "SmallGameIng", typeof(SmallGameIng)).GetComponent<SmallGameIng>();
 				ing.clickQuick = Player.Child(Player.Child(ing.gameObject, "quick"), "clickQuick", typeof(UISprite)).GetComponent<UISprite>();
 				ing.btnInputBone = Player.Child(ing.gameObject, "btnInputBone");
 				Buttons(ing.gameObject, ing.btnInputBone, "InputBone");
@@ -201,17 +276,24 @@ namespace GameHost
 			Level("CatchFresbee", g =>
 			{
 				var f = g.AddComponent<FresbeeMgr>();
-				Player.Camera(f.m_camera.gameObject);
+				Player.Camera(f.m_camera.gameObject).tag = "MainCamera";
 				(f.m_gameDiscUI, f.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("BigStomachDog", g =>
 			{
 				var b = g.AddComponent<BigStomachDog>();
-				Player.Camera(b.m_camera.gameObject);
+				// the bowls the foods come in are prefabs, with their food and pod parts
+				foreach (string bowl in new[] { "ItemRes/use/30110000", "ItemRes/use/30140000" }) Host.Prefabs[bowl] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
+				Player.Camera(b.m_camera.gameObject).tag = "MainCamera";
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
 			Level("PaintUi", typeof(PaintUi));
-			Level("NPaintUI", typeof(NPaintUI));
+			Level("NPaintUI", g =>
+			{
+				// the arrows that move the piece picked
+				var n = g.AddComponent<NPaintUI>();
+				foreach (GameObject b in new[] { n.up, n.down, n.left, n.right }) Buttons(g, b, "OnClickFunc");
+			});
 			Level("SelfInfo", g =>
 			{
 				// each edit row a box of its own holding its background and its text input; the buttons; the dog card the list copies
@@ -252,7 +334,33 @@ namespace GameHost
 				Buttons(g, "OnClickClose");
 			});
 			Level("Achieve", typeof(Achieve));
-			Level("Activity", typeof(ActivityUI));
+			Level("Activity", g =>
+			{
+				// the sign-in and recharge pages: each its list of award rows (a prefab: its awards and its receive button) and
+				// its title; the tabs and buttons
+				var a = g.AddComponent<ActivityUI>();
+				a.m_item_parent = new Transform[2];
+				a.m_top_notice = new GameObject[2];
+				a.m_activityItemPrefab = new GameObject[2];
+				var prefabs = Player.Child(g, "prefabs");
+				prefabs.SetActive(false);
+				for (int k = 0; k < 2; k++)
+				{
+					a.m_item_parent[k] = Player.Child(g, "items" + k).transform;
+					a.m_top_notice[k] = Player.Child(g, "notice" + k);
+					var row = a.m_activityItemPrefab[k] = Player.Child(prefabs, "row" + k);
+					var receive = Buttons(g, Player.Child(row, "Btn_receive", typeof(BoxCollider)), "OnReceiveAward");
+					Player.Child(receive, "lbl_receive", typeof(TextMesh), typeof(MeshRenderer)).renderer.materials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
+					Player.Child(receive, "Background", typeof(UISprite));
+					var award = Player.Child(row, "award");
+					Player.Child(award, "lbl_num", typeof(TextMesh));
+					Player.Child(award, "icon", typeof(UITexture));
+					if (k == 0) { var r = row.AddComponent<ActivityItemUI>(); r.m_btn_receive = receive; r.m_awardPrefab = award; r.m_awardParent = row.transform; }
+					else { var r = row.AddComponent<ActivityRechargeItemUI>(); r.m_btn_receive = receive; r.m_awardPrefab = award; r.m_awardParent = row.transform; }
+				}
+				NguiButtons(g);
+				a.m_btn_register.AddComponent<BoxCollider>();
+			});
 			Level("NActivity", g =>
 			{
 				// the wheel's nine cells and its buttons
@@ -269,7 +377,36 @@ namespace GameHost
 				Buttons(g, t.btnClose, "OnBtnClick");
 				Buttons(g, t.btnRecharge, "OnBtnClick");
 			});
-			Level("ChildrenActivity", typeof(ChildrenActivityUI));
+			Level("ChildrenActivity", g =>
+			{
+				// the tabs and buttons (each with its bg), the sign-in page's sixteen days (awards, flag, hat) and their locks
+				var c = g.AddComponent<ChildrenActivityUI>();
+				foreach (GameObject b in new[] { c.tabHuoDong, c.tabQianDao, c.tabDuiHuan, c.tabJiFen, c.tabClose, c.btnQianDao, c.btnBuQian })
+				{
+					Player.Child(b, "bg", typeof(UISprite));
+					b.AddComponent<BoxCollider>();
+					Buttons(g, b, "OnBtnClick");
+				}
+				var days = Player.Child(c.panelQianDao.gameObject, "items");
+				c.locks = new Transform[16];
+				for (int k = 1; k <= 16; k++)
+				{
+					var day = Player.Child(days, "item" + k.ToString("00"));
+					var awards = Player.Child(day, "awards", typeof(UITexture));
+					Player.Child(awards, "num", typeof(TextMesh));
+					Player.Child(day, "flag");
+					Player.Child(day, "hat");
+					c.locks[k - 1] = Player.Child(c.lockParent.gameObject, "lock" + k).transform;
+				}
+			});
+			// the Christmas trees' model: the panel of its shake and harvest buttons
+			foreach (string tree in new[] { "40430002", "40430003", "40430004" })
+				Host.Prefabs["ItemRes/paint/" + tree] = t =>
+				{
+					var c = Player.Child(t, "ChristmasUI", typeof(ChristmasTree)).GetComponent<ChristmasTree>();
+					c.btnShake.SetActive(false);
+					c.btnGain.SetActive(false);
+				};
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
 			Level("LvMsg", g =>
 			{
@@ -286,6 +423,22 @@ namespace GameHost
 				s.lyInput.label = s.lyInput.GetComponent<TextMesh>();
 				Buttons(g, "OnClickLYOK");
 				Buttons(g, s.close.gameObject, "OnClickButtons");
+				// the two tabs with their backgrounds, the floor buttons with their sprites, ok; the dog cell the lists copy
+				Buttons(g, s.tfBtnStore.gameObject, "OnClickStore");
+				Buttons(g, s.tfBtnLingyang.gameObject, "OnClickLingyang");
+				foreach (Transform t in new[] { s.tfBtnStore, s.tfBtnLingyang }) Player.Child(t.gameObject, "Background", typeof(UISlicedSprite));
+				foreach (Transform t in new[] { s.firstFloor, s.secondFloor, s.ok })
+				{
+					Buttons(g, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Sprite", typeof(UISprite));
+				}
+				foreach (Type t in new[] { typeof(StorageItem), typeof(UIButtonMessage), typeof(UIDragCamera) }) s.prefab.AddComponent(t);
+				var cell = s.prefab.GetComponent<StorageItem>();
+				foreach (Transform t in new[] { cell.upOrDown, cell.storeDog })
+				{
+					Buttons(s.prefab, t.gameObject, "OnClickButtons");
+					Player.Child(t.gameObject, "Label", typeof(TextMesh));
+				}
 			});
 			Level("Family", g =>
 			{
@@ -615,7 +768,13 @@ namespace GameHost
 			Level(BaseUI.NEWS_UI, typeof(NewsUI));
 			Level(BaseUI.PHB_UI, typeof(CPhbUI));
 			Level(BaseUI.RWD_UI, typeof(RwdUI));
-			Level(BaseUI.SETTLE_UI, typeof(SettleUi));
+			Level(BaseUI.SETTLE_UI, g =>
+			{
+				// the rows' parents, named after their settle's index
+				var st = g.AddComponent<SettleUi>();
+				st.itemParents = new Transform[6];
+				for (int k = 0; k < 6; k++) st.itemParents[k] = Player.Child(g, "item_" + k).transform;
+			});
 			Level(BaseUI.TASK_COM_UI, typeof(TaskComUI));
 			Level(BaseUI.NEW_MSG_UI, typeof(NewMsgUI));
 		}

@@ -111,6 +111,29 @@ public class DogJobPlayTests
 	}
 
 	[Fact]
+	public void ABalloonDraggedOutOfTheBagIsReleasedIntoTheRoom()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 30;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20710001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20710001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20710001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(Balloon)));
+		// put in the room: the bag's placement names it
+		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "b" && r.GetValueOrDefault("cmd") == "3" && r["ip"].Contains("20710001_")), 200), p.State());
+	}
+
+	[Fact]
 	public void ADoubleTapOnTheFloorCallsTheDogOver()
 	{
 		var p = run.InHouse();
@@ -185,6 +208,44 @@ public class DogJobStorageTests
 		{
 			// the player keeps one dog for the other tests
 			run.Me.Dogs.Remove(bob);
+		}
+	}
+
+	[Fact]
+	public void TheStorageTabListsTheFirstFloorsDogsAndOkSendsTheKennel()
+	{
+		run.InHouse();
+		var me = run.Me;
+		Server.Dog ann = null;
+		int exp = me.Exp, lv = me.Level;
+		run.Held(() =>
+		{
+			// a level-30 player with room for one dog in storage
+			me.Exp = 10000000;
+			me.StoreLevel = 1;
+			ann = new Server.Dog { Owner = me.Id, Id = me.NextDogId++, Type = 2, Sex = 2, Name = "Ann", Born = System.DateTime.Now };
+			me.Dogs.Add(ann);
+			return 0;
+		});
+		var p = run.Relogin();
+		try
+		{
+			OpenClaimTab(p);
+			// the storage tab lists the first floor's dogs; ok, confirmed, sends the kennel's layout
+			int sent = run.Server.Received.Count;
+			p.Click("StorageUI.tfBtnStore");
+			var cells = StorageUI.i.rightListParent.GetComponentsInChildren<StorageItem>();
+			Assert.Equal(new[] { 1, ann.Id }, cells.Select(c => c.gameData.dogId).OrderBy(x => x));
+			p.Click(cells[1].name);
+			p.Click("StorageUI.ok");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "19" && r["store"].Contains("\"1\":\"1|" + ann.Id + "\"")), 200), p.State());
+		}
+		finally
+		{
+			// back to one dog on the first floor, for the tests after this one
+			run.Held(() => { me.Dogs.Remove(ann); me.Exp = exp; me.Level = lv; return 0; });
+			run.Relogin();
 		}
 	}
 

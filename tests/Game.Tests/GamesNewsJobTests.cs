@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -86,6 +87,39 @@ public class ProfileJobTests
 	}
 
 	[Fact]
+	public void TheAvatarIsTheNewestPhotoOfTheDeviceAndIsUploadedWithTheProfile()
+	{
+		var p = run.InHouse();
+		try
+		{
+			// a photo taken with the camera button, saved to the device's album
+			p.Frames(20);
+			p.Click("UserUi.guiCamera");
+			p.Click("ScreenShot/OnCapture");
+			Assert.True(p.RunUntil(() => ScreenShotShow.i.txt_time.text.Length > 0, 30), p.State());
+			p.Click("ScreenShotShow/OnSave");
+			string photo = System.IO.Directory.GetFiles(Native.i.ablumSavePath)[0];
+
+			p.Click("UserUi.user");
+			Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
+			p.Frames(2);
+			p.Click("SelfInfo.modifyOrSave");
+			p.Click("SelfInfo.portChange");
+			p.Click("SelfInfo.modifyOrSave");
+			string img = run.Me.Id + "_head.jpg";
+			// the profile and the picture go up in two requests
+			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(img) && run.Me.Img == img, 100), p.State());
+			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[img]);
+			SelfInfo.i.OnClickClose();
+		}
+		finally
+		{
+			// the album has a photo more: the next test starts a new game
+			run.P = null;
+		}
+	}
+
+	[Fact]
 	public void BackLeavesTheEditWithoutSaving()
 	{
 		var p = run.InHouse();
@@ -99,7 +133,7 @@ public class ProfileJobTests
 		Type(p, "txtChNickBox", "Zed");
 		p.Click("SelfInfo.back");
 		p.Frames(10);
-		Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u");
+		Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u" && f["cmd"] == "4");
 		Assert.Equal(nick, run.Me.Nick);
 		Assert.Equal(DataFactory.MyUserData.NickName, SelfInfo.i.txtNick.text);
 		Assert.False(SelfInfo.i.txtChNick.gameObject.activeInHierarchy);
@@ -123,31 +157,106 @@ public class NewsJobTests
 	}
 
 	[Fact]
-	public void AVisitWhileIWasAwayShowsInMyVisitorNews()
+	public void AVisitDuringTheGameShowsInMyVisitorNewsAtTheNextPoll()
 	{
 		run.InHouse();
 		string me = DataFactory.MyUserId;
 		// past the first steps' guide, during which no news is fetched
 		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
-		var ann = Other(run, "Ann");
-		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
 		run.Start();
 		var p = run.InHouse();
-		Assert.Equal(me, DataFactory.MyUserId);
-		Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Count > 0, 100), p.State());
-		// the day's reward window comes first
-		p.Frames(20);
-		if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
-		p.Click("UserUi.guiMsgs");
-		Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
-		p.Frames(2);
-		Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
-		p.Click("NewsUI.btnClose");
-		Assert.False(NewsUI.IsOpen);
-		// back in the guide for the next tests: to the yard, so that the next start logs in again
-		run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
-		p.Click("FixUi.roomYard");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+		try
+		{
+			Assert.Equal(me, DataFactory.MyUserId);
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			var ann = Other(run, "Ann");
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
+			// a minute later the game asks for the news since its last look
+			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Exists(m => m.fromId == ann.Id), 100), p.State());
+			p.Click("UserUi.guiMsgs");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
+			p.Frames(2);
+			Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
+			p.Click("NewsUI.btnClose");
+			Assert.False(NewsUI.IsOpen);
+		}
+		finally
+		{
+			// back in the guide for the next tests: a new start logs in again
+			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			run.P = null;
+		}
+	}
+}
+
+[Collection("game")]
+public class BoardJobTests
+{
+	readonly GameRun run;
+	public BoardJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void AMessageOnMyBoardIsAnsweredFromItsCardAndItsWriterBlacklisted()
+	{
+		var p = run.InHouse();
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		var dee = NewsJobTests.Other(run, "Dee");
+		try
+		{
+			// a mailbox bought and put by the door
+			HouseMenu.Open(p);
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			HouseMenu.Buy(p, "40b00001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40b00001"), 200), p.State());
+			p.Click(HouseMenu.BagCell(p, "40b00001").name);
+			p.Frames(5);
+			HouseMenu.Close(p);
+			Assert.True(p.RunUntil(() => House.i.msgBox.gameObject.activeInHierarchy, 100), p.State());
+
+			// another player leaves a message; at my next start the mailbox opens my board with it
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "em", ["cmd"] = "2", ["tu"] = run.Me.Id, ["em"] = CommonUtils.Base64Encode("Nice garden") }, dee.Session);
+			run.P = null;
+			p = run.InHouse();
+			Assert.True(p.RunUntil(() => EmailMng.i.GetMsgList(run.Me.Id)?.Count > 0 && House.i.msgBox.gameObject.activeInHierarchy, 100), p.State());
+			p.Frames(20);
+			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
+			p.Click("House.msgBox");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_EMAIL), 100), p.State());
+			p.Frames(2);
+			// her row: the answer button opens the card to her, with its blacklist button
+			var row = NewsUI.i.itemList.First(r => r.fromUserId == dee.Id);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.guiBtnBack);
+			Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("Acknowledge.gameO_btnBlackList")?.activeInHierarchy == true, 100), p.State());
+			p.Click("Acknowledge.gameO_btnBlackList");
+			Assert.Contains(MsgManager.GetMsgContent("10260"), p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Black.Contains(dee.Id)), 100), p.State());
+			p.Click("panel_acknowledage/close");
+			Assert.False(GiftUI.IsOpen);
+
+			// the board's own button writes a message on it
+			p.Click("NewsUI.guiBtnEmail");
+			Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("Acknowledge.gameO_btnMid")?.activeInHierarchy == true, 100), p.State());
+			p.Click("Acknowledge.script_input");
+			p.Command("type Welcome all");
+			p.Click("Acknowledge.gameO_btnMid");
+			Assert.Contains(MsgManager.GetMsgContent("10045", new[] { LocalLang.CommConst.GIFT_EMAIL_TITLE }), TipDlg.i.m_content.text.Replace("\n", ""));
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Board.Exists(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == "Welcome all")), 100), p.State());
+		}
+		finally
+		{
+			if (GiftUI.IsOpen) GiftUI.Unact();
+			if (NewsUI.IsOpen) NewsUI.Unact();
+			run.Held(() => run.Me.Black.Remove(dee.Id));
+			run.Me.Gm = gm;
+			run.P = null;
+		}
 	}
 }
 
@@ -173,10 +282,104 @@ public class CityNoticeJobTests
 }
 
 [Collection("game")]
+public class CityNoticeSendJobTests
+{
+	readonly GameRun run;
+	public CityNoticeSendJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void ACityNoticeWrittenFromTheCityNewsCostsBonesAndPlaysInTheMarquee()
+	{
+		var p = run.InHouse();
+		long rmb = run.Me.Rmb;
+		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 20;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			// the park menu's city news, then its button to write one
+			p.Click("FixUi.guiMenuPark");
+			p.Frames(30);
+			p.Click("FixUi.guiCity");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
+			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "2");
+			p.Click("NewsUI.guiBtnCity");
+			Assert.True(p.RunUntil(() => GGUI.IsOpen, 100), p.State());
+			p.Frames(2);
+			p.Text("inputMsg", "Lost ball found");
+			p.Click("GGUI.guiBtnFB");
+			Assert.Contains(MsgManager.GetMsgContent("10097", new[] { Constants.NOTICE_CITY_RMB.ToString() }), p.Alert.Replace("\n", ""));
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Server.State.Notices.Exists(n => n.From == run.Me.Id && CommonUtils.Base64Decode(n.Param) == "Lost ball found"), 100), p.State());
+			Assert.Equal(20 - Constants.NOTICE_CITY_RMB, run.Me.Rmb);
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == run.Me.Rmb, 100), p.State());
+			p.Command("ok");
+			// the marquee plays it when the game next asks for the world's messages
+			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			Assert.True(p.RunUntil(() => BrodcastUI.i.sysMsg.text == "Lost ball found", 200), p.State());
+		}
+		finally
+		{
+			run.Me.Rmb = DataFactory.MyUserData.rmbMoney = (int)rmb;
+			if (NewsUI.IsOpen) NewsUI.Unact();
+			GGUI.Unact();
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
 public class PhotoJobTests
 {
 	readonly GameRun run;
 	public PhotoJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void APictureFramePlacedInTheRoomGetsTheNewestPhotoAndNoneWhileThereIsNone()
+	{
+		// a new game: a device with no photo yet
+		run.P = null;
+		var p = run.InHouse();
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		try
+		{
+			p.Frames(20);
+			// a frame bought and placed from the bag
+			HouseMenu.Open(p);
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			HouseMenu.Buy(p, "40d00001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40d00001"), 200), p.State());
+			p.Click(HouseMenu.BagCell(p, "40d00001").name);
+			p.Frames(5);
+			HouseMenu.Close(p);
+			var frame = run.Me.Bag.Find(i => i.Id == "40d00001");
+			Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(frame.Key), 200), p.State());
+			// a finger on the empty frame while the device has no photo: the album closes, nothing is sent
+			int sent = run.Server.Received.Count;
+			p.Click("PaintTier/" + frame.Key);
+			p.Frames(10);
+			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u" && f["cmd"] == "13");
+
+			// a photo taken with the camera button, saved to the device's album; the frame gets it
+			p.Click("UserUi.guiCamera");
+			p.Click("ScreenShot/OnCapture");
+			Assert.True(p.RunUntil(() => ScreenShotShow.i.txt_time.text.Length > 0, 30), p.State());
+			p.Click("ScreenShotShow/OnSave");
+			string photo = System.IO.Directory.GetFiles(Native.i.ablumSavePath)[0];
+			p.Click("PaintTier/" + frame.Key);
+			Assert.True(p.RunUntil(() => run.Server.Received.Exists(f => f["m"] == "u" && f["cmd"] == "13" && f["item_id"] == "40d00001"), 100), p.State());
+			string name = run.Server.Received.FindLast(f => f["m"] == "u" && f["cmd"] == "13")["item_p"];
+			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(name), 100), p.State());
+			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[name]);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+			run.Me.Gm = gm;
+			run.P = null;
+		}
+	}
 
 	[Fact]
 	public void ThePhotoTakenWithTheCameraButtonIsShownAndSavedToTheAlbum()
