@@ -104,7 +104,8 @@ public class BattleJobGearTests
 	{
 		var p = run.InHouse();
 		var dog = run.Me.Dogs[0];
-		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 600);
+		long gm = run.Held(() => run.Me.Gm);
+		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = gm + 500);
 		var bag = OpenSkills(p);
 		p.Click("BattleBagUI.tf_Equip");
 		p.Click("BattleBagUI.tf_Shop");
@@ -116,7 +117,7 @@ public class BattleJobGearTests
 		p.Command("ok");
 		Assert.True(p.RunUntil(() => Had("12000001") > had, 300), Fail(p));
 		Assert.Contains(run.Held(() => run.Me.Bag.ToList()), i => i.Id == "12000001");
-		Assert.Equal(100, run.Me.Gm);
+		Assert.Equal(gm, run.Held(() => run.Me.Gm));
 		CheckUI.i.OnClickClose();
 
 		// the gear shows in the bag, and its detail's button puts it on my dog, then takes it off
@@ -141,7 +142,7 @@ public class BattleJobGearTests
 	{
 		var p = run.InHouse();
 		var dog = run.Me.Dogs[0];
-		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 300);
+		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm += 300);
 		var bag = OpenSkills(p);
 		p.Click("BattleBagUI.tf_Other");
 		p.Click("BattleBagUI.tf_Shop");
@@ -177,7 +178,8 @@ public class BattleJobGearTests
 	public void GearIsStrengthenedWithAStoneAndGold()
 	{
 		var p = run.InHouse();
-		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 700);
+		long gm = run.Held(() => run.Me.Gm);
+		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = gm + 700);
 		var bag = OpenSkills(p);
 		int stones = DataFactory.MyUserData.userBattleData.intensifyStone;
 		// a sword from the gear shop, a strengthening stone from the items' shop
@@ -208,7 +210,7 @@ public class BattleJobGearTests
 		Tap(p, StrengthUI.i.transform.FindChild("AddStone").gameObject);
 		Tap(p, StrengthUI.i.upgradeButton.gameObject);
 		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Where(i => i.Id == "50500008").Sum(i => i.Num)) == stones, 300), Fail(p));
-		Assert.Equal(0, run.Held(() => run.Me.Gm));  // 700 less the sword (500), the stone (100) and the strengthening (100)
+		Assert.Equal(gm, run.Held(() => run.Me.Gm));  // 700 more, less the sword (500), the stone (100) and the strengthening (100)
 		Assert.Equal(exp + BattleDataCons.EACH_STONE_EXP, StrengthUI.i.curEquip.exp);
 		Assert.Equal(stones, DataFactory.MyUserData.userBattleData.intensifyStone);
 		StrengthUI.i.OnClickClose();
