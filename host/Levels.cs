@@ -249,13 +249,15 @@ namespace GameHost
 				Player.Child(g, "SportInUi", typeof(SportInUi));
 				Player.Child(g, "SportOutUi", typeof(SportOutUi));
 			});
-			// the two mini-games' windows, on a root of their own (not under the game, whose taps are the game's): the rules
+			// the two mini-games' windows, under Global as the game is (kept through the memory clean-up's level load) but not
+			// under the game, whose taps are the game's, in place of the last game's: the rules
 			// with start, cancel and get-bones, and the game's bar with the bone button, the bone that falls on the stake, and
 			// the screen that takes the presses
 			// (each game's camera is the main camera, which the games' runners are placed by)
 			(SmallGameReady, SmallGameIng) SmallGame(GameObject g)
 			{
-				var ui = Player.Child(null, g.name + "UI");
+				if (SmallGameIng.i != null) UnityEngine.Object.Destroy(SmallGameIng.i.transform.parent.gameObject);
+				var ui = Player.Child(Global.i.gameObject, g.name + "UI");
 				var ready = Player.Child(ui, "SmallGameReady", typeof(SmallGameReady)).GetComponent<SmallGameReady>();
 				Buttons(ready.gameObject, "OnClickStart", "OnClickCancle", "OnClickGetBones");
 				ready.m_getBone.transform.parent = ready.transform.Find("OnClickGetBones");

@@ -140,10 +140,17 @@ public class DogJobPlayTests
 		var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
 		// a dog that greeted the player is still running to him (dogs do not walk here): it stands, as when its AI times out
 		DogMgr.i.DogStand(DogMgr.i.iDog);
+		bool step = TaskManager.IsCurrentTask(TaskManager.TASK_ID_CALL);
 
 		DoubleTap(p, new Vector2(480, 200));
 
 		Assert.Contains(c.NowState, new[] { "callRun", "callWalkQuick" });
+		// on the tutorial's calling step the call completes it: its award shows, and is closed
+		if (step)
+		{
+			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
+			p.Click("TaskComUI.btnClose");
+		}
 	}
 }
 
