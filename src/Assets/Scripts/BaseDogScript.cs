@@ -495,7 +495,10 @@ public class BaseDogScript : BaseBehaviour
         {
             ItemManager.HandTf.transform.position = this.transform.position + new Vector3(-10, 10, 15);
             Vector3 pos1 = GameUtils.WorldToScreenPoint(ItemManager.HandTf.transform.position);
-            GuideUI.i.ShowDes(LocalLang.TaskConst.TASK_TOUCH_DES, pos1);
+            if (GuideUI.i != null)
+            {
+                GuideUI.i.ShowDes(LocalLang.TaskConst.TASK_TOUCH_DES, pos1);
+            }
         }
 
         CheckBaby(false);
