@@ -281,6 +281,8 @@ public class TowerJobTests
 		bruno.Dogs[0].Type = 2;
 		run.Server.Answer(new Dictionary<string, string> { ["m"] = "battlemsg", ["cmd"] = "2", ["dog_id"] = bruno.Dogs[0].Id.ToString(), ["t_user_id"] = run.Me.Id, ["t_dog_id"] = dog.Id.ToString() }, bruno.Session);
 		int fights = run.Held(() => run.Me.Battles.Count);
+		// the day's reward, when it is shown in the room, closed first
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
 
 		p.Click("FixUi.park");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, 600), Fail(p));
