@@ -296,6 +296,8 @@ public class BattleJobTowerTests
 		bruno.Dogs[0].Type = 2;
 		run.Server.Answer(new Dictionary<string, string> { ["m"] = "battlemsg", ["cmd"] = "2", ["dog_id"] = bruno.Dogs[0].Id.ToString(), ["t_user_id"] = run.Me.Id, ["t_dog_id"] = dog.Id.ToString() }, bruno.Session);
 		int fights = run.Held(() => run.Me.Battles.Count);
+		// the day's reward, when it is shown in the room, closed first
+		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
 
 		// (a tap while the house is still busy does nothing: the player taps again)
 		for (int tap = 0; tap < 5 && Global.i.loc != Locale.Park; tap++)
