@@ -110,7 +110,8 @@ public class BattleJobGearTests
 		Assert.True(p.RunUntil(() => CheckUI._i != null && CheckUI._i.tfBuy.gameObject.activeInHierarchy, 100), Fail(p));
 		p.Click("CheckUI.tfBuy");
 		p.Command("ok");
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.userBattleData.bagList.Any(i => i.sId == "12000001"), 300), Fail(p));
+		// (a gear of this kind may be in the bag from before: the purchase is done when the server has charged it)
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.userBattleData.bagList.Any(i => i.sId == "12000001") && run.Held(() => run.Me.Gm) != 600, 300), Fail(p));
 		Assert.Contains(run.Held(() => run.Me.Bag.ToList()), i => i.Id == "12000001");
 		Assert.Equal(100, run.Me.Gm);
 		CheckUI.i.OnClickClose();
