@@ -282,7 +282,7 @@ public class BattleJobTowerTests
 		p.Frames(1);
 	}
 
-	[Fact(Skip = "Passes alone and with the other battle tests; in the whole suite an earlier test leaves a full-screen texture over the house's park button, so the tap never reaches it")]
+	[Fact]
 	public void AReplayWatchedInTheParkEndsAtTheTowerWhoseBagOpensAndWhoseFirstFloorIsFought()
 	{
 		var p = run.InHouse();
