@@ -145,12 +145,7 @@ public class FamilyHomeJobTests
 		DataFactory.MyUserData.bindRMB = (int)(run.Me.BindRmb = 0);
 		int money = clan.Money;
 		// the family home page's enter button
-		FamilyHomePageUI.OpenUI();
-		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
-		p.Frames(2);
-		p.Click("HomePageUI.t_create");
-		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.selfInfo != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
-		p.Frames(2);
+		FamilyPage.Open(run, p);
 		Assert.Equal(CommonUtils.Base64Decode(clan.Name), FMainPageUI.i.txt_fname.text);
 		p.Click("FMainPageUI.btn_fjuanxian");
 		p.Click("FJuanXianUI.yx_input");

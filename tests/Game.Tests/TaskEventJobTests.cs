@@ -118,12 +118,7 @@ public class TaskEventJobFamilyMgrTests
 	{
 		var p = run.InHouse();
 		var clan = run.FamilyHead();
-		FamilyHomePageUI.OpenUI();
-		Assert.True(p.RunUntil(() => HomePageUI.i != null, 60), p.State());
-		p.Frames(2);
-		p.Click("HomePageUI.t_create");
-		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.selfInfo != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
-		p.Frames(2);
+		FamilyTaskJobs.FamilyPage.Open(run, p);
 		// the home page's management button, the menu's declaration entry, the edit button of the info page
 		p.Click("FMainPageUI.btn_fmgr");
 		Assert.True(p.RunUntil(() => FamilyMgrUI.i != null && FamilyMgrUI.i.isAct, 30), p.State());
