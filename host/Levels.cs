@@ -48,6 +48,8 @@ namespace GameHost
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
 			// the balloon's model carries its script
 			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
+			// the firework's model holds the box that a finger taps twice to light it
+			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -98,6 +100,10 @@ namespace GameHost
 				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
 				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
+				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
+				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
+				h.yardCam.localPosition = new Vector3(0, 80, -195);
+				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
 				// the floors: the dogs' walking scope in a room is taken from their size; a finger drags the room's view on them and the yard's ground
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(200, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
 				h.ground.gameObject.AddComponent<BoxCollider>();

@@ -199,23 +199,70 @@ public class BagJobTests
 	}
 
 	[Fact]
-	public void AnExpCardUsedFromTheBagStartsOnTheServer()
+	public void AFireworkGoesOffOnlyInTheYardWhereADoubleTapLightsIt()
 	{
 		var p = run.InHouse();
-		// a card won earlier: in the bag on both sides
-		var card = run.Held(() => run.Me.Give("30600401"));
-		BagMgr.i.AddItem(card.Id, card.Idx.ToString());
 		HouseMenu.Open(p);
 		try
 		{
-			p.Click("CatShopUI.tfShop");
-			HouseMenu.BagCell(p, "30600401");
-			HouseMenu.DragOut(CatShopUI.i.t_goodsLVParent.Find(card.Key).gameObject);
-			Assert.Contains(ItemMgr.i["30600401"].name, p.Alert);
+			// indoors the firework stays in the bag
+			HouseMenu.Buy(p, "20510002");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20510002"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20510002"));
+			Assert.Contains(MsgManager.GetMsgContent("10333"), p.Alert);
 			p.Command("ok");
-			Assert.True(p.RunUntil(() => BagMgr.i[card.Key] == null, 200), p.State());
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+		// in the yard it is set down; two quick taps on it light it
+		HouseMenu.Open(p);
+		var cell = HouseMenu.BagCell(p, "20510002");
+		string key = cell.name;
+		HouseMenu.DragOut(cell);
+		HouseMenu.Close(p);
+		var firework = (FireWork)ItemManager.GetItem<ItemBase>("20510002", key);
+		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(firework.transform.position);
+		for (int k = 0; k < 2; k++)
+		{
+			UnityEngine.Host.SetTouches(UnityEngine.Host.Touch(0, at, TouchPhase.Began));
+			p.Frames(1);
+			UnityEngine.Host.SetTouches(UnityEngine.Host.Touch(0, at, TouchPhase.Ended));
+			p.Frames(1);
+		}
+		Assert.True(p.RunUntil(() => BagMgr.i[key] == null && firework == null, 200), p.State());
+		Assert.DoesNotContain(run.Held(() => run.Me.Bag.ToList()), i => i.Key == key);
+		TreeGameBabyJobTests.RainbowTreeJobTests.Indoors(p);
+	}
+
+	[Fact]
+	public void AnExpCardAPillAndARuneEachAskTheirOwnQuestionAndAreUsedUp()
+	{
+		var p = run.InHouse();
+		// a card and a pill won earlier: in the bag on both sides
+		var won = new[] { "30600401", "30700001" }.Select(id => run.Held(() => run.Me.Give(id))).ToList();
+		foreach (var it in won) BagMgr.i.AddItem(it.Id, it.Idx.ToString());
+		HouseMenu.Open(p);
+		try
+		{
+			// and a rune bought in the shop
+			HouseMenu.Buy(p, "20b10001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20b10001"), 200), p.State());
+			string rune = HouseMenu.BagCell(p, "20b10001").name;
+			foreach (var (key, msg) in new[] { (won[0].Key, "10330"), (won[1].Key, "10344"), (rune, "10349") })
+			{
+				string id = key.Split('_')[0];
+				HouseMenu.BagCell(p, id);
+				HouseMenu.DragOut(CatShopUI.i.t_goodsLVParent.Find(key).gameObject);
+				Assert.Contains(MsgManager.GetMsgContent(msg, ItemMgr.i[id].name), p.Alert.Replace("\n", ""));
+				p.Command("ok");
+				Assert.True(p.RunUntil(() => BagMgr.i[key] == null, 200), p.State());
+				Assert.DoesNotContain(run.Held(() => run.Me.Bag.ToList()), i => i.Key == key);
+			}
 			Assert.True(run.Me.ExpCard > System.DateTime.Now.AddDays(6));
-			Assert.DoesNotContain(card, run.Held(() => run.Me.Bag.ToList()));
 		}
 		finally
 		{
