@@ -32,17 +32,9 @@ namespace GameHost
 					box.gameObject.layer = Constants.LAYER_DOG;
 				}
 			};
-			// a dog that has walked its path to the end goes on to its command's next step; having none, an interaction ends there
-			// (as leaving the room ends it) and any other command stands
-			AIFollow.reachedEndOfPath = dog =>
-			{
-				var c = DataFactory.GetData<CmdData>(dog.name);
-				string step = c.NowState + "/" + c.NowBehav;
-				c.Now.PlayNext();
-				if (step != c.NowState + "/" + c.NowBehav) return;
-				if (c.NowCmdBaseData.Type == "7") AnimationManager.PlayTargetAnimation(dog, "cmd_ia_end");
-				else DogMgr.i.DogStand(dog);
-			};
+			// a dog that has walked its path to the end goes on to its command's next step (the behaviour's next, else the
+			// command's autoNext, as the data says)
+			AIFollow.reachedEndOfPath = dog => DataFactory.GetData<CmdData>(dog.name).Now.PlayNext();
 			// the money furniture's icon: its hourglass and its digits
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();

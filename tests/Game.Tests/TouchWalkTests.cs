@@ -48,11 +48,15 @@ public class TouchWalkTests
 		Finger(p, head);
 		Assert.True(InfoUi.IsAct);
 		Assert.Equal(dog.name, InfoUi.i.NowGameKey);
+		// the tap on its head: it shakes its head once and stands again
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		Assert.Equal("shakehead", c.NowState);
+		Assert.True(p.RunUntil(() => c.NowState == "stand", 60), c.NowState);
 
 		// held and stroked for two seconds
 		gd.Joyful = 10;
 		Finger(p, head, 60);
-		Assert.True(gd.Joyful > 10, DataFactory.GetData<CmdData>(dog.name).NowState + " " + gd.Joyful);
+		Assert.True(gd.Joyful > 10, c.NowState + " " + gd.Joyful);
 	}
 
 	[Fact]
@@ -168,9 +172,25 @@ public class TouchWalkTests
 			Assert.True(p.RunUntil(() => mine.NowState == "cmd_ia_hello", 60), mine.NowState);
 			Assert.False(InterUI.IsMenuAct);
 
-			// my dog walks over and greets; then the menu is back
-			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + DataFactory.GetData<CmdData>(other.name).NowState);
-			NoExceptionSince(ex, "InterUI", "InterItem", "CmdIAHello", "CmdIAEnd");
+			// my dog walks over and barks its greeting, the other barks back; the interaction ends there and its end (CmdIAEnd) brings the menu back
+			var theirs = DataFactory.GetData<CmdData>(other.name);
+			var seen = new System.Collections.Generic.HashSet<string>();
+			System.Func<bool> menuBack = () => { seen.Add(mine.NowBehav); seen.Add(theirs.NowBehav); return InterUI.IsMenuAct; };
+			Assert.True(p.RunUntil(menuBack, 600), mine.NowState + " " + theirs.NowState);
+			Assert.Superset(new System.Collections.Generic.HashSet<string> { "cmd_ia_hello_bark", "cmd_ia_hello_to_bark" }, seen);
+
+			// a sniff: it walks over, sniffs a while and the menu is back again
+			p.Frames(30);
+			if (p.Find("menuParent/friendly")?.activeInHierarchy != true) p.Click("menuParent/menuTop");
+			p.Frames(30);
+			p.Click("menuParent/friendly");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_smell");
+			seen.Clear();
+			Assert.True(p.RunUntil(() => mine.NowState == "cmd_ia_smell", 60), mine.NowState);
+			Assert.True(p.RunUntil(menuBack, 900), mine.NowState + "/" + mine.NowBehav + " " + theirs.NowState + "/" + theirs.NowBehav);
+			Assert.Superset(new System.Collections.Generic.HashSet<string> { "cmd_ia_smell_start", "cmd_ia_smell_loop", "cmd_ia_smell_to_loop" }, seen);
+			NoExceptionSince(ex, "InterUI", "InterItem", "CmdIAHello", "CmdIASmell", "CmdIAEnd");
 		}
 		finally
 		{

@@ -146,9 +146,11 @@ public class InterItem : MonoBehaviour {
 		}
 		InterUI.single = true;
 		InterMng.Instance.addInterVal = true;
-		InterMng.Instance.interFlag = true;
 		InterUI.i.SetMenuVisible(false);
+		// the dogs may still stand in the last interaction's steps (cmd_ia_hold, cmd_ia_end), which refuse any other step
+		// while an interaction runs: the flag is raised once the command has started
 		AnimationManager.PlayTargetAnimation(DogMgr.i.GetDog(InterUI.mySltName), cmd);
+		InterMng.Instance.interFlag = true;
 	}
 
 	private static void HideSlots() {
