@@ -423,7 +423,7 @@ namespace Server
 					if (to == null || to == u || !r.Data.Shop.ContainsKey(item)) { r.Fail(); r["rt"] = "1"; return; }
 					int price = r.Data.Price(item);
 					if (!(r.Data.IsCash(item) ? r.Pay(0, price) : r.Pay(price, 0))) return;
-					r.St.Gifts.Add(new Gift { Id = Guid.NewGuid().ToString("N"), From = u.Id, To = to.Id, Item = item, Msg = r.T("sm"), Time = DateTime.Now, State = r.Cmd == "2" ? 1 : r.I("cmd") });
+					r.St.Gifts.Add(new Gift { Id = Guid.NewGuid().ToString("N"), From = u.Id, To = to.Id, Item = item, Msg = r.T("sm"), Time = DateTime.Now, State = r.Cmd == "2" ? 1 : r.I("cmd"), Dog = r.Cmd == "2" ? 0 : r.I("di"), ToDog = r.I("tdi") });
 					if (r.Cmd != "2")
 					{
 						var b = Bond(r.St, u, r.I("di"), to, r.I("tdi"));
@@ -437,11 +437,16 @@ namespace Server
 				case "3":
 				case "6":
 				{
-					if (g == null || g.To != u.Id || g.State != 1 && g.State < 10) { r.Fail(); return; }
+					// an interaction's gift is opened (3) first, and its good is the receiver's when it is accepted (6)
+					if (g == null || g.To != u.Id || g.State != 1 && g.State < 10 && !(r.Cmd == "6" && g.State == 6)) { r.Fail(); return; }
+					bool req = g.State != 1;
 					g.State = g.State == 1 ? 2 : 6;
-					var it = u.Give(g.Item);
-					r["i"] = it.Id;
-					r["idx"] = it.Idx;
+					if (!req || r.Cmd == "6")
+					{
+						var it = u.Give(g.Item);
+						r["i"] = it.Id;
+						r["idx"] = it.Idx;
+					}
 					r["md"] = u.Money();
 					if (r.Cmd == "6")
 					{
@@ -454,7 +459,7 @@ namespace Server
 				}
 				case "7":
 				{
-					if (g == null || g.To != u.Id || g.State != 1 && g.State < 10) { r.Fail(); return; }
+					if (g == null || g.To != u.Id || g.State != 1 && g.State != 6 && g.State < 10) { r.Fail(); return; }
 					g.State = 3;
 					var from = r.St.Get(g.From);
 					from?.Give(g.Item);

@@ -357,11 +357,17 @@ namespace Server
 	public sealed class Gift
 	{
 		public string Id, From, To, Item, Msg;
-		public int State;
+		// an interaction's gift: the giver's dog and the receiver's
+		public int State, Dog, ToDog;
 		public DateTime Time;
-		public Dictionary<string, object> Data(ServerState st) => new Dictionary<string, object>
+		public Dictionary<string, object> Data(ServerState st)
 		{
-			["uuid"] = Id, ["u"] = To, ["fu"] = From, ["fn"] = GameServer.B64(st.Get(From)?.Nick), ["s"] = State, ["sm"] = GameServer.B64(Msg), ["g_c"] = Time, ["i"] = Item
-		};
+			var d = new Dictionary<string, object>
+			{
+				["uuid"] = Id, ["u"] = To, ["fu"] = From, ["fn"] = GameServer.B64(st.Get(From)?.Nick), ["s"] = State, ["sm"] = GameServer.B64(Msg), ["g_c"] = Time, ["i"] = Item
+			};
+			if (Dog > 0) d["gp"] = GameServer.B64(Dog + "|" + ToDog);
+			return d;
+		}
 	}
 }

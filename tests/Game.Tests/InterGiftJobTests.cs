@@ -132,7 +132,7 @@ public class InterGiftJobGiftTests
 			Assert.Contains(ItemMgr.i[gift.sId].name, TipDlg.i.m_content.text);
 			p.Click("TipDlg.m_okBtn");
 
-			Assert.True(p.RunUntil(() => run.Server.State.Gifts.Exists(g => g.To == mia.Id && g.Item == gift.sId), 200), p.State());
+			Assert.True(p.RunUntil(() => run.Server.State.Gifts.Exists(g => g.From == run.Me.Id && g.To == mia.Id && g.Item == gift.sId && g.State == 1), 200), p.State());
 			Assert.Equal(gm - gift.giftPrice, run.Me.Gm);
 			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == run.Me.Gm, 100), p.State());
 		}
@@ -326,13 +326,14 @@ public class InterGiftJobReceiveTests
 	}
 
 	[Fact]
-	public void AGiftAnotherPlayerSendsDuringTheGameRingsAtTheDoor()
+	public void GiftsAnotherPlayerSendsDuringTheGameRingAtTheDoorAndAreThankedRefusedOrAccepted()
 	{
 		run.InHouse();
 		// past the first steps' guide, during which no gift is fetched
 		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
 		run.Start();
 		var p = run.InHouse();
+		var bonds = new System.Collections.Generic.List<(Server.Bond b, string Opt)>();
 		try
 		{
 			p.Frames(20);
@@ -340,19 +341,53 @@ public class InterGiftJobReceiveTests
 			var mia = InterGiftJobRankTests.Mia(run);
 			mia.Session = "session-mia";
 			mia.Gm = 1000;
-			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "g", ["cmd"] = "2", ["u"] = run.Me.Id, ["i"] = "30110002", ["sm"] = CommonUtils.Base64Encode("For you") }, mia.Session);
-			Assert.Equal(1000 - 80, mia.Gm);
-			// a minute later the game asks for new gifts, and the door rings
-			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
-			Assert.True(p.RunUntil(() => House.i.doorGiftAct, 300), p.State());
+			// two gifts with her dog's interaction with mine, then a plain one; the dogs' bonds as they were kept for the next tests
+			bonds = run.Held(() => run.Server.State.Bonds.Select(b => (b, b.Opt)).ToList());
+			Server.Gift Send(string cmd)
+			{
+				run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "g", ["cmd"] = cmd, ["u"] = run.Me.Id, ["i"] = "30110002",
+					["sm"] = CommonUtils.Base64Encode("For you"), ["di"] = mia.MainDog.ToString(), ["tdi"] = run.Me.MainDog.ToString() }, mia.Session);
+				return run.Held(() => run.Server.State.Gifts.Last());
+			}
+			Server.Gift accepted = Send("10"), refused = Send("10"), thanked = Send("2");
+			Assert.Equal(1000 - 3 * 80, mia.Gm);
+			int Has(Server.Player o) => run.Held(() => o.Bag.Where(i => i.Id == "30110002").Sum(i => i.Num));
+			// a minute later the game asks for new gifts, and the door rings: the messenger dog runs in, greets and hands the newest over
+			HouseMenu.MinutePasses(p);
+			void Door(string button)
+			{
+				Assert.True(p.RunUntil(() => House.i.doorGiftAct, 300), p.State());
+				p.Click("House.doorGift");
+				Assert.True(p.RunUntil(() => GiftUI.IsOpen && p.Find("RecDlg.gameO_btnLeft")?.activeInHierarchy == true, 900), p.State());
+				p.Click(button);
+			}
+			Door("RecDlg.gameO_btnLeft");
 			Assert.Contains(run.Server.Received, f => f["m"] == "g" && f["cmd"] == "1" && f["gt"] == "2");
-			// the messenger dog brings it in
-			p.Click("House.doorGift");
-			Assert.True(p.RunUntil(() => DogMgr.i.oDog != null && DogMgr.i.oDog.name.StartsWith(mia.Id), 100), p.State());
+			// the plain gift: thanked with a card
+			Assert.True(p.RunUntil(() => p.Find("Acknowledge.gameO_btnRight")?.activeInHierarchy == true, 30), p.State());
+			p.Click("Acknowledge.gameO_btnRight");
+			p.Click("TipDlg.m_okBtn");
+			Assert.True(p.RunUntil(() => thanked.State == 3 && p.Alert?.Contains(MsgManager.GetMsgContent("10280")) == true, 100), p.State());
+			Assert.True(run.Held(() => run.Server.State.Gifts.Last().From == run.Me.Id && run.Server.State.Gifts.Last().To == mia.Id && run.Server.State.Gifts.Last().State == 4));
+			p.Command("ok");
+
+			// the interaction's gifts: one refused, its good back to her; the other accepted, its good mine
+			int hers = Has(mia), mine = Has(run.Me);
+			Door("RecDlg.gameO_btnRight");
+			Assert.Contains(MsgManager.GetMsgContent("10093", new[] { LocalLang.CommConst.STR_REFUSE, mia.Nick }), p.Alert.Replace("\n", ""));
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => refused.State == 3 && Has(mia) == hers + 1, 100), p.State());
+			Door("RecDlg.gameO_btnLeft");
+			Assert.Contains(MsgManager.GetMsgContent("10093", new[] { LocalLang.CommConst.STR_ACCEPT, mia.Nick }), p.Alert.Replace("\n", ""));
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Server.Received.Exists(f => f["m"] == "g" && f["cmd"] == "6" && f["uuid"] == accepted.Id) && Has(run.Me) == mine + 1, 100), p.State());
 		}
 		finally
 		{
 			run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST);
+			if (GiftUI.IsOpen) GiftUI.Unact();
+			run.Held(() => run.Server.State.Bonds.RemoveAll(b => !bonds.Exists(x => x.b == b)));
+			bonds.ForEach(x => x.b.Opt = x.Opt);
 			run.Start();
 		}
 	}
