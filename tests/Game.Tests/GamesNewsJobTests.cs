@@ -328,6 +328,53 @@ public class CityNoticeSendJobTests
 }
 
 [Collection("game")]
+public class NoticeBoardJobTests
+{
+	readonly GameRun run;
+	public NoticeBoardJobTests(GameRun run) { this.run = run; }
+
+	[Fact]
+	public void MyHousesNoticeBoardShowsTheGamesPromptWhileEmptyThenWhatIPostOnIt()
+	{
+		var p = run.InHouse();
+		run.Me.Status = null;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			// my house's notice box on the street: the game asks for my notice, and an empty one shows the game's own prompt
+			p.Click(run.Me.Plate + "/msgBox");
+			Assert.True(p.RunUntil(() => GGUI.IsOpen && GGUI.i.inputMsg == LocalLang.CommConst.STR_NOTICE_MSG, 100), p.State());
+			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "1" && f["u"] == run.Me.Id);
+			// a tap in the box clears the prompt; typed on the keyboard and posted, free of charge
+			long rmb = run.Me.Rmb;
+			UnityEngine.Host.QueueGuiClick(GGUI.i.inputMsg);
+			p.Frames(2);
+			Assert.Equal("", GGUI.i.inputMsg);
+			UnityEngine.Host.Type("Back at six", false);
+			p.Frames(1);
+			UnityEngine.Host.Type("Back at six", true);
+			p.Frames(1);
+			p.Click("GGUI.guiBtnFB");
+			Assert.True(p.RunUntil(() => p.Alert != null, 100), p.State());
+			Assert.Contains(MsgManager.GetMsgContent("10102"), p.Alert);
+			p.Command("ok");
+			Assert.Equal("Back at six", CommonUtils.Base64Decode(run.Me.Status.Param));
+			Assert.Equal(rmb, run.Me.Rmb);
+			Assert.False(GGUI.IsOpen);
+			// open again: it shows my notice
+			p.Click(run.Me.Plate + "/msgBox");
+			Assert.True(p.RunUntil(() => GGUI.IsOpen, 100), p.State());
+			Assert.Equal("Back at six", GGUI.i.inputMsg);
+		}
+		finally
+		{
+			GGUI.Unact();
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
 public class PhotoJobTests
 {
 	readonly GameRun run;
