@@ -334,6 +334,14 @@ namespace GameHost
 				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
 					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
 				Buttons(g, "OnClickClose");
+				// the guard button, the servants' tab and its list: the row the list copies (its background; visit, revolt and free)
+				Buttons(g, c.setGuardCatBtn.gameObject, "OnClickSetGuard");
+				Buttons(g, c.tfBtnXiaodi.gameObject, "OnClickXiaodi");
+				c.tfXiaodiParent.gameObject.AddComponent<UIGrid>();
+				var row = Player.Child(g, "itemXiaodi", typeof(CatInfoItemXiaodi), typeof(UIDragCamera));
+				c.m_itemXiaodi = row.GetComponent<CatInfoItemXiaodi>();
+				Player.Child(row, "bg", typeof(UISlicedSprite));
+				foreach (var (b, h) in new[] { ("visit", "OnClickVisit"), ("fangkang", "OnClickFangKang"), ("shifang", "OnClickShiFang") }) Buttons(row, Player.Child(row, b), h);
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", g =>
@@ -718,7 +726,11 @@ namespace GameHost
 				}
 			});
 			// the battle bag's check window (with its buy button) and the strengthening window, loaded by code
-			Host.Prefabs["battle/Prefab/CheckUI"] = c => Buttons(c, c.AddComponent<CheckUI>().tfBuy.gameObject, "OnClickBuy");
+			Host.Prefabs["battle/Prefab/CheckUI"] = c =>
+			{
+				Buttons(c, c.AddComponent<CheckUI>().tfBuy.gameObject, "OnClickBuy");
+				Buttons(c, "OnClickClose");
+			};
 			Host.Prefabs["battle/Prefab/StrengthUI"] = c =>
 			{
 				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");

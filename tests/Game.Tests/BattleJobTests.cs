@@ -15,24 +15,17 @@ public class BattleJobGearTests
 
 	static string Fail(GameHost.Player p) => p.State() + " " + string.Join("\n", UnityEngine.Host.Exceptions.Take(3));
 
-	/// <summary>The battle bag opened as its button does (again a moment later: it opens at most once in five seconds), on the skill tab.</summary>
+	/// <summary>The battle bag opened by the tower's bag, on the skill tab.</summary>
 	static BattleBagUI OpenSkills(GameHost.Player p)
 	{
-		for (int k = 0; k < 30 && !BattleBagUI.IsOpen; k++)
-		{
-			ClientBattleManager.i.OpenBattleBag(null);
-			p.Frames(3);
-			if (!BattleBagUI.IsOpen) System.Threading.Thread.Sleep(200);
-		}
-		Assert.True(BattleBagUI.IsOpen, Fail(p));
+		BattleJobTowerTests.OpenBag(p);
 		p.Frames(5);
-		BattleBagUI.i.OnClickMenuSkill();
-		p.Frames(2);
+		p.Click("BattleBagUI.tf_Skill");
 		return BattleBagUI.i;
 	}
 
 	/// <summary>A tap on an NGUI widget, as UICamera sends it (for the rows the bag lays out at run time).</summary>
-	static void Tap(GameHost.Player p, UnityEngine.GameObject g)
+	internal static void Tap(GameHost.Player p, UnityEngine.GameObject g)
 	{
 		Assert.True(g != null && g.activeInHierarchy, Fail(p));
 		UICamera.Notify(g, "OnPress", true);
@@ -57,14 +50,17 @@ public class BattleJobGearTests
 
 	static void Close(GameHost.Player p)
 	{
-		BattleBagUI.i.OnClickClose();
+		p.Click("BattleBag/OnClickClose");
 		p.Frames(5);
 	}
+
+	/// <summary>The battle shop's check window closed by its button.</summary>
+	static void CloseCheck(GameHost.Player p) => Tap(p, CheckUI._i.transform.FindChild("OnClickClose").gameObject);
 
 	[Fact]
 	public void ALockedSkillSlotIsBoughtForFiveBones()
 	{
-		var p = run.InHouse();
+		var p = BattleJobTowerTests.AtTheTower(run);
 		var dog = run.Me.Dogs[0];
 		DataFactory.MyUserData.rmbMoney = (int)(run.Me.Rmb = 12);
 		DataFactory.MyUserData.bindRMB = (int)(run.Me.BindRmb = 0);
@@ -84,7 +80,7 @@ public class BattleJobGearTests
 	[Fact]
 	public void WithTooFewBonesTheSlotStaysLockedAndNothingIsAsked()
 	{
-		var p = run.InHouse();
+		var p = BattleJobTowerTests.AtTheTower(run);
 		DataFactory.MyUserData.rmbMoney = (int)(run.Me.Rmb = 4);
 		DataFactory.MyUserData.bindRMB = (int)(run.Me.BindRmb = 0);
 		int sent = run.Server.Received.Count;
@@ -102,7 +98,7 @@ public class BattleJobGearTests
 	[Fact]
 	public void GearBoughtInTheBattleShopIsPutOnAndTakenOff()
 	{
-		var p = run.InHouse();
+		var p = BattleJobTowerTests.AtTheTower(run);
 		var dog = run.Me.Dogs[0];
 		long gm = run.Held(() => run.Me.Gm);
 		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = gm + 500);
@@ -118,7 +114,7 @@ public class BattleJobGearTests
 		Assert.True(p.RunUntil(() => Had("12000001") > had, 300), Fail(p));
 		Assert.Contains(run.Held(() => run.Me.Bag.ToList()), i => i.Id == "12000001");
 		Assert.Equal(gm, run.Held(() => run.Me.Gm));
-		CheckUI.i.OnClickClose();
+		CloseCheck(p);
 
 		// the gear shows in the bag, and its detail's button puts it on my dog, then takes it off
 		p.Click("BattleBagUI.tf_Bag");
@@ -140,7 +136,7 @@ public class BattleJobGearTests
 	[Fact]
 	public void ASkillBookBoughtInTheBattleShopIsReadAndItsSkillPutOn()
 	{
-		var p = run.InHouse();
+		var p = BattleJobTowerTests.AtTheTower(run);
 		var dog = run.Me.Dogs[0];
 		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm += 300);
 		var bag = OpenSkills(p);
@@ -153,7 +149,7 @@ public class BattleJobGearTests
 		p.Click("CheckUI.tfBuy");
 		p.Command("ok");
 		Assert.True(p.RunUntil(() => Had("50500007") > had, 300), Fail(p));
-		CheckUI.i.OnClickClose();
+		CloseCheck(p);
 
 		// read from the bag: the book is used up and my dog knows Struggle
 		p.Click("BattleBagUI.tf_Bag");
@@ -177,7 +173,7 @@ public class BattleJobGearTests
 	[Fact]
 	public void GearIsStrengthenedWithAStoneAndGold()
 	{
-		var p = run.InHouse();
+		var p = BattleJobTowerTests.AtTheTower(run);
 		long gm = run.Held(() => run.Me.Gm);
 		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = gm + 700);
 		var bag = OpenSkills(p);
@@ -194,7 +190,7 @@ public class BattleJobGearTests
 			p.Click("CheckUI.tfBuy");
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => Had(id) > had, 300), Fail(p));
-			CheckUI.i.OnClickClose();
+			CloseCheck(p);
 		}
 		Assert.Equal(stones + 1, DataFactory.MyUserData.userBattleData.intensifyStone);
 
@@ -213,7 +209,7 @@ public class BattleJobGearTests
 		Assert.Equal(gm, run.Held(() => run.Me.Gm));  // 700 more, less the sword (500), the stone (100) and the strengthening (100)
 		Assert.Equal(exp + BattleDataCons.EACH_STONE_EXP, StrengthUI.i.curEquip.exp);
 		Assert.Equal(stones, DataFactory.MyUserData.userBattleData.intensifyStone);
-		StrengthUI.i.OnClickClose();
+		Tap(p, StrengthUI.i.transform.FindChild("OnClickClose").gameObject);
 		Close(p);
 		p.RunUntil(() => p.Notice == null, 300);
 	}
@@ -234,8 +230,8 @@ public class BattleJobGearTests
 			dog.Level = 25;
 			return o;
 		});
-		run.P = null;
-		var p = run.InHouse();
+		run.Relogin();
+		var p = BattleJobTowerTests.AtTheTower(run);
 		int fights = run.Held(() => run.Me.Battles.Count);
 		OpenSkills(p);
 		p.Click("BattleBagUI.tf_Ralation");
@@ -244,15 +240,14 @@ public class BattleJobGearTests
 		Tap(p, row());
 		Tap(p, BattleRelationItem.i.bg_Stregth);
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.PVP, 600), Fail(p));
-		// the fight plays out turn by turn, then its awards show; OK goes back to the room
+		// the fight plays out turn by turn, then its awards show; OK goes back to the tower
 		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
 		Tap(p, PvpUI.i.awards.FindChild("ok").gameObject);
-		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.Room, 600), Fail(p));
+		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
 		Assert.Null(run.Held(() => dog.Master));
 		Assert.False(DataFactory.GetGameData(run.Me.Id, dog.Id).battleData.servantData.IsServant);
 		Assert.DoesNotContain(run.Me.Id + "_" + dog.Id, run.Held(() => master.Dogs[0].Servants.ToList()));
 		Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
-		run.P = null;
 	}
 }
 
@@ -282,20 +277,22 @@ public class BattleJobTowerTests
 		p.Frames(1);
 	}
 
-	[Fact]
-	public void AReplayWatchedInTheParkEndsAtTheTowerWhoseBagOpensAndWhoseFirstFloorIsFought()
+	/// <summary>The game at the tower, reached as a player does: a replay watched in the park (Bruno's fight against my dog,
+	/// from my news) ends there. A game already there stays.</summary>
+	internal static GameHost.Player AtTheTower(GameRun run)
 	{
-		var p = run.InHouse();
+		var p = run.P;
+		if (p != null && p.InGame && !p.Quit && Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null && !BattleBagUI.IsOpen && p.Alert == null) return p;
+		p = run.InHouse();
 		var dog = run.Me.Dogs[0];
 		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
 		DataFactory.MyUserData.level = run.Me.Level = 20;
 		// Bruno challenges my dog: the record waits in my news
 		var bruno = run.Held(() => run.Server.State.Add("device-Bruno2"));
 		bruno.Nick = "Bruno";
-		bruno.Session = "session-Bruno2";
+		bruno.Session = "session-Bruno" + bruno.Id;
 		bruno.Dogs[0].Type = 2;
 		run.Server.Answer(new Dictionary<string, string> { ["m"] = "battlemsg", ["cmd"] = "2", ["dog_id"] = bruno.Dogs[0].Id.ToString(), ["t_user_id"] = run.Me.Id, ["t_dog_id"] = dog.Id.ToString() }, bruno.Session);
-		int fights = run.Held(() => run.Me.Battles.Count);
 		// the day's reward, when it is shown in the room, closed first
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
 
@@ -320,10 +317,13 @@ public class BattleJobTowerTests
 		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
 		Assert.True(ClientBattleManager.i.IsInReviewMode);
 		UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide, 600), Fail(p));
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
+		return p;
+	}
 
-		// the tower's bag opens the battle bag, which hides the HUD and gives it back
-		// (it opens at most once in five seconds)
+	/// <summary>The tower's bag tapped until the battle bag opens (it opens at most once in five seconds).</summary>
+	internal static void OpenBag(GameHost.Player p)
+	{
 		for (int k = 0; k < 30 && !BattleBagUI.IsOpen; k++)
 		{
 			p.Click("BattleBeforeUI.BagEquipment");
@@ -331,6 +331,15 @@ public class BattleJobTowerTests
 			if (!BattleBagUI.IsOpen) System.Threading.Thread.Sleep(200);
 		}
 		Assert.True(BattleBagUI.IsOpen, Fail(p));
+	}
+
+	[Fact]
+	public void AReplayWatchedInTheParkEndsAtTheTowerWhoseBagOpensAndWhoseFirstFloorIsFought()
+	{
+		var p = AtTheTower(run);
+		int fights = run.Held(() => run.Me.Battles.Count), towers = run.Held(() => run.Me.TodayTowers);
+		// the tower's bag opens the battle bag, which hides the HUD and gives it back
+		OpenBag(p);
 		p.Click("BattleBag/OnClickClose");
 		Assert.False(BattleBagUI.IsOpen);
 
@@ -346,10 +355,77 @@ public class BattleJobTowerTests
 		(gd.Hunger, gd.Water, gd.Clean, gd.Joyful, gd.Health) = (gd.MaxHunger, gd.MaxWater, gd.MaxClean, gd.MaxJoyful, gd.MaxHealth);
 		p.Click("BattleTeamUI/OnClickOk");
 		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
-		Assert.Equal(1, run.Held(() => run.Me.TodayTowers));
+		Assert.Equal(towers + 1, run.Held(() => run.Me.TodayTowers));
 		Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
 		UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
-		run.P = null;
+	}
+}
+
+[Collection("game")]
+public class BattleJobServantTests
+{
+	readonly GameRun run;
+
+	public BattleJobServantTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	static string Fail(GameHost.Player p) => p.State() + " " + string.Join("\n", UnityEngine.Host.Exceptions.Take(3));
+
+	[Fact]
+	public void MyDogsProfileSetsItAsGuardFreesItsServantAndRevoltsAgainstItsMaster()
+	{
+		run.InHouse();
+		var dog = run.Me.Dogs[0];
+		string mine = run.Me.Id + "_" + dog.Id;
+		// Ann's dog serves mine, and mine serves Carl's
+		var (ann, carl) = run.Held(() =>
+		{
+			var a = run.Server.State.Add("device-Ann");
+			var c = run.Server.State.Add("device-Carl");
+			(a.Nick, c.Nick, a.Dogs[0].Type, c.Dogs[0].Type) = ("Ann", "Carl", 2, 3);
+			(a.Dogs[0].Master, a.Dogs[0].MasterEnd, dog.MasterEnd) = (mine, DateTime.Now.AddDays(1), DateTime.Now.AddDays(1));
+			dog.Servants.Add(a.Id + "_" + a.Dogs[0].Id);
+			dog.Master = c.Id + "_" + c.Dogs[0].Id;
+			c.Dogs[0].Servants.Add(mine);
+			(dog.Level, run.Me.Guard) = (25, 0);
+			return (a, c);
+		});
+		var p = run.Relogin();
+		HouseJobDogProfileTests.OpenDogProfile(p);
+
+		// the guard button (it takes a tap at most once in five seconds, counted from the window's opening): asked, then set on
+		// the server and the client
+		System.Threading.Thread.Sleep(5000);
+		p.Click("CatInfo.setGuardCatBtn");
+		Assert.Contains(dog.Name, p.Alert);
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.userBattleData.defenceCat.index == dog.Id && p.Alert != null, 200), Fail(p));
+		Assert.Equal(dog.Id, run.Held(() => run.Me.Guard));
+		p.Command("ok");
+
+		// the servants' tab lists the servant and the master (relations an earlier player's game read are not kept by a new start)
+		BattleUI.jsonDict.Clear();
+		p.Click("CatInfo.tfBtnXiaodi");
+		Func<string, UnityEngine.GameObject> row = id => CatInfo.i.tfXiaodiParent.Cast<UnityEngine.Transform>().FirstOrDefault(t => t.GetComponent<CatInfoItemXiaodi>().fromUserId == id)?.gameObject;
+		Assert.True(p.RunUntil(() => row(ann.Id) != null && row(carl.Id) != null, 200), Fail(p));
+		// Ann's dog is freed, after a confirm
+		BattleJobGearTests.Tap(p, row(ann.Id));
+		BattleJobGearTests.Tap(p, row(ann.Id).transform.FindChild("shifang").gameObject);
+		Assert.Contains(ann.Dogs[0].Name, p.Alert);
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => row(ann.Id) == null, 200), Fail(p));
+		Assert.Null(run.Held(() => ann.Dogs[0].Master));
+		Assert.Empty(run.Held(() => dog.Servants.ToList()));
+		// against Carl's dog, my dog revolts: the fight plays out and frees it, back in the room
+		BattleJobGearTests.Tap(p, row(carl.Id));
+		BattleJobGearTests.Tap(p, row(carl.Id).transform.FindChild("fangkang").gameObject);
+		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
+		BattleJobGearTests.Tap(p, PvpUI.i.awards.FindChild("ok").gameObject);
+		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.Room, 600), Fail(p));
+		Assert.Null(run.Held(() => dog.Master));
+		Assert.Empty(run.Held(() => carl.Dogs[0].Servants.ToList()));
 	}
 }

@@ -15,7 +15,7 @@ public class HouseJobDogProfileTests
 	}
 
 	/// <summary>My profile's card of my dog opens the dog's profile.</summary>
-	static void OpenDogProfile(GameHost.Player p)
+	internal static void OpenDogProfile(GameHost.Player p)
 	{
 		p.Frames(20);
 		p.Click("UserUi.user");

@@ -828,7 +828,7 @@ public class CatInfo : MonoBehaviour {
         }
         
         //清楚老数据
-        for (int i = 0; i < target.childCount; i++)
+        for (int i = target.childCount - 1; i >= 0; i--)
         {
             Transform tfChild = target.GetChild(i);
             if (tfChild != null)
