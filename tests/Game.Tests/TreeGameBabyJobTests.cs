@@ -33,16 +33,22 @@ public class RainbowTreeJobTests : System.IDisposable
 		p.RunUntil(() => Global.i.loc == Locale.Room && !DarkUi.i.isAct, 300);
 	}
 
-	/// <summary>A player of level 21, past the first steps' guide, logged in again and in the yard, the tree's panels opened
-	/// by a tap on it.</summary>
-	GameHost.Player AtTree()
+	/// <summary>A player of level 21, past the first steps' guide, logged in again.</summary>
+	GameHost.Player Past21()
 	{
 		run.InHouse();
 		exp = run.Held(() => run.Me.Exp);
-		run.Held(() => { run.Me.Exp = 10000; return run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST); });
+		run.Held(() => { (run.Me.Exp, run.Me.Rmb, run.Me.Leaf) = (10000, 50, 20); return run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST); });
 		run.Start();
 		var p = run.InHouse();
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
+		return p;
+	}
+
+	/// <summary>The player of level 21 in the yard, the tree's panels opened by a tap on it.</summary>
+	GameHost.Player AtTree()
+	{
+		var p = Past21();
 		p.Click("FixUi.roomYard");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
 		p.Frames(30);
@@ -75,12 +81,69 @@ public class RainbowTreeJobTests : System.IDisposable
 	}
 
 	[Fact]
-	public void TheTreesExchangeButtonOpensTheShopOnTheGoodsPricedInLeaves()
+	public void ShakingTheTreeWithBonesAsksThroughTheQuestionBoxWhoseOKPaysTheBonesForLeaves()
+	{
+		var p = AtTree();
+		int shakes = TreeMgr.i.m_myTreeData.m_shakeTreeData.m_nShakeByBoneTimes, leaf = run.Me.Leaf;
+		p.Click("TreeInfoUI/OnClickShakeByBones");
+		Assert.True(NormalDlg.i.gameObject.activeInHierarchy, p.State());
+		// the day's first shake of the small tree with bones costs five
+		Assert.Equal((0, string.Format(LocalLang.TreeConst.SHAKE_COST_BONE_TIP, 5)), (shakes, NormalDlg.i.m_label.text.Replace("\n", "")));
+		p.Click("NormalDlg.m_OKBtn");
+		Assert.False(NormalDlg.i.gameObject.activeInHierarchy);
+		// the small tree's shake with bones: its leaves and what it drops, the bones paid, on the server and the client
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.BoneShakes) == shakes + 1 && DataFactory.MyUserData.m_nLeaf == leaf + 2, 100), p.State());
+		Assert.Equal((leaf + 2, run.Me.Rmb), (run.Me.Leaf, (long)DataFactory.MyUserData.rmbMoney));
+		// what it drops may be a bone
+		Assert.InRange(run.Me.Rmb, 45, 46);
+		Assert.Equal(shakes + 1, TreeMgr.i.m_myTreeData.m_shakeTreeData.m_nShakeByBoneTimes);
+		Indoors(p);
+	}
+
+	[Fact]
+	public void OnAVisitTheNeighboursFruitIsStolenFromHisTreeInHisYard()
+	{
+		var p = Past21();
+		var nb = ParkJobStreet.Neighbour(run);
+		run.Held(() => { (nb.Exp, nb.Level) = (10000, 30); nb.Tree.Today().Fruit = 1; nb.Tree.Pickers.Clear(); return nb; });
+		ParkJobStreet.Enter(p);
+		try
+		{
+			p.Click(nb.Plate.ToString());
+			p.Click("NbInfo.visit");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+			// his tree, with his fruit on it
+			Assert.True(p.RunUntil(() => TreeMgr.i.m_fruitCtrl.m_fruit.gameObject.activeInHierarchy, 100), p.State());
+			long gm = run.Me.Gm;
+			p.Click("FruitCtrl.m_fruit");
+			p.Click("DlgUI/OnClickOK");
+			Assert.True(p.RunUntil(() => run.Held(() => nb.Tree.Pickers.Contains(run.Me.Id)), 100), p.State());
+			Assert.Equal(gm + 100, run.Me.Gm);
+			Assert.True(TreeMgr.i.m_friendTreeData.m_fruitData.m_myFruitInfo.m_bStartPick);
+			Assert.Same(DataFactory.GetData<UserData>(nb.Id).prop.m_treeData, TreeMgr.i.m_friendTreeData);
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+
+	[Fact]
+	public void TheTreesExchangeButtonOpensTheShopOnTheGoodsPricedInLeavesThatLeavesBuy()
 	{
 		var p = AtTree();
 		p.Click("TreeInfoUI/OnClickDuihuanBtn");
 		Assert.True(p.RunUntil(() => p.Find("30110003")?.activeInHierarchy == true, 300), p.State());
 		Assert.Same(ShopUi.i.m_picColorLeaf, p.Find("30110003price").GetComponent<GUITexture>().texture);
+		int leaf = run.Me.Leaf, had = run.Me.Bag.Count(i => i.Id == "30110003");
+		p.Click("30110003");
+		// the buying question, laid out with the goods once its window is up
+		Assert.True(p.RunUntil(() => ConfirmUi.i != null && ConfirmUi.i.txt_title.text == ItemMgr.i["30110003"].name, 100), p.State());
+		p.Click("ConfirmUi/OnBuy");
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.m_nLeaf == leaf - 10, 100), p.State());
+		Assert.Equal((leaf - 10, had + 1), run.Held(() => (run.Me.Leaf, run.Me.Bag.Count(i => i.Id == "30110003"))));
 		p.Click("ShopUi.close");
 	}
 }

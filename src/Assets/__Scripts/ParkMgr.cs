@@ -572,6 +572,7 @@ public class ParkMgr : AbstractBaseAction {
     Park.FixNbPosi(srcData.plate, true);
     Global.i.IsMyRoom = false;
     DataFactory.VisitUserId = id;
+    if (TreeMgr.i != null) TreeMgr.i.SetOwnerTreeData();
     Global.i.isForceCam = true;
     House.i.EnterDownStairs();
     isVst = false;

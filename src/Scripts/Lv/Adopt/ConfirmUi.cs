@@ -10,6 +10,7 @@ public class ConfirmUi : MouseUi {
 	
 	static ShopItem startData;
 	static Texture startTt;
+	static int layoutType;
 	
 	static bool isLoadLv = false;
 	
@@ -36,6 +37,7 @@ public class ConfirmUi : MouseUi {
 	public static void iLayout(int t, ShopItem data, Texture tt, OkFunction OkF, object okP, CancelFunction CcF, object ccP) {
 		CcFunc = CcF;
 		ccParam = ccP;
+		layoutType = t;
 		
 		// Start not exec when not loaded
 		if (i == null) {
@@ -151,6 +153,11 @@ public class ConfirmUi : MouseUi {
     ///界面按钮功能 
     /// </summary>
 	void OnBuy() {
+		if (layoutType == ConfirmType.Buy) {
+			ShopMgr.i.BuyItem(buyData.sId);
+			isAct = false;
+			return;
+		}
 		if (txt_input.text == string.Empty || txt_input.text == LocalLang.ConfirmUi.nickBg) {
 			MsgConfirmUI.i.Alert("10108");
 			return;
