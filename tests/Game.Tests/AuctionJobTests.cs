@@ -294,6 +294,34 @@ public class AuctionJobLotTests
 
 
 	[Fact]
+	public void TheHeadChangesTheStoresRateInItsSettingsAndGoesBackToTheStreet()
+	{
+		var p = run.InHouse();
+		var store = Store();
+		try
+		{
+			Visit(run);
+			// the settings button, a new rate, modify: the store's rate changes on the server, its name stays
+			AuctionJobStreetTests.Tap(p, "AuctionHouseUI.m_objSettingBtn");
+			AuctionJobStreetTests.Tap(p, "AuctionHouseSettingUI.input_RateMoney");
+			p.Command("type 3");
+			AuctionJobStreetTests.Tap(p, "AuctionHouseSettingUI/OnClickModifyBtn");
+			Assert.True(p.RunUntil(() => TipDlg.i.m_content.text == LocalLang.MODIFY_SUCCESS, 100), p.State());
+			Assert.Equal(3, run.Held(() => store.Rate));
+			Assert.Equal("Bones", CommonUtils.Base64Decode(store.Name));
+			p.Click("TipDlg.m_btn");
+
+			// the exit button: back on the street
+			AuctionJobStreetTests.Tap(p, "AuctionHouseUI/OnClickExitHouse");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && !NewDarkUI.i.isAct, 300), p.State());
+		}
+		finally
+		{
+			Leave(store);
+		}
+	}
+
+	[Fact]
 	public void ABidTopsALotAndTheFixedPriceBuysAnother()
 	{
 		var p = run.InHouse();

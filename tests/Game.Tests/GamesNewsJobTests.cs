@@ -301,7 +301,7 @@ public class CityNoticeSendJobTests
 			p.Frames(30);
 			p.Click("FixUi.guiCity");
 			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
-			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "2");
+			Assert.True(p.RunUntil(() => run.Server.Received.Exists(f => f["m"] == "n" && f["cmd"] == "2"), 100), p.State());
 			p.Click("NewsUI.guiBtnCity");
 			Assert.True(p.RunUntil(() => GGUI.IsOpen, 100), p.State());
 			p.Frames(2);

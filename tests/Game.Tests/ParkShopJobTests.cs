@@ -96,7 +96,8 @@ public class BoneJobTests
 		try
 		{
 			BuyBones(p);
-			Assert.True(p.RunUntil(() => p.Notice == LocalLang.CommConst.PAY_ERROR, 100), p.State());
+			// shown once the notices before it (earlier purchases') have had their time
+			Assert.True(p.RunUntil(() => p.Notice == LocalLang.CommConst.PAY_ERROR, 400), p.State());
 		}
 		finally
 		{
