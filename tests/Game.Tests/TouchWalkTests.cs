@@ -81,6 +81,50 @@ public class TouchWalkTests
 	}
 
 	[Fact]
+	public void TheDogRunsAfterAThrownBallAndPlaysWithItTillItStands()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20100001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20100001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		var ball = (Ball)Object.FindObjectOfType(typeof(Ball));
+		var dog = DogMgr.i.iDog;
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		// put down, it has the dog run to it; the dog is taken aside
+		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
+		DogMgr.i.DogStand(dog);
+		dog.position = new Vector3(ball.transform.position.x + 60, dog.position.y, ball.transform.position.z + 40);
+		p.Frames(5);
+
+		// a finger takes the ball and throws it
+		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position);
+		Finger(p, at, 10);
+		Assert.Equal("forBall", c.NowState);
+		try
+		{
+			// the dog runs to it and plays with it two minutes, then stands
+			Assert.True(p.RunUntil(() => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude < 5, 300), dog.position + " " + ball.transform.position);
+			Assert.True(p.RunUntil(() => c.NowState != "forBall", 4000), c.NowState);
+			Assert.Equal("stand", c.NowState);
+		}
+		finally
+		{
+			ball.GC();
+		}
+	}
+
+	[Fact]
 	public void AGuestLoggingOutBindsAnAccountAndLogsInWithItWithNoException()
 	{
 		var p = run.InHouse();
