@@ -72,12 +72,15 @@ public class TouchWalkTests
 		Finger(p, new Vector2(480, 200));
 		Finger(p, new Vector2(480, 200));
 		Assert.Equal("callWalkQuick", c.NowState);
+		Assert.NotEqual(-1, dog.GetComponent<BaseDogScript>().callIdx);
 
 		// it walks to the point before the camera and its call ends there
 		Assert.True(p.RunUntil(() => c.NowState != "callWalkQuick", 300), c.NowState + " " + dog.position);
 		Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
 		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
 		Assert.Equal("stand", c.NowState);
+		// the call's end ran: the dog has no call place any more
+		Assert.Equal(-1, dog.GetComponent<BaseDogScript>().callIdx);
 	}
 
 	[Fact]
