@@ -303,9 +303,7 @@ public class CityNoticeSendJobTests
 			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
 			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "2");
 			p.Click("NewsUI.guiBtnCity");
-			Assert.True(p.RunUntil(() => GGUI.IsOpen, 100), p.State());
-			p.Frames(2);
-			p.Text("inputMsg", "Lost ball found");
+			NoticeBoardJobTests.Write(p, "Lost ball found");
 			p.Click("GGUI.guiBtnFB");
 			Assert.Contains(MsgManager.GetMsgContent("10097", new[] { Constants.NOTICE_CITY_RMB.ToString() }), p.Alert.Replace("\n", ""));
 			p.Command("ok");
@@ -333,6 +331,19 @@ public class NoticeBoardJobTests
 	readonly GameRun run;
 	public NoticeBoardJobTests(GameRun run) { this.run = run; }
 
+	/// <summary>In the notice window, empty, the game's prompt; a tap in its box clears it, and the text is typed on the keyboard.</summary>
+	internal static void Write(GameHost.Player p, string text)
+	{
+		Assert.True(p.RunUntil(() => GGUI.IsOpen && GGUI.i.inputMsg == LocalLang.CommConst.STR_NOTICE_MSG, 100), p.State());
+		UnityEngine.Host.QueueGuiClick(GGUI.i.inputMsg);
+		p.Frames(2);
+		Assert.Equal("", GGUI.i.inputMsg);
+		UnityEngine.Host.Type(text, false);
+		p.Frames(1);
+		UnityEngine.Host.Type(text, true);
+		p.Frames(1);
+	}
+
 	[Fact]
 	public void MyHousesNoticeBoardShowsTheGamesPromptWhileEmptyThenWhatIPostOnIt()
 	{
@@ -341,19 +352,12 @@ public class NoticeBoardJobTests
 		ParkJobStreet.Enter(p);
 		try
 		{
-			// my house's notice box on the street: the game asks for my notice, and an empty one shows the game's own prompt
-			p.Click(run.Me.Plate + "/msgBox");
-			Assert.True(p.RunUntil(() => GGUI.IsOpen && GGUI.i.inputMsg == LocalLang.CommConst.STR_NOTICE_MSG, 100), p.State());
-			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "1" && f["u"] == run.Me.Id);
-			// a tap in the box clears the prompt; typed on the keyboard and posted, free of charge
+			// my house's notice box on the street: the game asks for my notice, an empty one shows the game's own prompt;
+			// typed and posted, free of charge
 			long rmb = run.Me.Rmb;
-			UnityEngine.Host.QueueGuiClick(GGUI.i.inputMsg);
-			p.Frames(2);
-			Assert.Equal("", GGUI.i.inputMsg);
-			UnityEngine.Host.Type("Back at six", false);
-			p.Frames(1);
-			UnityEngine.Host.Type("Back at six", true);
-			p.Frames(1);
+			p.Click(run.Me.Plate + "/msgBox");
+			Write(p, "Back at six");
+			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "1" && f["u"] == run.Me.Id);
 			p.Click("GGUI.guiBtnFB");
 			Assert.True(p.RunUntil(() => p.Alert != null, 100), p.State());
 			Assert.Contains(MsgManager.GetMsgContent("10102"), p.Alert);
