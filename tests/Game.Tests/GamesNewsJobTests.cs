@@ -147,10 +147,10 @@ public class NewsJobTests
 	readonly GameRun run;
 	public NewsJobTests(GameRun run) { this.run = run; }
 
-	/// <summary>Another player, who sends the server a command in his own session.</summary>
+	/// <summary>Another player (found by his nick, or made), who sends the server a command in his own session.</summary>
 	internal static Server.Player Other(GameRun run, string nick)
 	{
-		var o = run.Server.State.Add("device-" + nick);
+		var o = run.Held(() => run.Server.State.Players.Find(x => x.Nick == nick) ?? run.Server.State.Add("device-" + nick));
 		o.Nick = nick;
 		o.Session = "session-" + nick;
 		return o;
@@ -159,17 +159,11 @@ public class NewsJobTests
 	[Fact]
 	public void AVisitDuringTheGameShowsInMyVisitorNewsAtTheNextPoll()
 	{
-		run.InHouse();
-		string me = DataFactory.MyUserId;
 		// past the first steps' guide, during which no news is fetched
-		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
-		run.Start();
-		var p = run.InHouse();
+		var p = run.PastTutorial();
+		string me = DataFactory.MyUserId;
 		try
 		{
-			Assert.Equal(me, DataFactory.MyUserId);
-			p.Frames(20);
-			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
 			var ann = Other(run, "Ann");
 			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
 			// a minute later the game asks for the news since its last look
@@ -300,8 +294,7 @@ public class CityNoticeSendJobTests
 			p.Click("FixUi.guiMenuPark");
 			p.Frames(30);
 			p.Click("FixUi.guiCity");
-			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
-			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "2");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY) && run.Server.Received.Exists(f => f["m"] == "n" && f["cmd"] == "2"), 100), p.State());
 			p.Click("NewsUI.guiBtnCity");
 			NoticeBoardJobTests.Write(p, "Lost ball found");
 			p.Click("GGUI.guiBtnFB");

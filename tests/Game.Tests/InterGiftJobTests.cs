@@ -29,8 +29,7 @@ public class InterGiftJobRankTests
 	/// <summary>In the park, the park menu's charts: the level ranking.</summary>
 	internal static void OpenCharts(GameRun run, GameHost.Player p)
 	{
-		p.Click("FixUi.park");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && !DarkUi.i.isAct, 600), p.State());
+		ParkJobStreet.Enter(p);
 		// a tap while the park is still busy does nothing: the player taps again
 		for (int tap = 0; tap < 3 && p.Find("FixUi.guiCharts")?.activeInHierarchy != true; tap++)
 		{
@@ -42,11 +41,27 @@ public class InterGiftJobRankTests
 		Assert.True(p.RunUntil(() => CPhbUI.IsOpen && CPhbDataMgr.i[0].Count > 0, 200), p.State());
 	}
 
+	/// <summary>In the charts, a finger on the player's row, then on one of its buttons.</summary>
+	internal static void TapRow(GameRun run, GameHost.Player p, Server.Player who, System.Func<CPhbItem, GUIElement> button)
+	{
+		OpenCharts(run, p);
+		var row = CPhbUI.i.itemList.First(r => r.fromUserId == who.Id);
+		Tap(p, row.bgTexture);
+		Tap(p, button(row));
+	}
+
+	/// <summary>From her row in the charts, the gift window for her.</summary>
+	internal static void OpenGift(GameRun run, GameHost.Player p, Server.Player who)
+	{
+		TapRow(run, p, who, r => r.guiSend);
+		Assert.True(p.RunUntil(() => GiftUp.i != null && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
+		p.Frames(3);
+	}
+
 	/// <summary>Another player, first in the level ranking, with a dog.</summary>
 	internal static Server.Player Mia(GameRun run)
 	{
-		var mia = run.Held(() => run.Server.State.Players.Find(x => x.Nick == "Mia") ?? run.Server.State.Add("gift-mia"));
-		mia.Nick = "Mia";
+		var mia = GamesNewsJob.NewsJobTests.Other(run, "Mia");
 		mia.Exp = 1000000;
 		// no house on the park street: she is nobody's neighbour there
 		mia.Plate = 0;
@@ -114,12 +129,7 @@ public class InterGiftJobGiftTests
 		long gm = run.Me.Gm;
 		try
 		{
-			InterGiftJobRankTests.OpenCharts(run, p);
-			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
-			InterGiftJobRankTests.Tap(p, row.bgTexture);
-			InterGiftJobRankTests.Tap(p, row.guiSend);
-			Assert.True(p.RunUntil(() => GiftUp.i != null && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
-			p.Frames(3);
+			InterGiftJobRankTests.OpenGift(run, p, mia);
 
 			// the first gift the player can pay with coins
 			var gift = Object.FindObjectsOfType(typeof(ItemArr)).Cast<ItemArr>().Select(a => a.GetData())
@@ -164,12 +174,7 @@ public class InterGiftJobMoneyTests
 		int sent = run.Server.Received.Count;
 		try
 		{
-			InterGiftJobRankTests.OpenCharts(run, p);
-			var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
-			InterGiftJobRankTests.Tap(p, row.bgTexture);
-			InterGiftJobRankTests.Tap(p, row.guiSend);
-			Assert.True(p.RunUntil(() => GiftUp.i != null && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
-			p.Frames(3);
+			InterGiftJobRankTests.OpenGift(run, p, mia);
 			// the 80-coin gift
 			var cell = Object.FindObjectsOfType(typeof(ItemArr)).Cast<ItemArr>().First(a => a.GetData() != null && a.GetData().sId == "30110002");
 			UICamera.Notify(cell.gameObject, "OnClick", null);
@@ -201,10 +206,7 @@ public class InterGiftJobInterTests
 	internal static Server.Dog OpenMenu(GameRun run, GameHost.Player p, Server.Player mia)
 	{
 		var lulu = mia.Dog(mia.MainDog);
-		InterGiftJobRankTests.OpenCharts(run, p);
-		var row = CPhbUI.i.itemList.First(r => r.fromUserId == mia.Id);
-		InterGiftJobRankTests.Tap(p, row.bgTexture);
-		InterGiftJobRankTests.Tap(p, row.visitTt);
+		InterGiftJobRankTests.TapRow(run, p, mia, r => r.visitTt);
 		Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
 		// a finger on the other dog, as FingerManager hands it over, opens the menu over it
 		var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
@@ -328,18 +330,12 @@ public class InterGiftJobReceiveTests
 	[Fact]
 	public void GiftsAnotherPlayerSendsDuringTheGameRingAtTheDoorAndAreThankedRefusedOrAccepted()
 	{
-		run.InHouse();
 		// past the first steps' guide, during which no gift is fetched
-		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
-		run.Start();
-		var p = run.InHouse();
+		var p = run.PastTutorial();
 		var bonds = new System.Collections.Generic.List<(Server.Bond b, string Opt)>();
 		try
 		{
-			p.Frames(20);
-			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
 			var mia = InterGiftJobRankTests.Mia(run);
-			mia.Session = "session-mia";
 			mia.Gm = 1000;
 			// two gifts with her dog's interaction with mine, then a plain one; the dogs' bonds as they were kept for the next tests
 			bonds = run.Held(() => run.Server.State.Bonds.Select(b => (b, b.Opt)).ToList());

@@ -227,8 +227,7 @@ public class ParkJobBeautyTests
 	{
 		var p = run.InHouse();
 		// another player with a house far down the street, her dog entered in beauty street
-		var bea = run.Held(() => run.Server.State.Players.Find(x => x.Nick == "Bella") ?? run.Server.State.Add("beauty-bella"));
-		bea.Nick = "Bella";
+		var bea = GamesNewsJob.NewsJobTests.Other(run, "Bella");
 		bea.Plate = 900;
 		var entry = run.Held(() =>
 		{
