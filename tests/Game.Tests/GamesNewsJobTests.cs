@@ -157,7 +157,7 @@ public class NewsJobTests
 	}
 
 	[Fact]
-	public void AVisitDuringTheGameShowsInMyVisitorNewsAtTheNextPoll()
+	public void AVisitAndAFriendRequestDuringTheGameShowInMyNewsAtTheNextPollAndTheRequestIsAccepted()
 	{
 		// past the first steps' guide, during which no news is fetched
 		var p = run.PastTutorial();
@@ -165,14 +165,24 @@ public class NewsJobTests
 		try
 		{
 			var ann = Other(run, "Ann");
+			run.Held(() => run.Me.Friends.Remove(ann.Id) | ann.Friends.Remove(me));
 			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "5", ["i"] = me }, ann.Session);
 			// a minute later the game asks for the news since its last look
-			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			HouseMenu.MinutePasses(p);
 			Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Exists(m => m.fromId == ann.Id), 100), p.State());
 			p.Click("UserUi.guiMsgs");
 			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
 			p.Frames(2);
 			Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
+			// the requests tab: her row, its detail button, and the request accepted
+			p.Click("NewsUI.guiMenuNotice");
+			var row = NewsUI.i.itemList.First(r => r.fromUserId == ann.Id && r.msgData?.MsgId == "10099");
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.guiDetail);
+			Assert.Contains(MsgManager.GetMsgContent("10099", new[] { "Ann" }), p.Alert.Replace("\n", ""));
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Friends.Contains(ann.Id)), 100), p.State());
 			p.Click("NewsUI.btnClose");
 			Assert.False(NewsUI.IsOpen);
 		}
