@@ -670,8 +670,7 @@ namespace GameHost
 				Player.Camera(b.cam.gameObject);
 				b.uICursorTrans.gameObject.AddComponent<YxUICursor>();
 				foreach (Transform t in new[] { b.NpcRoot, b.BagEquipment, b.Prompt }) t.parent = g.transform;
-				// (the screens are NGUI panels, apart from the scene's objects that the tower's script takes taps on)
-				b.dialogue.transform.parent = Global.i.transform;
+				b.dialogue.transform.parent = g.transform;
 				b.dialogue.SetActive(false);
 				var choice = b.dialogue.AddComponent<BattleChoice>();
 				for (int floor = 1; floor <= 6; floor++) Buttons(b.dialogue, Player.Child(b.dialogue, floor + "_0"), "OnClickFloor");
@@ -680,7 +679,7 @@ namespace GameHost
 				b.TeamBattleList = Player.Child(g, "BattleListView", typeof(UIGrid)).transform;
 				b.TeamLooKList = Player.Child(g, "LookListView", typeof(UIGrid)).transform;
 				b.TeamLookOtherlist = Player.Child(g, "LookOtherListView", typeof(UIGrid)).transform;
-				b.BattleTeamUI.parent = Global.i.transform;
+				b.BattleTeamUI.parent = g.transform;
 				b.BattleTeamUI.gameObject.SetActive(false);
 				var team = b.BattleTeamUI.gameObject.AddComponent<TeamUI>();
 				(team.BattlePanel, team.LookPanel, team.LookOtherPanel) = (b.TeamBattleList, b.TeamLooKList, b.TeamLookOtherlist);

@@ -286,7 +286,8 @@ public class BattleJobTowerTests
 		p = run.InHouse();
 		var dog = run.Me.Dogs[0];
 		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
-		DataFactory.MyUserData.level = run.Me.Level = 20;
+		// a player of level 20 (the tower takes dogs from 20 on), by experience, as each fight's pay counts the level again
+		DataFactory.MyUserData.level = run.Held(() => { run.Me.Exp = Math.Max(run.Me.Exp, Constants.EXP_VALS[19]); return run.Me.Level = 20; });
 		// Bruno challenges my dog: the record waits in my news
 		var bruno = run.Held(() => run.Server.State.Add("device-Bruno2"));
 		bruno.Nick = "Bruno";
@@ -334,7 +335,7 @@ public class BattleJobTowerTests
 	}
 
 	[Fact]
-	public void AReplayWatchedInTheParkEndsAtTheTowerWhoseBagOpensAndWhoseFirstFloorIsFought()
+	public void AReplayWatchedInTheParkEndsAtTheTowerWhoseBagOpensAndWhoseFloorsAreFoughtOneByOne()
 	{
 		var p = AtTheTower(run);
 		int fights = run.Held(() => run.Me.Battles.Count), towers = run.Held(() => run.Me.TodayTowers);
@@ -343,22 +344,32 @@ public class BattleJobTowerTests
 		p.Click("BattleBag/OnClickClose");
 		Assert.False(BattleBagUI.IsOpen);
 
-		// the boss's dialogue: the first floor, my dog in the team, and the fight
+		// the boss's dialogue: the second floor is shut until the first is passed
 		p.Click("BattleBeforeUI.boss");
-		p.Click("dialogue/1_0");
-		Assert.True(p.RunUntil(() => TeamUI.i != null && TeamUI.i.LookPanel.childCount > 0, 100), Fail(p));
-		UICamera.Notify(TeamUI.i.LookPanel.GetChild(0).FindChild("join").gameObject, "OnClick", null);
-		p.Frames(2);
-		Assert.Single(TeamUI.i.gdBattleCatList);
-		// my dog at its best, so that OK goes straight in (otherwise message 10311 asks first)
-		var gd = DataFactory.GetData<GameData>(DogMgr.mySltName);
-		(gd.Hunger, gd.Water, gd.Clean, gd.Joyful, gd.Health) = (gd.MaxHunger, gd.MaxWater, gd.MaxClean, gd.MaxJoyful, gd.MaxHealth);
-		p.Click("BattleTeamUI/OnClickOk");
-		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
-		Assert.Equal(towers + 1, run.Held(() => run.Me.TodayTowers));
-		Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
-		UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
+		BattleJobGearTests.Tap(p, BattleChoice.i.transform.FindChild("2_0").gameObject);
+		Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.need_pre_pass, 300), Fail(p));
+		Assert.False(TeamUI.i != null && TeamUI.i.gameObject.activeInHierarchy);
+		// floor by floor: my dog (of level 25 by experience, strong enough to win) in the team, and the fight
+		run.Held(() => { var d = run.Me.Dogs[0]; d.Exp = Math.Max(d.Exp, Constants.EXP_VALS[24]); return d.Level = 25; });
+		for (int floor = 1; floor <= 2; floor++)
+		{
+			p.Click("BattleBeforeUI.boss");
+			BattleJobGearTests.Tap(p, BattleChoice.i.transform.FindChild(floor + "_0").gameObject);
+			Assert.True(p.RunUntil(() => TeamUI.i != null && TeamUI.i.LookPanel.childCount > 0, 100), Fail(p));
+			UICamera.Notify(TeamUI.i.LookPanel.GetChild(0).FindChild("join").gameObject, "OnClick", null);
+			p.Frames(2);
+			Assert.Single(TeamUI.i.gdBattleCatList);
+			// my dog at its best, so that OK goes straight in (otherwise message 10311 asks first)
+			var gd = DataFactory.GetData<GameData>(DogMgr.mySltName);
+			(gd.Hunger, gd.Water, gd.Clean, gd.Joyful, gd.Health) = (gd.MaxHunger, gd.MaxWater, gd.MaxClean, gd.MaxJoyful, gd.MaxHealth);
+			BattleJobGearTests.Tap(p, TeamUI.i.transform.FindChild("OnClickOk").gameObject);
+			Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
+			Assert.Equal(towers + floor, run.Held(() => run.Me.TodayTowers));
+			Assert.Equal(fights + floor, run.Held(() => run.Me.Battles.Count));
+			Assert.True(DataFactory.MyUserData.userBattleData.IsLayerPass(floor), Fail(p));
+			UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
+		}
 	}
 }
 
@@ -419,7 +430,8 @@ public class BattleJobServantTests
 		Assert.True(p.RunUntil(() => row(ann.Id) == null, 200), Fail(p));
 		Assert.Null(run.Held(() => ann.Dogs[0].Master));
 		Assert.Empty(run.Held(() => dog.Servants.ToList()));
-		// against Carl's dog, my dog revolts: the fight plays out and frees it, back in the room
+		// against Carl's dog, my dog revolts: the fight plays out, pays the win (ten gold a level of the foe) and frees it, back in the room
+		long gm = run.Held(() => run.Me.Gm);
 		BattleJobGearTests.Tap(p, row(carl.Id));
 		BattleJobGearTests.Tap(p, row(carl.Id).transform.FindChild("fangkang").gameObject);
 		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
@@ -427,5 +439,7 @@ public class BattleJobServantTests
 		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.Room, 600), Fail(p));
 		Assert.Null(run.Held(() => dog.Master));
 		Assert.Empty(run.Held(() => carl.Dogs[0].Servants.ToList()));
+		Assert.Equal(gm + 10, run.Held(() => run.Me.Gm));
+		Assert.Equal(gm + 10, DataFactory.MyUserData.gameMoney);
 	}
 }
