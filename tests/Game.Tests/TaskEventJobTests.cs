@@ -254,6 +254,9 @@ public class TaskEventJobChristmasTreeTests
 		Tap(p, shake.transform);
 		Assert.True(p.RunUntil(() => run.Me.Candies > candies, 60), p.State());
 		Assert.Equal(7, DataFactory.MyUserData.power);
+		// the client learns the new count with the reply, and the candies drop in the room
+		Assert.True(p.RunUntil(() => ChildrenActivityMgr.i.candyNum == run.Me.Candies, 60), p.State() + ChildrenActivityMgr.i.candyNum);
+		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Sweet)) != null, 60), p.State());
 	}
 }
 
@@ -292,60 +295,6 @@ public class TaskEventJobTaskListTests
 		Assert.True(TaskGuidUi.i.gameObject.activeInHierarchy);
 		Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
 		Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void TheFeedingStepGuidesToTheMenuAndTheFloorAndFeedingThenWateringTheDogPayThem()
-	{
-		run.Start();
-		run.InHouse();
-		// the tutorial at feeding (its steps before done): a new start
-		var had = run.Me.TasksDone.ToList();
-		run.Me.TasksDone.UnionWith(new[] { TaskManager.TASK_ID_CALL, TaskManager.TASK_ID_TOUCH });
-		try
-		{
-			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
-			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
-			Global.i.DoChkBusi("1");
-			p.Command("close");
-			// first the menu's button, then, the menu open, the floor where the food goes
-			Assert.True(p.RunUntil(() => p.InGame && TaskManager.IsCurrentTask(TaskManager.TASK_ID_FOOD) && TaskGuidUi.i != null && TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 3000), p.State());
-			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
-			HouseMenu.Open(p);
-			Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
-			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
-			// food bought and put down: the dog eats till full, the step is done and paid, and the award shows; then watering
-			run.Me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
-			run.Me.Gm = DataFactory.MyUserData.gameMoney = 20;
-			HouseMenu.Buy(p, "30110001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
-			p.Frames(5);
-			if (p.Alert != null) p.Command("ok");
-			HouseMenu.Close(p);
-			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_FOOD), 1500), p.State());
-			var food = TaskManager.GetTask(TaskManager.TASK_ID_FOOD);
-			Assert.True(p.RunUntil(() => run.Me.Gm == food.money && DataFactory.MyUserData.gameMoney == food.money, 300), p.State() + " " + run.Me.Gm + " " + DataFactory.MyUserData.gameMoney);
-			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
-			p.Click("TaskComUI.btnClose");
-			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_WATER), 60), p.State());
-			// water the same way: the watering step done
-			run.Me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
-			run.Me.Gm = DataFactory.MyUserData.gameMoney = 10;
-			HouseMenu.Open(p);
-			HouseMenu.Buy(p, "30210001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30210001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
-			p.Frames(5);
-			if (p.Alert != null) p.Command("ok");
-			HouseMenu.Close(p);
-			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_WATER), 1500), p.State());
-		}
-		finally
-		{
-			run.Me.TasksDone.RemoveWhere(t => !had.Contains(t));
-			run.Start();
-		}
 	}
 }
 
@@ -397,6 +346,124 @@ public class TaskEventJobChildrenDayTests
 			me.TasksDone.ExceptWith(tutorial);
 			run.Server.State.EventStart = run.Server.State.EventEnd = default;
 			run.Server.State.ChildrenDay = false;
+			run.Start();
+		}
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobTutorialTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobTutorialTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>The step done on the server, paid on the client, and its award closed.</summary>
+	void Done(GameHost.Player p, string id)
+	{
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.TasksDone.Contains(id)), 1500), id + " " + TaskManager.currentTaskId + " " + p.State());
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Gm) == DataFactory.MyUserData.gameMoney, 300), id + " " + run.Me.Gm + " " + DataFactory.MyUserData.gameMoney);
+		Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), id + " " + p.State());
+		p.Click("TaskComUI.btnClose");
+		// its stars flown (they cover what is under them)
+		Assert.True(p.RunUntil(() => !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star")), 300), p.State());
+	}
+
+	/// <summary>A finger on a scene object, moved to a point of the screen and lifted there.</summary>
+	static void Drag(GameHost.Player p, UnityEngine.GameObject g, UnityEngine.Vector2 to)
+	{
+		g.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) });
+		p.Frames(1);
+		g.SendMessage("FingerMove", new FingerTouch { position = to });
+		p.Frames(1);
+		g.SendMessage("FingerEnd", new FingerTouch { position = to });
+		p.Frames(1);
+	}
+
+	/// <summary>A point of the screen where the dog shows, under no text or picture.</summary>
+	static UnityEngine.Vector2 Seen(UnityEngine.Transform dog)
+	{
+		UnityEngine.Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center);
+		for (int r = 0; r < 150; r += 2)
+			for (int a = 0; a < 8; a++)
+			{
+				var q = at + new UnityEngine.Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
+				if (Global.i.actGuiLayer.HitTest(q) == null && UnityEngine.Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_DOG) return q;
+			}
+		return at;
+	}
+
+	/// <summary>Food or water bought and put down from the menu's bag.</summary>
+	static void PutDown(GameHost.Player p, string item, System.Action opened = null)
+	{
+		// (the award's window gone)
+		p.Frames(30);
+		HouseMenu.Open(p);
+		opened?.Invoke();
+		HouseMenu.Buy(p, item);
+		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == item), 200), p.State());
+		HouseMenu.DragOut(HouseMenu.BagCell(p, item));
+		p.Frames(5);
+		if (p.Alert != null) p.Command("ok");
+		HouseMenu.Close(p);
+	}
+
+	[Fact]
+	public void ANewPlayerCallsTouchesFeedsAndWatersTheDogAndPutsAwayTheBowlAsTheTutorialGuides()
+	{
+		// a new guest: the welcome closed with its OK
+		run.Start();
+		var p = run.InHouse();
+		var me = run.Me;
+		Assert.Contains(TaskManager.TASK_ID_WELCOM, me.TasksDone);
+		var had = me.TasksDone.ToList();
+		try
+		{
+			var dog = DogMgr.i.iDog;
+			// calling: a double tap on the floor, the dog comes
+			DogMgr.i.DogStand(dog);
+			p.Frames(20);
+			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
+			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
+			Done(p, TaskManager.TASK_ID_CALL);
+			// touching: a finger held on it
+			DogMgr.i.DogStand(dog);
+			p.Frames(20);
+			InfoUi.Unact();
+			// (its hint's text stands beside its head: the dog seen side on, as it walks across the room, the finger where it shows)
+			dog.eulerAngles = new UnityEngine.Vector3(0, 90, 0);
+			p.Frames(2);
+			// the guide frames the dog (xml/lang/task's shade_pos)
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(0, -60, 1), 60), p.State());
+			TouchWalkTests.Finger(p, Seen(dog), 30);
+			Done(p, TaskManager.TASK_ID_TOUCH);
+			// feeding and watering: bought and put down, eaten and drunk; the guide frames the menu's button, then, the menu
+			// open, the floor where the food goes
+			me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
+			me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
+			me.Gm = DataFactory.MyUserData.gameMoney = 30;
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 60), p.State());
+			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
+			PutDown(p, "30110001", () =>
+			{
+				Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
+				Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+			});
+			Done(p, TaskManager.TASK_ID_FOOD);
+			PutDown(p, "30210001");
+			Done(p, TaskManager.TASK_ID_WATER);
+			// the empty water bowl dragged onto the menu's box
+			var pot = (WaterPot)UnityEngine.Object.FindObjectOfType(typeof(WaterPot));
+			Drag(p, pot.gameObject, p.Find("RMenuUi.boxC").GetComponent<UnityEngine.GUITexture>().GetScreenRect().center);
+			Done(p, TaskManager.TASK_ID_BACK_WATER);
+		}
+		finally
+		{
+			// the next tests find the player at the calling step again
+			me.TasksDone.RemoveWhere(t => !had.Contains(t));
 			run.Start();
 		}
 	}

@@ -317,7 +317,8 @@ public class ItemFactory
 
             //宝箱箱子
             case (int)ItemType.TREASURE_BOX1:
-                mItemBase = AddCompnent<Chest>(go, name);
+                // 圣诞树摇下的糖果(20910002)也在宝箱段: 要的是糖果就给糖果
+                mItemBase = typeof(T) == typeof(Sweet) ? AddCompnent<T>(go, name) : AddCompnent<Chest>(go, name);
                 break;
             
             //装备
