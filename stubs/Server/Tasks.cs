@@ -399,7 +399,8 @@ namespace Server
 					r["pc"] = u.Practices; r["mc"] = u.Matches; r["mn"] = u.MatchWins;
 					break;
 				case "2":
-					r["sd"] = new[] { u }.Concat(r.St.Players.Where(p => p != u && p.Dogs.Count > 0).OrderBy(p => rnd.Next()).Take(5)).Select(p => Card(p, r.St)).ToList();
+					// rivals are players with a house on the park street: the client reads a card without a plate as an empty one
+					r["sd"] = new[] { u }.Concat(r.St.Players.Where(p => p != u && p.Plate > 0 && p.Dogs.Count > 0).OrderBy(p => rnd.Next()).Take(5)).Select(p => Card(p, r.St)).ToList();
 					break;
 				case "3":
 					u.Practices++;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using GameHost;
 using Xunit;
 
@@ -44,11 +45,44 @@ public class GameRaceJobRaceTests
 	}
 
 	[Fact]
+	public void ABetOnARivalsDogRunsTheRaceAndTheServersRankingMovesTheStake()
+	{
+		var p = ToTrack();
+		p.Click("SportOutUi.bet");
+		Assert.True(p.RunUntil(() => SportOutUi.i.currUs != null && SportOutUi.i.currUs.All(u => u != null), 300), p.State());
+		// the second card picked, a stake, the bet made and confirmed
+		p.Click("SportOutUi.cards[1]");
+		// the tens' arrow up once: a stake of ten, the least
+		p.Click("SportOutUi.betUps[1]");
+		Assert.Equal(10, SportOutUi.i.cost);
+		(long gm, long rmb) = run.Held(() => (run.Me.Gm, run.Me.Rmb));
+		bool coins = SportOutUi.i.isBetCoin;
+		p.Click("SportOutUi.go");
+		Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r.GetValueOrDefault("m") == "sp" && r.GetValueOrDefault("cmd") == "7"), 600), p.State());
+		var bet = run.Server.Received.FindLast(r => r.GetValueOrDefault("m") == "sp" && r.GetValueOrDefault("cmd") == "7");
+		// the dog bet on first, then the others
+		Assert.Equal((SportOutUi.i.currUs[1].sId, "10"), (bet["bu"].Split('_')[0], bet["bc"]));
+		Assert.Equal(SportOutUi.i.currUs.Select(u => u.sId).OrderBy(x => x), bet["bu"].Split('_').OrderBy(x => x));
+		// the stake won or lost on the server as on the client, and the race run to its end
+		Assert.True(p.RunUntil(() => Sport.i.isOver, 6000), p.State());
+		long won = run.Held(() => coins ? run.Me.Gm - gm : run.Me.Rmb - rmb);
+		Assert.True(won == 10 || won == -10, won.ToString());
+		Assert.Equal(run.Held(() => (run.Me.Gm, run.Me.Rmb)), ((long)DataFactory.MyUserData.gameMoney, (long)DataFactory.MyUserData.rmbMoney));
+	}
+
+	[Fact]
 	public void TheServerRanksABetRaceAndMovesTheBetInCoinsOrBonesAndPaysAMatchOnlyToItsWinner()
 	{
 		run.InHouse();
 		var me = run.Me;
 		string session = me.Session, rival = run.Server.State.Add("rival-" + me.Id).Id;
+		// a player with no house on the park street is no rival: each card is one the client reads (its plate, its id)
+		run.Held(() => run.Server.State.Add("no-plate-" + me.Id).Plate = 0);
+		for (int k = 0; k < 10; k++)
+			foreach (var card in System.Text.Json.JsonDocument.Parse(run.Server.Answer(new Dictionary<string, string> { ["m"] = "sp", ["cmd"] = "2", ["pm"] = "3" }, session)).RootElement.GetProperty("sd").EnumerateArray())
+				Assert.True(card.GetProperty("p_n").ToString() != "0" && card.GetProperty("i").GetString().Length > 0, card.ToString());
 		var bet = new Dictionary<string, string> { ["m"] = "sp", ["cmd"] = "7", ["bu"] = me.Id + "_" + rival, ["bc"] = "3" };
 		for (int k = 0; k < 20; k++)
 		{
