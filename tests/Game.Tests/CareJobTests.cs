@@ -263,4 +263,48 @@ public class CareJobFeedTests
 		HouseMenu.MinutePasses(p);
 		Assert.True(p.RunUntil(() => dog.Health == 100, 300), p.State() + " " + dog.Health);
 	}
+
+	[Fact]
+	public void ShampooRubbedOnTheDogWashesItAndTheServerKeepsItClean()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		GameData dog = DataFactory.MyGameData;
+		Transform tf = DogMgr.i.iDog;
+		DogMgr.i.DogStand(tf);
+		run.Me.Dogs[0].Clean = dog.Clean = 100;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 50;
+		int sent = run.Server.Received.Count;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "30310001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30310001"), 200), p.State());
+			GameObject cell = HouseMenu.BagCell(p, "30310001");
+			// a finger takes the bottle up out of the bag and rubs it on the dog's back for three seconds
+			Vector2 back = Global.i.actCamera.camera.WorldToScreenPoint(tf.collider.bounds.center);
+			UICamera.Notify(cell, "OnPress", true);
+			for (int k = 0; k < 90; k++)
+			{
+				Host.SetMouse(back + new Vector2(k % 2 * 6, 0), true);
+				UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
+				p.Frames(1);
+			}
+			UICamera.Notify(cell, "OnPress", false);
+			Host.SetMouse(back, false);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		// cleaner on the client, and the wash's end sends it (up=2)
+		Assert.True(dog.Clean > 100, dog.Clean + " " + DataFactory.GetData<CmdData>(tf.name).NowState);
+		Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "3" && r.GetValueOrDefault("up") == "2"), 300), p.State());
+		Assert.Equal(dog.Clean, run.Me.Dogs[0].Clean);
+		// the experience it dropped, tapped, flies to the dog's count and reaches the server (e)
+		int exp = run.Me.Dogs[0].Exp;
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(Exp)));
+		foreach (Exp e in UnityEngine.Object.FindObjectsOfType(typeof(Exp))) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(e.transform.position));
+		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Exp > exp, 3000), p.State());
+	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using GameHost;
@@ -131,6 +132,54 @@ public class DogJobPlayTests
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(Balloon)));
 		// put in the room: the bag's placement names it
 		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "b" && r.GetValueOrDefault("cmd") == "3" && r["ip"].Contains("20710001_")), 200), p.State());
+	}
+
+	[Fact]
+	public void ABallPutDownIsRunForAndADoubleTapOnItStartsTheDogsHeaderGame()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		var dog = DogMgr.i.iDog;
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		DogMgr.i.DogStand(dog);
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20100001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20100001"), 200), p.State());
+			// put down on the side of the room away from the dog
+			Host.SetMouse(new Vector2(Global.i.actCamera.camera.WorldToScreenPoint(dog.position).x > 480 ? 200 : 760, 250), false);
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		// the dog runs for the ball
+		var ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+		Assert.NotNull(ball);
+		Assert.Equal("forBall", c.NowState);
+		Func<float> off = () => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude;
+		float from = off();
+		Assert.True(p.RunUntil(() => off() < from / 2, 600), c.NowState + " " + dog.position + " " + ball.transform.position);
+		// a double tap on the ball: the dog stands to play it with its head, the ball above it
+		// on a part of the ball that the dog leaves in sight
+		float r = ((SphereCollider)ball.collider).radius * 0.8f;
+		Vector2 at = new[] { Vector3.zero, Vector3.up, Vector3.left, Vector3.right, Vector3.down, Vector3.left + Vector3.up, Vector3.right + Vector3.up }
+			.Select(d => d * r).Select(d => (Vector2)Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position + d))
+			.FirstOrDefault(s => Physics.Raycast(GameUtils.GetRay(s), out RaycastHit h) && h.collider == ball.collider);
+		DoubleTap(p, at);
+		Assert.True(Ball.playBall);
+		Assert.Equal("playBall", c.NowState);
+		Assert.True(ball.transform.position.y > dog.position.y + 40);
+		// the game's score shown: none headed yet
+		Assert.Equal("0", IconManager.GetIconData<AchieveIcon>(1, 0).NowScore.text);
+		// the engine drops no ball here, so the game does not end by itself: it is put away for the tests after this one
+		Ball.playBall = false;
+		ItemManager.ShowPlayScore(false, 0, 0);
+		ball.GC();
 	}
 
 	[Fact]

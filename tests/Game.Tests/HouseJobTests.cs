@@ -116,6 +116,32 @@ public class HouseJobCoinTests
 		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.gameObject.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position) });
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + 50, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 	}
+
+	[Fact]
+	public void StrokingTheDogDropsCoinsThatATapCollectsOnTheServer()
+	{
+		var p = run.InHouse();
+		var dog = DogMgr.i.iDog;
+		DogMgr.i.DogStand(dog);
+		// the dog in the middle of the view, clear of the HUD
+		dog.position = new Vector3(Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).x, dog.position.y, Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).z);
+		p.Frames(20);
+		InfoUi.Unact();
+		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.GC();
+		DataFactory.GetData<GameData>(dog.name).Joyful = 10;
+		// held and stroked on the head for two seconds
+		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center), 60);
+		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
+		Assert.NotEmpty(coins);
+		long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
+		// each coin tapped flies to the money count; the server is told a few seconds later
+		foreach (Coin c in coins) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position));
+		int val = coins.Sum(c => c.ParVal);
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 60), p.State());
+		Assert.True(p.RunUntil(() => run.Me.Gm == gm + val, 3000), p.State() + " " + run.Me.Gm + " " + gm);
+		// a glad dog again for the tests after this one
+		run.Held(() => run.Me.Dogs[0].Joy = 100);
+	}
 }
 
 [Collection("game")]

@@ -12,7 +12,7 @@ public class TouchWalkTests
 	}
 
 	/// <summary>A finger on the screen at a point: down, held or moved frame by frame, and up.</summary>
-	static void Finger(GameHost.Player p, Vector2 at, int held = 0)
+	public static void Finger(GameHost.Player p, Vector2 at, int held = 0)
 	{
 		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
 		p.Frames(1);
