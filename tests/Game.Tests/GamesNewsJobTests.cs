@@ -317,6 +317,12 @@ public class CityNoticeSendJobTests
 			// the marquee plays it when the game next asks for the world's messages
 			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
 			Assert.True(p.RunUntil(() => BrodcastUI.i.sysMsg.text == "Lost ball found", 200), p.State());
+			// the system notices beside the city's: one another player posted shows when its tab is tapped
+			var bea = NewsJobTests.Other(run, "Bea");
+			bea.Rmb = 10;
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "n", ["cmd"] = "10", ["s"] = "2", ["nm"] = CommonUtils.Base64Encode("Vet open late") }, bea.Session);
+			p.Click("NewsUI.guiMenuSys");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_SYS) && NewsUI.i.itemList.Exists(r => r.fromUserId == bea.Id), 100), p.State());
 		}
 		finally
 		{
