@@ -12,7 +12,7 @@ public class TouchWalkTests
 	}
 
 	/// <summary>A finger on the screen at a point: down, held or moved frame by frame, and up.</summary>
-	static void Finger(GameHost.Player p, Vector2 at, int held = 0)
+	internal static void Finger(GameHost.Player p, Vector2 at, int held = 0)
 	{
 		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
 		p.Frames(1);
@@ -72,12 +72,59 @@ public class TouchWalkTests
 		Finger(p, new Vector2(480, 200));
 		Finger(p, new Vector2(480, 200));
 		Assert.Equal("callWalkQuick", c.NowState);
+		Assert.NotEqual(-1, dog.GetComponent<BaseDogScript>().callIdx);
 
 		// it walks to the point before the camera and its call ends there
 		Assert.True(p.RunUntil(() => c.NowState != "callWalkQuick", 300), c.NowState + " " + dog.position);
 		Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
 		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
 		Assert.Equal("stand", c.NowState);
+		// the call's end ran: the dog has no call place any more
+		Assert.Equal(-1, dog.GetComponent<BaseDogScript>().callIdx);
+	}
+
+	[Fact]
+	public void TheDogRunsAfterAThrownBallAndPlaysWithItTillItStands()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20100001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20100001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		var ball = (Ball)Object.FindObjectOfType(typeof(Ball));
+		var dog = DogMgr.i.iDog;
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		// put down, it has the dog run to it; the dog is taken aside
+		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
+		DogMgr.i.DogStand(dog);
+		dog.position = new Vector3(ball.transform.position.x + 60, dog.position.y, ball.transform.position.z + 40);
+		p.Frames(5);
+
+		// a finger takes the ball and throws it
+		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position);
+		Finger(p, at, 10);
+		Assert.Equal("forBall", c.NowState);
+		try
+		{
+			// the dog runs to it and plays with it two minutes, then stands
+			Assert.True(p.RunUntil(() => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude < 5, 300), dog.position + " " + ball.transform.position);
+			Assert.True(p.RunUntil(() => c.NowState != "forBall", 4000), c.NowState);
+			Assert.Equal("stand", c.NowState);
+		}
+		finally
+		{
+			ball.GC();
+		}
 	}
 
 	[Fact]
