@@ -297,11 +297,23 @@ public class BattleJobTowerTests
 		// the day's reward, when it is shown in the room, closed first
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
 
-		// (a tap while the house is still busy does nothing: the player taps again)
-		for (int tap = 0; tap < 5 && Global.i.loc != Locale.Park; tap++)
+		// past the tutorial the dog sleeps in the room at night (Constants.sleepStartHour to sleepEndHour, the game's setting)
+		// and may not go out: for the outing the night is over, and the game started again finds the dog awake
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
+		try
 		{
-			Touch(p, p.Find("FixUi.park").GetComponent<UnityEngine.GUITexture>());
-			p.RunUntil(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, 300);
+			if (DataFactory.GetData<CmdData>(DogMgr.myNowActName)?.NowState == "sleep") p = run.Relogin();
+			// (a tap while the house is still busy does nothing: the player taps again)
+			for (int tap = 0; tap < 5 && Global.i.loc != Locale.Park; tap++)
+			{
+				Touch(p, p.Find("FixUi.park").GetComponent<UnityEngine.GUITexture>());
+				p.RunUntil(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, 300);
+			}
+		}
+		finally
+		{
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 		}
 		Assert.True(Global.i.loc == Locale.Park && !DarkUi.i.isAct, Fail(p));
 		p.Frames(20);
