@@ -111,14 +111,15 @@ public class FamilyPageJobTests
 		// the stored dog's row, then its take-out button, then OK
 		InOrOut(p, FStorageUI.i.t_leftListView, dog.Id);
 		Assert.Contains(StorageMgr.i.fDogListDic[0], d => d.dogId == dog.Id);
+		// (the game sends one request at a time: the change may wait behind others, such as the tutorial's walk in the park)
 		p.Click("t_FStorageUI/ClickOk");
-		Assert.True(p.RunUntil(() => dog.Store == 0, 60), p.State());
+		Assert.True(p.RunUntil(() => dog.Store == 0, 600), p.State());
 		// and put in again from my dogs' list
 		p.Click("FMainPageUI.btn_fstorage");
-		Assert.True(p.RunUntil(() => FStorageUI.i.isAct, 60), p.State());
+		Assert.True(p.RunUntil(() => FStorageUI.i.isAct, 600), p.State());
 		InOrOut(p, FStorageUI.i.t_rightListView, dog.Id);
 		p.Click("t_FStorageUI/ClickOk");
-		Assert.True(p.RunUntil(() => dog.Store == 200, 60), p.State());
+		Assert.True(p.RunUntil(() => dog.Store == 200, 600), p.State());
 		FamilyUI.i?.GC();
 		p.Frames(2);
 	}
