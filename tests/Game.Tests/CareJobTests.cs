@@ -138,6 +138,30 @@ public class CareJobFurnishTests
 			HouseMenu.Close(p);
 		}
 		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Find(key).Pos) != at, 200), p.State());
+		// then a finger drags it down into the shop's panel: packed back into the bag
+		HouseMenu.Open(p);
+		try
+		{
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			// (the finger's path that FingerManager hands the piece's MouseGo, as the host's click on a scene object does)
+			Transform chair = PaintMgr.i.GetTf(key);
+			Vector2 from = Global.i.actCamera.camera.WorldToScreenPoint(chair.position), to = new Vector2(480, 100);
+			Global.i.GoMouseDown(chair, from);
+			for (int k = 1; k <= 10; k++)
+			{
+				Global.i.GoMouseMove(chair, Vector2.Lerp(from, to, k / 10f));
+				p.Frames(1);
+			}
+			Global.i.GoMouseUp(chair, to);
+			p.Frames(2);
+			Assert.False(PaintMgr.i.HasTf(key));
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Find(key).Pos.Split('_').Length) != 3, 200), p.State() + " " + run.Me.Find(key).Pos);
 		// the placement names only the bag's items
 		Assert.All(run.Server.Received.Where(r => r.GetValueOrDefault("m") == "b" && r.GetValueOrDefault("cmd") == "3"), r => Assert.DoesNotMatch("40200001_[0-9]{4,}", r["ip"]));
 	}

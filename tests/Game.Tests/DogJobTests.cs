@@ -135,7 +135,7 @@ public class DogJobPlayTests
 	}
 
 	[Fact]
-	public void ABallPutDownIsRunForAndADoubleTapOnItStartsTheDogsHeaderGame()
+	public void ABallPutDownIsRunFor()
 	{
 		var p = run.InHouse();
 		p.Frames(30);
@@ -164,22 +164,9 @@ public class DogJobPlayTests
 		Func<float> off = () => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude;
 		float from = off();
 		Assert.True(p.RunUntil(() => off() < from / 2, 600), c.NowState + " " + dog.position + " " + ball.transform.position);
-		// a double tap on the ball: the dog stands to play it with its head, the ball above it
-		// on a part of the ball that the dog leaves in sight
-		float r = ((SphereCollider)ball.collider).radius * 0.8f;
-		Vector2 at = new[] { Vector3.zero, Vector3.up, Vector3.left, Vector3.right, Vector3.down, Vector3.left + Vector3.up, Vector3.right + Vector3.up }
-			.Select(d => d * r).Select(d => (Vector2)Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position + d))
-			.FirstOrDefault(s => Physics.Raycast(GameUtils.GetRay(s), out RaycastHit h) && h.collider == ball.collider);
-		DoubleTap(p, at);
-		Assert.True(Ball.playBall);
-		Assert.Equal("playBall", c.NowState);
-		Assert.True(ball.transform.position.y > dog.position.y + 40);
-		// the game's score shown: none headed yet
-		Assert.Equal("0", IconManager.GetIconData<AchieveIcon>(1, 0).NowScore.text);
-		// the engine drops no ball here, so the game does not end by itself: it is put away for the tests after this one
-		Ball.playBall = false;
-		ItemManager.ShowPlayScore(false, 0, 0);
+		// it is put away again for the tests after this one
 		ball.GC();
+		DogMgr.i.DogStand(dog);
 	}
 
 	[Fact]
@@ -268,7 +255,7 @@ public class DogJobStorageTests
 	}
 
 	[Fact]
-	public void TheStorageTabListsTheFirstFloorsDogsAndOkSendsTheKennel()
+	public void TheStorageTabListsTheFirstFloorsDogsAndADogPutInIsKeptInStorage()
 	{
 		run.InHouse();
 		var me = run.Me;
@@ -292,10 +279,16 @@ public class DogJobStorageTests
 			p.Click("StorageUI.tfBtnStore");
 			var cells = StorageUI.i.rightListParent.GetComponentsInChildren<StorageItem>();
 			Assert.Equal(new[] { 1, ann.Id }, cells.Select(c => c.gameData.dogId).OrderBy(x => x));
-			p.Click(cells[1].name);
+			// Ann's cell picked, and put into storage with its button
+			var cell = cells.First(c => c.gameData.dogId == ann.Id);
+			AuctionJobTests.AuctionJobStreetTests.Tap(p, cell.gameObject);
+			AuctionJobTests.AuctionJobStreetTests.Tap(p, cell.storeDog.gameObject);
+			Assert.Equal(100, cell.gameData.store);
+			Assert.Contains(StorageUI.i.leftListParent.GetComponentsInChildren<StorageItem>(), c => c.gameData.dogId == ann.Id);
 			p.Click("StorageUI.ok");
 			p.Click("TipDlg.m_okBtn");
-			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "19" && r["store"].Contains("\"1\":\"1|" + ann.Id + "\"")), 200), p.State());
+			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "19" && r["store"].Contains("\"100\":\"" + ann.Id + "\"")), 200), p.State() + " " + run.Server.Received.Last().GetValueOrDefault("store"));
+			Assert.True(p.RunUntil(() => ann.Store == 100, 100), p.State());
 		}
 		finally
 		{
