@@ -47,7 +47,8 @@ namespace Server
 					{
 						// t: message type; gt 1 all, 2 newer than st, 3 older than st
 						int t = r.I("t");
-						var list = p.News.Where(n => n.Type == t || t == 5 && n.Type == 12).ToList();
+						// the newest feeds (gt 2) bring the pushed kinds too: a notice (8), an alert (7), a baby's question (10)
+						var list = p.News.Where(n => n.Type == t || t == 5 && (n.Type == 12 || r.S("gt") == "2" && (n.Type == 7 || n.Type == 8 || n.Type == 10))).ToList();
 						DateTime st = ParseTime(r.S("st"));
 						if (r.S("gt") == "2") list = list.Where(n => n.Time > st).ToList();
 						if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => n.Time < st).ToList();
@@ -343,7 +344,8 @@ namespace Server
 					// a pairing asked, accepted or refused
 					if (b == null) { r.Fail(); return; }
 					b.Baby = r.Cmd == "100" ? (b.From == u.Id ? 2 : 3) : r.Cmd == "101" ? 6 : 1;
-					if (r.Cmd == "100") Post(t, u, 10, "10121", string.Join(",", u.Id, r.S("tdi"), r.S("di")));
+					// the other side is told (10121 the request, 10122 the answer): the asker's nick, his dog, the dog asked, the state
+					Post(t, u, 10, r.Cmd == "100" ? "10121" : "10122", string.Join("|", u.Nick, r.S("di"), r.S("tdi"), b.Baby));
 					break;
 				case "103":
 				case "105":

@@ -264,9 +264,11 @@ namespace Server
 			var a = st.Get(From)?.Dog(Dog);
 			var b = st.Get(To)?.Dog(ToDog);
 			var mother = a != null && a.Sex == 2 ? a : b;
+			// u, di: the mother's side, whose owner names the puppy; tu, tdi: the father's
+			bool fromMother = mother == a;
 			return new Dictionary<string, object>
 			{
-				["uuid"] = From + "_" + Dog + "_" + To + "_" + ToDog, ["u"] = From, ["di"] = Dog, ["tu"] = To, ["tdi"] = ToDog,
+				["uuid"] = From + "_" + Dog + "_" + To + "_" + ToDog, ["u"] = fromMother ? From : To, ["di"] = fromMother ? Dog : ToDog, ["tu"] = fromMother ? To : From, ["tdi"] = fromMother ? ToDog : Dog,
 				["dt"] = mother?.Type ?? 1, ["ds"] = PuppySex, ["rela"] = "", ["dc"] = "", ["s"] = BabyDue <= DateTime.Now ? 2 : 1,
 				["mn"] = GameServer.B64(mother?.Name), ["hx"] = a != null && b != null && a.Type != b.Type ? 1 : 0
 			};

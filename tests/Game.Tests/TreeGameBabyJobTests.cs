@@ -154,6 +154,123 @@ public class BreedingRuleTests
 	readonly GameRun run;
 	public BreedingRuleTests(GameRun run) { this.run = run; }
 
+	/// <summary>Mia's dog and mine, of the two sexes (mine the sex given), the bond between them as the server holds it.</summary>
+	(Server.Player, Server.Dog, Server.Dog) Pair(int mySex)
+	{
+		var mia = InterGiftJobTests.InterGiftJobRankTests.Mia(run);
+		mia.Session ??= "session-mia";
+		var (mine, lulu) = (run.Me.Dog(run.Me.MainDog), mia.Dog(mia.MainDog));
+		run.Held(() => (mine.Sex, lulu.Sex) = (mySex, 3 - mySex));
+		run.Held(() => run.Server.State.Bonds.RemoveAll(b => b.Has(run.Me.Id) && b.Has(mia.Id)));
+		return (mia, mine, lulu);
+	}
+
+	/// <summary>The pair parted again, and the player back in the first steps' guide: a new start logs in again.</summary>
+	void BackInTheGuide(Server.Player mia)
+	{
+		run.Held(() => run.Server.State.Bonds.RemoveAll(b => b.Has(run.Me.Id) && b.Has(mia.Id)) + (run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST) ? 1 : 0));
+		run.P = null;
+	}
+
+	[Fact]
+	public void AProposalFromAnotherDogsOwnerComesWithTheNewsAndItsOKAcceptsIt()
+	{
+		var p = run.PastTutorial();
+		var (mia, mine, lulu) = Pair(1);
+		try
+		{
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "100", ["tu"] = run.Me.Id, ["di"] = lulu.Id.ToString(), ["tdi"] = mine.Id.ToString() }, mia.Session);
+			var bond = run.Held(() => run.Server.State.Bonds.Find(b => b.Has(run.Me.Id) && b.Has(mia.Id)));
+			// the news of the next minute: Mia's question, asked of me with accept and refuse
+			HouseMenu.MinutePasses(p);
+			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10121", new[] { "Mia" })) == true, 300), p.State());
+			// asked by the bond's first side
+			Assert.Equal(2, InterMng.Instance.GetInterData(run.Me.Id, mine.Id, mia.Id, lulu.Id).baby);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Held(() => bond.Baby) == 6, 100), p.State());
+			// and Mia is told of the answer
+			Assert.True(run.Held(() => mia.News.Exists(n => n.MsgId == "10122" && n.From == run.Me.Id)));
+		}
+		finally
+		{
+			BackInTheGuide(mia);
+		}
+	}
+
+	[Fact]
+	public void OnAVisitTheMatingOfAnAcceptedPairIsAGameOfTapsThatMakesTheMotherPregnant()
+	{
+		var p = run.PastTutorial();
+		var (mia, mine, lulu) = Pair(1);
+		// the pair at the last intimacy level, lovers (their flower asked and given, 7), Mia's yes given, every mating taking
+		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Baby = 6, Rate = 100 };
+		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
+		// the last level's interactions are for dogs of level 25 and up
+		(DataFactory.MyGameData.Level, lulu.Level) = (25, 25);
+		try
+		{
+			InterGiftJobTests.InterGiftJobInterTests.OpenMenu(run, p, mia);
+			p.Click("menuParent/close");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_xxoo");
+			// the dogs' mating, then its game: the heart's bar kept up by taps till it is full
+			Assert.True(p.RunUntil(() => p.Find("BabyUI.guiBtnXXOO")?.activeInHierarchy == true, 900), p.State());
+			Assert.Equal(string.Format(LocalLang.BabyConst.TXT_RATE, 100), p.Find("BabyUI.txtRate").GetComponent<GUIText>().text);
+			for (int k = 0; k < 300 && !run.Server.Received.Exists(f => f["m"] == "i" && f.ContainsKey("cmd") && f["cmd"] == "103"); k++)
+			{
+				p.Click("BabyUI.guiBtnXXOO");
+				p.Frames(2);
+			}
+			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10127", new[] { "" })) == true, 200), p.State());
+			Assert.Equal(8, run.Held(() => bond.Baby));
+			Assert.InRange((lulu.BabyDue - System.DateTime.Now).TotalDays, 2.9, 3);
+			p.Command("ok");
+		}
+		finally
+		{
+			run.Held(() => lulu.BabyDue = default);
+			BackInTheGuide(mia);
+		}
+	}
+
+	[Fact]
+	public void TheIconOverAMotherWhoseTimeHasComeShowsHerPuppyThatTheOwnerNames()
+	{
+		run.InHouse();
+		var (mia, mine, lulu) = Pair(2);
+		// my dog carried Mia's dog's puppy, and her time has come
+		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Baby = 8, Rate = 100, BabyDue = System.DateTime.Now.AddMinutes(-1) };
+		run.Held(() => { mine.BabyDue = bond.BabyDue; run.Server.State.Bonds.Add(bond); return bond; });
+		var p = run.Relogin();
+		Server.Dog pup = null;
+		try
+		{
+			Assert.True(p.RunUntil(() => TepmUI.i.guiTtDict.Values.Any(t => t != null && t.gameObject.activeInHierarchy), 300), p.State());
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, TepmUI.i.guiTtDict.Values.First(t => t != null));
+			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10128", new string[0])) == true, 60), p.State());
+			p.Command("ok");
+			// the waiting bar, then the puppy the server keeps for the pair; its OK leads to naming it
+			Assert.True(p.RunUntil(() => BabyUI.IsOpen && p.Find("BabyUI.guiBtnOK")?.activeInHierarchy == true, 900), p.State());
+			p.Click("BabyUI.guiBtnOK");
+			p.Frames(5);
+			// the name typed into its field, the keyboard left open, then OK
+			UnityEngine.Host.QueueGuiClick(LocalLang.BabyConst.INPUT_NAME);
+			p.Frames(3);
+			UnityEngine.Host.Type("Pup", false);
+			p.Frames(2);
+			p.Click("BabyUI.guiBtnOK");
+			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10129", new string[0])) == true, 60), p.State());
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => (pup = run.Held(() => run.Me.Dogs.Find(d => d.Name == "Pup"))) != null, 300), p.State());
+			Assert.Equal(4321, mine.Data()["bt"]);
+		}
+		finally
+		{
+			run.Held(() => { mine.BabyDue = default; mine.Sex = 1; run.Me.Dogs.Remove(pup); return run.Server.State.Bonds.Remove(bond); });
+			run.P = null;
+		}
+	}
+
 	[Fact]
 	public void AMatingThatTakesMakesTheMotherPregnantUntilHerPuppyIsNamed()
 	{

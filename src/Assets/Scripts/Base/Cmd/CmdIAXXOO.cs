@@ -26,9 +26,15 @@ public class CmdIAXXOO : CmdIAApproach
 
 	public override bool End()
 	{
-		// 表演完了, 在别人家里就向对方的狗狗求婚
+		// 表演完了, 在别人家里就向对方的狗狗求婚; 对方已经同意了 (6, 7) 就开始恋爱 (交配小游戏)
 		if (!Global.i.IsMyRoom && iGameData != null && tGameData != null)
-			BabyUI.OpenUI(BabyUI.TYPE_REQ, iGameData.key, tGameData.key);
+		{
+			InterData inter = InterMng.Instance.GetInterDataByKey(iGameData.key, tGameData.key);
+			if (inter != null && (inter.baby == 6 || inter.baby == 7))
+				BabyUI.OpenUI(BabyUI.TYPE_XXOO, inter);
+			else
+				BabyUI.OpenUI(BabyUI.TYPE_REQ, iGameData.key, tGameData.key);
+		}
 		return base.End();
 	}
 }
