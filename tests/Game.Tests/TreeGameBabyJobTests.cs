@@ -165,10 +165,11 @@ public class BreedingRuleTests
 		return (mia, mine, lulu);
 	}
 
-	/// <summary>The pair parted again, and the player back in the first steps' guide: a new start logs in again.</summary>
+	/// <summary>The pair parted again (their bond and their news gone), and the player back in the first steps' guide: a new start logs in again.</summary>
 	void BackInTheGuide(Server.Player mia)
 	{
-		run.Held(() => run.Server.State.Bonds.RemoveAll(b => b.Has(run.Me.Id) && b.Has(mia.Id)) + (run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST) ? 1 : 0));
+		run.Held(() => run.Server.State.Bonds.RemoveAll(b => b.Has(run.Me.Id) && b.Has(mia.Id)) + run.Me.News.RemoveAll(n => n.From == mia.Id) + mia.News.RemoveAll(n => n.From == run.Me.Id)
+			+ (run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST) ? 1 : 0));
 		run.P = null;
 	}
 
@@ -198,18 +199,38 @@ public class BreedingRuleTests
 	}
 
 	[Fact]
-	public void OnAVisitTheMatingOfAnAcceptedPairIsAGameOfTapsThatMakesTheMotherPregnant()
+	public void OnAVisitMatingProposesThenOnceMiaSaysYesIsAGameOfTapsThatMakesTheMotherPregnant()
 	{
 		var p = run.PastTutorial();
 		var (mia, mine, lulu) = Pair(1);
-		// the pair at the last intimacy level, lovers (their flower asked and given, 7), Mia's yes given, every mating taking
-		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Baby = 6, Rate = 100 };
+		// the pair at the last intimacy level, lovers (their flower asked and given, 7), every mating taking
+		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Rate = 100 };
 		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
 		// the last level's interactions are for dogs of level 25 and up
 		(DataFactory.MyGameData.Level, lulu.Level) = (25, 25);
 		try
 		{
 			InterGiftJobTests.InterGiftJobInterTests.OpenMenu(run, p, mia);
+			p.Click("menuParent/close");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_xxoo");
+			// the first mating ends in the proposal to Mia, sent by its button
+			Assert.True(p.RunUntil(() => p.Find("BabyUI.guiBtnSend")?.activeInHierarchy == true, 900), p.State());
+			p.Click("BabyUI.guiBtnSend");
+			Assert.True(p.RunUntil(() => run.Held(() => mia.News.Exists(n => n.MsgId == "10121" && n.From == run.Me.Id)), 100), p.State());
+			Assert.Equal(3, run.Held(() => bond.Baby));
+			if (p.RunUntil(() => p.Alert != null, 30)) p.Command("ok");
+			// Mia says yes: her answer comes with the next minute's news
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "101", ["tu"] = run.Me.Id, ["di"] = lulu.Id.ToString(), ["tdi"] = mine.Id.ToString() }, mia.Session);
+			HouseMenu.MinutePasses(p);
+			Assert.True(p.RunUntil(() => BabyUI.IsOpen && p.Find("BabyUI.guiBtnOK")?.activeInHierarchy == true, 300), p.State());
+			Assert.Equal(6, InterMng.Instance.GetInterData(run.Me.Id, mine.Id, mia.Id, lulu.Id).baby);
+			p.Click("BabyUI.guiBtnOK");
+			// the next mating
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), p.State());
+			p.Frames(5);
+			if (p.Find("menuParent/close")?.activeInHierarchy != true) p.Click("menuParent/menuTop");
+			p.Frames(30);
 			p.Click("menuParent/close");
 			p.Frames(30);
 			p.Click("menuParent/cmd_ia_xxoo");
