@@ -76,7 +76,7 @@ public class HouseJobCoinTests
 	}
 
 	/// <summary>A finger's tap on a scene object (what FingerManager sends the object its ray hits).</summary>
-	static void Tap(GameHost.Player p, GameObject g)
+	internal static void Tap(GameHost.Player p, GameObject g)
 	{
 		var t = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) };
 		g.SendMessage("FingerBegin", t);

@@ -467,4 +467,112 @@ public class TaskEventJobTutorialTests
 			run.Start();
 		}
 	}
+
+	[Fact]
+	public void PastTheBallGameThePlayerBuysBathesDressesSettlesTrainsStrollsAndVisitsToTheTutorialsEnd()
+	{
+		run.Start();
+		run.InHouse();
+		var me = run.Me;
+		var had = me.TasksDone.ToList();
+		var bag = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+		// the steps up to the ball game done (a thrown ball does not fly here): a new start
+		me.TasksDone.UnionWith(Enumerable.Range(10001, 8).Select(k => k.ToString()));
+		try
+		{
+			var p = run.Relogin();
+			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_BUY_YUYE), 300), p.State());
+			me.Gm = DataFactory.MyUserData.gameMoney = 100;
+			// buying in the shop
+			p.Frames(30);
+			HouseMenu.Open(p);
+			HouseMenu.Buy(p, "30310001");
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_BUY_YUYE);
+			// bathing: the shower gel taken out of the bag and rubbed on the dog till it is clean
+			var dog = DogMgr.i.iDog;
+			DogMgr.i.DogStand(dog);
+			DataFactory.MyGameData.Clean = DataFactory.MyGameData.MaxClean - 60;
+			p.Frames(30);
+			HouseMenu.Open(p);
+			var cell = HouseMenu.BagCell(p, "30310001");
+			UnityEngine.Vector2 on = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_FUBU).collider.bounds.center);
+			var mouse = UnityEngine.Input.mousePosition;
+			UnityEngine.Host.SetMouse(on, true);
+			UICamera.Notify(cell, "OnPress", true);
+			for (int k = 0; k < 600 && !run.Held(() => me.TasksDone.Contains(TaskManager.TASK_ID_WASH)); k++)
+			{
+				UICamera.Notify(cell, "OnDrag", new UnityEngine.Vector2(0, 40));
+				p.Frames(1);
+			}
+			UICamera.Notify(cell, "OnPress", false);
+			UnityEngine.Host.SetMouse(mouse, false);
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_WASH);
+			// dressing: a hat bought on the menu's dress page and put on from the bag; the guide ends there
+			p.Frames(30);
+			HouseMenu.Open(p);
+			p.Click("RMenuUi.menus[1]");
+			p.Frames(5);
+			HouseMenu.Buy(p, "10200001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10200001"), 200), p.State());
+			p.Click(HouseMenu.BagCell(p, "10200001").name);
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_DRESS);
+			Assert.False(TaskManager.IsOnGuide);
+			// settling: the chair's coin icon opens the settle window, whose first settle starts
+			p.Frames(30);
+			me.Gm = DataFactory.MyUserData.gameMoney = 200;
+			if (!run.Held(() => me.Bag.Exists(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3))) HouseMenu.PlaceChair(p);
+			string chair = null;
+			Assert.True(p.RunUntil(() => (chair = run.Held(() => me.Bag.Find(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3)?.Key)) != null
+				&& MoneyManager.Instance.GetMoneyNowType(chair) == MoneyOpt.MONEY_TYPE_START, 300), p.State());
+			me.Power = DataFactory.MyUserData.power = 50;
+			HouseJobCoinTests.Tap(p, MoneyManager.Instance.GetMoneyOpt(chair).gameObject);
+			Assert.True(p.RunUntil(() => SettleUi.i != null && SettleUi.i.IsAct, 100), p.State());
+			p.Frames(2);
+			p.Click("SettleUi.items[0]");
+			Done(p, TaskManager.TASK_ID_SETTLE_START);
+			// buying again
+			me.Gm = DataFactory.MyUserData.gameMoney = 100;
+			p.Frames(30);
+			HouseMenu.Open(p);
+			HouseMenu.Buy(p, "30110001");
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_BUY);
+			// training: a tap on its tail, the dog turns round
+			DogMgr.i.DogStand(dog);
+			p.Frames(20);
+			InfoUi.Unact();
+			TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_TAIL).collider.bounds.center));
+			Done(p, TaskManager.TASK_ID_TRAIN);
+			// strolling: to the park; visiting: a neighbour's card there, his house; the guide's end follows and pays
+			var nb = ParkJobStreet.Neighbour(run);
+			InfoUi.Unact();
+			p.Frames(30);
+			// (a tap while the house is busy does nothing: the player taps again)
+			bool park = false;
+			for (int tap = 0; tap < 3 && !park; tap++)
+			{
+				p.Click("FixUi.park");
+				park = p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && NbInfo.i != null, 300);
+			}
+			Assert.True(park, p.State());
+			Done(p, TaskManager.TASK_ID_STROLL);
+			p.Click(nb.Plate.ToString());
+			p.Click("NbInfo.visit");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+			Done(p, TaskManager.TASK_ID_VISIT);
+			Done(p, TaskManager.TASK_ID_GUIDE_END);
+			ParkJobStreet.Home(run, p);
+			Assert.Equal(0, TaskManager.GetTaskList().Keys.Count(k => k.StartsWith("100")));
+		}
+		finally
+		{
+			// the dog off the chair (its settle over) and undressed, what was bought gone, for the next tests
+			run.Held(() => me.Bag.RemoveAll(i => i.Id == "40200001" && i.SettleType > 0 || !bag.Contains(i.Key)));
+			me.TasksDone.RemoveWhere(t => !had.Contains(t));
+			run.Start();
+		}
+	}
 }
