@@ -147,38 +147,42 @@ public class NewsJobTests
 	readonly GameRun run;
 	public NewsJobTests(GameRun run) { this.run = run; }
 
-	/// <summary>Another player, who sends the server a command in his own session.</summary>
+	/// <summary>Another player (found by his nick, or made), who sends the server a command in his own session.</summary>
 	internal static Server.Player Other(GameRun run, string nick)
 	{
-		var o = run.Server.State.Add("device-" + nick);
+		var o = run.Held(() => run.Server.State.Players.Find(x => x.Nick == nick) ?? run.Server.State.Add("device-" + nick));
 		o.Nick = nick;
 		o.Session = "session-" + nick;
 		return o;
 	}
 
 	[Fact]
-	public void AVisitDuringTheGameShowsInMyVisitorNewsAtTheNextPoll()
+	public void AVisitAndAFriendRequestDuringTheGameShowInMyNewsAtTheNextPollAndTheRequestIsAccepted()
 	{
-		run.InHouse();
-		string me = DataFactory.MyUserId;
 		// past the first steps' guide, during which no news is fetched
-		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
-		run.Start();
-		var p = run.InHouse();
+		var p = run.PastTutorial();
+		string me = DataFactory.MyUserId;
 		try
 		{
-			Assert.Equal(me, DataFactory.MyUserId);
-			p.Frames(20);
-			if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
 			var ann = Other(run, "Ann");
+			run.Held(() => run.Me.Friends.Remove(ann.Id) | ann.Friends.Remove(me));
 			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "1", ["i"] = me, ["vr"] = "1" }, ann.Session);
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "u", ["cmd"] = "5", ["i"] = me }, ann.Session);
 			// a minute later the game asks for the news since its last look
-			typeof(Poller).GetField("prevMinTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Poller.i, System.DateTime.Now.AddMinutes(-1));
+			HouseMenu.MinutePasses(p);
 			Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Exists(m => m.fromId == ann.Id), 100), p.State());
 			p.Click("UserUi.guiMsgs");
 			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
 			p.Frames(2);
 			Assert.Contains(NewsUI.i.GetComponentsInChildren<GUIText>(), t => t.text.Contains(MsgManager.GetMsgContent("10003", new[] { "Ann" })));
+			// the requests tab: her row, its detail button, and the request accepted
+			p.Click("NewsUI.guiMenuNotice");
+			var row = NewsUI.i.itemList.First(r => r.fromUserId == ann.Id && r.msgData?.MsgId == "10099");
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.msgText);
+			InterGiftJobTests.InterGiftJobRankTests.Tap(p, row.guiDetail);
+			Assert.Contains(MsgManager.GetMsgContent("10099", new[] { "Ann" }), p.Alert.Replace("\n", ""));
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Friends.Contains(ann.Id)), 100), p.State());
 			p.Click("NewsUI.btnClose");
 			Assert.False(NewsUI.IsOpen);
 		}
@@ -300,12 +304,9 @@ public class CityNoticeSendJobTests
 			p.Click("FixUi.guiMenuPark");
 			p.Frames(30);
 			p.Click("FixUi.guiCity");
-			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
-			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "2");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY) && run.Server.Received.Exists(f => f["m"] == "n" && f["cmd"] == "2"), 100), p.State());
 			p.Click("NewsUI.guiBtnCity");
-			Assert.True(p.RunUntil(() => GGUI.IsOpen, 100), p.State());
-			p.Frames(2);
-			p.Text("inputMsg", "Lost ball found");
+			NoticeBoardJobTests.Write(p, "Lost ball found");
 			p.Click("GGUI.guiBtnFB");
 			Assert.Contains(MsgManager.GetMsgContent("10097", new[] { Constants.NOTICE_CITY_RMB.ToString() }), p.Alert.Replace("\n", ""));
 			p.Command("ok");
@@ -333,6 +334,19 @@ public class NoticeBoardJobTests
 	readonly GameRun run;
 	public NoticeBoardJobTests(GameRun run) { this.run = run; }
 
+	/// <summary>In the notice window, empty, the game's prompt; a tap in its box clears it, and the text is typed on the keyboard.</summary>
+	internal static void Write(GameHost.Player p, string text)
+	{
+		Assert.True(p.RunUntil(() => GGUI.IsOpen && GGUI.i.inputMsg == LocalLang.CommConst.STR_NOTICE_MSG, 100), p.State());
+		UnityEngine.Host.QueueGuiClick(GGUI.i.inputMsg);
+		p.Frames(2);
+		Assert.Equal("", GGUI.i.inputMsg);
+		UnityEngine.Host.Type(text, false);
+		p.Frames(1);
+		UnityEngine.Host.Type(text, true);
+		p.Frames(1);
+	}
+
 	[Fact]
 	public void MyHousesNoticeBoardShowsTheGamesPromptWhileEmptyThenWhatIPostOnIt()
 	{
@@ -341,19 +355,12 @@ public class NoticeBoardJobTests
 		ParkJobStreet.Enter(p);
 		try
 		{
-			// my house's notice box on the street: the game asks for my notice, and an empty one shows the game's own prompt
-			p.Click(run.Me.Plate + "/msgBox");
-			Assert.True(p.RunUntil(() => GGUI.IsOpen && GGUI.i.inputMsg == LocalLang.CommConst.STR_NOTICE_MSG, 100), p.State());
-			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "1" && f["u"] == run.Me.Id);
-			// a tap in the box clears the prompt; typed on the keyboard and posted, free of charge
+			// my house's notice box on the street: the game asks for my notice, an empty one shows the game's own prompt;
+			// typed and posted, free of charge
 			long rmb = run.Me.Rmb;
-			UnityEngine.Host.QueueGuiClick(GGUI.i.inputMsg);
-			p.Frames(2);
-			Assert.Equal("", GGUI.i.inputMsg);
-			UnityEngine.Host.Type("Back at six", false);
-			p.Frames(1);
-			UnityEngine.Host.Type("Back at six", true);
-			p.Frames(1);
+			p.Click(run.Me.Plate + "/msgBox");
+			Write(p, "Back at six");
+			Assert.Contains(run.Server.Received, f => f["m"] == "n" && f["cmd"] == "1" && f["u"] == run.Me.Id);
 			p.Click("GGUI.guiBtnFB");
 			Assert.True(p.RunUntil(() => p.Alert != null, 100), p.State());
 			Assert.Contains(MsgManager.GetMsgContent("10102"), p.Alert);
