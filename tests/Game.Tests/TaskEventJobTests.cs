@@ -338,6 +338,9 @@ public class TaskEventJobChildrenDayTests
 			Assert.Equal(candies + 10, me.Candies);
 			Assert.Equal(me.CandyDays, ChildrenActivityMgr.i.registerDays);
 			Assert.True(ChildrenActivityUI.i.panelQianDao.FindChild("items/item01/flag").gameObject.activeSelf);
+			// the exchange tab shows the candies the client counts
+			p.Click("ChildrenActivityUI.tabDuiHuan");
+			Assert.Equal(me.Candies.ToString(), ChildrenActivityUI.i.num_tangguo.text);
 			p.Click("ChildrenActivityUI.tabClose");
 			Assert.True(ChildrenActivityUI.i == null);
 		}
@@ -476,6 +479,7 @@ public class TaskEventJobTutorialTests
 		var me = run.Me;
 		var had = me.TasksDone.ToList();
 		var bag = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+		var (exp, level, dogExp, dogLevel) = (me.Exp, me.Level, me.Dogs[0].Exp, me.Dogs[0].Level);
 		// the steps up to the ball game done (a thrown ball does not fly here): a new start
 		me.TasksDone.UnionWith(Enumerable.Range(10001, 8).Select(k => k.ToString()));
 		try
@@ -554,6 +558,8 @@ public class TaskEventJobTutorialTests
 			bool park = false;
 			for (int tap = 0; tap < 3 && !park; tap++)
 			{
+				// (the menu's shop still open takes the HUD's taps: the menu folded first)
+				if (CatShopUI.IsOpen) HouseMenu.Close(p);
 				p.Click("FixUi.park");
 				park = p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && NbInfo.i != null, 300);
 			}
@@ -571,6 +577,8 @@ public class TaskEventJobTutorialTests
 		{
 			// the dog off the chair (its settle over) and undressed, what was bought gone, for the next tests
 			run.Held(() => me.Bag.RemoveAll(i => i.Id == "40200001" && i.SettleType > 0 || !bag.Contains(i.Key)));
+			// and the levels the steps' awards raised as they were
+			(me.Exp, me.Level, me.Dogs[0].Exp, me.Dogs[0].Level) = (exp, level, dogExp, dogLevel);
 			me.TasksDone.RemoveWhere(t => !had.Contains(t));
 			run.Start();
 		}
