@@ -32,22 +32,16 @@ namespace GameHost
 					box.gameObject.layer = Constants.LAYER_DOG;
 				}
 			};
-			// a dog that has walked its path to the end goes on to its command's next step; having none, an interaction ends there
-			// (as leaving the room ends it) and any other command stands
-			AIFollow.reachedEndOfPath = dog =>
-			{
-				var c = DataFactory.GetData<CmdData>(dog.name);
-				string step = c.NowState + "/" + c.NowBehav;
-				c.Now.PlayNext();
-				if (step != c.NowState + "/" + c.NowBehav) return;
-				if (c.NowCmdBaseData.Type == "7") AnimationManager.PlayTargetAnimation(dog, "cmd_ia_end");
-				else DogMgr.i.DogStand(dog);
-			};
+			// a dog that has walked its path to the end goes on to its command's next step (the behaviour's next, else the
+			// command's autoNext, as the data says)
+			AIFollow.reachedEndOfPath = dog => DataFactory.GetData<CmdData>(dog.name).Now.PlayNext();
 			// the money furniture's icon: its hourglass and its digits
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
 			// the balloon's model carries its script
 			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
+			// the firework's model holds the box that a finger taps twice to light it
+			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -98,6 +92,10 @@ namespace GameHost
 				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
 				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
+				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
+				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
+				h.yardCam.localPosition = new Vector3(0, 80, -195);
+				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
 				// the floors: the dogs' walking scope in a room is taken from their size; a finger drags the room's view on them and the yard's ground
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(200, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
 				h.ground.gameObject.AddComponent<BoxCollider>();
@@ -334,6 +332,14 @@ namespace GameHost
 				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
 					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
 				Buttons(g, "OnClickClose");
+				// the guard button, the servants' tab and its list: the row the list copies (its background; visit, revolt and free)
+				Buttons(g, c.setGuardCatBtn.gameObject, "OnClickSetGuard");
+				Buttons(g, c.tfBtnXiaodi.gameObject, "OnClickXiaodi");
+				c.tfXiaodiParent.gameObject.AddComponent<UIGrid>();
+				var row = Player.Child(g, "itemXiaodi", typeof(CatInfoItemXiaodi), typeof(UIDragCamera));
+				c.m_itemXiaodi = row.GetComponent<CatInfoItemXiaodi>();
+				Player.Child(row, "bg", typeof(UISlicedSprite));
+				foreach (var (b, h) in new[] { ("visit", "OnClickVisit"), ("fangkang", "OnClickFangKang"), ("shifang", "OnClickShiFang") }) Buttons(row, Player.Child(row, b), h);
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", g =>
@@ -662,8 +668,7 @@ namespace GameHost
 				Player.Camera(b.cam.gameObject);
 				b.uICursorTrans.gameObject.AddComponent<YxUICursor>();
 				foreach (Transform t in new[] { b.NpcRoot, b.BagEquipment, b.Prompt }) t.parent = g.transform;
-				// (the screens are NGUI panels, apart from the scene's objects that the tower's script takes taps on)
-				b.dialogue.transform.parent = Global.i.transform;
+				b.dialogue.transform.parent = g.transform;
 				b.dialogue.SetActive(false);
 				var choice = b.dialogue.AddComponent<BattleChoice>();
 				for (int floor = 1; floor <= 6; floor++) Buttons(b.dialogue, Player.Child(b.dialogue, floor + "_0"), "OnClickFloor");
@@ -672,7 +677,7 @@ namespace GameHost
 				b.TeamBattleList = Player.Child(g, "BattleListView", typeof(UIGrid)).transform;
 				b.TeamLooKList = Player.Child(g, "LookListView", typeof(UIGrid)).transform;
 				b.TeamLookOtherlist = Player.Child(g, "LookOtherListView", typeof(UIGrid)).transform;
-				b.BattleTeamUI.parent = Global.i.transform;
+				b.BattleTeamUI.parent = g.transform;
 				b.BattleTeamUI.gameObject.SetActive(false);
 				var team = b.BattleTeamUI.gameObject.AddComponent<TeamUI>();
 				(team.BattlePanel, team.LookPanel, team.LookOtherPanel) = (b.TeamBattleList, b.TeamLooKList, b.TeamLookOtherlist);
@@ -718,7 +723,11 @@ namespace GameHost
 				}
 			});
 			// the battle bag's check window (with its buy button) and the strengthening window, loaded by code
-			Host.Prefabs["battle/Prefab/CheckUI"] = c => Buttons(c, c.AddComponent<CheckUI>().tfBuy.gameObject, "OnClickBuy");
+			Host.Prefabs["battle/Prefab/CheckUI"] = c =>
+			{
+				Buttons(c, c.AddComponent<CheckUI>().tfBuy.gameObject, "OnClickBuy");
+				Buttons(c, "OnClickClose");
+			};
 			Host.Prefabs["battle/Prefab/StrengthUI"] = c =>
 			{
 				Buttons(c, c.AddComponent<StrengthUI>().upgradeButton.gameObject, "OnClickStrength");

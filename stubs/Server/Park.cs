@@ -47,7 +47,8 @@ namespace Server
 					{
 						// t: message type; gt 1 all, 2 newer than st, 3 older than st
 						int t = r.I("t");
-						var list = p.News.Where(n => n.Type == t || t == 5 && n.Type == 12).ToList();
+						// the newest feeds (gt 2) bring the pushed kinds too: a notice (8), an alert (7), a baby's question (10)
+						var list = p.News.Where(n => n.Type == t || t == 5 && (n.Type == 12 || r.S("gt") == "2" && (n.Type == 7 || n.Type == 8 || n.Type == 10))).ToList();
 						DateTime st = ParseTime(r.S("st"));
 						if (r.S("gt") == "2") list = list.Where(n => n.Time > st).ToList();
 						if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => n.Time < st).ToList();
@@ -343,7 +344,8 @@ namespace Server
 					// a pairing asked, accepted or refused
 					if (b == null) { r.Fail(); return; }
 					b.Baby = r.Cmd == "100" ? (b.From == u.Id ? 2 : 3) : r.Cmd == "101" ? 6 : 1;
-					if (r.Cmd == "100") Post(t, u, 10, "10121", string.Join(",", u.Id, r.S("tdi"), r.S("di")));
+					// the other side is told (10121 the request, 10122 the answer): the asker's nick, his dog, the dog asked, the state
+					Post(t, u, 10, r.Cmd == "100" ? "10121" : "10122", string.Join("|", u.Nick, r.S("di"), r.S("tdi"), b.Baby));
 					break;
 				case "103":
 				case "105":
@@ -423,7 +425,7 @@ namespace Server
 					if (to == null || to == u || !r.Data.Shop.ContainsKey(item)) { r.Fail(); r["rt"] = "1"; return; }
 					int price = r.Data.Price(item);
 					if (!(r.Data.IsCash(item) ? r.Pay(0, price) : r.Pay(price, 0))) return;
-					r.St.Gifts.Add(new Gift { Id = Guid.NewGuid().ToString("N"), From = u.Id, To = to.Id, Item = item, Msg = r.T("sm"), Time = DateTime.Now, State = r.Cmd == "2" ? 1 : r.I("cmd") });
+					r.St.Gifts.Add(new Gift { Id = Guid.NewGuid().ToString("N"), From = u.Id, To = to.Id, Item = item, Msg = r.T("sm"), Time = DateTime.Now, State = r.Cmd == "2" ? 1 : r.I("cmd"), Dog = r.Cmd == "2" ? 0 : r.I("di"), ToDog = r.I("tdi") });
 					if (r.Cmd != "2")
 					{
 						var b = Bond(r.St, u, r.I("di"), to, r.I("tdi"));
@@ -437,11 +439,16 @@ namespace Server
 				case "3":
 				case "6":
 				{
-					if (g == null || g.To != u.Id || g.State != 1 && g.State < 10) { r.Fail(); return; }
+					// an interaction's gift is opened (3) first, and its good is the receiver's when it is accepted (6)
+					if (g == null || g.To != u.Id || g.State != 1 && g.State < 10 && !(r.Cmd == "6" && g.State == 6)) { r.Fail(); return; }
+					bool req = g.State != 1;
 					g.State = g.State == 1 ? 2 : 6;
-					var it = u.Give(g.Item);
-					r["i"] = it.Id;
-					r["idx"] = it.Idx;
+					if (!req || r.Cmd == "6")
+					{
+						var it = u.Give(g.Item);
+						r["i"] = it.Id;
+						r["idx"] = it.Idx;
+					}
 					r["md"] = u.Money();
 					if (r.Cmd == "6")
 					{
@@ -454,7 +461,7 @@ namespace Server
 				}
 				case "7":
 				{
-					if (g == null || g.To != u.Id || g.State != 1 && g.State < 10) { r.Fail(); return; }
+					if (g == null || g.To != u.Id || g.State != 1 && g.State != 6 && g.State < 10) { r.Fail(); return; }
 					g.State = 3;
 					var from = r.St.Get(g.From);
 					from?.Give(g.Item);

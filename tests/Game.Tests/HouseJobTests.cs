@@ -15,7 +15,7 @@ public class HouseJobDogProfileTests
 	}
 
 	/// <summary>My profile's card of my dog opens the dog's profile.</summary>
-	static void OpenDogProfile(GameHost.Player p)
+	internal static void OpenDogProfile(GameHost.Player p)
 	{
 		p.Frames(20);
 		p.Click("UserUi.user");
@@ -76,7 +76,7 @@ public class HouseJobCoinTests
 	}
 
 	/// <summary>A finger's tap on a scene object (what FingerManager sends the object its ray hits).</summary>
-	static void Tap(GameHost.Player p, GameObject g)
+	internal static void Tap(GameHost.Player p, GameObject g)
 	{
 		var t = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) };
 		g.SendMessage("FingerBegin", t);

@@ -254,6 +254,9 @@ public class TaskEventJobChristmasTreeTests
 		Tap(p, shake.transform);
 		Assert.True(p.RunUntil(() => run.Me.Candies > candies, 60), p.State());
 		Assert.Equal(7, DataFactory.MyUserData.power);
+		// the client learns the new count with the reply, and the candies drop in the room
+		Assert.True(p.RunUntil(() => ChildrenActivityMgr.i.candyNum == run.Me.Candies, 60), p.State() + ChildrenActivityMgr.i.candyNum);
+		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Sweet)) != null, 60), p.State());
 	}
 }
 
@@ -292,60 +295,6 @@ public class TaskEventJobTaskListTests
 		Assert.True(TaskGuidUi.i.gameObject.activeInHierarchy);
 		Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
 		Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
-	}
-
-	[Fact]
-	public void TheFeedingStepGuidesToTheMenuAndTheFloorAndFeedingThenWateringTheDogPayThem()
-	{
-		run.Start();
-		run.InHouse();
-		// the tutorial at feeding (its steps before done): a new start
-		var had = run.Me.TasksDone.ToList();
-		run.Me.TasksDone.UnionWith(new[] { TaskManager.TASK_ID_CALL, TaskManager.TASK_ID_TOUCH });
-		try
-		{
-			var p = run.P = GameHost.Player.Setup(run.Server.Url, workFolder: System.IO.Path.GetDirectoryName(UnityEngine.Host.PrefsFile));
-			Assert.True(p.RunUntil(() => p.Alert != null, 900), p.State());
-			Global.i.DoChkBusi("1");
-			p.Command("close");
-			// first the menu's button, then, the menu open, the floor where the food goes
-			Assert.True(p.RunUntil(() => p.InGame && TaskManager.IsCurrentTask(TaskManager.TASK_ID_FOOD) && TaskGuidUi.i != null && TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 3000), p.State());
-			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
-			HouseMenu.Open(p);
-			Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
-			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
-			// food bought and put down: the dog eats till full, the step is done and paid, and the award shows; then watering
-			run.Me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
-			run.Me.Gm = DataFactory.MyUserData.gameMoney = 20;
-			HouseMenu.Buy(p, "30110001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
-			p.Frames(5);
-			if (p.Alert != null) p.Command("ok");
-			HouseMenu.Close(p);
-			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_FOOD), 1500), p.State());
-			var food = TaskManager.GetTask(TaskManager.TASK_ID_FOOD);
-			Assert.True(p.RunUntil(() => run.Me.Gm == food.money && DataFactory.MyUserData.gameMoney == food.money, 300), p.State() + " " + run.Me.Gm + " " + DataFactory.MyUserData.gameMoney);
-			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
-			p.Click("TaskComUI.btnClose");
-			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_WATER), 60), p.State());
-			// water the same way: the watering step done
-			run.Me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
-			run.Me.Gm = DataFactory.MyUserData.gameMoney = 10;
-			HouseMenu.Open(p);
-			HouseMenu.Buy(p, "30210001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30210001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
-			p.Frames(5);
-			if (p.Alert != null) p.Command("ok");
-			HouseMenu.Close(p);
-			Assert.True(p.RunUntil(() => run.Me.TasksDone.Contains(TaskManager.TASK_ID_WATER), 1500), p.State());
-		}
-		finally
-		{
-			run.Me.TasksDone.RemoveWhere(t => !had.Contains(t));
-			run.Start();
-		}
 	}
 }
 
@@ -389,6 +338,9 @@ public class TaskEventJobChildrenDayTests
 			Assert.Equal(candies + 10, me.Candies);
 			Assert.Equal(me.CandyDays, ChildrenActivityMgr.i.registerDays);
 			Assert.True(ChildrenActivityUI.i.panelQianDao.FindChild("items/item01/flag").gameObject.activeSelf);
+			// the exchange tab shows the candies the client counts
+			p.Click("ChildrenActivityUI.tabDuiHuan");
+			Assert.Equal(me.Candies.ToString(), ChildrenActivityUI.i.num_tangguo.text);
 			p.Click("ChildrenActivityUI.tabClose");
 			Assert.True(ChildrenActivityUI.i == null);
 		}
@@ -397,6 +349,237 @@ public class TaskEventJobChildrenDayTests
 			me.TasksDone.ExceptWith(tutorial);
 			run.Server.State.EventStart = run.Server.State.EventEnd = default;
 			run.Server.State.ChildrenDay = false;
+			run.Start();
+		}
+	}
+}
+
+[Collection("game")]
+public class TaskEventJobTutorialTests
+{
+	readonly GameRun run;
+
+	public TaskEventJobTutorialTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>The step done on the server, paid on the client, and its award closed.</summary>
+	void Done(GameHost.Player p, string id)
+	{
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.TasksDone.Contains(id)), 1500), id + " " + TaskManager.currentTaskId + " " + p.State());
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Gm) == DataFactory.MyUserData.gameMoney, 300), id + " " + run.Me.Gm + " " + DataFactory.MyUserData.gameMoney);
+		Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), id + " " + p.State());
+		p.Click("TaskComUI.btnClose");
+		// its stars flown (they cover what is under them)
+		Assert.True(p.RunUntil(() => !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star")), 300), p.State());
+	}
+
+	/// <summary>A finger on a scene object, moved to a point of the screen and lifted there.</summary>
+	static void Drag(GameHost.Player p, UnityEngine.GameObject g, UnityEngine.Vector2 to)
+	{
+		g.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) });
+		p.Frames(1);
+		g.SendMessage("FingerMove", new FingerTouch { position = to });
+		p.Frames(1);
+		g.SendMessage("FingerEnd", new FingerTouch { position = to });
+		p.Frames(1);
+	}
+
+	/// <summary>A point of the screen where the dog shows, under no text or picture.</summary>
+	static UnityEngine.Vector2 Seen(UnityEngine.Transform dog)
+	{
+		UnityEngine.Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center);
+		for (int r = 0; r < 150; r += 2)
+			for (int a = 0; a < 8; a++)
+			{
+				var q = at + new UnityEngine.Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
+				if (Global.i.actGuiLayer.HitTest(q) == null && UnityEngine.Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_DOG) return q;
+			}
+		return at;
+	}
+
+	/// <summary>Food or water bought and put down from the menu's bag.</summary>
+	static void PutDown(GameHost.Player p, string item, System.Action opened = null)
+	{
+		// (the award's window gone)
+		p.Frames(30);
+		HouseMenu.Open(p);
+		opened?.Invoke();
+		HouseMenu.Buy(p, item);
+		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == item), 200), p.State());
+		HouseMenu.DragOut(HouseMenu.BagCell(p, item));
+		p.Frames(5);
+		if (p.Alert != null) p.Command("ok");
+		HouseMenu.Close(p);
+	}
+
+	[Fact]
+	public void ANewPlayerCallsTouchesFeedsAndWatersTheDogAndPutsAwayTheBowlAsTheTutorialGuides()
+	{
+		// a new guest: the welcome closed with its OK
+		run.Start();
+		var p = run.InHouse();
+		var me = run.Me;
+		Assert.Contains(TaskManager.TASK_ID_WELCOM, me.TasksDone);
+		var had = me.TasksDone.ToList();
+		try
+		{
+			var dog = DogMgr.i.iDog;
+			// calling: a double tap on the floor, the dog comes
+			DogMgr.i.DogStand(dog);
+			p.Frames(20);
+			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
+			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
+			Done(p, TaskManager.TASK_ID_CALL);
+			// touching: a finger held on it
+			DogMgr.i.DogStand(dog);
+			p.Frames(20);
+			InfoUi.Unact();
+			// (its hint's text stands beside its head: the dog seen side on, as it walks across the room, the finger where it shows)
+			dog.eulerAngles = new UnityEngine.Vector3(0, 90, 0);
+			p.Frames(2);
+			// the guide frames the dog (xml/lang/task's shade_pos)
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(0, -60, 1), 60), p.State());
+			TouchWalkTests.Finger(p, Seen(dog), 30);
+			Done(p, TaskManager.TASK_ID_TOUCH);
+			// feeding and watering: bought and put down, eaten and drunk; the guide frames the menu's button, then, the menu
+			// open, the floor where the food goes
+			me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
+			me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
+			me.Gm = DataFactory.MyUserData.gameMoney = 30;
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 60), p.State());
+			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
+			PutDown(p, "30110001", () =>
+			{
+				Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
+				Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
+			});
+			Done(p, TaskManager.TASK_ID_FOOD);
+			PutDown(p, "30210001");
+			Done(p, TaskManager.TASK_ID_WATER);
+			// the empty water bowl dragged onto the menu's box
+			var pot = (WaterPot)UnityEngine.Object.FindObjectOfType(typeof(WaterPot));
+			Drag(p, pot.gameObject, p.Find("RMenuUi.boxC").GetComponent<UnityEngine.GUITexture>().GetScreenRect().center);
+			Done(p, TaskManager.TASK_ID_BACK_WATER);
+		}
+		finally
+		{
+			// the next tests find the player at the calling step again
+			me.TasksDone.RemoveWhere(t => !had.Contains(t));
+			run.Start();
+		}
+	}
+
+	[Fact]
+	public void PastTheBallGameThePlayerBuysBathesDressesSettlesTrainsStrollsAndVisitsToTheTutorialsEnd()
+	{
+		run.Start();
+		run.InHouse();
+		var me = run.Me;
+		var had = me.TasksDone.ToList();
+		var bag = run.Held(() => me.Bag.Select(i => i.Key).ToList());
+		var (exp, level, dogExp, dogLevel) = (me.Exp, me.Level, me.Dogs[0].Exp, me.Dogs[0].Level);
+		// the steps up to the ball game done (a thrown ball does not fly here): a new start
+		me.TasksDone.UnionWith(Enumerable.Range(10001, 8).Select(k => k.ToString()));
+		try
+		{
+			var p = run.Relogin();
+			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_BUY_YUYE), 300), p.State());
+			me.Gm = DataFactory.MyUserData.gameMoney = 100;
+			// buying in the shop
+			p.Frames(30);
+			HouseMenu.Open(p);
+			HouseMenu.Buy(p, "30310001");
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_BUY_YUYE);
+			// bathing: the shower gel taken out of the bag and rubbed on the dog till it is clean
+			var dog = DogMgr.i.iDog;
+			DogMgr.i.DogStand(dog);
+			DataFactory.MyGameData.Clean = DataFactory.MyGameData.MaxClean - 60;
+			p.Frames(30);
+			HouseMenu.Open(p);
+			var cell = HouseMenu.BagCell(p, "30310001");
+			UnityEngine.Vector2 on = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_FUBU).collider.bounds.center);
+			var mouse = UnityEngine.Input.mousePosition;
+			UnityEngine.Host.SetMouse(on, true);
+			UICamera.Notify(cell, "OnPress", true);
+			for (int k = 0; k < 600 && !run.Held(() => me.TasksDone.Contains(TaskManager.TASK_ID_WASH)); k++)
+			{
+				UICamera.Notify(cell, "OnDrag", new UnityEngine.Vector2(0, 40));
+				p.Frames(1);
+			}
+			UICamera.Notify(cell, "OnPress", false);
+			UnityEngine.Host.SetMouse(mouse, false);
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_WASH);
+			// dressing: a hat bought on the menu's dress page and put on from the bag; the guide ends there
+			p.Frames(30);
+			HouseMenu.Open(p);
+			p.Click("RMenuUi.menus[1]");
+			p.Frames(5);
+			HouseMenu.Buy(p, "10200001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10200001"), 200), p.State());
+			p.Click(HouseMenu.BagCell(p, "10200001").name);
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_DRESS);
+			Assert.False(TaskManager.IsOnGuide);
+			// settling: the chair's coin icon opens the settle window, whose first settle starts
+			p.Frames(30);
+			me.Gm = DataFactory.MyUserData.gameMoney = 200;
+			if (!run.Held(() => me.Bag.Exists(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3))) HouseMenu.PlaceChair(p);
+			string chair = null;
+			Assert.True(p.RunUntil(() => (chair = run.Held(() => me.Bag.Find(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3)?.Key)) != null
+				&& MoneyManager.Instance.GetMoneyNowType(chair) == MoneyOpt.MONEY_TYPE_START, 300), p.State());
+			me.Power = DataFactory.MyUserData.power = 50;
+			HouseJobCoinTests.Tap(p, MoneyManager.Instance.GetMoneyOpt(chair).gameObject);
+			Assert.True(p.RunUntil(() => SettleUi.i != null && SettleUi.i.IsAct, 100), p.State());
+			p.Frames(2);
+			p.Click("SettleUi.items[0]");
+			Done(p, TaskManager.TASK_ID_SETTLE_START);
+			// buying again
+			me.Gm = DataFactory.MyUserData.gameMoney = 100;
+			p.Frames(30);
+			HouseMenu.Open(p);
+			HouseMenu.Buy(p, "30110001");
+			HouseMenu.Close(p);
+			Done(p, TaskManager.TASK_ID_BUY);
+			// training: a tap on its tail, the dog turns round
+			DogMgr.i.DogStand(dog);
+			p.Frames(20);
+			InfoUi.Unact();
+			TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_TAIL).collider.bounds.center));
+			Done(p, TaskManager.TASK_ID_TRAIN);
+			// strolling: to the park; visiting: a neighbour's card there, his house; the guide's end follows and pays
+			var nb = ParkJobStreet.Neighbour(run);
+			InfoUi.Unact();
+			p.Frames(30);
+			// (a tap while the house is busy does nothing: the player taps again)
+			bool park = false;
+			for (int tap = 0; tap < 3 && !park; tap++)
+			{
+				// (the menu's shop still open takes the HUD's taps: the menu folded first)
+				if (CatShopUI.IsOpen) HouseMenu.Close(p);
+				p.Click("FixUi.park");
+				park = p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && NbInfo.i != null, 300);
+			}
+			Assert.True(park, p.State());
+			Done(p, TaskManager.TASK_ID_STROLL);
+			p.Click(nb.Plate.ToString());
+			p.Click("NbInfo.visit");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+			Done(p, TaskManager.TASK_ID_VISIT);
+			Done(p, TaskManager.TASK_ID_GUIDE_END);
+			ParkJobStreet.Home(run, p);
+			Assert.Equal(0, TaskManager.GetTaskList().Keys.Count(k => k.StartsWith("100")));
+		}
+		finally
+		{
+			// the dog off the chair (its settle over) and undressed, what was bought gone, for the next tests
+			run.Held(() => me.Bag.RemoveAll(i => i.Id == "40200001" && i.SettleType > 0 || !bag.Contains(i.Key)));
+			// and the levels the steps' awards raised as they were
+			(me.Exp, me.Level, me.Dogs[0].Exp, me.Dogs[0].Level) = (exp, level, dogExp, dogLevel);
+			me.TasksDone.RemoveWhere(t => !had.Contains(t));
 			run.Start();
 		}
 	}

@@ -48,11 +48,15 @@ public class TouchWalkTests
 		Finger(p, head);
 		Assert.True(InfoUi.IsAct);
 		Assert.Equal(dog.name, InfoUi.i.NowGameKey);
+		// the tap on its head: it shakes its head once and stands again
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		Assert.Equal("shakehead", c.NowState);
+		Assert.True(p.RunUntil(() => c.NowState == "stand", 60), c.NowState);
 
 		// held and stroked for two seconds
 		gd.Joyful = 10;
 		Finger(p, head, 60);
-		Assert.True(gd.Joyful > 10, DataFactory.GetData<CmdData>(dog.name).NowState + " " + gd.Joyful);
+		Assert.True(gd.Joyful > 10, c.NowState + " " + gd.Joyful);
 	}
 
 	[Fact]
@@ -68,12 +72,59 @@ public class TouchWalkTests
 		Finger(p, new Vector2(480, 200));
 		Finger(p, new Vector2(480, 200));
 		Assert.Equal("callWalkQuick", c.NowState);
+		Assert.NotEqual(-1, dog.GetComponent<BaseDogScript>().callIdx);
 
 		// it walks to the point before the camera and its call ends there
 		Assert.True(p.RunUntil(() => c.NowState != "callWalkQuick", 300), c.NowState + " " + dog.position);
 		Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
 		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
 		Assert.Equal("stand", c.NowState);
+		// the call's end ran: the dog has no call place any more
+		Assert.Equal(-1, dog.GetComponent<BaseDogScript>().callIdx);
+	}
+
+	[Fact]
+	public void TheDogRunsAfterAThrownBallAndPlaysWithItTillItStands()
+	{
+		var p = run.InHouse();
+		p.Frames(30);
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "20100001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20100001"), 200), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
+			p.Frames(5);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		var ball = (Ball)Object.FindObjectOfType(typeof(Ball));
+		var dog = DogMgr.i.iDog;
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		// put down, it has the dog run to it; the dog is taken aside
+		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
+		DogMgr.i.DogStand(dog);
+		dog.position = new Vector3(ball.transform.position.x + 60, dog.position.y, ball.transform.position.z + 40);
+		p.Frames(5);
+
+		// a finger takes the ball and throws it
+		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position);
+		Finger(p, at, 10);
+		Assert.Equal("forBall", c.NowState);
+		try
+		{
+			// the dog runs to it and plays with it two minutes, then stands
+			Assert.True(p.RunUntil(() => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude < 5, 300), dog.position + " " + ball.transform.position);
+			Assert.True(p.RunUntil(() => c.NowState != "forBall", 4000), c.NowState);
+			Assert.Equal("stand", c.NowState);
+		}
+		finally
+		{
+			ball.GC();
+		}
 	}
 
 	[Fact]
@@ -168,9 +219,25 @@ public class TouchWalkTests
 			Assert.True(p.RunUntil(() => mine.NowState == "cmd_ia_hello", 60), mine.NowState);
 			Assert.False(InterUI.IsMenuAct);
 
-			// my dog walks over and greets; then the menu is back
-			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + DataFactory.GetData<CmdData>(other.name).NowState);
-			NoExceptionSince(ex, "InterUI", "InterItem", "CmdIAHello", "CmdIAEnd");
+			// my dog walks over and barks its greeting, the other barks back; the interaction ends there and its end (CmdIAEnd) brings the menu back
+			var theirs = DataFactory.GetData<CmdData>(other.name);
+			var seen = new System.Collections.Generic.HashSet<string>();
+			System.Func<bool> menuBack = () => { seen.Add(mine.NowBehav); seen.Add(theirs.NowBehav); return InterUI.IsMenuAct; };
+			Assert.True(p.RunUntil(menuBack, 600), mine.NowState + " " + theirs.NowState);
+			Assert.Superset(new System.Collections.Generic.HashSet<string> { "cmd_ia_hello_bark", "cmd_ia_hello_to_bark" }, seen);
+
+			// a sniff: it walks over, sniffs a while and the menu is back again
+			p.Frames(30);
+			if (p.Find("menuParent/friendly")?.activeInHierarchy != true) p.Click("menuParent/menuTop");
+			p.Frames(30);
+			p.Click("menuParent/friendly");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_smell");
+			seen.Clear();
+			Assert.True(p.RunUntil(() => mine.NowState == "cmd_ia_smell", 60), mine.NowState);
+			Assert.True(p.RunUntil(menuBack, 900), mine.NowState + "/" + mine.NowBehav + " " + theirs.NowState + "/" + theirs.NowBehav);
+			Assert.Superset(new System.Collections.Generic.HashSet<string> { "cmd_ia_smell_start", "cmd_ia_smell_loop", "cmd_ia_smell_to_loop" }, seen);
+			NoExceptionSince(ex, "InterUI", "InterItem", "CmdIAHello", "CmdIASmell", "CmdIAEnd");
 		}
 		finally
 		{
