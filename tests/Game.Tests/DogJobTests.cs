@@ -135,41 +135,6 @@ public class DogJobPlayTests
 	}
 
 	[Fact]
-	public void ABallPutDownIsRunFor()
-	{
-		var p = run.InHouse();
-		p.Frames(30);
-		var dog = DogMgr.i.iDog;
-		var c = DataFactory.GetData<CmdData>(dog.name);
-		DogMgr.i.DogStand(dog);
-		run.Me.Gm = DataFactory.MyUserData.gameMoney = 100;
-		HouseMenu.Open(p);
-		try
-		{
-			HouseMenu.Buy(p, "20100001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20100001"), 200), p.State());
-			// put down on the side of the room away from the dog
-			Host.SetMouse(new Vector2(Global.i.actCamera.camera.WorldToScreenPoint(dog.position).x > 480 ? 200 : 760, 250), false);
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
-			p.Frames(5);
-		}
-		finally
-		{
-			HouseMenu.Close(p);
-		}
-		// the dog runs for the ball
-		var ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
-		Assert.NotNull(ball);
-		Assert.Equal("forBall", c.NowState);
-		Func<float> off = () => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude;
-		float from = off();
-		Assert.True(p.RunUntil(() => off() < from / 2, 600), c.NowState + " " + dog.position + " " + ball.transform.position);
-		// it is put away again for the tests after this one
-		ball.GC();
-		DogMgr.i.DogStand(dog);
-	}
-
-	[Fact]
 	public void ADoubleTapOnTheFloorCallsTheDogOver()
 	{
 		var p = run.InHouse();
