@@ -57,6 +57,18 @@ public class TouchWalkTests
 		gd.Joyful = 10;
 		Finger(p, head, 60);
 		Assert.True(gd.Joyful > 10, c.NowState + " " + gd.Joyful);
+
+		// a quick stroke across its head to the right has it lie down on its side
+		DogMgr.i.DogStand(dog);
+		p.Frames(30);
+		Host.SetTouches(Host.Touch(0, head, TouchPhase.Began));
+		p.Frames(1);
+		Host.SetTouches(Host.Touch(0, head + new Vector2(20, 4), TouchPhase.Moved));
+		p.Frames(1);
+		Host.SetTouches(Host.Touch(0, head + new Vector2(20, 4), TouchPhase.Ended));
+		p.Frames(1);
+		Host.SetTouches();
+		Assert.Equal("liedownL", c.NowState);
 	}
 
 	[Fact]
