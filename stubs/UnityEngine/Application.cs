@@ -42,7 +42,7 @@ namespace UnityEngine
 		// ---- levels: what the host registered for each ----
 		internal sealed class Level { internal string name; internal int index; internal Action build; }
 		internal static readonly List<Level> levels = new List<Level>();
-		sealed class Pending { internal Level level; internal string asked; internal bool additive; internal AsyncOperation op; }
+		sealed class Pending { internal Level level; internal string asked; internal bool additive, async; internal int frame; internal AsyncOperation op; }
 		static readonly List<Pending> pending = new List<Pending>();
 
 		public static int loadedLevel { get; private set; }
@@ -56,24 +56,26 @@ namespace UnityEngine
 		public static void LoadLevel(int index) => Queue(levels.Find(l => l.index == index), "#" + index, false);
 		public static void LoadLevelAdditive(string name) => Queue(levels.Find(l => l.name == name), name, true);
 		public static void LoadLevelAdditive(int index) => Queue(levels.Find(l => l.index == index), "#" + index, true);
-		public static AsyncOperation LoadLevelAsync(string name) => Queue(levels.Find(l => l.name == name), name, false);
-		public static AsyncOperation LoadLevelAsync(int index) => Queue(levels.Find(l => l.index == index), "#" + index, false);
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Queue(levels.Find(l => l.name == name), name, true);
-		public static AsyncOperation LoadLevelAdditiveAsync(int index) => Queue(levels.Find(l => l.index == index), "#" + index, true);
+		public static AsyncOperation LoadLevelAsync(string name) => Queue(levels.Find(l => l.name == name), name, false, true);
+		public static AsyncOperation LoadLevelAsync(int index) => Queue(levels.Find(l => l.index == index), "#" + index, false, true);
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) => Queue(levels.Find(l => l.name == name), name, true, true);
+		public static AsyncOperation LoadLevelAdditiveAsync(int index) => Queue(levels.Find(l => l.index == index), "#" + index, true, true);
 
-		/// <summary>Levels load at the end of the frame, as in the player.</summary>
-		static AsyncOperation Queue(Level level, string asked, bool additive)
+		/// <summary>Levels load at the end of the frame, as in the player; one loaded in the background, a frame later at the earliest.</summary>
+		static AsyncOperation Queue(Level level, string asked, bool additive, bool async = false)
 		{
-			var p = new Pending { level = level, asked = asked, additive = additive, op = new AsyncOperation() };
+			var p = new Pending { level = level, asked = asked, additive = additive, async = async, frame = Time.frameCount, op = new AsyncOperation() };
 			pending.Add(p);
 			return p.op;
 		}
 		internal static void RunPendingLoad()
 		{
-			while (pending.Count > 0)
+			// a load asked while these are built (from an Awake) waits for the next frame
+			for (int n = pending.Count, at = 0; n > 0; n--)
 			{
-				var p = pending[0];
-				pending.RemoveAt(0);
+				var p = pending[at];
+				if (p.async && p.frame == Time.frameCount) { at++; continue; }
+				pending.RemoveAt(at);
 				if (p.level == null)
 					Debug.LogError("Level '" + p.asked + "' couldn't be loaded because it has not been added to the build settings.");
 				else

@@ -40,8 +40,14 @@ public class AuctionJobStreetTests
 		p.Click("HomePageUI.t_create");
 		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
 		p.Frames(2);
-		p.Click("FMainPageUI.btn_fshop");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && !NewDarkUI.i.isAct, 300), p.State());
+		// (the street's stores come after its window is there, as over a real network: the server held until then)
+		lock (run.Server.State)
+		{
+			p.Click("FMainPageUI.btn_fshop");
+			p.RunUntil(() => AuctionStreetUI.i != null, 300);
+		}
+		// (the street's window started: its stores window put away)
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && !AuctionStreetUI.i.iwantOpenStoreUI.gameObject.activeSelf && !NewDarkUI.i.isAct, 300), p.State());
 		return clan;
 	}
 

@@ -425,6 +425,11 @@ public class TaskEventJobTutorialTests
 		var had = me.TasksDone.ToList();
 		try
 		{
+			// logged in again mid-tutorial: the guide stays, and the calling step shows its shade
+			int ex = UnityEngine.Host.Exceptions.Count;
+			p = run.Relogin();
+			Assert.True(GuideUI.i != null && TaskManager.IsOnGuide, p.State());
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.gameObject.activeSelf, 60), p.State());
 			var dog = DogMgr.i.iDog;
 			// calling: a double tap on the floor, the dog comes
 			DogMgr.i.DogStand(dog);
@@ -432,6 +437,7 @@ public class TaskEventJobTutorialTests
 			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
 			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
 			Done(p, TaskManager.TASK_ID_CALL);
+			TouchWalkTests.NoExceptionSince(ex, "TaskManager", "GuideUI");
 			// touching: a finger held on it
 			DogMgr.i.DogStand(dog);
 			p.Frames(20);

@@ -27,7 +27,7 @@ public class TouchWalkTests
 	}
 
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
-	static void NoExceptionSince(int ex, params string[] from)
+	internal static void NoExceptionSince(int ex, params string[] from)
 	{
 		var thrown = Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex).FindAll(e => System.Array.Exists(from, c => (e.StackTrace ?? "").Contains(" " + c + ".")));
 		Assert.True(thrown.Count == 0, string.Join("\n", thrown));
