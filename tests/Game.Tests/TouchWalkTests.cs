@@ -27,7 +27,7 @@ public class TouchWalkTests
 	}
 
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
-	static void NoExceptionSince(int ex, params string[] from)
+	internal static void NoExceptionSince(int ex, params string[] from)
 	{
 		var thrown = Host.Exceptions.GetRange(ex, Host.Exceptions.Count - ex).FindAll(e => System.Array.Exists(from, c => (e.StackTrace ?? "").Contains(" " + c + ".")));
 		Assert.True(thrown.Count == 0, string.Join("\n", thrown));
@@ -57,6 +57,18 @@ public class TouchWalkTests
 		gd.Joyful = 10;
 		Finger(p, head, 60);
 		Assert.True(gd.Joyful > 10, c.NowState + " " + gd.Joyful);
+
+		// a quick stroke across its head to the right has it lie down on its side
+		DogMgr.i.DogStand(dog);
+		p.Frames(30);
+		Host.SetTouches(Host.Touch(0, head, TouchPhase.Began));
+		p.Frames(1);
+		Host.SetTouches(Host.Touch(0, head + new Vector2(20, 4), TouchPhase.Moved));
+		p.Frames(1);
+		Host.SetTouches(Host.Touch(0, head + new Vector2(20, 4), TouchPhase.Ended));
+		p.Frames(1);
+		Host.SetTouches();
+		Assert.Equal("liedownL", c.NowState);
 	}
 
 	[Fact]
