@@ -86,6 +86,52 @@ public class DogJobAiTests
 			me.TasksDone.ExceptWith(tutorial);
 		}
 	}
+
+	[Fact]
+	public void ADogLeftAloneGetsHungryAndThirstyAndPoopsInTheYard()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
+		// the day's hours set aside: the dog does not sleep whatever the time
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
+		var (hunger, water) = (me.Dogs[0].Hunger, me.Dogs[0].Water);
+		try
+		{
+			Relogin();
+			var p = run.P;
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
+			var gd = DataFactory.GetData<GameData>(dog.name);
+			var (h, w) = (gd.Hunger, gd.Water);
+			// ten minutes pass, the last poop a day ago
+			void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
+			Set("preShitDateTime", DateTime.Now.AddDays(-1));
+			Set("preLs", Time.time - 61);
+			Set("lastUpdateTime", DateTime.Now.AddMinutes(-10));
+			Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "sh" && r.GetValueOrDefault("cmd") == "1"), 600), p.State());
+			Assert.True(gd.Hunger < h && gd.Water < w, gd.Hunger + "/" + h + " " + gd.Water + "/" + w);
+			Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Shit)) != null, 300), p.State());
+			// the server keeps the poop under the name the client gave it (as the scoop sends it)
+			foreach (Shit s in UnityEngine.Object.FindObjectsOfType(typeof(Shit)))
+			{
+				string id = s.GetDustData<ShitData>().UUID;
+				run.Held(() => { var x = me.Poops.Find(q => q.Id == null); if (x != null && !me.Poops.Exists(q => q.Id == id)) x.Id = id; return 0; });
+			}
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+		}
+		finally
+		{
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
+			(me.Dogs[0].Hunger, me.Dogs[0].Water) = (hunger, water);
+			me.TasksDone.ExceptWith(tutorial);
+			run.Relogin();
+		}
+	}
 }
 
 [Collection("game")]
