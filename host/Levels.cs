@@ -406,6 +406,35 @@ namespace GameHost
 					Player.Child(day, "hat");
 					c.locks[k - 1] = Player.Child(c.lockParent.gameObject, "lock" + k).transform;
 				}
+				// the exchange page's five goods (button, icon, price) and the points page's five buttons; the pop-ups start hidden:
+				// the confirm (OK, cancel), the award's (OK) and the points' (Btn_jifen with its bg, cancel, rows of item, candy and bone)
+				GameObject[] goods = { c.duihuan1, c.duihuan2, c.duihuan3, c.duihuan4, c.duihuan5 }, points = { c.jifen1, c.jifen2, c.jifen3, c.jifen4, c.jifen5 };
+				c.duihuans.parent = c.panelDuiHuan;
+				c.duiHuanItems = new GameObject[5];
+				c.duihuanMeshes = new TextMesh[5];
+				for (int k = 0; k < 5; k++)
+				{
+					var item = Player.Child(c.duihuans.gameObject, "item" + (k + 1));
+					goods[k].transform.parent = item.transform;
+					Buttons(g, goods[k], "OnBtnDuiHuan").AddComponent<BoxCollider>();
+					c.duiHuanItems[k] = Player.Child(item, "icon", typeof(UITexture));
+					c.duihuanMeshes[k] = Player.Child(item, "num", typeof(TextMesh)).GetComponent<TextMesh>();
+					points[k].transform.parent = c.panelJiFen;
+					Buttons(g, points[k], "OnBtnJiFen").AddComponent<BoxCollider>();
+				}
+				c.btnJiFen.name = "Btn_jifen";
+				Player.Child(c.btnJiFen, "bg", typeof(UISprite));
+				c.jifenItems = new Transform[3];
+				for (int k = 0; k < 3; k++)
+					Player.Child((c.jifenItems[k] = Player.Child(c.jifenTipsPanel.gameObject, "row" + k).transform).gameObject, "num", typeof(TextMesh));
+				foreach (GameObject b in new[] { c.tipsOk, c.tipsCancel, c.btnJoyOk, c.btnJiFen, c.btnJiFenCancel })
+				{
+					b.transform.parent = b == c.btnJoyOk ? c.panelJoy : b == c.tipsOk || b == c.tipsCancel ? c.panelRecharge : c.jifenTipsPanel;
+					b.AddComponent<BoxCollider>();
+					Buttons(g, b, "OnBtnClick");
+				}
+				foreach (Transform t in new[] { c.panelRecharge, c.panelJoy, c.jifenTipsPanel, c.panelHelp })
+					t.gameObject.SetActive(false);
 			});
 			// the Christmas trees' model: the panel of its shake and harvest buttons
 			foreach (string tree in new[] { "40430002", "40430003", "40430004" })

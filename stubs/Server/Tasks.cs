@@ -233,12 +233,19 @@ namespace Server
 				case "4":
 				case "5":
 				{
-					int cost = r.Cmd == "4" ? 10 * Math.Max(1, r.I("reward_id")) : 10 * Math.Max(1, r.I("jifen_reward_id"));
+					// the row of xml/children_activity (kind 2 goods for candies, kind 3 for points): its price, its reward "item_count"
+					// (for goods the one the client shows and sends), and for points the candies it adds
+					string kind = r.Cmd == "4" ? "2" : "3", id = r.S(r.Cmd == "4" ? "reward_id" : "jifen_reward_id");
+					var row = r.Data.Elements("xml/children_activity").SelectMany(a => a.ChildNodes.OfType<XmlElement>())
+						.Where(k => k.GetAttribute("id") == kind).SelectMany(k => k.ChildNodes.OfType<XmlElement>()).FirstOrDefault(i => i.GetAttribute("id") == id);
+					string[] reward = row?.GetAttribute("reward").Split('_');
+					if (row == null || r.Cmd == "4" && r.S("reward_item_id") != reward[0]) { r.Fail(); return; }
+					int cost = int.Parse(row.GetAttribute(r.Cmd == "4" ? "candy" : "points"));
 					if ((r.Cmd == "4" ? u.Candies : u.CandyPoints) < cost) { r.Fail(); return; }
 					if (r.Cmd == "4") u.Candies -= cost;
 					else u.CandyPoints -= cost;
-					string item = r.Cmd == "4" ? r.S("reward_item_id") : r.Data.Cheapest(x => TypeOf(x) == 0x30000000).FirstOrDefault();
-					if (item != null && r.Data.Items.ContainsKey(item)) r["bd"] = new List<object> { u.Give(item).Data() };
+					if (r.Cmd == "5") u.Candies += int.TryParse(row.GetAttribute("candy"), out int c) ? c : 0;
+					if (r.Data.Items.ContainsKey(reward[0])) r["bd"] = new List<object> { u.Give(reward[0], reward.Length > 1 ? int.Parse(reward[1]) : 1).Data() };
 					break;
 				}
 				case "6":

@@ -316,6 +316,8 @@ public class TaskEventJobChildrenDayTests
 		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
 		me.TasksDone.UnionWith(tutorial);
 		me.CandySign = default;
+		me.Candies = 0;
+		me.CandyPoints = 25;
 		run.Server.State.EventStart = System.DateTime.Today.AddDays(-1);
 		run.Server.State.EventEnd = System.DateTime.Today.AddDays(6);
 		run.Server.State.ChildrenDay = true;
@@ -338,9 +340,39 @@ public class TaskEventJobChildrenDayTests
 			Assert.Equal(candies + 10, me.Candies);
 			Assert.Equal(me.CandyDays, ChildrenActivityMgr.i.registerDays);
 			Assert.True(ChildrenActivityUI.i.panelQianDao.FindChild("items/item01/flag").gameObject.activeSelf);
-			// the exchange tab shows the candies the client counts
+			// the exchange tab shows the candies the client counts and the goods' prices; the first good, confirmed, takes ten
 			p.Click("ChildrenActivityUI.tabDuiHuan");
 			Assert.Equal(me.Candies.ToString(), ChildrenActivityUI.i.num_tangguo.text);
+			Assert.Equal("10", ChildrenActivityUI.i.duihuanMeshes[0].text);
+			p.Click("ChildrenActivityUI.duihuan1");
+			p.Click("ChildrenActivityUI.tipsOk");
+			Assert.True(p.RunUntil(() => ChildrenActivityUI.i.panelJoy.gameObject.activeSelf, 60), p.State());
+			var tree = me.Bag.Last();
+			Assert.Equal(("40430002", 0, "0"), (tree.Id, me.Candies, ChildrenActivityUI.i.num_tangguo.text));
+			Assert.NotNull(BagMgr.i[tree.Key]);
+			Assert.Equal(LocalLang.CHILDREN_ACTIVITY.CHILDREN_SUCC_DUIHUAN, ChildrenActivityUI.i.text_joyContent.text);
+			p.Click("ChildrenActivityUI.btnJoyOk");
+			// short of candies, the good's confirm only says so
+			Assert.True(ChildrenActivityUI.i.duihuan1.GetComponent<UnityEngine.BoxCollider>().enabled);
+			p.Click("ChildrenActivityUI.duihuan1");
+			Assert.Equal(LocalLang.CHILDREN_ACTIVITY.TIPS_CANNOT_DUIHUAN, ChildrenActivityUI.i.text_content.text);
+			p.Click("ChildrenActivityUI.tipsOk");
+			Assert.False(ChildrenActivityUI.i.panelRecharge.gameObject.activeSelf);
+			// the points tab: thirty points are out of reach of 25, twenty claim two bags of food
+			p.Click("ChildrenActivityUI.tabJiFen");
+			Assert.True(p.RunUntil(() => ChildrenActivityUI.i.num_jifen.text == "25", 60), p.State());
+			p.Click("ChildrenActivityUI.jifen3");
+			Assert.False(ChildrenActivityUI.i.btnJiFen.GetComponent<UnityEngine.BoxCollider>().enabled);
+			p.Click("ChildrenActivityUI.btnJiFenCancel");
+			p.Click("ChildrenActivityUI.jifen2");
+			Assert.Equal("2", ChildrenActivityUI.i.jifenItems[0].FindChild("num").GetComponent<UnityEngine.TextMesh>().text);
+			Assert.True(ChildrenActivityUI.i.btnJiFen.GetComponent<UnityEngine.BoxCollider>().enabled);
+			p.Click("ChildrenActivityUI.btnJiFen");
+			Assert.True(p.RunUntil(() => ChildrenActivityUI.i.num_jifen.text == "5", 60), p.State());
+			var food = me.Bag.Last();
+			Assert.Equal(("30110001", 2, 5), (food.Id, food.Num, me.CandyPoints));
+			Assert.Equal(2, BagMgr.i[food.Key].num);
+			p.Click("ChildrenActivityUI.btnJoyOk");
 			p.Click("ChildrenActivityUI.tabClose");
 			Assert.True(ChildrenActivityUI.i == null);
 		}
