@@ -164,6 +164,33 @@ public class ParkJobVisitTests
 			ParkJobStreet.Home(run, p);
 		}
 	}
+
+	[Fact]
+	public void OnAVisitMyDogAndTheHostsDogMeetThenGoBackToStanding()
+	{
+		bool guide = run.InHouse() != null && TaskManager.IsOnGuide;
+		var p = run.PastTutorial();
+		var nb = ParkJobStreet.Neighbour(run);
+		ParkJobStreet.Enter(p);
+		try
+		{
+			p.Click(nb.Plate.ToString());
+			p.Click("NbInfo.visit");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+			// DogMgr pairs my dog with the host's as their distance decides: one runs to the other and licks it, or walks off and the other follows it; then both stand
+			var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
+			var host = DataFactory.GetData<CmdData>(DogMgr.i.GetAnotherDog(DogMgr.mySltName).name);
+			var pair = new System.Collections.Generic.HashSet<string> { "t_lick", "t_lick_run", "t_follow", "t_follow_to" };
+			Assert.True(p.RunUntil(() => pair.Contains(mine.NowState) || pair.Contains(host.NowState), 6000), p.State());
+			Assert.True(p.RunUntil(() => mine.NowState == "stand" && host.NowState == "stand", 6000), mine.NowState + " " + host.NowState);
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+			// the tests that follow find the tutorial where it was
+			if (guide && run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST))) run.Relogin();
+		}
+	}
 }
 
 [Collection("game")]
