@@ -76,7 +76,7 @@ public class CareJobDressTests
 			HouseMenu.Buy(p, "10100001");
 			Assert.True(p.RunUntil(() => run.Me.Bag.Exists(i => i.Id == "10100001"), 200), p.State());
 			Assert.Equal(0, run.Me.Rmb);
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10100001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(1, "10100001"), 200), p.State());
 			// and a scarf, for the neck, with coins
 			HouseMenu.Buy(p, "10200001");
 			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && BagMgr.i.itemTypeList[1].Exists(b => b.sId == "10200001"), 200), p.State());
@@ -197,7 +197,7 @@ public class CareJobSaleTests
 			// with the money it is bought, then sold back from the bag: the back button, the cell's back, back again
 			run.Me.Gm = DataFactory.MyUserData.gameMoney = 200;
 			HouseMenu.Buy(p, "40200001");
-			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
+			Assert.True(p.RunUntil(() => run.Me.Gm == 0 && HouseMenu.InBag(2, "40200001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "40200001");
 			sold = cell.name;
 			p.Click("CatShopUI.tfBtnBack");
@@ -244,7 +244,7 @@ public class CareJobFeedTests
 		try
 		{
 			HouseMenu.Buy(p, "30110001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30110001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30110001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30110001");
 			bowl = ((BagItem)cell.GetComponent<GoodsItemAttr>().data).key;
 			// a finger drags the bowl up out of the bag onto the floor
@@ -273,7 +273,7 @@ public class CareJobFeedTests
 		try
 		{
 			HouseMenu.Buy(p, "30410001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30410001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30410001"), 200), p.State());
 			HouseMenu.DragOut(HouseMenu.BagCell(p, "30410001"));
 			p.Frames(5);
 		}
@@ -303,7 +303,7 @@ public class CareJobFeedTests
 		try
 		{
 			HouseMenu.Buy(p, "30310001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "30310001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30310001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30310001");
 			// a finger takes the bottle up out of the bag and rubs it on the dog's back for three seconds
 			Vector2 back = Global.i.actCamera.camera.WorldToScreenPoint(tf.collider.bounds.center);

@@ -167,7 +167,7 @@ public class DogJobPlayTests
 		try
 		{
 			HouseMenu.Buy(p, "20710001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20710001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20710001"), 200), p.State());
 			HouseMenu.DragOut(HouseMenu.BagCell(p, "20710001"));
 			p.Frames(5);
 		}

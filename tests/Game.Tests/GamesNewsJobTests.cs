@@ -215,7 +215,7 @@ public class BoardJobTests
 			p.Click("RMenuUi.menus[2]");
 			p.Frames(5);
 			HouseMenu.Buy(p, "40b00001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40b00001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(2, "40b00001"), 200), p.State());
 			p.Click(HouseMenu.BagCell(p, "40b00001").name);
 			p.Frames(5);
 			HouseMenu.Close(p);
@@ -409,7 +409,7 @@ public class PhotoJobTests
 			p.Click("RMenuUi.menus[2]");
 			p.Frames(5);
 			HouseMenu.Buy(p, "40d00001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40d00001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(2, "40d00001"), 200), p.State());
 			p.Click(HouseMenu.BagCell(p, "40d00001").name);
 			p.Frames(5);
 			HouseMenu.Close(p);

@@ -32,6 +32,9 @@ static class HouseMenu
 		p.Command("ok");
 	}
 
+	/// <summary>Whether the client's bag holds the item on the tab of the given type.</summary>
+	public static bool InBag(int type, string itemId) => BagMgr.i.itemTypeList.TryGetValue(type, out var l) && l.Exists(b => b.sId == itemId);
+
 	/// <summary>The item's cell on the bag tab of its kind.</summary>
 	public static GameObject BagCell(GameHost.Player p, string itemId)
 	{
@@ -59,7 +62,7 @@ static class HouseMenu
 			p.Click("RMenuUi.menus[2]");
 			p.Frames(5);
 			Buy(p, "40200001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(2, out var l) && l.Exists(b => b.sId == "40200001"), 200), p.State());
+			Assert.True(p.RunUntil(() => InBag(2, "40200001"), 200), p.State());
 			p.Click(BagCell(p, "40200001").name);
 			p.Frames(5);
 		}

@@ -152,7 +152,7 @@ public class BagJobTests
 		{
 			// bought on the food page the menu opens, then found under the same kind in the bag
 			HouseMenu.Buy(p, "20600001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20600001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20600001"), 200), p.State());
 			long gm = run.Me.Gm;
 			HouseMenu.DragOut(HouseMenu.BagCell(p, "20600001"));
 			Assert.Contains(envelope.std.name, p.Alert);
@@ -177,7 +177,7 @@ public class BagJobTests
 		try
 		{
 			HouseMenu.Buy(p, "20a10001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20a10001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20a10001"), 200), p.State());
 			var cell = HouseMenu.BagCell(p, "20a10001");
 			string key = cell.name;
 			// the first drag is cancelled; the finger let go, the same cell drags again
@@ -208,7 +208,7 @@ public class BagJobTests
 		{
 			// indoors the firework stays in the bag
 			HouseMenu.Buy(p, "20510002");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20510002"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20510002"), 200), p.State());
 			HouseMenu.DragOut(HouseMenu.BagCell(p, "20510002"));
 			Assert.Contains(MsgManager.GetMsgContent("10333"), p.Alert);
 			p.Command("ok");
@@ -251,7 +251,7 @@ public class BagJobTests
 		{
 			// and a rune bought in the shop
 			HouseMenu.Buy(p, "20b10001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20b10001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20b10001"), 200), p.State());
 			string rune = HouseMenu.BagCell(p, "20b10001").name;
 			foreach (var (key, msg) in new[] { (won[0].Key, "10330"), (won[1].Key, "10344"), (rune, "10349") })
 			{

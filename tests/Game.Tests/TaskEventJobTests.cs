@@ -439,7 +439,7 @@ public class TaskEventJobTutorialTests
 		HouseMenu.Open(p);
 		opened?.Invoke();
 		HouseMenu.Buy(p, item);
-		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == item), 200), p.State());
+		Assert.True(p.RunUntil(() => HouseMenu.InBag(0, item), 200), p.State());
 		HouseMenu.DragOut(HouseMenu.BagCell(p, item));
 		p.Frames(5);
 		if (p.Alert != null) p.Command("ok");
@@ -557,7 +557,7 @@ public class TaskEventJobTutorialTests
 			p.Click("RMenuUi.menus[1]");
 			p.Frames(5);
 			HouseMenu.Buy(p, "10200001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(1, out var l) && l.Exists(b => b.sId == "10200001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(1, "10200001"), 200), p.State());
 			p.Click(HouseMenu.BagCell(p, "10200001").name);
 			HouseMenu.Close(p);
 			Done(p, TaskManager.TASK_ID_DRESS);

@@ -105,7 +105,7 @@ public class TouchWalkTests
 		try
 		{
 			HouseMenu.Buy(p, "20100001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var l) && l.Exists(b => b.sId == "20100001"), 200), p.State());
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20100001"), 200), p.State());
 			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
 			p.Frames(5);
 		}
