@@ -20,11 +20,11 @@ public class AIFollow : MonoBehaviour
 	int next;
 	bool stopped;
 
-	// A path from the Seeker: walk it from its start.
+	// A path from the Seeker: walk it on from its start (the point the walker was asked from), as the sample goes on from the segment it stands on.
 	public void PathComplete(Vector3[] path)
 	{
 		points = path;
-		next = 0;
+		next = 1;
 		stopped = false;
 	}
 

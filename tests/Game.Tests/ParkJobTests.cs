@@ -174,15 +174,33 @@ public class ParkJobVisitTests
 		ParkJobStreet.Enter(p);
 		try
 		{
-			p.Click(nb.Plate.ToString());
-			p.Click("NbInfo.visit");
-			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
-			// DogMgr pairs my dog with the host's as their distance decides: one runs to the other and licks it, or walks off and the other follows it; then both stand
-			var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
-			var host = DataFactory.GetData<CmdData>(DogMgr.i.GetAnotherDog(DogMgr.mySltName).name);
-			var pair = new System.Collections.Generic.HashSet<string> { "t_lick", "t_lick_run", "t_follow", "t_follow_to" };
-			Assert.True(p.RunUntil(() => pair.Contains(mine.NowState) || pair.Contains(host.NowState), 6000), p.State());
-			Assert.True(p.RunUntil(() => mine.NowState == "stand" && host.NowState == "stand", 6000), mine.NowState + " " + host.NowState);
+			// DogMgr pairs my dog with the host's as they meet: at most once a minute, half the time, both run to the place between
+			// them to lick, or else one walks off and the other follows it; the player visits again until they lick
+			CmdData mine, host;
+			for (int visit = 0; ; visit++)
+			{
+				p.Frames(1800);
+				// back from his house the park shows his card already
+				if (p.Find("NbInfo.visit")?.activeInHierarchy != true || NbInfo.i.nick.text != nb.Nick) p.Click(nb.Plate.ToString());
+				p.Click("NbInfo.visit");
+				Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
+				mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
+				host = DataFactory.GetData<CmdData>(DogMgr.i.GetAnotherDog(DogMgr.mySltName).name);
+				var pair = new System.Collections.Generic.HashSet<string> { "t_lick", "t_lick_run", "t_follow", "t_follow_to" };
+				Assert.True(p.RunUntil(() => pair.Contains(mine.NowState) || pair.Contains(host.NowState), 6000), p.State());
+				if (mine.NowState.StartsWith("t_lick")) break;
+				Assert.True(visit < 9, "no lick in ten visits");
+				ParkJobStreet.Enter(p);
+			}
+			// both walk to the place between them, one licks and the other is licked there, then both stand
+			var steps = new System.Collections.Generic.HashSet<string>();
+			Assert.True(p.RunUntil(() =>
+			{
+				steps.Add(mine.NowBehav);
+				steps.Add("host " + host.NowBehav);
+				return mine.NowState == "stand" && host.NowState == "stand";
+			}, 6000), mine.NowState + " " + host.NowState);
+			Assert.True(steps.IsSupersetOf(new[] { "lick_loop", "host to_lick" }) || steps.IsSupersetOf(new[] { "to_lick", "host lick_loop" }), string.Join(" ", steps));
 		}
 		finally
 		{
