@@ -199,6 +199,61 @@ public class BreedingRuleTests
 	}
 
 	[Fact]
+	public void AProposalRefusedByTheAlertsRefuseButtonPartsThePairAgainAndMiaIsToldSo()
+	{
+		var p = run.PastTutorial();
+		var (mia, mine, lulu) = Pair(1);
+		try
+		{
+			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "100", ["tu"] = run.Me.Id, ["di"] = lulu.Id.ToString(), ["tdi"] = mine.Id.ToString() }, mia.Session);
+			var bond = run.Held(() => run.Server.State.Bonds.Find(b => b.Has(run.Me.Id) && b.Has(mia.Id)));
+			HouseMenu.MinutePasses(p);
+			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10121", new[] { "Mia" })) == true, 300), p.State());
+			p.Command("cancel");
+			Assert.True(p.RunUntil(() => run.Held(() => bond.Baby) == 1, 100), p.State());
+			// Mia's news of the answer: my dog, hers and the pair's state back at the start, which her client keeps for the bond
+			Assert.True(run.Held(() => mia.News.Exists(n => n.MsgId == "10122" && n.From == run.Me.Id && n.Param == string.Join("|", run.Me.Nick, mine.Id, lulu.Id, 1))));
+		}
+		finally
+		{
+			BackInTheGuide(mia);
+		}
+	}
+
+	[Fact]
+	public void AMatingGameWhoseHeartRunsDownFailsAndNoPuppyComes()
+	{
+		var p = run.PastTutorial();
+		var (mia, mine, lulu) = Pair(1);
+		// lovers whose mating Mia has said yes to, every mating taking
+		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Baby = 6, Rate = 100 };
+		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
+		(DataFactory.MyGameData.Level, lulu.Level) = (25, 25);
+		try
+		{
+			InterGiftJobTests.InterGiftJobInterTests.OpenMenu(run, p, mia);
+			p.Click("menuParent/close");
+			p.Frames(30);
+			p.Click("menuParent/cmd_ia_xxoo");
+			Assert.True(p.RunUntil(() => p.Find("BabyUI.guiBtnXXOO")?.activeInHierarchy == true, 900), p.State());
+			int sent = run.Server.Received.Count;
+			// one tap starts the heart's bar, then none: it runs down, and four chances are left
+			p.Click("BabyUI.guiBtnXXOO");
+			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10126", new[] { "4" })) == true, 600), p.State());
+			Assert.True(p.RunUntil(() => run.Held(() => bond.Xo) == 1, 100), p.State());
+			Assert.Equal(new[] { "105" }, run.Server.Received.Skip(sent).Where(f => f["m"] == "i").Select(f => f["cmd"]));
+			Assert.False(BabyUI.IsOpen);
+			Assert.Equal((6, default(System.DateTime)), run.Held(() => (bond.Baby, lulu.BabyDue)));
+			Assert.Equal(4321, DataFactory.GetData<UserData>(mia.Id).GetGameData(lulu.Id).babyTime);
+			p.Command("ok");
+		}
+		finally
+		{
+			BackInTheGuide(mia);
+		}
+	}
+
+	[Fact]
 	public void OnAVisitMatingProposesThenOnceMiaSaysYesIsAGameOfTapsThatMakesTheMotherPregnant()
 	{
 		var p = run.PastTutorial();

@@ -443,8 +443,8 @@ public class BabyUI : BaseUI {
 				if(interData == null) {
 					interData = InterMng.Instance.GetInterDataByKey(DogMgr.mySltName, DogMgr.tarSltName);
 				}
-				MsgConfirmUI.i.Alert("10126", new string[]{interData.xoCnt.ToString()});
 				interData.xoCnt ++;
+				MsgConfirmUI.i.Alert("10126", new string[]{(5 - interData.xoCnt).ToString()});
 	            InterMng.Instance.SendMsg("105", new object[] { "tu", DataFactory.VisitUserId, "di", interData.dogId,
 	                                    "tdi", interData.tDogId });
 				result = true;
