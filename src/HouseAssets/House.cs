@@ -562,6 +562,7 @@ public class House:MouseGo
 	{
 		DataFactory.VisitUserId = string.Empty;
 		Global.i.IsMyRoom = true;
+		if (TreeMgr.i != null) TreeMgr.i.SetOwnerTreeData();
 		if(optType != OPT_ENTER_BTY){
 			DogMgr.i.GcAllMyDog();
 		}

@@ -105,7 +105,7 @@ public class RainbowTreeJobTests : System.IDisposable
 	{
 		var p = Past21();
 		var nb = ParkJobStreet.Neighbour(run);
-		run.Held(() => { (nb.Exp, nb.Level) = (10000, 30); nb.Tree.Today().Fruit = 1; nb.Tree.Pickers.Clear(); return nb; });
+		run.Held(() => { (nb.Exp, nb.Level) = (10000, 30); nb.Tree.Today().Fruit = 1; nb.Tree.Pickers.Clear(); nb.Tree.Total = 200; return nb; });
 		ParkJobStreet.Enter(p);
 		try
 		{
@@ -114,7 +114,8 @@ public class RainbowTreeJobTests : System.IDisposable
 			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
 			p.Click("FixUi.roomYard");
 			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
-			// his tree, with his fruit on it
+			// his tree, grown middle-sized, with his fruit on it
+			Assert.Same(TreeMgr.i.m_middleTree, TreeMgr.i.renderer.material.mainTexture);
 			Assert.True(p.RunUntil(() => TreeMgr.i.m_fruitCtrl.m_fruit.gameObject.activeInHierarchy, 100), p.State());
 			long gm = run.Me.Gm;
 			p.Click("FruitCtrl.m_fruit");
@@ -128,6 +129,9 @@ public class RainbowTreeJobTests : System.IDisposable
 		{
 			ParkJobStreet.Home(run, p);
 		}
+		// home by the park's home button: my own tree again (a small one), no more his grown one
+		Assert.Same(TreeMgr.i.m_smallTree, TreeMgr.i.renderer.material.mainTexture);
+		Assert.Equal(TreeMgr.i.m_myTreeData.m_nLevel.ToString(), TreeMgr.i.m_treeInfoUI.m_treeLevel.text);
 	}
 
 	[Fact]
