@@ -433,6 +433,12 @@ namespace GameHost
 					b.AddComponent<BoxCollider>();
 					Buttons(g, b, "OnBtnClick");
 				}
+				// each page's help button (the points' opens the shop, the exchange's its help over the goods) and the help's close
+				c.btnDuiHuanHelp.transform.parent = c.panelDuiHuan;
+				c.btnJiFenHelp.transform.parent = c.panelJiFen;
+				foreach (GameObject b in new[] { c.btnDuiHuanHelp, c.btnJiFenHelp })
+					Buttons(g, b, "OnBtnClick").AddComponent<BoxCollider>();
+				Buttons(g, Player.Child(c.panelHelp.gameObject, "OnCloseHelp"), "OnCloseHelp").AddComponent<BoxCollider>();
 				foreach (Transform t in new[] { c.panelRecharge, c.panelJoy, c.jifenTipsPanel, c.panelHelp })
 					t.gameObject.SetActive(false);
 			});

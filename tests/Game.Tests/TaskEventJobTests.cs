@@ -344,6 +344,14 @@ public class TaskEventJobChildrenDayTests
 			p.Click("ChildrenActivityUI.tabDuiHuan");
 			Assert.Equal(me.Candies.ToString(), ChildrenActivityUI.i.num_tangguo.text);
 			Assert.Equal("10", ChildrenActivityUI.i.duihuanMeshes[0].text);
+			// its help: the candy help's text in place of the goods' prices, and its close shows them again
+			p.Click("ChildrenActivityUI.btnDuiHuanHelp");
+			Assert.True(ChildrenActivityUI.i.panelHelp.gameObject.activeSelf);
+			Assert.StartsWith(LangMgr.GetMsgContent("CHILDREN_CANDY_HELP").Split('{')[0], ChildrenActivityUI.i.text_helpContent.text);
+			Assert.False(ChildrenActivityUI.i.duihuanMeshes[0].gameObject.activeSelf);
+			p.Click("panelHelp/OnCloseHelp");
+			Assert.False(ChildrenActivityUI.i.panelHelp.gameObject.activeSelf);
+			Assert.True(ChildrenActivityUI.i.duihuanMeshes[0].gameObject.activeSelf && ChildrenActivityUI.i.num_tangguo.gameObject.activeSelf);
 			p.Click("ChildrenActivityUI.duihuan1");
 			p.Click("ChildrenActivityUI.tipsOk");
 			Assert.True(p.RunUntil(() => ChildrenActivityUI.i.panelJoy.gameObject.activeSelf, 60), p.State());
