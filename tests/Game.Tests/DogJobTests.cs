@@ -88,7 +88,7 @@ public class DogJobAiTests
 	}
 
 	[Fact]
-	public void ADogLeftAloneGetsHungryAndThirstyAndPoopsInTheYard()
+	public void ADogLeftAloneGetsHungryAndThirstyAndPoopsAndPeesInTheYard()
 	{
 		run.InHouse();
 		var me = run.Me;
@@ -121,6 +121,15 @@ public class DogJobAiTests
 				string id = s.GetDustData<ShitData>().UUID;
 				run.Held(() => { var x = me.Poops.Find(q => q.Id == null); if (x != null && !me.Poops.Exists(q => q.Id == id)) x.Id = id; return 0; });
 			}
+			// ten game minutes after its last pee, the dog pees (four times in ten as a minute comes round)
+			var c = DataFactory.GetData<CmdData>(dog.name);
+			for (int k = 0; k < 40 && c.NowState != "peeL" && c.NowState != "peeR"; k++)
+			{
+				Set("preSn", Time.time - 601);
+				Set("lastUpdateTime", DateTime.Now.AddMinutes(-3));
+				p.Frames(1);
+			}
+			Assert.Contains(c.NowState, new[] { "peeL", "peeR" });
 			p.Click("FixUi.roomYard");
 			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
 		}
@@ -128,6 +137,56 @@ public class DogJobAiTests
 		{
 			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 			(me.Dogs[0].Hunger, me.Dogs[0].Water) = (hunger, water);
+			me.TasksDone.ExceptWith(tutorial);
+			run.Relogin();
+		}
+	}
+
+	[Fact]
+	public void AHungryDogEatsFromItsBowlAndThenGoesToItsWaterByItself()
+	{
+		run.InHouse();
+		var me = run.Me;
+		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
+		me.TasksDone.UnionWith(tutorial);
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
+		var sd = me.Dogs[0];
+		var (hunger, water) = (sd.Hunger, sd.Water);
+		// hours without food or water
+		(sd.Hunger, sd.Water) = (10, 10);
+		try
+		{
+			Relogin();
+			var p = run.P;
+			var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
+			me.Gm = DataFactory.MyUserData.gameMoney = 40;
+			HouseMenu.Open(p);
+			try
+			{
+				HouseMenu.Buy(p, "30110001");
+				HouseMenu.Buy(p, "30210001");
+				Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30110001") && HouseMenu.InBag(0, "30210001"), 200), p.State());
+				// the food bowl put down: the dog walks to it and eats; the water put down meanwhile waits for it
+				HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
+				Assert.True(p.RunUntil(() => c.NowState == "eat", 600), p.State());
+				HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
+				p.Frames(5);
+				Assert.Equal("eat", c.NowState);
+			}
+			finally
+			{
+				HouseMenu.Close(p);
+			}
+			// the bowl eaten up, the dog goes to its water and drinks; the server keeps both
+			Assert.True(p.RunUntil(() => c.NowState == "forDrink" || c.NowState == "drink", 600), p.State());
+			Assert.Equal(50, DataFactory.MyGameData.Hunger);
+			Assert.True(p.RunUntil(() => run.Held(() => sd.Hunger == 50 && sd.Water == 50), 600), p.State() + " " + sd.Hunger + "/" + sd.Water);
+		}
+		finally
+		{
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
+			(sd.Hunger, sd.Water) = (hunger, water);
 			me.TasksDone.ExceptWith(tutorial);
 			run.Relogin();
 		}

@@ -40,7 +40,7 @@ public class FoodPot : ItemPack
 		Transform dog = pot.DogTf;
 		if (dog == null)
 		{
-			dog = pot.handItemDogTf != null ? pot.handItemDogTf : pot.GetDogTf(pot.targetData);
+			dog = pot.handItemDogTf != null ? pot.handItemDogTf : pot.GetHandTf(pot.targetData);
 		}
 		if (dog == null || pot.targetData == null)
 		{
