@@ -15,11 +15,15 @@ namespace GameHost
 		internal static void Register(Player p)
 		{
 			count = 0;
-			// the dog model: its own scripts, its animation on its root, and the boxes a finger touches, one a part (at the dog's
-			// layer, in the model's own size: about 40 long and 30 high, facing +z; the whole body's box is on only while bathing)
+			// the project's gravity: what is dropped, thrown or headed lands within the room (coins about the dog, a headed ball
+			// past 80 from the dog, Ball.Update)
+			Physics.gravity = new Vector3(0, -98.1f, 0);
+			// the dog model: its own scripts, its animation and a kinematic body on its root (what hits its parts hits the dog), and
+			// the boxes a finger touches, one a part (at the dog's layer, in the model's own size: about 40 long and 30 high, facing
+			// +z; the whole body's box is on only while bathing)
 			Host.Prefabs["characters/BorderCollie/BorderCollie1"] = g =>
 			{
-				g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); g.AddComponent<Animation>();
+				g.AddComponent<CursorHit>(); g.AddComponent<AiAnim>(); g.AddComponent<Animation>(); g.AddComponent<Rigidbody>().isKinematic = true;
 				foreach (var (part, at, size) in new (string, Vector3, Vector3)[] { (PartConstants.PATH_HEAD, new Vector3(0, 26, 16), new Vector3(14, 14, 14)),
 					(PartConstants.PATH_FUBU, new Vector3(0, 14, 0), new Vector3(14, 12, 22)), (PartConstants.PATH_ASS, new Vector3(0, 18, -15), new Vector3(14, 12, 8)),
 					(PartConstants.PATH_TAIL, new Vector3(0, 24, -22), new Vector3(6, 8, 6)), (PartConstants.PATH_LHAND, new Vector3(5, 4, 14), new Vector3(6, 8, 6)),
@@ -27,7 +31,9 @@ namespace GameHost
 					(PartConstants.PATH_RLEG, new Vector3(-5, 4, -12), new Vector3(6, 8, 6)), (PartConstants.PATH_BODY, new Vector3(0, 16, 0), new Vector3(18, 32, 44)) })
 				{
 					var box = g.transform.Find(part).gameObject.AddComponent<BoxCollider>();
-					box.center = at;
+					// (the head's bone is at the head, which turns about it)
+					if (part == PartConstants.PATH_HEAD) box.transform.parent.localPosition = at;
+					box.center = part == PartConstants.PATH_HEAD ? Vector3.zero : at;
 					box.size = size;
 					box.gameObject.layer = Constants.LAYER_DOG;
 				}
@@ -40,6 +46,8 @@ namespace GameHost
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
 			// the balloon's model carries its script
 			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
+			// the ball's model: a ball 16 across (its centre 8 from the head it touches, Ball.AddForce)
+			Host.Prefabs[GameUtils.GetResPathById("20100001")] = g => g.AddComponent<SphereCollider>().radius = 8;
 			// the firework's model holds the box that a finger taps twice to light it
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
@@ -96,8 +104,9 @@ namespace GameHost
 				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
 				h.yardCam.localPosition = new Vector3(0, 80, -195);
 				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
-				// the floors: the dogs' walking scope in a room is taken from their size; a finger drags the room's view on them and the yard's ground
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(200, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				// the floors: the dogs' walking scope in a room is taken from their size (wider than the view: a game of headers puts
+				// the dog up to 200 aside, Ball.DoubleClick); a finger drags the room's view on them and the yard's ground
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(460, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
 				h.ground.gameObject.AddComponent<BoxCollider>();
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global

@@ -539,6 +539,7 @@ namespace UnityEngine
 			{
 				fixedAcc -= Time.fixedDeltaTime;
 				RunAll("FixedUpdate");
+				Physics.Simulate(Time.fixedDeltaTime);
 				RunCoroutines(0);
 			}
 			if (fixedAcc >= Time.fixedDeltaTime) fixedAcc = 0;

@@ -1,6 +1,8 @@
-// Part of a stand-in of the Unity 3.5 engine: rigidbodies and colliders keep state; rays hit the axis-aligned bounds of colliders.
+// Part of a stand-in of the Unity 3.5 engine: rays hit the axis-aligned bounds of colliders; bodies that are not kinematic fall and
+// stop on them (a box sweep a fixed step, no rotation or bounce).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -11,11 +13,13 @@ namespace UnityEngine
 		public Vector3 velocity, angularVelocity;
 		public float mass = 1f, drag, angularDrag = 0.05f;
 		public bool useGravity = true, isKinematic, freezeRotation;
-		/// <summary>Nothing moves here; an impulse or a velocity change still shows in velocity.</summary>
+		internal List<Collider> touching = new List<Collider>();
+		/// <summary>An impulse or a velocity change at once; a force or an acceleration as if held for one fixed step.</summary>
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			if (mode == ForceMode.Impulse) velocity += force / mass;
 			else if (mode == ForceMode.VelocityChange) velocity += force;
+			else velocity += (mode == ForceMode.Force ? force / mass : force) * Time.fixedDeltaTime;
 		}
 		public void AddForce(Vector3 force) => AddForce(force, ForceMode.Force);
 		public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z), ForceMode.Force);
@@ -28,6 +32,11 @@ namespace UnityEngine
 		/// <summary>World axis-aligned bounds: the transform's position and scale.</summary>
 		public virtual Bounds bounds => new Bounds(transform.position, Abs(transform.lossyScale));
 		internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
+		/// <summary>The body on this object or the nearest one above it.</summary>
+		public Rigidbody attachedRigidbody
+		{
+			get { for (var t = transform; t != null; t = t.par) foreach (var c in t.go.comps) if (c is Rigidbody r) return r; return null; }
+		}
 	}
 	public sealed class BoxCollider : Collider
 	{
@@ -60,8 +69,10 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
-		public GameObject gameObject => collider?.gameObject;
-		public Transform transform => collider?.transform;
+		public Rigidbody rigidbody { get; internal set; }
+		/// <summary>The other body's object, or the other collider's when it has no body.</summary>
+		public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider?.gameObject;
+		public Transform transform => gameObject?.transform;
 		public Vector3 relativeVelocity { get; internal set; }
 	}
 
@@ -105,5 +116,90 @@ namespace UnityEngine
 			Raycast(new Ray(origin, direction), out hitInfo, distance, layerMask);
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Raycast(new Ray(origin, direction), out _, distance, layerMask);
+	
+		/// <summary>One fixed step of the bodies that are not kinematic and have colliders (a body with none, whose shape the art
+		/// would give, stays put): gravity and drag change their velocity; the box of their colliders is pushed out of what it
+		/// overlaps, then swept along the move to the first collider in its way, where it stops; what goes into a collider is
+		/// lost, and what slides on a collider under it slows. A collider newly touched sends OnCollisionEnter to both sides.</summary>
+		internal static void Simulate(float dt)
+		{
+			List<Collider> solid = null;
+			foreach (var g in Engine.objects.ToArray())
+			{
+				if (!(g.comps.Find(c => c is Rigidbody) is Rigidbody rb) || rb.isKinematic || g.destroyed || !g.activeInHierarchy) continue;
+				var own = Array.FindAll(g.GetComponentsInChildren<Collider>(), c => c.enabled && !c.isTrigger && c.attachedRigidbody == rb);
+				if (own.Length == 0) continue;
+				solid = solid ?? Engine.objects.FindAll(o => o.activeInHierarchy).SelectMany(o => o.comps.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger).ToList();
+				if (rb.useGravity) rb.velocity += gravity * dt;
+				rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
+				Bounds box = own[0].bounds;
+				foreach (var c in own) box.Encapsulate(c.bounds);
+				Vector3 at = box.center;
+				var touching = new List<Collider>();
+				bool grounded = false;
+				foreach (var c in solid)
+				{
+					if (c.attachedRigidbody == rb) continue;
+					Bounds e = Around(c, box);
+					if (!e.Contains(at)) continue;
+					touching.Add(c);
+					// out by the nearest face
+					int axis = 0; float best = float.MaxValue, to = 0;
+					for (int i = 0; i < 3; i++)
+						foreach (float face in new[] { e.min[i], e.max[i] })
+							if (Math.Abs(face - at[i]) < best) { best = Math.Abs(face - at[i]); axis = i; to = face; }
+					Stop(rb, axis, to - at[axis]);
+					grounded |= axis == 1 && to > at[axis];
+					at[axis] = to;
+				}
+				// sliding on what it stands on slows it (the default material's friction, 0.6)
+				if (grounded)
+				{
+					Vector3 v = rb.velocity, side = new Vector3(v.x, 0, v.z);
+					float cut = 0.6f * Math.Abs(gravity.y) * dt, speed = side.magnitude;
+					rb.velocity = v - (speed <= cut ? side : side * (cut / speed));
+				}
+				Vector3 move = rb.velocity * dt;
+				Collider hit = null;
+				float far = move.magnitude;
+				Bounds hitBox = default;
+				foreach (var c in far > 0 ? solid : new List<Collider>())
+				{
+					if (c.attachedRigidbody == rb || touching.Contains(c)) continue;
+					Bounds e = Around(c, box);
+					if (e.IntersectRay(new Ray(at, move), out float d) && d <= far) { far = d; hit = c; hitBox = e; }
+				}
+				at += move.normalized * far;
+				if (hit != null)
+				{
+					touching.Add(hit);
+					for (int i = 0; i < 3; i++)
+						if (Math.Abs(at[i] - hitBox.min[i]) < 1e-3f || Math.Abs(at[i] - hitBox.max[i]) < 1e-3f) Stop(rb, i, hitBox.center[i] - at[i] < 0 ? 1 : -1);
+				}
+				g.transform.position += at - box.center;
+				var before = rb.touching;
+				rb.touching = touching;
+				foreach (var c in touching)
+				{
+					if (before.Contains(c)) continue;
+					var other = c.attachedRigidbody;
+					Engine.Deliver(g, "OnCollisionEnter", new Collision { collider = c, rigidbody = other, relativeVelocity = rb.velocity });
+					Engine.Deliver(other != null ? other.gameObject : c.gameObject, "OnCollisionEnter", new Collision { collider = own[0], rigidbody = rb, relativeVelocity = -rb.velocity });
+				}
+			}
+		}
+		/// <summary>The bounds of a collider grown by a box's half size and a skin: where the box's centre touches it.</summary>
+		static Bounds Around(Collider c, Bounds box)
+		{
+			Bounds e = c.bounds;
+			e.extents += box.extents + Vector3.one * 0.01f;
+			return e;
+		}
+		/// <summary>What of the velocity goes against the way out (its sign) along an axis is lost.</summary>
+		static void Stop(Rigidbody rb, int axis, float outward)
+		{
+			Vector3 v = rb.velocity;
+			if (v[axis] * outward < 0) { v[axis] = 0; rb.velocity = v; }
+		}
 	}
 }

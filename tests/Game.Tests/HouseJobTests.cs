@@ -134,7 +134,8 @@ public class HouseJobCoinTests
 		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
 		Assert.NotEmpty(coins);
 		long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
-		// each coin tapped flies to the money count; the server is told a few seconds later
+		// each coin fallen and lying still tapped flies to the money count; the server is told a few seconds later
+		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
 		foreach (Coin c in coins) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position));
 		int val = coins.Sum(c => c.ParVal);
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 60), p.State());

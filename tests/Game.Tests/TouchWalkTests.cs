@@ -40,6 +40,8 @@ public class TouchWalkTests
 		var dog = DogMgr.i.iDog;
 		var gd = DataFactory.GetData<GameData>(dog.name);
 		DogMgr.i.DogStand(dog);
+		// the dog in the middle of the view, clear of the HUD
+		dog.position = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)) - Vector3.up * Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).y;
 		p.Frames(20);
 		InfoUi.Unact();
 		// the dog's head on the screen
@@ -128,8 +130,8 @@ public class TouchWalkTests
 		Assert.Equal("forBall", c.NowState);
 		try
 		{
-			// the dog runs to it and plays with it two minutes, then stands
-			Assert.True(p.RunUntil(() => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude < 5, 300), dog.position + " " + ball.transform.position);
+			// the dog runs to it (its nose at the ball, which it pushes on) and plays with it two minutes, then stands
+			Assert.True(p.RunUntil(() => new Vector2(dog.position.x - ball.transform.position.x, dog.position.z - ball.transform.position.z).magnitude < 25, 300), dog.position + " " + ball.transform.position);
 			Assert.True(p.RunUntil(() => c.NowState != "forBall", 4000), c.NowState);
 			Assert.Equal("stand", c.NowState);
 		}
