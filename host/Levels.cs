@@ -48,6 +48,9 @@ namespace GameHost
 			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// the ball's model: a ball 16 across (its centre 8 from the head it touches, Ball.AddForce)
 			Host.Prefabs[GameUtils.GetResPathById("20100001")] = g => g.AddComponent<SphereCollider>().radius = 8;
+			// the bowls' models: a bowl 20 across and 6 high, which falls to the floor where it is put down
+			foreach (string bowl in new[] { "30110001", "30110002", "30110003", "30210001" })
+				Host.Prefabs[GameUtils.GetResPathById(bowl) + ".prefab"] = g => g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
 			// the firework's model holds the box that a finger taps twice to light it
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
@@ -99,14 +102,14 @@ namespace GameHost
 				h.paintTier = PaintTier.i.transform;
 				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
 				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
-				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, -195); c.localEulerAngles = new Vector3(30, 0, 0); }
+				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 180, 40); c.localEulerAngles = new Vector3(35, 180, 0); }
 				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
 				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
 				h.yardCam.localPosition = new Vector3(0, 80, -195);
 				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
 				// the floors: the dogs' walking scope in a room is taken from their size (wider than the view: a game of headers puts
 				// the dog up to 200 aside, Ball.DoubleClick); a finger drags the room's view on them and the yard's ground
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(460, 1, 240); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(460, 1, 400); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
 				h.ground.gameObject.AddComponent<BoxCollider>();
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global

@@ -118,8 +118,8 @@ namespace UnityEngine
 			Raycast(new Ray(origin, direction), out _, distance, layerMask);
 	
 		/// <summary>One fixed step of the bodies that are not kinematic and have colliders (a body with none, whose shape the art
-		/// would give, stays put): gravity and drag change their velocity; the box of their colliders is pushed out of what it
-		/// overlaps, then swept along the move to the first collider in its way, where it stops; what goes into a collider is
+		/// would give, stays put): gravity and drag change their velocity; the box of their colliders is pushed out of the
+		/// colliders without a body that it overlaps, then swept along the move to the first collider in its way, where it stops; what goes into a collider is
 		/// lost, and what slides on a collider under it slows. A collider newly touched sends OnCollisionEnter to both sides.</summary>
 		internal static void Simulate(float dt)
 		{
@@ -143,6 +143,8 @@ namespace UnityEngine
 					Bounds e = Around(c, box);
 					if (!e.Contains(at)) continue;
 					touching.Add(c);
+					// (another body moving into this one touches it, without pushing it out)
+					if (c.attachedRigidbody != null) continue;
 					// out by the nearest face
 					int axis = 0; float best = float.MaxValue, to = 0;
 					for (int i = 0; i < 3; i++)

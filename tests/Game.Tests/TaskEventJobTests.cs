@@ -590,10 +590,12 @@ public class TaskEventJobTutorialTests
 			HouseMenu.Buy(p, "30110001");
 			HouseMenu.Close(p);
 			Done(p, TaskManager.TASK_ID_BUY);
-			// training: a tap on its tail, the dog turns round
+			// training: a tap on its tail, the dog turns round (the dog seen side on)
 			DogMgr.i.DogStand(dog);
 			p.Frames(20);
 			InfoUi.Unact();
+			dog.eulerAngles = new UnityEngine.Vector3(0, 90, 0);
+			p.Frames(2);
 			TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_TAIL).collider.bounds.center));
 			Done(p, TaskManager.TASK_ID_TRAIN);
 			// strolling: to the park; visiting: a neighbour's card there, his house; the guide's end follows and pays
