@@ -439,6 +439,9 @@ public class TaskEventJobTutorialTests
 		return at;
 	}
 
+	/// <summary>A finger on the ball where it shows.</summary>
+	static void TapBall(GameHost.Player p, Ball ball) => TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position));
+
 	/// <summary>Food or water bought and put down from the menu's bag.</summary>
 	static void PutDown(GameHost.Player p, string item, System.Action opened = null)
 	{
@@ -455,7 +458,7 @@ public class TaskEventJobTutorialTests
 	}
 
 	[Fact]
-	public void ANewPlayerCallsTouchesFeedsAndWatersTheDogAndPutsAwayTheBowlAsTheTutorialGuides()
+	public void ANewPlayerCallsTouchesFeedsAndWatersTheDogPutsAwayTheBowlAndHeadsABallAsTheTutorialGuides()
 	{
 		// a new guest: the welcome closed with its OK
 		run.Start();
@@ -508,6 +511,17 @@ public class TaskEventJobTutorialTests
 			var pot = (WaterPot)UnityEngine.Object.FindObjectOfType(typeof(WaterPot));
 			Drag(p, pot.gameObject, p.Find("RMenuUi.boxC").GetComponent<UnityEngine.GUITexture>().GetScreenRect().center);
 			Done(p, TaskManager.TASK_ID_BACK_WATER);
+			// a game of headers: a ball put down, a double tap on it drops it on the dog's head, which heads it away; it stops
+			// in the air for a tap that sends it back, is headed again and falls
+			me.Gm = DataFactory.MyUserData.gameMoney = 100;
+			PutDown(p, "20100001");
+			var ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+			TapBall(p, ball);
+			TapBall(p, ball);
+			Assert.True(Ball.playBall, p.State());
+			Assert.True(p.RunUntil(() => !ball.rigidbody.useGravity, 300), ball.transform.position + " " + p.State());
+			TapBall(p, ball);
+			Done(p, TaskManager.TASK_ID_BALL);
 		}
 		finally
 		{
@@ -526,7 +540,7 @@ public class TaskEventJobTutorialTests
 		var had = me.TasksDone.ToList();
 		var bag = run.Held(() => me.Bag.Select(i => i.Key).ToList());
 		var (exp, level, dogExp, dogLevel) = (me.Exp, me.Level, me.Dogs[0].Exp, me.Dogs[0].Level);
-		// the steps up to the ball game done (a thrown ball does not fly here): a new start
+		// the steps through the ball game done: a new start
 		me.TasksDone.UnionWith(Enumerable.Range(10001, 8).Select(k => k.ToString()));
 		try
 		{
