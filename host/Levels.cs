@@ -47,10 +47,11 @@ namespace GameHost
 			// the balloon's model carries its script
 			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// the ball's model: a ball 16 across (its centre 8 from the head it touches, Ball.AddForce)
-			Host.Prefabs[GameUtils.GetResPathById("20100001")] = g => g.AddComponent<SphereCollider>().radius = 8;
-			// the bowls' models: a bowl 20 across and 6 high, which falls to the floor where it is put down
-			foreach (string bowl in new[] { "30110001", "30110002", "30110003", "30210001" })
-				Host.Prefabs[GameUtils.GetResPathById(bowl) + ".prefab"] = g => g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
+			Host.Prefabs[GameUtils.GetResPathById("20100000")] = g => g.AddComponent<SphereCollider>().radius = 8;
+			// the bowls' models (the foods' one with its food and pod parts): a bowl 20 across and 6 high, which falls to the floor
+			// where it is put down
+			Host.Prefabs[GameUtils.GetResPathById("30110000")] = g => { Player.Child(g, "food", typeof(MeshRenderer)); Player.Child(g, "pod", typeof(MeshRenderer)); g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20); };
+			Host.Prefabs[GameUtils.GetResPathById("30210000")] = g => g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
 			// the firework's model holds the box that a finger taps twice to light it
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
@@ -295,7 +296,7 @@ namespace GameHost
 			{
 				var b = g.AddComponent<BigStomachDog>();
 				// the bowls the foods come in are prefabs, with their food and pod parts
-				foreach (string bowl in new[] { "ItemRes/use/30110000", "ItemRes/use/30140000" }) Host.Prefabs[bowl] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
+				Host.Prefabs["ItemRes/use/30140000"] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
 				Player.Camera(b.m_camera.gameObject).tag = "MainCamera";
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});

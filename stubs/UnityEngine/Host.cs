@@ -31,8 +31,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>What Application.LoadLevel(name or index) builds.</summary>
-		/// <summary>The game's own scripts that a prefab holds, by resource path: prefabs are not here, so the host adds them to the blank one
-		/// (by path.prefab where the path also names a texture: then only a load asking for a game object finds it).</summary>
+		/// <summary>The game's own scripts that a prefab holds, by resource path: prefabs are not here, so the host adds them to the blank one.</summary>
 		public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
 		public static void RegisterLevel(string name, int index, Action build)
 		{

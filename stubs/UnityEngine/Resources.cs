@@ -48,8 +48,7 @@ namespace UnityEngine
 				if (type == null || type == typeof(Object))
 					type = path.IndexOf("prefab", StringComparison.OrdinalIgnoreCase) >= 0 || Host.Prefabs.ContainsKey(path) ? typeof(GameObject) : typeof(Texture2D);
 				res = type == typeof(GameObject) ? GameObject.Placeholder(Path.GetFileName(path), null) : Engine.Placeholder(type, Path.GetFileName(path), null);
-				// (a prefab registered as path.prefab is found only when a game object is asked for: the path also names a texture)
-				if (res is GameObject g && (Host.Prefabs.TryGetValue(path, out var build) || Host.Prefabs.TryGetValue(path + ".prefab", out build))) build(g);
+				if (res is GameObject g && Host.Prefabs.TryGetValue(path, out var build)) build(g);
 			}
 			if (res != null) loaded[key] = res;
 			return res;

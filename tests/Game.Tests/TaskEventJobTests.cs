@@ -522,6 +522,31 @@ public class TaskEventJobTutorialTests
 			Assert.True(p.RunUntil(() => !ball.rigidbody.useGravity, 300), ball.transform.position + " " + p.State());
 			TapBall(p, ball);
 			Done(p, TaskManager.TASK_ID_BALL);
+			// three headers in a game with a new ball (the first is used up; the bag still lists it, as the client tells the
+			// server of no use in a game of one header): a double tap on it, then a tap each time the dog has headed it away
+			Assert.Contains("皮球用完了", p.Alert);
+			p.Command("ok");
+			me.Gm = DataFactory.MyUserData.gameMoney = 100;
+			p.Frames(30);
+			HouseMenu.Open(p);
+			HouseMenu.Buy(p, "20100001");
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList[0].Count(b => b.sId == "20100001") == 2, 200), p.State());
+			HouseMenu.BagCell(p, "20100001");
+			var cells = CatShopUI.i.t_goodsLVParent;
+			HouseMenu.DragOut(Enumerable.Range(0, cells.childCount).Select(k => cells.GetChild(k).gameObject).Last(g => g.activeSelf && g.name.StartsWith("20100001_")));
+			p.Frames(5);
+			HouseMenu.Close(p);
+			ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+			TapBall(p, ball);
+			TapBall(p, ball);
+			Assert.True(Ball.playBall, p.State());
+			for (int k = 0; k < 3; k++)
+			{
+				Assert.True(p.RunUntil(() => ball.rigidbody.velocity.x < 0, 300), k + " " + ball.transform.position + " " + p.State());
+				p.Frames(10);
+				TapBall(p, ball);
+			}
+			Done(p, TaskManager.TASK_ID_BALL_N);
 		}
 		finally
 		{
