@@ -87,51 +87,20 @@ public class DogJobAiTests
 		}
 	}
 
-	[Fact]
-	public void ADogLeftAloneGetsHungryAndThirstyAndPoopsAndPeesInTheYard()
+	/// <summary>Past the tutorial, with the day's hours set aside (the dog does not sleep whatever the time);
+	/// afterwards the tutorial, the hours and the dog's hunger and water as they were.</summary>
+	void AwakePastTheTutorial(Action<Server.Player> body)
 	{
 		run.InHouse();
 		var me = run.Me;
 		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
 		me.TasksDone.UnionWith(tutorial);
-		// the day's hours set aside: the dog does not sleep whatever the time
 		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
 		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		var (hunger, water) = (me.Dogs[0].Hunger, me.Dogs[0].Water);
 		try
 		{
-			Relogin();
-			var p = run.P;
-			p.Click("FixUi.roomYard");
-			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
-			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
-			var gd = DataFactory.GetData<GameData>(dog.name);
-			var (h, w) = (gd.Hunger, gd.Water);
-			// ten minutes pass, the last poop a day ago
-			void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
-			Set("preShitDateTime", DateTime.Now.AddDays(-1));
-			Set("preLs", Time.time - 61);
-			Set("lastUpdateTime", DateTime.Now.AddMinutes(-10));
-			Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "sh" && r.GetValueOrDefault("cmd") == "1"), 600), p.State());
-			Assert.True(gd.Hunger < h && gd.Water < w, gd.Hunger + "/" + h + " " + gd.Water + "/" + w);
-			Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Shit)) != null, 300), p.State());
-			// the server keeps the poop under the name the client gave it (as the scoop sends it)
-			foreach (Shit s in UnityEngine.Object.FindObjectsOfType(typeof(Shit)))
-			{
-				string id = s.GetDustData<ShitData>().UUID;
-				run.Held(() => { var x = me.Poops.Find(q => q.Id == null); if (x != null && !me.Poops.Exists(q => q.Id == id)) x.Id = id; return 0; });
-			}
-			// ten game minutes after its last pee, the dog pees (four times in ten as a minute comes round)
-			var c = DataFactory.GetData<CmdData>(dog.name);
-			for (int k = 0; k < 40 && c.NowState != "peeL" && c.NowState != "peeR"; k++)
-			{
-				Set("preSn", Time.time - 601);
-				Set("lastUpdateTime", DateTime.Now.AddMinutes(-3));
-				p.Frames(1);
-			}
-			Assert.Contains(c.NowState, new[] { "peeL", "peeR" });
-			p.Click("FixUi.roomYard");
-			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+			body(me);
 		}
 		finally
 		{
@@ -143,54 +112,74 @@ public class DogJobAiTests
 	}
 
 	[Fact]
-	public void AHungryDogEatsFromItsBowlAndThenGoesToItsWaterByItself()
+	public void ADogLeftAloneGetsHungryAndThirstyAndPoopsAndPeesInTheYard() => AwakePastTheTutorial(me =>
 	{
-		run.InHouse();
-		var me = run.Me;
-		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
-		me.TasksDone.UnionWith(tutorial);
-		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
-		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
+		Relogin();
+		var p = run.P;
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+		var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
+		var gd = DataFactory.GetData<GameData>(dog.name);
+		var (h, w) = (gd.Hunger, gd.Water);
+		// ten minutes pass, the last poop a day ago
+		void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
+		Set("preShitDateTime", DateTime.Now.AddDays(-1));
+		Set("preLs", Time.time - 61);
+		Set("lastUpdateTime", DateTime.Now.AddMinutes(-10));
+		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "sh" && r.GetValueOrDefault("cmd") == "1"), 600), p.State());
+		Assert.True(gd.Hunger < h && gd.Water < w, gd.Hunger + "/" + h + " " + gd.Water + "/" + w);
+		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Shit)) != null, 300), p.State());
+		// the server keeps the poop under the name the client gave it (as the scoop sends it)
+		foreach (Shit s in UnityEngine.Object.FindObjectsOfType(typeof(Shit)))
+		{
+			string id = s.GetDustData<ShitData>().UUID;
+			run.Held(() => { var x = me.Poops.Find(q => q.Id == null); if (x != null && !me.Poops.Exists(q => q.Id == id)) x.Id = id; return 0; });
+		}
+		// ten game minutes after its last pee, the dog pees (four times in ten as a minute comes round)
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		for (int k = 0; k < 40 && c.NowState != "peeL" && c.NowState != "peeR"; k++)
+		{
+			Set("preSn", Time.time - 601);
+			Set("lastUpdateTime", DateTime.Now.AddMinutes(-3));
+			p.Frames(1);
+		}
+		Assert.Contains(c.NowState, new[] { "peeL", "peeR" });
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+	});
+
+	[Fact]
+	public void AHungryDogEatsFromItsBowlAndThenGoesToItsWaterByItself() => AwakePastTheTutorial(me =>
+	{
 		var sd = me.Dogs[0];
-		var (hunger, water) = (sd.Hunger, sd.Water);
 		// hours without food or water
 		(sd.Hunger, sd.Water) = (10, 10);
+		Relogin();
+		var p = run.P;
+		var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
+		me.Gm = DataFactory.MyUserData.gameMoney = 40;
+		HouseMenu.Open(p);
 		try
 		{
-			Relogin();
-			var p = run.P;
-			var c = DataFactory.GetData<CmdData>(DogMgr.i.iDog.name);
-			me.Gm = DataFactory.MyUserData.gameMoney = 40;
-			HouseMenu.Open(p);
-			try
-			{
-				HouseMenu.Buy(p, "30110001");
-				HouseMenu.Buy(p, "30210001");
-				Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30110001") && HouseMenu.InBag(0, "30210001"), 200), p.State());
-				// the food bowl put down: the dog walks to it and eats; the water put down meanwhile waits for it
-				HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
-				Assert.True(p.RunUntil(() => c.NowState == "eat", 600), p.State());
-				HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
-				p.Frames(5);
-				Assert.Equal("eat", c.NowState);
-			}
-			finally
-			{
-				HouseMenu.Close(p);
-			}
-			// the bowl eaten up, the dog goes to its water and drinks; the server keeps both
-			Assert.True(p.RunUntil(() => c.NowState == "forDrink" || c.NowState == "drink", 600), p.State());
-			Assert.Equal(50, DataFactory.MyGameData.Hunger);
-			Assert.True(p.RunUntil(() => run.Held(() => sd.Hunger == 50 && sd.Water == 50), 600), p.State() + " " + sd.Hunger + "/" + sd.Water);
+			HouseMenu.Buy(p, "30110001");
+			HouseMenu.Buy(p, "30210001");
+			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30110001") && HouseMenu.InBag(0, "30210001"), 200), p.State());
+			// the food bowl put down: the dog walks to it and eats; the water put down meanwhile waits for it
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
+			Assert.True(p.RunUntil(() => c.NowState == "eat", 600), p.State());
+			HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
+			p.Frames(5);
+			Assert.Equal("eat", c.NowState);
 		}
 		finally
 		{
-			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
-			(sd.Hunger, sd.Water) = (hunger, water);
-			me.TasksDone.ExceptWith(tutorial);
-			run.Relogin();
+			HouseMenu.Close(p);
 		}
-	}
+		// the bowl eaten up, the dog goes to its water and drinks; the server keeps both
+		Assert.True(p.RunUntil(() => c.NowState == "forDrink" || c.NowState == "drink", 600), p.State());
+		Assert.Equal(50, DataFactory.MyGameData.Hunger);
+		Assert.True(p.RunUntil(() => run.Held(() => sd.Hunger == 50 && sd.Water == 50), 600), p.State() + " " + sd.Hunger + "/" + sd.Water);
+	});
 }
 
 [Collection("game")]

@@ -177,6 +177,16 @@ public class BreedingRuleTests
 		run.P = null;
 	}
 
+	/// <summary>Mia proposes her dog to mine; the news of the next minute is her question, asked of me with accept and refuse.</summary>
+	Server.Bond Proposed(GameHost.Player p, Server.Player mia, Server.Dog mine, Server.Dog lulu)
+	{
+		run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "100", ["tu"] = run.Me.Id, ["di"] = lulu.Id.ToString(), ["tdi"] = mine.Id.ToString() }, mia.Session);
+		var bond = run.Held(() => run.Server.State.Bonds.Find(b => b.Has(run.Me.Id) && b.Has(mia.Id)));
+		HouseMenu.MinutePasses(p);
+		Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10121", new[] { "Mia" })) == true, 300), p.State());
+		return bond;
+	}
+
 	[Fact]
 	public void AProposalFromAnotherDogsOwnerComesWithTheNewsAndItsOKAcceptsIt()
 	{
@@ -184,11 +194,7 @@ public class BreedingRuleTests
 		var (mia, mine, lulu) = Pair(1);
 		try
 		{
-			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "100", ["tu"] = run.Me.Id, ["di"] = lulu.Id.ToString(), ["tdi"] = mine.Id.ToString() }, mia.Session);
-			var bond = run.Held(() => run.Server.State.Bonds.Find(b => b.Has(run.Me.Id) && b.Has(mia.Id)));
-			// the news of the next minute: Mia's question, asked of me with accept and refuse
-			HouseMenu.MinutePasses(p);
-			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10121", new[] { "Mia" })) == true, 300), p.State());
+			var bond = Proposed(p, mia, mine, lulu);
 			// asked by the bond's first side
 			Assert.Equal(2, InterMng.Instance.GetInterData(run.Me.Id, mine.Id, mia.Id, lulu.Id).baby);
 			p.Command("ok");
@@ -209,10 +215,7 @@ public class BreedingRuleTests
 		var (mia, mine, lulu) = Pair(1);
 		try
 		{
-			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "i", ["cmd"] = "100", ["tu"] = run.Me.Id, ["di"] = lulu.Id.ToString(), ["tdi"] = mine.Id.ToString() }, mia.Session);
-			var bond = run.Held(() => run.Server.State.Bonds.Find(b => b.Has(run.Me.Id) && b.Has(mia.Id)));
-			HouseMenu.MinutePasses(p);
-			Assert.True(p.RunUntil(() => p.Alert?.Replace("\n", "").Contains(MsgManager.GetMsgContent("10121", new[] { "Mia" })) == true, 300), p.State());
+			var bond = Proposed(p, mia, mine, lulu);
 			p.Command("cancel");
 			Assert.True(p.RunUntil(() => run.Held(() => bond.Baby) == 1, 100), p.State());
 			// Mia's news of the answer: my dog, hers and the pair's state back at the start, which her client keeps for the bond
