@@ -537,6 +537,8 @@ public class TaskEventJobTutorialTests
 			p.Frames(5);
 			HouseMenu.Close(p);
 			ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+			DataFactory.MyGameData.Joyful = 10;
+			run.Held(() => me.Dogs[0].Joy = 10);
 			TapBall(p, ball);
 			TapBall(p, ball);
 			Assert.True(Ball.playBall, p.State());
@@ -547,6 +549,9 @@ public class TaskEventJobTutorialTests
 				TapBall(p, ball);
 			}
 			Done(p, TaskManager.TASK_ID_BALL_N);
+			// the dog is gladder, on the client and on the server
+			Assert.True(DataFactory.MyGameData.Joyful > 10, DataFactory.MyGameData.Joyful.ToString());
+			Assert.Equal(DataFactory.MyGameData.Joyful, run.Held(() => me.Dogs[0].Joy));
 		}
 		finally
 		{
