@@ -211,14 +211,7 @@ public class BoardJobTests
 		try
 		{
 			// a mailbox bought and put by the door
-			HouseMenu.Open(p);
-			p.Click("RMenuUi.menus[2]");
-			p.Frames(5);
-			HouseMenu.Buy(p, "40b00001");
-			Assert.True(p.RunUntil(() => HouseMenu.InBag(2, "40b00001"), 200), p.State());
-			p.Click(HouseMenu.BagCell(p, "40b00001").name);
-			p.Frames(5);
-			HouseMenu.Close(p);
+			HouseMenu.TakeOut(p, 2, "40b00001");
 			Assert.True(p.RunUntil(() => House.i.msgBox.gameObject.activeInHierarchy, 100), p.State());
 
 			// another player leaves a message; at my next start the mailbox opens my board with it
@@ -405,14 +398,7 @@ public class PhotoJobTests
 		{
 			p.Frames(20);
 			// a frame bought and placed from the bag
-			HouseMenu.Open(p);
-			p.Click("RMenuUi.menus[2]");
-			p.Frames(5);
-			HouseMenu.Buy(p, "40d00001");
-			Assert.True(p.RunUntil(() => HouseMenu.InBag(2, "40d00001"), 200), p.State());
-			p.Click(HouseMenu.BagCell(p, "40d00001").name);
-			p.Frames(5);
-			HouseMenu.Close(p);
+			HouseMenu.TakeOut(p, 2, "40d00001");
 			var frame = run.Me.Bag.Find(i => i.Id == "40d00001");
 			Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(frame.Key), 200), p.State());
 			// a finger on the empty frame while the device has no photo: the album closes, nothing is sent

@@ -35,14 +35,14 @@ static class HouseMenu
 	/// <summary>Whether the client's bag holds the item on the tab of the given type.</summary>
 	public static bool InBag(int type, string itemId) => BagMgr.i.itemTypeList.TryGetValue(type, out var l) && l.Exists(b => b.sId == itemId);
 
-	/// <summary>The item's cell on the bag tab of its kind.</summary>
+	/// <summary>The item's newest cell on the bag tab of its kind.</summary>
 	public static GameObject BagCell(GameHost.Player p, string itemId)
 	{
 		// the bag tab, unless the bag is shown already
 		if (p.Find("CatShopUI.tfBag").activeInHierarchy) p.Click("CatShopUI.tfBag");
 		p.Click(Kind(itemId));
 		Transform list = CatShopUI.i.t_goodsLVParent;
-		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).First(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
+		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).Last(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
 	}
 
 	/// <summary>A finger drags the cell up out of the bag.</summary>
@@ -54,16 +54,19 @@ static class HouseMenu
 	}
 
 	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>
-	public static void PlaceChair(GameHost.Player p)
+	public static void PlaceChair(GameHost.Player p) => TakeOut(p, 2, "40200001");
+
+	/// <summary>An item bought on a page of the menu (1 dress, 2 furnishing) and taken from that page's bag: put on or placed.</summary>
+	public static void TakeOut(GameHost.Player p, int page, string itemId)
 	{
 		Open(p);
 		try
 		{
-			p.Click("RMenuUi.menus[2]");
+			p.Click("RMenuUi.menus[" + page + "]");
 			p.Frames(5);
-			Buy(p, "40200001");
-			Assert.True(p.RunUntil(() => InBag(2, "40200001"), 200), p.State());
-			p.Click(BagCell(p, "40200001").name);
+			Buy(p, itemId);
+			Assert.True(p.RunUntil(() => InBag(page, itemId), 200), p.State());
+			p.Click(BagCell(p, itemId).name);
 			p.Frames(5);
 		}
 		finally

@@ -449,8 +449,10 @@ public class TaskEventJobTutorialTests
 		p.Frames(30);
 		HouseMenu.Open(p);
 		opened?.Invoke();
+		int had = BagMgr.i.itemTypeList.TryGetValue(0, out var held) ? held.Count(b => b.sId == item) : 0;
 		HouseMenu.Buy(p, item);
-		Assert.True(p.RunUntil(() => HouseMenu.InBag(0, item), 200), p.State());
+		// the one bought in the bag, the newest of its kind there
+		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList[0].Count(b => b.sId == item) > had, 200), p.State());
 		HouseMenu.DragOut(HouseMenu.BagCell(p, item));
 		p.Frames(5);
 		if (p.Alert != null) p.Command("ok");
@@ -527,15 +529,7 @@ public class TaskEventJobTutorialTests
 			Assert.Contains("皮球用完了", p.Alert);
 			p.Command("ok");
 			me.Gm = DataFactory.MyUserData.gameMoney = 100;
-			p.Frames(30);
-			HouseMenu.Open(p);
-			HouseMenu.Buy(p, "20100001");
-			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList[0].Count(b => b.sId == "20100001") == 2, 200), p.State());
-			HouseMenu.BagCell(p, "20100001");
-			var cells = CatShopUI.i.t_goodsLVParent;
-			HouseMenu.DragOut(Enumerable.Range(0, cells.childCount).Select(k => cells.GetChild(k).gameObject).Last(g => g.activeSelf && g.name.StartsWith("20100001_")));
-			p.Frames(5);
-			HouseMenu.Close(p);
+			PutDown(p, "20100001");
 			ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
 			DataFactory.MyGameData.Joyful = 10;
 			run.Held(() => me.Dogs[0].Joy = 10);
@@ -605,13 +599,7 @@ public class TaskEventJobTutorialTests
 			Done(p, TaskManager.TASK_ID_WASH);
 			// dressing: a hat bought on the menu's dress page and put on from the bag; the guide ends there
 			p.Frames(30);
-			HouseMenu.Open(p);
-			p.Click("RMenuUi.menus[1]");
-			p.Frames(5);
-			HouseMenu.Buy(p, "10200001");
-			Assert.True(p.RunUntil(() => HouseMenu.InBag(1, "10200001"), 200), p.State());
-			p.Click(HouseMenu.BagCell(p, "10200001").name);
-			HouseMenu.Close(p);
+			HouseMenu.TakeOut(p, 1, "10200001");
 			Done(p, TaskManager.TASK_ID_DRESS);
 			Assert.False(TaskManager.IsOnGuide);
 			// settling: the chair's coin icon opens the settle window, whose first settle starts

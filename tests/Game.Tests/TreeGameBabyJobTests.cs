@@ -227,21 +227,35 @@ public class BreedingRuleTests
 		}
 	}
 
+	/// <summary>The pair at the last intimacy level, lovers (their flower asked and given, 7), at a stage of breeding, every
+	/// mating taking; the last level's interactions are for dogs of level 25 and up.</summary>
+	Server.Bond Lovers(Server.Player mia, Server.Dog mine, Server.Dog lulu, int baby)
+	{
+		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Baby = baby, Rate = 100 };
+		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
+		(DataFactory.MyGameData.Level, lulu.Level) = (25, 25);
+		return bond;
+	}
+
+	/// <summary>On a visit to Mia, mating picked from the interactions menu.</summary>
+	void PickMating(GameHost.Player p, Server.Player mia)
+	{
+		InterGiftJobTests.InterGiftJobInterTests.OpenMenu(run, p, mia);
+		p.Click("menuParent/close");
+		p.Frames(30);
+		p.Click("menuParent/cmd_ia_xxoo");
+	}
+
 	[Fact]
 	public void AMatingGameWhoseHeartRunsDownFailsAndNoPuppyComes()
 	{
 		var p = run.PastTutorial();
 		var (mia, mine, lulu) = Pair(1);
-		// lovers whose mating Mia has said yes to, every mating taking
-		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Baby = 6, Rate = 100 };
-		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
-		(DataFactory.MyGameData.Level, lulu.Level) = (25, 25);
+		// lovers whose mating Mia has said yes to
+		var bond = Lovers(mia, mine, lulu, 6);
 		try
 		{
-			InterGiftJobTests.InterGiftJobInterTests.OpenMenu(run, p, mia);
-			p.Click("menuParent/close");
-			p.Frames(30);
-			p.Click("menuParent/cmd_ia_xxoo");
+			PickMating(p, mia);
 			Assert.True(p.RunUntil(() => p.Find("BabyUI.guiBtnXXOO")?.activeInHierarchy == true, 900), p.State());
 			int sent = run.Server.Received.Count;
 			// one tap starts the heart's bar, then none: it runs down, and four chances are left
@@ -265,17 +279,10 @@ public class BreedingRuleTests
 	{
 		var p = run.PastTutorial();
 		var (mia, mine, lulu) = Pair(1);
-		// the pair at the last intimacy level, lovers (their flower asked and given, 7), every mating taking
-		var bond = new Server.Bond { From = mia.Id, Dog = lulu.Id, To = run.Me.Id, ToDog = mine.Id, Val = 1000, Opt = "7", Rate = 100 };
-		run.Held(() => { run.Server.State.Bonds.Add(bond); return bond; });
-		// the last level's interactions are for dogs of level 25 and up
-		(DataFactory.MyGameData.Level, lulu.Level) = (25, 25);
+		var bond = Lovers(mia, mine, lulu, 1);
 		try
 		{
-			InterGiftJobTests.InterGiftJobInterTests.OpenMenu(run, p, mia);
-			p.Click("menuParent/close");
-			p.Frames(30);
-			p.Click("menuParent/cmd_ia_xxoo");
+			PickMating(p, mia);
 			// the first mating ends in the proposal to Mia, sent by its button
 			Assert.True(p.RunUntil(() => p.Find("BabyUI.guiBtnSend")?.activeInHierarchy == true, 900), p.State());
 			p.Click("BabyUI.guiBtnSend");
