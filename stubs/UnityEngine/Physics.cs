@@ -119,17 +119,20 @@ namespace UnityEngine
 	
 		/// <summary>One fixed step of the bodies that are not kinematic and have colliders (a body with none, whose shape the art
 		/// would give, stays put): gravity and drag change their velocity; the box of their colliders is pushed out of the
-		/// colliders without a body that it overlaps, then swept along the move to the first collider in its way, where it stops; what goes into a collider is
-		/// lost, and what slides on a collider under it slows. A collider newly touched sends OnCollisionEnter to both sides.</summary>
+		/// colliders without a body that it overlaps, then swept along the move to the first collider in its way, where it
+		/// stops; what goes into a collider is lost, and what slides on a collider under it slows. A collider newly touched
+		/// sends OnCollisionEnter to both sides.</summary>
 		internal static void Simulate(float dt)
 		{
-			List<Collider> solid = null;
+			// every collider that stops a body, with its own body (found once a step)
+			List<(Collider c, Rigidbody body)> solid = null;
 			foreach (var g in Engine.objects.ToArray())
 			{
 				if (!(g.comps.Find(c => c is Rigidbody) is Rigidbody rb) || rb.isKinematic || g.destroyed || !g.activeInHierarchy) continue;
 				var own = Array.FindAll(g.GetComponentsInChildren<Collider>(), c => c.enabled && !c.isTrigger && c.attachedRigidbody == rb);
 				if (own.Length == 0) continue;
-				solid = solid ?? Engine.objects.FindAll(o => o.activeInHierarchy).SelectMany(o => o.comps.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger).ToList();
+				solid = solid ?? Engine.objects.FindAll(o => o.activeInHierarchy).SelectMany(o => o.comps.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger)
+					.Select(c => (c, c.attachedRigidbody)).ToList();
 				if (rb.useGravity) rb.velocity += gravity * dt;
 				rb.velocity *= Math.Max(0, 1 - rb.drag * dt);
 				Bounds box = own[0].bounds;
@@ -137,14 +140,14 @@ namespace UnityEngine
 				Vector3 at = box.center;
 				var touching = new List<Collider>();
 				bool grounded = false;
-				foreach (var c in solid)
+				foreach (var (c, body) in solid)
 				{
-					if (c.attachedRigidbody == rb) continue;
+					if (body == rb) continue;
 					Bounds e = Around(c, box);
 					if (!e.Contains(at)) continue;
 					touching.Add(c);
 					// (another body moving into this one touches it, without pushing it out)
-					if (c.attachedRigidbody != null) continue;
+					if (body != null) continue;
 					// out by the nearest face
 					int axis = 0; float best = float.MaxValue, to = 0;
 					for (int i = 0; i < 3; i++)
@@ -165,12 +168,13 @@ namespace UnityEngine
 				Collider hit = null;
 				float far = move.magnitude;
 				Bounds hitBox = default;
-				foreach (var c in far > 0 ? solid : new List<Collider>())
-				{
-					if (c.attachedRigidbody == rb || touching.Contains(c)) continue;
-					Bounds e = Around(c, box);
-					if (e.IntersectRay(new Ray(at, move), out float d) && d <= far) { far = d; hit = c; hitBox = e; }
-				}
+				if (far > 0)
+					foreach (var (c, body) in solid)
+					{
+						if (body == rb || touching.Contains(c)) continue;
+						Bounds e = Around(c, box);
+						if (e.IntersectRay(new Ray(at, move), out float d) && d <= far) { far = d; hit = c; hitBox = e; }
+					}
 				at += move.normalized * far;
 				if (hit != null)
 				{
