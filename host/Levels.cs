@@ -48,10 +48,14 @@ namespace GameHost
 			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
 			// the ball's model: a ball 16 across (its centre 8 from the head it touches, Ball.AddForce)
 			Host.Prefabs[GameUtils.GetResPathById("20100000")] = g => g.AddComponent<SphereCollider>().radius = 8;
-			// the bowls' models (the foods' one with its food and pod parts): a bowl 20 across and 6 high, which falls to the floor
-			// where it is put down
-			Host.Prefabs[GameUtils.GetResPathById("30110000")] = g => { Player.Child(g, "food", typeof(MeshRenderer)); Player.Child(g, "pod", typeof(MeshRenderer)); g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20); };
-			Host.Prefabs[GameUtils.GetResPathById("30210000")] = g => g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
+			// the bowls' models: a bowl 20 across and 6 high, which falls to the floor where it is put down; the foods' ones (the
+			// mini-game's foods come in them too) with their food and pod parts
+			foreach (string bowl in new[] { "30110000", "30140000", "30210000" })
+				Host.Prefabs[GameUtils.GetResPathById(bowl)] = g =>
+				{
+					if (bowl != "30210000") { Player.Child(g, "food", typeof(MeshRenderer)); Player.Child(g, "pod", typeof(MeshRenderer)); }
+					g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
+				};
 			// the firework's model holds the box that a finger taps twice to light it
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
@@ -101,8 +105,9 @@ namespace GameHost
 				h.roomCam = h.m_firstCamera;
 				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
 				h.paintTier = PaintTier.i.transform;
-				// the room cameras stand back from the floor and look down on it, so that what is dropped from the screen lands on it,
-				// and the points a called dog comes to (120 before the camera, 220 in the guide) are in the dogs' walking scope
+				// the room cameras look down into the room from its front, high enough that a game of headers puts the dog on the floor
+				// at the screen's lower left (Ball.DoubleClick); the points a called dog comes to (120 before the camera, 220 in the
+				// guide) and what is put down from the bag (100 before it) are in the dogs' walking scope
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 180, 40); c.localEulerAngles = new Vector3(35, 180, 0); }
 				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
 				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
@@ -295,8 +300,6 @@ namespace GameHost
 			Level("BigStomachDog", g =>
 			{
 				var b = g.AddComponent<BigStomachDog>();
-				// the bowls the foods come in are prefabs, with their food and pod parts
-				Host.Prefabs["ItemRes/use/30140000"] = o => { Player.Child(o, "food", typeof(MeshRenderer)); Player.Child(o, "pod", typeof(MeshRenderer)); };
 				Player.Camera(b.m_camera.gameObject).tag = "MainCamera";
 				(b.m_gameDiscUI, b.m_gameCtrlUI) = SmallGame(g);
 			});
