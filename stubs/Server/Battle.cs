@@ -114,11 +114,15 @@ namespace Server
 					if (r.Cmd == "3")
 					{
 						r["today_conquer_cnt"] = ++u.TodayConquers;
-						if (won)
+						// the dog taken (bttstid): the one fought, or a servant won from its master, the one fought
+						string taken = r.Has("bttstid") ? r.S("bttstid") : t.Id + "_" + tdog.Id;
+						var sdog = r.St.Get(taken.Split('_')[0])?.Dog(int.Parse(taken.Split('_')[1]));
+						if (won && sdog != null)
 						{
-							tdog.Master = u.Id + "_" + dog.Id;
-							tdog.MasterEnd = DateTime.Now.AddDays(1);
-							dog.Servants.Add(t.Id + "_" + tdog.Id);
+							if (sdog.Master != null) r.St.Get(sdog.Master.Split('_')[0])?.Dog(int.Parse(sdog.Master.Split('_')[1]))?.Servants.Remove(taken);
+							sdog.Master = u.Id + "_" + dog.Id;
+							sdog.MasterEnd = DateTime.Now.AddDays(1);
+							dog.Servants.Add(taken);
 						}
 					}
 					if (r.Cmd == "4" && won)

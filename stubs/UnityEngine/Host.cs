@@ -25,6 +25,9 @@ namespace UnityEngine
 		/// <summary>Runs one frame: Start, FixedUpdate, Update, Invokes, coroutines, LateUpdate, OnGUI, end of frame, level loads, deferred Destroy.</summary>
 		public static void Frame(float deltaTime)
 		{
+			// input given between frames stands for input in the last one, whose end takes what it destroyed (as Unity's takes what
+			// a script destroyed): gone before the next frame's scripts run
+			Engine.DestroyDue();
 			Time.Advance(deltaTime);
 			Engine.Frame();
 			Input.EndFrame();

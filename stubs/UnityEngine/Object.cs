@@ -551,10 +551,14 @@ namespace UnityEngine
 			GUI.EndFrame();
 			RunCoroutines(2);
 			// what was destroyed is gone before a level asked for loads, as in Unity
-			foreach (var d in destroyQueue.ToArray())
-				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
+			DestroyDue();
 			Application.RunPendingLoad();
 			behaviours.RemoveAll(b => b.destroyed);
+		}
+		internal static void DestroyDue()
+		{
+			foreach (var d in destroyQueue.ToArray())
+				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 		}
 
 		// ---- destruction ----

@@ -455,3 +455,85 @@ public class BattleJobServantTests
 		Assert.Equal(gm + 10, DataFactory.MyUserData.gameMoney);
 	}
 }
+
+[Collection("game")]
+public class BattleJobVisitTests
+{
+	readonly GameRun run;
+
+	public BattleJobVisitTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	static string Fail(GameHost.Player p) => p.State() + " " + string.Join("\n", UnityEngine.Host.Exceptions.Take(3));
+
+	/// <summary>The HUD's button tapped in the neighbour's room, the fight played to its awards and OK: back in his room.</summary>
+	static void Fight(GameHost.Player p, string button, Server.Player nb)
+	{
+		p.Click(button);
+		Assert.True(p.RunUntil(() => PvpUI.i != null && PvpUI.i.awards.gameObject.activeInHierarchy, 6000), Fail(p));
+		BattleJobGearTests.Tap(p, PvpUI.i.awards.FindChild("ok").gameObject);
+		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.Room && !Global.i.IsMyRoom && DataFactory.VisitUserId == nb.Id && !DarkUi.i.isAct, 600), Fail(p));
+	}
+
+	[Fact]
+	public void VisitingANeighbourMyDogChallengesHisDogThenConquersItAsAServantThatIsFreed()
+	{
+		var p = run.InHouse();
+		var dog = run.Me.Dogs[0];
+		var nb = ParkJobStreet.Neighbour(run);
+		string his = nb.Id + "_" + nb.Dogs[0].Id, mine = run.Me.Id + "_" + dog.Id;
+		// my dog of level 25 (by experience) against his of level 1
+		run.Held(() =>
+		{
+			dog.Exp = Math.Max(dog.Exp, Constants.EXP_VALS[24]);
+			(dog.Level, nb.Dogs[0].Level, nb.Dogs[0].Exp, nb.Dogs[0].Master) = (25, 1, 0, null);
+			dog.Servants.Remove(his);
+			return run.Me.Power = Math.Max(run.Me.Power, 10);
+		});
+		int exceptions = UnityEngine.Host.Exceptions.Count, fights = run.Held(() => run.Me.Battles.Count);
+		long gm = run.Held(() => run.Me.Gm);
+		ParkJobStreet.Enter(p);
+		try
+		{
+			p.Click(nb.Plate.ToString());
+			p.Click("NbInfo.visit");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), Fail(p));
+
+			// the challenge: fought on the server, won and paid (ten gold a level of the foe)
+			Fight(p, "UserUi.btnPk", nb);
+			Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
+			Assert.Equal(gm + 10, run.Held(() => run.Me.Gm));
+			Assert.Equal(gm + 10, DataFactory.MyUserData.gameMoney);
+			// his dog once fought today: a second challenge is refused with its message, and nothing is sent
+			int sent = run.Server.Received.Count;
+			p.Click("UserUi.btnPk");
+			Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.already_battle, 100), Fail(p));
+			Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
+
+			// the conquest: won, his dog serves mine
+			Fight(p, "UserUi.btnConq", nb);
+			Assert.Equal(mine, run.Held(() => nb.Dogs[0].Master));
+			Assert.Contains(his, run.Held(() => dog.Servants.ToList()));
+			Assert.True(DataFactory.MyGameData.battleData.servantData.IsMyServant(new CatID(nb.Id, nb.Dogs[0].Id)));
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+		// my dog's servants tab lists it; freed after a confirm
+		HouseJobDogProfileTests.OpenDogProfile(p);
+		BattleUI.jsonDict.Clear();
+		p.Click("CatInfo.tfBtnXiaodi");
+		Func<UnityEngine.GameObject> row = () => CatInfo.i.tfXiaodiParent.Cast<UnityEngine.Transform>().FirstOrDefault(t => t.GetComponent<CatInfoItemXiaodi>().fromUserId == nb.Id)?.gameObject;
+		Assert.True(p.RunUntil(() => row() != null, 200), Fail(p));
+		BattleJobGearTests.Tap(p, row());
+		BattleJobGearTests.Tap(p, row().transform.FindChild("shifang").gameObject);
+		p.Command("ok");
+		Assert.True(p.RunUntil(() => row() == null, 200), Fail(p));
+		Assert.Null(run.Held(() => nb.Dogs[0].Master));
+		Assert.DoesNotContain(his, run.Held(() => dog.Servants.ToList()));
+		Assert.Equal(exceptions, UnityEngine.Host.Exceptions.Count);
+	}
+}

@@ -123,6 +123,9 @@ public class UserUi : MouseUi
     public Texture2D picGiftSend, picGiftSendDown;
     GUITexture btnGift;
 
+    public Texture2D picPk, picPkDown, picConq, picConqDown;
+    GUITexture btnPk, btnConq;
+
     public Texture2D picCareMach, picCareMachDown;
     GUITexture m_btnCareMach;
 
@@ -166,7 +169,7 @@ public class UserUi : MouseUi
 
         Tool.ActComp(Global.i.IsMyRoom, txtMoney, txtBoneNum, m_txtBindBone, user, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, txtLvl, userExt, bar, userHead, userHeadBg, guiGetBaby, m_btnCareMach);
 
-        Tool.ActComp(!Global.i.IsMyRoom, guiHeadBK, guiOHead, guiOBK, oFamilySignGUI, m_oLvlGUI, oExpBgGUI, oExpBarGUI, txtOName, txtOFamilyName, txtOLvl, btnGift);
+        Tool.ActComp(!Global.i.IsMyRoom, guiHeadBK, guiOHead, guiOBK, oFamilySignGUI, m_oLvlGUI, oExpBgGUI, oExpBarGUI, txtOName, txtOFamilyName, txtOLvl, btnGift, btnPk, btnConq);
         Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, txtCMoney, txtOExp);
 
         Tool.ActComp(Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DataFactory.MyUserData.isCardFrdExpire, guiRobot);
@@ -186,7 +189,7 @@ public class UserUi : MouseUi
         Tool.ActComp(false, guiMsgs, txtLvl, txtPower, selfPowerSign, selfPowerGUI);
         Tool.ActComp(false, guiBtnInter, guiBtyVote, bgPower, bgPowerLine, userName, txtBoneNum, m_txtBindBone, user, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, userExt, bar, userHead, userHeadBg, guiGetBaby, m_btnCareMach);
         Tool.ActComp(false, guiHeadBK, guiOHead, guiOBK, oFamilySignGUI, m_oLvlGUI, oExpBgGUI, oExpBarGUI, txtOName, txtOFamilyName, txtOLvl, txtMoney, btnGift);
-        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, txtCMoney, txtOExp, guiRobot);
+        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, txtCMoney, txtOExp, guiRobot, btnPk, btnConq);
     }
 
 
@@ -199,7 +202,7 @@ public class UserUi : MouseUi
 
         Tool.ActComp(true, txtMoney, txtBoneNum, m_txtBindBone, user, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, userExt, bar, userHead, userHeadBg, guiGetBaby, m_btnCareMach);
 
-        Tool.ActComp(false, guiHeadBK, guiOHead, guiOBK, oFamilySignGUI, m_oLvlGUI, oExpBgGUI, oExpBarGUI, txtOName, txtOFamilyName, txtOLvl, btnGift);
+        Tool.ActComp(false, guiHeadBK, guiOHead, guiOBK, oFamilySignGUI, m_oLvlGUI, oExpBgGUI, oExpBarGUI, txtOName, txtOFamilyName, txtOLvl, btnGift, btnPk, btnConq);
         Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, txtCMoney, txtOExp);
 
         Tool.ActComp(Global.i.loc == Locale.Room && !DataFactory.MyUserData.isCardFrdExpire, guiRobot);
@@ -252,7 +255,7 @@ public class UserUi : MouseUi
 
     public void OnYard()
     {
-        Tool.ActComp(false, userName, txtLvl, bgPower, bgPowerLine, guiGetBaby, guiRobot, guiExpRate, guiBtyVote, m_btnCareMach);
+        Tool.ActComp(false, userName, txtLvl, bgPower, bgPowerLine, guiGetBaby, guiRobot, guiExpRate, guiBtyVote, m_btnCareMach, btnPk, btnConq);
         Tool.ActComp(true, guiMsgs, txtPower);
         Tool.ActComp(false, guiBtnInter);
         Tool.ActComp(isInActivity, m_btnActivity);
@@ -270,7 +273,7 @@ public class UserUi : MouseUi
 
     public void OnPark()
     {
-        Tool.ActComp(false, userName, bgPower, bgPowerLine, guiBtnInter, guiGetBaby, guiRobot, guiExpRate, guiBtyVote, m_btnCareMach, m_btnActivity, guiMarket);
+        Tool.ActComp(false, userName, bgPower, bgPowerLine, guiBtnInter, guiGetBaby, guiRobot, guiExpRate, guiBtyVote, m_btnCareMach, m_btnActivity, guiMarket, btnPk, btnConq);
         Tool.ActComp(Global.i.IsMyRoom, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, guiMsgs, txtMoney, txtLvl, txtBoneNum, m_txtBindBone, txtPower,
             userExt, bar, user, userHead, userHeadBg);
         Tool.ActComp(!Global.i.IsMyRoom, guiHeadBK, guiOHead, guiOBK, guiMoney, txtOName, txtOFamilyName, oFamilySignGUI, m_oLvlGUI, txtOLvl, btnGift, oExpBgGUI, oExpBarGUI);
@@ -282,7 +285,7 @@ public class UserUi : MouseUi
 
     public void OnAuction()
     {
-        Tool.ActComp(false, userName, bgPower, bgPowerLine, guiBtnInter, guiGetBaby, guiRobot, guiExpRate, guiBtyVote, m_btnCareMach, m_btnActivity, guiMarket);
+        Tool.ActComp(false, userName, bgPower, bgPowerLine, guiBtnInter, guiGetBaby, guiRobot, guiExpRate, guiBtyVote, m_btnCareMach, m_btnActivity, guiMarket, btnPk, btnConq);
         Tool.ActComp(Global.i.IsMyRoom, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, guiMsgs, txtMoney, txtLvl, txtBoneNum, m_txtBindBone, txtPower,
             userExt, bar, user, userHead, userHeadBg);
         Tool.ActComp(!Global.i.IsMyRoom, guiHeadBK, guiOHead, guiOBK, guiMoney, txtOName, txtOFamilyName, oFamilySignGUI, m_oLvlGUI, txtOLvl, btnGift, oExpBgGUI, oExpBarGUI);
@@ -296,7 +299,7 @@ public class UserUi : MouseUi
 
     public void OnButy()
     {
-        Tool.ActComp(false, userName, guiGetBaby, guiRobot, guiExpRate, bgPower, bgPowerLine, guiBtnInter, guiMsgs, btnFeeds2, m_btnCareMach, m_btnActivity, guiMarket);
+        Tool.ActComp(false, userName, guiGetBaby, guiRobot, guiExpRate, bgPower, bgPowerLine, guiBtnInter, guiMsgs, btnFeeds2, m_btnCareMach, m_btnActivity, guiMarket, btnPk, btnConq);
         Tool.ActComp(Global.i.IsMyRoom, selfMoneyGUI, txtMoney, selfBoneGUI, m_bindBone, txtBoneNum, m_txtBindBone, user, userHead, userHeadBg, userExt, bar, selfLvlGUI, txtLvl);
         Tool.ActComp(!Global.i.IsMyRoom, guiHeadBK, guiOHead, guiOBK, guiMoney, txtOFamilyName, oFamilySignGUI, m_oLvlGUI, txtOName, txtOLvl, btnGift);
         Tool.ActComp(true, guiBeautyAdd, txtPower, guiBeautyDetail, guiTicketBar, txtTicket, guiBtyVote);
@@ -314,7 +317,7 @@ public class UserUi : MouseUi
             user, userHead, userHeadBg, guiBtnInter, selfMoneyGUI, selfLvlGUI);
         Tool.ActComp(false, guiHeadBK, guiOHead, guiOBK, guiMoney, txtOName, txtOFamilyName,
             userExt, bar, oFamilySignGUI, m_oLvlGUI, txtOLvl, txtOExp, txtCMoney, btnGift);
-        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail);
+        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, btnPk, btnConq);
         Tool.GuiEH(guiCamera, 3f);
         UpdateGuiCameraTipDir(Dir.R);
         isShow = false;
@@ -328,7 +331,7 @@ public class UserUi : MouseUi
             user, userHead, userHeadBg, guiBtnInter, selfMoneyGUI, selfLvlGUI);
         Tool.ActComp(false, guiHeadBK, guiOHead, guiOBK, guiMoney, txtOName, txtOFamilyName,
             userExt, bar, oFamilySignGUI, m_oLvlGUI, txtOLvl, txtOExp, txtCMoney, btnGift);
-        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail);
+        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, btnPk, btnConq);
         isShow = false;
     }
 
@@ -338,7 +341,7 @@ public class UserUi : MouseUi
         Tool.ActComp(Global.i.IsMyRoom, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, guiMsgs, txtMoney, txtLvl, txtBoneNum, m_txtBindBone, txtPower,
             userExt, bar, user, userHead, userHeadBg);
         Tool.ActComp(!Global.i.IsMyRoom, guiHeadBK, guiOHead, guiOBK, guiMoney, txtOName, txtOFamilyName, oFamilySignGUI, m_oLvlGUI, txtOLvl, oExpBgGUI, oExpBarGUI);
-        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, btnGift, txtCMoney, txtOExp);
+        Tool.ActComp(false, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, btnGift, txtCMoney, txtOExp, btnPk, btnConq);
         isShow = Global.i.IsMyRoom;
 
         UpdateData();
@@ -474,6 +477,17 @@ public class UserUi : MouseUi
         msgRec.tipDir = Dir.D;
         msgRec.tipTxt = LocalLang.TipsConst.TIPS_INTER_MSG;
 
+        btnPk = Tool.BldGuiTt(picPk, 400, Cons.gameHeight - btnFeedsInfo.v + 3, this, userGiftPath);
+        btnConq = Tool.BldGuiTt(picConq, 465, Cons.gameHeight - btnFeedsInfo.v + 3, this, userGiftPath);
+
+        msgRec = btnPk.gameObject.AddComponent<MsgRecvr>();
+        msgRec.tipDir = Dir.D;
+        msgRec.tipTxt = LocalLang.TipsConst.TIPS_PK_MPK;
+
+        msgRec = btnConq.gameObject.AddComponent<MsgRecvr>();
+        msgRec.tipDir = Dir.D;
+        msgRec.tipTxt = LocalLang.TipsConst.TIPS_PK_CONQ;
+
         float x = 50;
         bgPower = Tool.BldGuiTt(picPowerBg, 155, Cons.gameHeight - 128, this, powerPath);
         bgPowerLine = Tool.BldGuiTt(picPowerLine, 155, Cons.gameHeight - 128, this, "Scene/UiRes/User/power_line");
@@ -559,7 +573,7 @@ public class UserUi : MouseUi
         msgRec6.tipTxt = LocalLang.TipsConst.TIPS_BUTY_RULE;
 
         Tool.DepthComp(1000, userHeadBg, userHead, user, selfMoneyGUI, selfBoneGUI, m_bindBone, selfLvlGUI, selfPowerGUI, txtPower, userExt, bar, btnGift, guiMarket, m_btnCareMach, m_btnActivity, guiBtyVote, guiMsgs,
-            bgPower, bgPowerLine, guiPowerTip, guiTxtPowerTip, userName, txtMoney, txtBoneNum, m_txtBindBone, txtLvl, btnFeeds2, guiGetBaby, guiRobot, guiExpRate, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, guiCamera);
+            bgPower, bgPowerLine, guiPowerTip, guiTxtPowerTip, userName, txtMoney, txtBoneNum, m_txtBindBone, txtLvl, btnFeeds2, guiGetBaby, guiRobot, guiExpRate, guiTicketBar, txtTicket, guiBeautyAdd, guiBeautyDetail, guiCamera, btnPk, btnConq);
         #endregion
 
         InitOtherGUI();
@@ -761,6 +775,14 @@ public class UserUi : MouseUi
         {
             btnGift.texture = picGiftSendDown;
         }
+        else if (guiE == btnPk)
+        {
+            btnPk.texture = picPkDown;
+        }
+        else if (guiE == btnConq)
+        {
+            btnConq.texture = picConqDown;
+        }
         else if (guiE == m_btnCareMach)
         {
             m_btnCareMach.texture = picCareMachDown;
@@ -828,6 +850,16 @@ public class UserUi : MouseUi
         {
             btnGift.texture = picGiftSend;
             GiftUI.OpenUI(new object[] { 1, DataFactory.VisitUserId, DataFactory.GetData<UserData>(DataFactory.VisitUserId).NickName });
+        }
+        else if (guiE == btnPk)
+        {
+            btnPk.texture = picPk;
+            ClientBattleManager.i.RequestBattle(DataFactory.MyUserId, DataFactory.MyGameData.dogId, DataFactory.VisitUserId, DataFactory.OGameData.dogId, BattleType.BT_FIGHT);
+        }
+        else if (guiE == btnConq)
+        {
+            btnConq.texture = picConq;
+            ClientBattleManager.i.RequestBattle(DataFactory.MyUserId, DataFactory.MyGameData.dogId, DataFactory.VisitUserId, DataFactory.OGameData.dogId, BattleType.BT_CONQUER);
         }
         else if (guiE == m_btnCareMach)
         {
