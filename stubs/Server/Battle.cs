@@ -110,7 +110,7 @@ namespace Server
 					dog.Exp += exp;
 					dog.Level = r.Data.Level(dog.Exp);
 					if (won) u.Gm += 10 * foes[0].Dog.Level;
-					if (r.Cmd == "2") r["today_battle_cnt"] = ++u.TodayBattles;
+					if (r.Cmd == "2") { r["today_battle_cnt"] = ++u.TodayBattles; dog.Fought.Add(t.Id + "_" + tdog.Id); }
 					if (r.Cmd == "3")
 					{
 						r["today_conquer_cnt"] = ++u.TodayConquers;

@@ -55,6 +55,7 @@ namespace Server
 				p.RwdTimes++;
 				p.BeautyCnt = 3;
 				p.Lotteries = p.TodayBattles = p.TodayConquers = p.TodayTowers = 0;
+				p.Dogs.ForEach(d => d.Fought.Clear());
 			}
 			p.LastLogin = p.LastSeen = DateTime.Now;
 			p.Session = Guid.NewGuid().ToString("N");

@@ -144,6 +144,8 @@ namespace Server
 		public DateTime Born, MasterEnd, CareEnd;
 		/// <summary>Servants ("userId_dogId"), skills learnt (id: field worn in, 0 none), skill fields open (1 to 6).</summary>
 		public readonly List<string> Servants = new List<string>();
+		/// <summary>The dogs ("userId_dogId") it challenged today.</summary>
+		public readonly List<string> Fought = new List<string>();
 		public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();
 		public readonly HashSet<int> Fields = new HashSet<int> { 1 };
 
@@ -155,7 +157,7 @@ namespace Server
 			["battle_prop"] = new Dictionary<string, object> { ["strength"] = Strength, ["agile"] = Agile, ["stamina"] = Stamina },
 			["skills"] = Skills.ToDictionary(k => k.Key.ToString(), k => (object)new Dictionary<string, object> { ["bteqsklid"] = k.Key, ["eqsklfld"] = k.Value }),
 			["skills_field"] = string.Join(",", Enumerable.Range(0, 7).Select(f => Fields.Contains(f) ? "1" : "0")),
-			["xiaodi_list"] = string.Join(",", Servants),
+			["xiaodi_list"] = string.Join(",", Servants), ["pk_notes"] = string.Join(",", Fought),
 			["brother_user_id"] = Master == null ? "" : Master.Split('_')[0], ["brother_dog_id"] = Master == null ? "0" : Master.Split('_')[1],
 			["brother_expire_time"] = Master == null ? DateTime.MinValue : MasterEnd
 		};

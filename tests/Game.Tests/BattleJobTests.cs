@@ -490,17 +490,14 @@ public class BattleJobVisitTests
 			dog.Exp = Math.Max(dog.Exp, Constants.EXP_VALS[24]);
 			(dog.Level, nb.Dogs[0].Level, nb.Dogs[0].Exp, nb.Dogs[0].Master) = (25, 1, 0, null);
 			dog.Servants.Remove(his);
+			dog.Fought.Remove(his);
 			return run.Me.Power = Math.Max(run.Me.Power, 10);
 		});
 		int exceptions = UnityEngine.Host.Exceptions.Count, fights = run.Held(() => run.Me.Battles.Count);
 		long gm = run.Held(() => run.Me.Gm);
-		ParkJobStreet.Enter(p);
 		try
 		{
-			p.Click(nb.Plate.ToString());
-			p.Click("NbInfo.visit");
-			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), Fail(p));
-
+			ParkJobStreet.Visit(p, nb);
 			// the challenge: fought on the server, won and paid (ten gold a level of the foe)
 			Fight(p, "UserUi.btnPk", nb);
 			Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
@@ -517,6 +514,11 @@ public class BattleJobVisitTests
 			Assert.Equal(mine, run.Held(() => nb.Dogs[0].Master));
 			Assert.Contains(his, run.Held(() => dog.Servants.ToList()));
 			Assert.True(DataFactory.MyGameData.battleData.servantData.IsMyServant(new CatID(nb.Id, nb.Dogs[0].Id)));
+			// my servant already: not conquered again
+			sent = run.Server.Received.Count;
+			p.Click("UserUi.btnConq");
+			Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.already_servant, 100), Fail(p));
+			Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
 		}
 		finally
 		{
@@ -524,7 +526,6 @@ public class BattleJobVisitTests
 		}
 		// my dog's servants tab lists it; freed after a confirm
 		HouseJobDogProfileTests.OpenDogProfile(p);
-		BattleUI.jsonDict.Clear();
 		p.Click("CatInfo.tfBtnXiaodi");
 		Func<UnityEngine.GameObject> row = () => CatInfo.i.tfXiaodiParent.Cast<UnityEngine.Transform>().FirstOrDefault(t => t.GetComponent<CatInfoItemXiaodi>().fromUserId == nb.Id)?.gameObject;
 		Assert.True(p.RunUntil(() => row() != null, 200), Fail(p));
@@ -535,5 +536,39 @@ public class BattleJobVisitTests
 		Assert.Null(run.Held(() => nb.Dogs[0].Master));
 		Assert.DoesNotContain(his, run.Held(() => dog.Servants.ToList()));
 		Assert.Equal(exceptions, UnityEngine.Host.Exceptions.Count);
+	}
+
+	[Fact]
+	public void WithoutPowerNeitherAChallengeNorAConquestIsSentAndADogFoughtTodayIsKeptByANewStart()
+	{
+		run.InHouse();
+		var dog = run.Me.Dogs[0];
+		var nb = ParkJobStreet.Neighbour(run);
+		string his = nb.Id + "_" + nb.Dogs[0].Id;
+		int power = run.Held(() =>
+		{
+			dog.Fought.Add(his);
+			(int had, run.Me.Power) = (run.Me.Power, 0);
+			return had;
+		});
+		var p = run.Relogin();
+		try
+		{
+			Assert.Contains(new CatID(nb.Id, nb.Dogs[0].Id), DataFactory.MyGameData.battleData.battleNotes);
+			ParkJobStreet.Visit(p, nb);
+			int sent = run.Server.Received.Count;
+			foreach (string button in new[] { "UserUi.btnPk", "UserUi.btnConq" })
+			{
+				p.RunUntil(() => p.Notice == null, 300);
+				p.Click(button);
+				Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.poor_power, 100), Fail(p));
+			}
+			Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
+		}
+		finally
+		{
+			run.Held(() => { run.Me.Power = power; return dog.Fought.Remove(his); });
+			ParkJobStreet.Home(run, p);
+		}
 	}
 }

@@ -25,6 +25,15 @@ static class ParkJobStreet
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && NbInfo.i != null && !DarkUi.i.isAct, 600), p.State());
 	}
 
+	/// <summary>To the park and, by the neighbour's card, into his house.</summary>
+	public static void Visit(Player p, Server.Player nb)
+	{
+		Enter(p);
+		p.Click(nb.Plate.ToString());
+		p.Click("NbInfo.visit");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && DataFactory.VisitUserId == nb.Id && !DarkUi.i.isAct, 600), p.State());
+	}
+
 	/// <summary>Home from the park; the HUD keeps what the park hid (the bind button), so the next test starts a new game.</summary>
 	public static void Home(GameRun run, Player p)
 	{
