@@ -297,24 +297,16 @@ public class BattleJobTowerTests
 		// the day's reward, when it is shown in the room, closed first
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
 
-		// past the tutorial the dog sleeps in the room at night (Constants.sleepStartHour to sleepEndHour, the game's setting)
-		// and may not go out: for the outing the night is over, and the game started again finds the dog awake
-		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
-		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
-		try
+		Awake(run, false, q =>
 		{
-			if (DataFactory.GetData<CmdData>(DogMgr.myNowActName)?.NowState == "sleep") p = run.Relogin();
+			p = q;
 			// (a tap while the house is still busy does nothing: the player taps again)
 			for (int tap = 0; tap < 5 && Global.i.loc != Locale.Park; tap++)
 			{
 				Touch(p, p.Find("FixUi.park").GetComponent<UnityEngine.GUITexture>());
 				p.RunUntil(() => Global.i.loc == Locale.Park && !DarkUi.i.isAct, 300);
 			}
-		}
-		finally
-		{
-			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
-		}
+		});
 		Assert.True(Global.i.loc == Locale.Park && !DarkUi.i.isAct, Fail(p));
 		p.Frames(20);
 		if (RwdUI.IsOpen) p.Click("RwdUI.guiClose");
@@ -332,6 +324,22 @@ public class BattleJobTowerTests
 		UICamera.Notify(PvpUI.i.awards.FindChild("ok").gameObject, "OnClick", null);
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.TowerOutSide && BattleBeforeUI.i != null, 600), Fail(p));
 		return p;
+	}
+
+	/// <summary>Past the tutorial the dog sleeps in the room at night (Constants.sleepStartHour to sleepEndHour, the game's setting)
+	/// and may not go out: for the outing the night is over, and the game started again (when asked, or the dog asleep) finds the dog awake.</summary>
+	internal static void Awake(GameRun run, bool newStart, Action<GameHost.Player> outing)
+	{
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
+		try
+		{
+			outing(newStart || DataFactory.GetData<CmdData>(DogMgr.myNowActName)?.NowState == "sleep" ? run.Relogin() : run.P);
+		}
+		finally
+		{
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
+		}
 	}
 
 	/// <summary>The tower's bag tapped until the battle bag opens (it opens at most once in five seconds).</summary>
@@ -468,6 +476,26 @@ public class BattleJobVisitTests
 
 	static string Fail(GameHost.Player p) => p.State() + " " + string.Join("\n", UnityEngine.Host.Exceptions.Take(3));
 
+	/// <summary>In the neighbour's house, the game started again (what the server holds read anew, the day's reward closed), then home.</summary>
+	GameHost.Player AtTheNeighbours(Server.Player nb, Action<GameHost.Player> visit)
+	{
+		GameHost.Player p = null;
+		BattleJobTowerTests.Awake(run, true, q =>
+		{
+			p = q;
+			try
+			{
+				ParkJobStreet.Visit(p, nb);
+				visit(p);
+			}
+			finally
+			{
+				ParkJobStreet.Home(run, p);
+			}
+		});
+		return p;
+	}
+
 	/// <summary>The HUD's button tapped in the neighbour's room, the fight played to its awards and OK: back in his room.</summary>
 	static void Fight(GameHost.Player p, string button, Server.Player nb)
 	{
@@ -477,10 +505,20 @@ public class BattleJobVisitTests
 		Assert.True(p.RunUntil(() => !ClientBattleManager.i.IsInPvpMode && Global.i.loc == Locale.Room && !Global.i.IsMyRoom && DataFactory.VisitUserId == nb.Id && !DarkUi.i.isAct, 600), Fail(p));
 	}
 
+	/// <summary>The button tapped: its refusal shows, and nothing is sent.</summary>
+	void Refused(GameHost.Player p, string button, string message)
+	{
+		int sent = run.Server.Received.Count;
+		p.RunUntil(() => p.Notice == null, 300);
+		p.Click(button);
+		Assert.True(p.RunUntil(() => p.Notice == message, 100), Fail(p));
+		Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
+	}
+
 	[Fact]
 	public void VisitingANeighbourMyDogChallengesHisDogThenConquersItAsAServantThatIsFreed()
 	{
-		var p = run.InHouse();
+		run.InHouse();
 		var dog = run.Me.Dogs[0];
 		var nb = ParkJobStreet.Neighbour(run);
 		string his = nb.Id + "_" + nb.Dogs[0].Id, mine = run.Me.Id + "_" + dog.Id;
@@ -495,36 +533,26 @@ public class BattleJobVisitTests
 		});
 		int exceptions = UnityEngine.Host.Exceptions.Count, fights = run.Held(() => run.Me.Battles.Count);
 		long gm = run.Held(() => run.Me.Gm);
-		try
+		var p = AtTheNeighbours(nb, q =>
 		{
-			ParkJobStreet.Visit(p, nb);
-			// the challenge: fought on the server, won and paid (ten gold a level of the foe)
-			Fight(p, "UserUi.btnPk", nb);
+			// the challenge: fought on the server, won and paid (ten gold a level of the foe); his dog once fought today, a
+			// second challenge is refused
+			Fight(q, "UserUi.btnPk", nb);
 			Assert.Equal(fights + 1, run.Held(() => run.Me.Battles.Count));
 			Assert.Equal(gm + 10, run.Held(() => run.Me.Gm));
 			Assert.Equal(gm + 10, DataFactory.MyUserData.gameMoney);
-			// his dog once fought today: a second challenge is refused with its message, and nothing is sent
-			int sent = run.Server.Received.Count;
-			p.Click("UserUi.btnPk");
-			Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.already_battle, 100), Fail(p));
-			Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
+			Refused(q, "UserUi.btnPk", LocalLang.Battle.already_battle);
 
-			// the conquest: won, his dog serves mine
-			Fight(p, "UserUi.btnConq", nb);
+			// the conquest: won, his dog serves mine, and is not conquered again
+			Fight(q, "UserUi.btnConq", nb);
 			Assert.Equal(mine, run.Held(() => nb.Dogs[0].Master));
 			Assert.Contains(his, run.Held(() => dog.Servants.ToList()));
 			Assert.True(DataFactory.MyGameData.battleData.servantData.IsMyServant(new CatID(nb.Id, nb.Dogs[0].Id)));
-			// my servant already: not conquered again
-			sent = run.Server.Received.Count;
-			p.Click("UserUi.btnConq");
-			Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.already_servant, 100), Fail(p));
-			Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
-		}
-		finally
-		{
-			ParkJobStreet.Home(run, p);
-		}
-		// my dog's servants tab lists it; freed after a confirm
+			Refused(q, "UserUi.btnConq", LocalLang.Battle.already_servant);
+		});
+
+		// at home the buttons are gone; my dog's servants tab lists it, freed after a confirm
+		Assert.False(p.Find("UserUi.btnPk").activeInHierarchy || p.Find("UserUi.btnConq").activeInHierarchy);
 		HouseJobDogProfileTests.OpenDogProfile(p);
 		p.Click("CatInfo.tfBtnXiaodi");
 		Func<UnityEngine.GameObject> row = () => CatInfo.i.tfXiaodiParent.Cast<UnityEngine.Transform>().FirstOrDefault(t => t.GetComponent<CatInfoItemXiaodi>().fromUserId == nb.Id)?.gameObject;
@@ -551,24 +579,18 @@ public class BattleJobVisitTests
 			(int had, run.Me.Power) = (run.Me.Power, 0);
 			return had;
 		});
-		var p = run.Relogin();
 		try
 		{
-			Assert.Contains(new CatID(nb.Id, nb.Dogs[0].Id), DataFactory.MyGameData.battleData.battleNotes);
-			ParkJobStreet.Visit(p, nb);
-			int sent = run.Server.Received.Count;
-			foreach (string button in new[] { "UserUi.btnPk", "UserUi.btnConq" })
+			AtTheNeighbours(nb, p =>
 			{
-				p.RunUntil(() => p.Notice == null, 300);
-				p.Click(button);
-				Assert.True(p.RunUntil(() => p.Notice == LocalLang.Battle.poor_power, 100), Fail(p));
-			}
-			Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
+				Assert.Contains(new CatID(nb.Id, nb.Dogs[0].Id), DataFactory.MyGameData.battleData.battleNotes);
+				Refused(p, "UserUi.btnPk", LocalLang.Battle.poor_power);
+				Refused(p, "UserUi.btnConq", LocalLang.Battle.poor_power);
+			});
 		}
 		finally
 		{
 			run.Held(() => { run.Me.Power = power; return dog.Fought.Remove(his); });
-			ParkJobStreet.Home(run, p);
 		}
 	}
 }
