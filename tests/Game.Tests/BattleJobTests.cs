@@ -515,14 +515,14 @@ public class BattleJobVisitTests
 		Assert.DoesNotContain(run.Server.Received.Skip(sent), r => r.GetValueOrDefault("m") == "battlemsg");
 	}
 
-	[Fact]
-	public void VisitingANeighbourMyDogChallengesHisDogThenConquersItAsAServantThatIsFreed()
+	/// <summary>My dog of level 25 (by experience), with power to fight, and the neighbour's of level 1, serving nobody and not fought
+	/// today; their ids.</summary>
+	(Server.Player nb, Server.Dog dog, string his, string mine) Matched()
 	{
 		run.InHouse();
 		var dog = run.Me.Dogs[0];
 		var nb = ParkJobStreet.Neighbour(run);
-		string his = nb.Id + "_" + nb.Dogs[0].Id, mine = run.Me.Id + "_" + dog.Id;
-		// my dog of level 25 (by experience) against his of level 1
+		string his = nb.Id + "_" + nb.Dogs[0].Id;
 		run.Held(() =>
 		{
 			dog.Exp = Math.Max(dog.Exp, Constants.EXP_VALS[24]);
@@ -531,6 +531,13 @@ public class BattleJobVisitTests
 			dog.Fought.Remove(his);
 			return run.Me.Power = Math.Max(run.Me.Power, 10);
 		});
+		return (nb, dog, his, run.Me.Id + "_" + dog.Id);
+	}
+
+	[Fact]
+	public void VisitingANeighbourMyDogChallengesHisDogThenConquersItAsAServantThatIsFreed()
+	{
+		var (nb, dog, his, mine) = Matched();
 		int exceptions = UnityEngine.Host.Exceptions.Count, fights = run.Held(() => run.Me.Battles.Count);
 		long gm = run.Held(() => run.Me.Gm);
 		var p = AtTheNeighbours(nb, q =>
@@ -567,12 +574,32 @@ public class BattleJobVisitTests
 	}
 
 	[Fact]
+	public void ADogThatServesAnotherIsConqueredByBeatingItsMasterAndLeavesHim()
+	{
+		var (nb, dog, his, mine) = Matched();
+		// his dog serves Carl's (of level 1)
+		var carl = run.Held(() =>
+		{
+			var c = run.Server.State.Add("device-Carl-" + nb.Id);
+			(c.Nick, c.Dogs[0].Type, c.Dogs[0].Level) = ("Carl", 3, 1);
+			c.Dogs[0].Servants.Add(his);
+			(nb.Dogs[0].Master, nb.Dogs[0].MasterEnd) = (c.Id + "_" + c.Dogs[0].Id, DateTime.Now.AddDays(1));
+			return c;
+		});
+		int fights = run.Held(() => carl.Battles.Count);
+		AtTheNeighbours(nb, p => Fight(p, "UserUi.btnConq", nb));
+		Assert.Equal(fights + 1, run.Held(() => carl.Battles.Count));
+		Assert.Equal(mine, run.Held(() => nb.Dogs[0].Master));
+		Assert.Empty(run.Held(() => carl.Dogs[0].Servants.ToList()));
+		Assert.True(DataFactory.MyGameData.battleData.servantData.IsMyServant(new CatID(nb.Id, nb.Dogs[0].Id)));
+		// (his dog freed again for the tests that follow)
+		run.Held(() => { nb.Dogs[0].Master = null; return dog.Servants.Remove(his); });
+	}
+
+	[Fact]
 	public void WithoutPowerNeitherAChallengeNorAConquestIsSentAndADogFoughtTodayIsKeptByANewStart()
 	{
-		run.InHouse();
-		var dog = run.Me.Dogs[0];
-		var nb = ParkJobStreet.Neighbour(run);
-		string his = nb.Id + "_" + nb.Dogs[0].Id;
+		var (nb, dog, his, _) = Matched();
 		int power = run.Held(() =>
 		{
 			dog.Fought.Add(his);
