@@ -114,7 +114,7 @@ namespace Server
 					if (r.Cmd == "3")
 					{
 						r["today_conquer_cnt"] = ++u.TodayConquers;
-						// the dog taken (bttstid): the one fought, or a servant won from its master, the one fought
+						// the dog taken (bttstid): the one fought, or the servant of the one fought (its master), won from him
 						string taken = r.Has("bttstid") ? r.S("bttstid") : t.Id + "_" + tdog.Id;
 						var sdog = r.St.Get(taken.Split('_')[0])?.Dog(int.Parse(taken.Split('_')[1]));
 						if (won && sdog != null)
