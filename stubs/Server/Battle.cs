@@ -177,6 +177,8 @@ namespace Server
 					if (!r.Pay(0, 5)) return;
 					dog.Fields.Add(r.I("eqsklfld"));
 					r["md"] = u.Money();
+					// the reply's handler reads no money: the news tells it
+					MoneyNews(u, -5);
 					return;
 				}
 				case "15":

@@ -141,7 +141,7 @@ namespace Server
 					if (r.Has("hu")) d.Hunger = Clamp(r.I("hu"), 100 + 50 * cap);
 					if (r.Has("w")) d.Water = Clamp(r.I("w"), 100 + 25 * cap);
 					if (r.Has("c")) d.Clean = Clamp(r.I("c"), 300 + 50 * cap);
-					if (r.Has("j")) d.Joy = Clamp(r.I("j"), 100);
+					if (r.Has("j")) d.Joy = Clamp(r.I("j"), 150);
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it != null)
 					{
@@ -173,7 +173,11 @@ namespace Server
 					break;
 				case "15":
 					if (d == null) { r.Fail(); return; }
+					// fifty bones, as the client asks (its dogs' first_sex, which makes a first change free, is never sent); the
+					// client reads no money in the reply: the news tells it
+					if (!r.Pay(0, 50)) return;
 					d.Sex = r.I("s") == 1 ? 1 : 2;
+					MoneyNews(u, -50);
 					break;
 				case "16":
 					if (d == null || r.T("name").Length == 0) { r.Fail(); return; }

@@ -53,7 +53,8 @@ namespace Server
 						if (r.S("gt") == "2") list = list.Where(n => n.Time > st).ToList();
 						if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => n.Time < st).ToList();
 						r["msd"] = list.OrderByDescending(n => n.Time).Take(RankPage).Select(n => n.Data(r.St)).ToList();
-						r["st"] = DateTime.Now;
+						// the time the client sends back as st: to the tick, so that a message of this second is not sent again
+						r["st"] = DateTime.Now.ToString("o");
 						if (p != r.U) break;
 						// the player's own poll carries his money (read with a money message: 10057, 10009, 90001) and the dog a
 						// medicine healed (read with 10053)
@@ -67,10 +68,8 @@ namespace Server
 						break;
 					}
 					case "5":
-						// an answer to a message: passed on to its sender
-						var to = r.St.Get(r.S("f"));
-						if (to == null) { r.Fail(); return; }
-						Post(to, r.U, 5, "10122", r.T("p"));
+						// a message alerted (the request from f with params p) is read: it stays in the news as a feed
+						foreach (var n in r.U.News.Where(n => n.From == r.S("f") && n.Param == r.T("p") && n.Type != 5)) n.Type = 5;
 						break;
 				}
 			});
@@ -144,6 +143,8 @@ namespace Server
 					var ids = (r.Cmd == "2" ? u.Friends : u.Black).ToList();
 					int page = Math.Max(1, r.I("rc"));
 					r["d"] = ids.Skip((page - 1) * FriendPage).Take(FriendPage).Select(r.St.Get).Where(x => x != null).Select(x => Card(x, r.St)).ToList();
+					// the friends achievement goes with the friends' list, whose handler reads awards
+					if (r.Cmd == "2") Achieve(r, 15, u.Friends.Count, true);
 					if (ids.Count <= page * FriendPage) r.Fail("1");
 					break;
 				}
@@ -161,7 +162,6 @@ namespace Server
 					if (r.Cmd == "10") t.Friends.Add(u.Id);
 					else if (!t.Friends.Contains(u.Id)) Post(t, u, 5, "10099", u.Nick);
 					r["d"] = Card(t, r.St);
-					Achieve(r, 15, u.Friends.Count, true);
 					break;
 				case "6":
 				case "13":
@@ -247,10 +247,11 @@ namespace Server
 					// a vote for a beauty street entry (b_n); 22 buys the ticket with two bones
 					int n = r.I("b_n");
 					if (n < 1 || n > r.St.Beauty.Count) { r.Fail(); return; }
-					if (r.Cmd == "22" ? !r.Pay(0, 2) : u.BeautyCnt <= 0) { r.Fail(); return; }
-					if (r.Cmd == "20") u.BeautyCnt--;
+					// a second vote for the same entry is refused before it costs a ticket or bones
 					var e = r.St.Beauty[n - 1];
 					if (e.Voters.Contains(u.Id)) { r.Fail(); r["rt"] = "2"; return; }
+					if (r.Cmd == "22" ? !r.Pay(0, 2) : u.BeautyCnt <= 0) { r.Fail(); return; }
+					if (r.Cmd == "20") u.BeautyCnt--;
 					e.Voters.Add(u.Id);
 					e.Tickets++;
 					r.St.Beauty.Sort((a, b) => b.Tickets.CompareTo(a.Tickets));

@@ -74,6 +74,9 @@ public class BattleJobGearTests
 		Assert.True(p.RunUntil(() => bag.curCatData.battleData.selectSkills[SkillField.RightTop].isUnLock, 200), Fail(p));
 		Assert.Contains((int)SkillField.RightTop, run.Held(() => dog.Fields.ToList()));
 		Assert.Equal(7, run.Me.Rmb);
+		// the client learns its bones at the next news poll
+		HouseMenu.MinutePasses(p);
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == 7, 100), p.State());
 		Close(p);
 	}
 

@@ -297,6 +297,11 @@ public class DogJobStorageTests
 		int dogs = run.Me.Dogs.Count;
 
 		OpenClaimTab(p);
+		// a wrong code first: the server refuses it, and its refusal shows
+		Claim(p, "NO" + bob.SendCode);
+		Assert.True(p.RunUntil(() => p.Alert?.Contains(LangMgr.GetMsgContent("10145")) == true, 100), p.State());
+		p.Command("ok");
+		Assert.Equal(dogs, run.Me.Dogs.Count);
 		Claim(p, bob.SendCode);
 		try
 		{

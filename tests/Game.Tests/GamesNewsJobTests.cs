@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -171,6 +172,13 @@ public class NewsJobTests
 			// a minute later the game asks for the news since its last look
 			HouseMenu.MinutePasses(p);
 			Assert.True(p.RunUntil(() => MsgManager.Instance.GetMsgDataList(me, 5).Exists(m => m.fromId == ann.Id), 100), p.State());
+			// the poll after it brings them no second time, though they fell in the second of the first
+			System.Func<int> polls = () => run.Server.Received.Count(r => r.GetValueOrDefault("m") == "m" && r.GetValueOrDefault("gt") == "2");
+			int polled = polls(), shown = MsgManager.Instance.GetMsgDataList(me, 5).Count(m => m.fromId == ann.Id);
+			HouseMenu.MinutePasses(p);
+			Assert.True(p.RunUntil(() => polls() > polled, 100), p.State());
+			p.Frames(30);
+			Assert.Equal(shown, MsgManager.Instance.GetMsgDataList(me, 5).Count(m => m.fromId == ann.Id));
 			p.Click("UserUi.guiMsgs");
 			Assert.True(p.RunUntil(() => NewsUI.IsOpen, 100), p.State());
 			p.Frames(2);

@@ -226,7 +226,10 @@ public class ParkJobFriendTests
 	{
 		var p = run.InHouse();
 		var nb = ParkJobStreet.Neighbour(run);
-		run.Held(() => run.Me.Friends.Remove(nb.Id));
+		// the friends achievement not yet begun: its first stage's award goes with the friends' list fetched next
+		run.Held(() => run.Me.Friends.Remove(nb.Id) | run.Me.Achieves.Remove(15));
+		DataFactory.GetData<AchieveData>(DataFactory.MyUserId).SetTargetVal("15", 0);
+		var had = run.Held(() => run.Me.Bag.Select(i => i.Key).ToList());
 		ParkJobStreet.Enter(p);
 		try
 		{
@@ -237,9 +240,14 @@ public class ParkJobFriendTests
 
 			Assert.Contains(nb.Id, run.Held(() => run.Me.Friends.ToList()));
 
+			// the game entered again fetches the friends' list, and with it the achievement and its award
+			ParkJobStreet.Home(run, p);
+			p = run.Relogin();
+			string award = run.Held(() => run.Me.Bag.First(i => i.Id == "30110001" && !had.Contains(i.Key)).Key);
+			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == award)), 60), p.State());
+			Assert.Equal(run.Held(() => run.Me.Friends.Count), DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("15"));
 			// his cell in the friends' strip, then its delete button
 			// back in the park another time: the friends' strip shows him
-			ParkJobStreet.Home(run, p);
 			ParkJobStreet.Enter(p);
 			Assert.True(p.RunUntil(() => Friend.i != null && p.Find(nb.Id) != null, 100), p.State());
 			p.Click(nb.Id + "/bg");
@@ -282,6 +290,7 @@ public class ParkJobBeautyTests
 			return e;
 		});
 		int level = DataFactory.MyUserData.level, tickets = entry.Tickets;
+		DataFactory.MyUserData.beautyCnt = run.Held(() => run.Me.BeautyCnt = 3);
 		ParkJobStreet.Enter(p);
 		try
 		{
@@ -308,6 +317,15 @@ public class ParkJobBeautyTests
 			p.Click("NbInfo.vote");
 			Assert.True(p.RunUntil(() => entry.Tickets == tickets + 1, 200), p.State());
 			Assert.Contains(run.Me.Id, entry.Voters);
+			// the vote's alert with the day's votes left; a second vote for her is refused, and the votes left stay as they
+			// are, on the client and on the server
+			Assert.True(p.RunUntil(() => p.Alert != null, 100), p.State());
+			p.Command("ok");
+			p.Click("NbInfo.vote");
+			Assert.True(p.RunUntil(() => p.Alert?.Contains(LangMgr.GetMsgContent("10251")) == true, 100), p.State());
+			p.Command("ok");
+			Assert.Equal((tickets + 1, 2), (entry.Tickets, DataFactory.MyUserData.beautyCnt));
+			Assert.Equal(2, run.Held(() => run.Me.BeautyCnt));
 		}
 		finally
 		{

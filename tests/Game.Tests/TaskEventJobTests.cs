@@ -531,8 +531,8 @@ public class TaskEventJobTutorialTests
 			me.Gm = DataFactory.MyUserData.gameMoney = 100;
 			PutDown(p, "20100001");
 			ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
-			DataFactory.MyGameData.Joyful = 10;
-			run.Held(() => me.Dogs[0].Joy = 10);
+			DataFactory.MyGameData.Joyful = 100;
+			run.Held(() => me.Dogs[0].Joy = 100);
 			TapBall(p, ball);
 			TapBall(p, ball);
 			Assert.True(Ball.playBall, p.State());
@@ -543,8 +543,8 @@ public class TaskEventJobTutorialTests
 				TapBall(p, ball);
 			}
 			Done(p, TaskManager.TASK_ID_BALL_N);
-			// the dog is gladder, on the client and on the server
-			Assert.True(DataFactory.MyGameData.Joyful > 10, DataFactory.MyGameData.Joyful.ToString());
+			// the dog is gladder, past a hundred (its joy's top is the client's table's), on the client and on the server
+			Assert.True(DataFactory.MyGameData.Joyful > 100, DataFactory.MyGameData.Joyful.ToString());
 			Assert.Equal(DataFactory.MyGameData.Joyful, run.Held(() => me.Dogs[0].Joy));
 		}
 		finally

@@ -199,8 +199,9 @@ public class BreedingRuleTests
 			Assert.Equal(2, InterMng.Instance.GetInterData(run.Me.Id, mine.Id, mia.Id, lulu.Id).baby);
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => run.Held(() => bond.Baby) == 6, 100), p.State());
-			// and Mia is told of the answer
-			Assert.True(run.Held(() => mia.News.Exists(n => n.MsgId == "10122" && n.From == run.Me.Id)));
+			// and Mia is told of the answer, once: her question read is no answer, it stays in my news as a feed
+			Assert.Single(run.Held(() => mia.News.Where(n => n.MsgId == "10122" && n.From == run.Me.Id).ToList()));
+			Assert.True(run.Held(() => run.Me.News.Exists(n => n.MsgId == "10121" && n.From == mia.Id && n.Type == MsgManager.TYPE_NOTICE_FEEDS)));
 		}
 		finally
 		{

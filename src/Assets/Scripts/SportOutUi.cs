@@ -735,8 +735,8 @@ public class SportOutUi : MouseUi {
 		case SportMode.Match:
 			gainTx.text = string.Format(pmGains[_rank],_dog.u.dNick,_dog.time);
 			reward.text = LocalLang.Sport.reward;
-			coinTx.text = SportMgr.i.mGainCoin.ToString();
-			expTx.text = SportMgr.i.mGainExp.ToString();
+			coinTx.text = (isWin?SportMgr.i.mGainCoin:0).ToString();
+			expTx.text = (isWin?SportMgr.i.mGainExp:0).ToString();
 			Tool.ActComp(true,new object[]{exp,expTx});
 			TaskManager.TaskExecute(49,1);
 			break;

@@ -45,4 +45,14 @@ public class BabyAction : AbstractBaseAction
             BabyUI.Unact();
         }
     }
+
+    // 领养码不对：服务器拒绝时提示
+    public override void DoFail(JSONObject json)
+    {
+        base.DoFail(json);
+        if (json.GetSend<string>("cmd") == ProtocolConstants.BabyAttrName.CMD_INPUT_CODE)
+        {
+            MsgConfirmUI.i.Alert(MsgConstants.MSG_ID_10145);
+        }
+    }
 }
