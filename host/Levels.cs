@@ -249,6 +249,10 @@ namespace GameHost
 				var s = g.AddComponent<Sport>();
 				s.currUnit = Player.Child(g, "unit", typeof(SportUnit)).GetComponent<SportUnit>();
 				Player.Camera(s.cam.gameObject);
+				// the ground before the camera takes the taps that start, jump and speed the player's dog (Sport.MouseDown)
+				var ground = s.ground.gameObject.AddComponent<BoxCollider>();
+				(ground.center, ground.size) = (new Vector3(0, 0, 300), new Vector3(4000, 4000, 1));
+				s.ground.gameObject.layer = Constants.LAYER_DRAG;
 				PropGroup G(Type t) => Player.Child(g, t.Name, typeof(PropGroup)).GetComponent<PropGroup>();
 				foreach (var (pg, t) in new (PropGroup, Type)[] { (s.bananaG = G(typeof(BananaProp)), typeof(BananaProp)), (s.eLineG = G(typeof(ELineProp)), typeof(ELineProp)),
 					(s.hurdleG = G(typeof(HurdleProp)), typeof(HurdleProp)), (s.sLineG = G(typeof(SLineProp)), typeof(SLineProp)), (s.speedG = G(typeof(SpeedProp)), typeof(SpeedProp)) })

@@ -45,6 +45,33 @@ public class GameRaceJobRaceTests
 	}
 
 	[Fact]
+	public void ARankedMatchStartsAtTheReadyTapAndTheTrackTapItsClockRunsAndItsRewardIsWhatTheServerPays()
+	{
+		var p = ToTrack();
+		p.Click("SportOutUi.match");
+		Assert.True(p.RunUntil(() => SportOutUi.i.currUs != null && SportOutUi.i.currUs.All(u => u != null), 300), p.State());
+		p.Click("SportOutUi.ok");
+		Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
+		p.Command("ok");
+		// the dogs walk up to the start line and wait there for the ready button
+		Assert.True(p.RunUntil(() => Sport.i.dogs.All(d => d != null && d.state == SportState.Ready), 600), p.State());
+		long gm = run.Held(() => run.Me.Gm);
+		p.Click("SportInUi.ready");
+		// the count down, the gun: the others run, mine at a tap on the track
+		Assert.True(p.RunUntil(() => Sport.i.iDog.state == SportState.Gun, 600), p.State());
+		TouchWalkTests.Finger(p, new UnityEngine.Vector2(100, 500));
+		Assert.True(p.RunUntil(() => Sport.i.isOver, 6000), p.State());
+		// each dog's time on the clock, mine in the result, and the reward shown paid on the server and the client
+		Assert.DoesNotContain(Sport.i.dRanks, d => d.time == "00:00:00");
+		p.Frames(120);
+		Assert.Contains(Sport.i.iDog.time, p.Find("SportOutUi.gainTx").guiText.text);
+		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r.GetValueOrDefault("m") == "sp" && r.GetValueOrDefault("cmd") == "6"), 300), p.State());
+		p.Frames(10);
+		Assert.Equal((run.Held(() => run.Me.Gm) - gm).ToString(), p.Find("SportOutUi.coinTx").guiText.text);
+		Assert.Equal(run.Held(() => run.Me.Gm), DataFactory.MyUserData.gameMoney);
+	}
+
+	[Fact]
 	public void ABetOnARivalsDogRunsTheRaceAndTheServersRankingMovesTheStake()
 	{
 		var p = ToTrack();
