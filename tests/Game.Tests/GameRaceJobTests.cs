@@ -9,8 +9,9 @@ public class GameRaceJobRaceTests
 	readonly GameRun run;
 	public GameRaceJobRaceTests(GameRun run) { this.run = run; }
 
-	/// <summary>From the house to the park, then the park menu's sport button; the race track's menu once it is up.</summary>
-	Player ToTrack()
+	/// <summary>From the house to the park, then the park menu's sport button; the race track's menu once it is up, or the
+	/// mode named picked there and its rivals' cards filled.</summary>
+	Player ToTrack(string mode = null)
 	{
 		var p = run.InHouse();
 		// the track opens to dogs of level 15 and up; two other players with dogs to race against
@@ -28,6 +29,9 @@ public class GameRaceJobRaceTests
 		p.Click("FixUi.guiSport");
 		Assert.True(p.RunUntil(() => SportOutUi.i != null && SportOutUi.i.isAct, 900), p.State());
 		p.Frames(90);
+		if (mode == null) return p;
+		p.Click("SportOutUi." + mode);
+		Assert.True(p.RunUntil(() => SportOutUi.i.currUs != null && SportOutUi.i.currUs.All(u => u != null), 300), p.State());
 		return p;
 	}
 
@@ -47,9 +51,7 @@ public class GameRaceJobRaceTests
 	[Fact]
 	public void ARankedMatchStartsAtTheReadyTapAndTheTrackTapItsClockRunsAndItsRewardIsWhatTheServerPays()
 	{
-		var p = ToTrack();
-		p.Click("SportOutUi.match");
-		Assert.True(p.RunUntil(() => SportOutUi.i.currUs != null && SportOutUi.i.currUs.All(u => u != null), 300), p.State());
+		var p = ToTrack("match");
 		p.Click("SportOutUi.ok");
 		Assert.True(p.RunUntil(() => p.Alert != null, 30), p.State());
 		p.Command("ok");
@@ -74,9 +76,7 @@ public class GameRaceJobRaceTests
 	[Fact]
 	public void ABetOnARivalsDogRunsTheRaceAndTheServersRankingMovesTheStake()
 	{
-		var p = ToTrack();
-		p.Click("SportOutUi.bet");
-		Assert.True(p.RunUntil(() => SportOutUi.i.currUs != null && SportOutUi.i.currUs.All(u => u != null), 300), p.State());
+		var p = ToTrack("bet");
 		// the second card picked, a stake, the bet made and confirmed
 		p.Click("SportOutUi.cards[1]");
 		// the tens' arrow up once: a stake of ten, the least
