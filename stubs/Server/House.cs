@@ -141,6 +141,7 @@ namespace Server
 					if (r.Has("hu")) d.Hunger = Clamp(r.I("hu"), 100 + 50 * cap);
 					if (r.Has("w")) d.Water = Clamp(r.I("w"), 100 + 25 * cap);
 					if (r.Has("c")) d.Clean = Clamp(r.I("c"), 300 + 50 * cap);
+					// joy tops where the client's table has it (Constants.MAX_PROPS), whatever the dog's size
 					if (r.Has("j")) d.Joy = Clamp(r.I("j"), 150);
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it != null)

@@ -37,38 +37,48 @@ public class HouseJobDogProfileTests
 	[Fact]
 	public void RenamedDogKeepsItsNewNameAndAChangedSexOnTheServer()
 	{
+		// past the first steps' guide, during which no news is fetched
 		var p = run.PastTutorial();
-		var dog = run.Me.Dogs[0];
-		OpenDogProfile(p);
-		string name = dog.Name;
-		int sex = dog.Sex;
-		Assert.Equal(name, CatInfo.i.txtNick.text);
-		// modify, type the new name, save
-		Rename(p, "Max");
-		Assert.True(p.RunUntil(() => dog.Name == "Max", 100), p.State());
-		Assert.Equal("Max", DataFactory.MyGameData.Name);
-		// modify, the other sex, save, and the change confirmed: fifty bones, on the server, and on the client at the next
-		// news poll
-		run.Held(() => (run.Me.Rmb, run.Me.BindRmb) = (100, 0));
-		(DataFactory.MyUserData.rmbMoney, DataFactory.MyUserData.bindRMB) = (100, 0);
-		p.Click("CatInfo.btnModifyOrSave");
-		p.Click(sex == 1 ? "CatInfo.btnFemale" : "CatInfo.btnMale");
-		p.Click("CatInfo.btnModifyOrSave");
-		Assert.Contains("需要50根骨头", p.Alert);
-		p.Command("ok");
-		Assert.True(p.RunUntil(() => dog.Sex != sex && DataFactory.MyGameData.IsBoy == (dog.Sex == 1), 100), p.State());
-		Assert.Equal(50, run.Held(() => run.Me.Rmb));
-		HouseMenu.MinutePasses(p);
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == 50, 100), p.State());
-		// and back, for the tests after this one
-		p.Click("CatInfo.btnModifyOrSave");
-		p.Click(sex == 1 ? "CatInfo.btnMale" : "CatInfo.btnFemale");
-		p.Click("CatInfo.btnModifyOrSave");
-		p.Command("ok");
-		Rename(p, name);
-		Assert.True(p.RunUntil(() => dog.Name == name && dog.Sex == sex, 100), p.State());
-		Assert.Equal(0, run.Held(() => run.Me.Rmb));
-		p.Click("CatInfo/OnClickClose");
+		try
+		{
+			var dog = run.Me.Dogs[0];
+			OpenDogProfile(p);
+			string name = dog.Name;
+			int sex = dog.Sex;
+			Assert.Equal(name, CatInfo.i.txtNick.text);
+			// modify, type the new name, save
+			Rename(p, "Max");
+			Assert.True(p.RunUntil(() => dog.Name == "Max", 100), p.State());
+			Assert.Equal("Max", DataFactory.MyGameData.Name);
+			// modify, the other sex, save, and the change confirmed: fifty bones, on the server, and on the client at the next
+			// news poll
+			run.Held(() => (run.Me.Rmb, run.Me.BindRmb) = (100, 0));
+			(DataFactory.MyUserData.rmbMoney, DataFactory.MyUserData.bindRMB) = (100, 0);
+			p.Click("CatInfo.btnModifyOrSave");
+			p.Click(sex == 1 ? "CatInfo.btnFemale" : "CatInfo.btnMale");
+			p.Click("CatInfo.btnModifyOrSave");
+			Assert.Contains("需要50根骨头", p.Alert);
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => dog.Sex != sex && DataFactory.MyGameData.IsBoy == (dog.Sex == 1), 100), p.State());
+			Assert.Equal(50, run.Held(() => run.Me.Rmb));
+			HouseMenu.MinutePasses(p);
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.rmbMoney == 50, 100), p.State());
+			// and back, for the tests after this one
+			p.Click("CatInfo.btnModifyOrSave");
+			p.Click(sex == 1 ? "CatInfo.btnMale" : "CatInfo.btnFemale");
+			p.Click("CatInfo.btnModifyOrSave");
+			p.Command("ok");
+			Rename(p, name);
+			Assert.True(p.RunUntil(() => dog.Name == name && dog.Sex == sex, 100), p.State());
+			Assert.Equal(0, run.Held(() => run.Me.Rmb));
+			p.Click("CatInfo/OnClickClose");
+		}
+		finally
+		{
+			// back in the guide for the next tests: a new start logs in again
+			run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+			run.P = null;
+		}
 	}
 }
 
