@@ -346,7 +346,8 @@ namespace GameHost
 				input.GetComponent<YxInput>().label = c.InputNameText;
 				// the window's buttons, each calling its handler
 				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
-					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
+					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare"), (c.btnSelf, "OnClickSelfInfo"), (c.btnFriend, "OnClickFriendInfo"),
+					(c.btnVisitFather, "OnClickVisitFather"), (c.btnVisitMother, "OnClickVisitMother"), (c.btnVisitBanLv, "OnClickVisitBanLv") }) Buttons(g, b.gameObject, h);
 				Buttons(g, "OnClickClose");
 				// the guard button, the servants' tab and its list: the row the list copies (its background; visit, revolt and free)
 				Buttons(g, c.setGuardCatBtn.gameObject, "OnClickSetGuard");
@@ -356,6 +357,12 @@ namespace GameHost
 				c.m_itemXiaodi = row.GetComponent<CatInfoItemXiaodi>();
 				Player.Child(row, "bg", typeof(UISlicedSprite));
 				foreach (var (b, h) in new[] { ("visit", "OnClickVisit"), ("fangkang", "OnClickFangKang"), ("shifang", "OnClickShiFang") }) Buttons(row, Player.Child(row, b), h);
+				// the friends' tab: its list and the row the list copies (its background; visit and end the friendship)
+				c.parentTransform.gameObject.AddComponent<UIGrid>();
+				row = Player.Child(g, "itemFriend", typeof(CatInfoItem), typeof(UIDragCamera));
+				c.m_item = row.GetComponent<CatInfoItem>();
+				Player.Child(row, "bg", typeof(UISlicedSprite));
+				foreach (var (b, h) in new[] { ("visit", "OnClickVisit"), ("over", "OnClickOver") }) Buttons(row, Player.Child(row, b), h);
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", g =>

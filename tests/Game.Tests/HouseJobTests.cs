@@ -63,6 +63,44 @@ public class HouseJobDogProfileTests
 		Assert.True(p.RunUntil(() => dog.Name == name && dog.Sex == sex, 100), p.State());
 		p.Click("CatInfo/OnClickClose");
 	}
+
+	[Fact]
+	public void TheFriendsTabListsTheDogsFriendsTheSelfTabComesBackAndTheProfileOpensAgain()
+	{
+		run.InHouse();
+		// another player's dog close to mine, known from the start (a new start reads the dogs' friendships anew)
+		var fifi = GamesNewsJob.NewsJobTests.Other(run, "Fifi");
+		run.Held(() =>
+		{
+			run.Server.State.Bonds.RemoveAll(b => b.Has(fifi.Id));
+			run.Server.State.Bonds.Add(new Server.Bond { From = fifi.Id, Dog = fifi.MainDog, To = run.Me.Id, ToDog = run.Me.MainDog, Val = 30 });
+			return 0;
+		});
+		var p = run.Relogin();
+		int ex = Host.Exceptions.Count;
+		OpenDogProfile(p);
+		Assert.True(CatInfo.i.setGuardCatBtn.gameObject.activeInHierarchy);
+
+		// the friends tab: Fifi's row, and no guard button
+		p.Click("CatInfo.btnFriend");
+		Assert.True(p.RunUntil(() => CatInfo.i.itemList.Count > 0, 100), p.State());
+		Assert.True(CatInfo.IsOpen(TAB_TYPE.TAB_TYPE_FRIEND));
+		Assert.Equal(fifi.Id, Assert.Single(CatInfo.i.itemList).fromUserId);
+		Assert.False(CatInfo.i.setGuardCatBtn.gameObject.activeInHierarchy);
+		// the self tab again: the dog's name and its guard button
+		p.Click("CatInfo.btnSelf");
+		Assert.True(CatInfo.IsOpen(TAB_TYPE.TAB_TYPE_SELF));
+		Assert.True(CatInfo.i.txtNick.gameObject.activeInHierarchy);
+		Assert.True(CatInfo.i.setGuardCatBtn.gameObject.activeInHierarchy);
+		p.Click("CatInfo/OnClickClose");
+		Assert.False(CatInfo.i.gameObject.activeInHierarchy);
+
+		// my profile's dog card a second time opens the dog's profile again
+		OpenDogProfile(p);
+		Assert.Equal(DataFactory.MyGameData.Name, CatInfo.i.txtNick.text);
+		p.Click("CatInfo/OnClickClose");
+		TouchWalkTests.NoExceptionSince(ex, "CatInfo", "CatInfoItem", "SelfInfo");
+	}
 }
 
 [Collection("game")]
