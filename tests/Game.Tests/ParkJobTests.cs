@@ -237,11 +237,8 @@ public class ParkJobFriendTests
 
 			Assert.Contains(nb.Id, run.Held(() => run.Me.Friends.ToList()));
 
-			// his cell in the friends' strip, then its delete button
-			// back in the park another time: the friends' strip shows him
-			ParkJobStreet.Home(run, p);
-			ParkJobStreet.Enter(p);
-			Assert.True(p.RunUntil(() => Friend.i != null && p.Find(nb.Id) != null, 100), p.State());
+			// his cell in the friends' strip at once, then its delete button
+			Assert.NotNull(p.Find(nb.Id));
 			p.Click(nb.Id + "/bg");
 			Assert.Equal(nb.Id, Friend.i.frd.sId);
 			p.Click("Friend.del");
@@ -249,6 +246,8 @@ public class ParkJobFriendTests
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Friends.Contains(nb.Id)), 300), p.State());
 			Assert.False(ParkMgr.i.HasFrdByYxId(nb.Id));
+			// and his cell is gone from the strip at once
+			Assert.Null(p.Find(nb.Id));
 		}
 		finally
 		{
@@ -365,6 +364,7 @@ public class ParkJobBlacklistTests
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Black.Contains(cal.Id)), 100), p.State());
 			Assert.False(ParkMgr.i.IsInBlackList(cal.Id));
+			Assert.Null(p.Find(cal.Id));
 		}
 		finally
 		{

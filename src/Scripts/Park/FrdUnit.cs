@@ -57,7 +57,7 @@ public class FrdUnit : MonoBehaviour
 	
 	public void UpdCell()
 	{
-		if (type == NbType.Curr)
+		if (type == NbType.None)
 			return;
 		
 		UpdCell(type == NbType.Prev ? maxIdx : minIdx);
