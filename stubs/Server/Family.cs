@@ -51,7 +51,7 @@ namespace Server
 						// older than g_c (all when empty), twenty a page
 						var old = list.Where(m => r.S("g_c").Length == 0 || m.Time < at).OrderByDescending(m => m.Time).Take(20).ToList();
 						r["familyMsgData"] = old.Select(m => BoardRow(r.St, m)).ToList();
-						r["g_c"] = old.Count > 0 ? old.Last().Time : at;
+						r["g_c"] = BoardTime(old.Count > 0 ? old.Last().Time : at);
 						return;
 					case "4":
 						r["familyMsgData"] = list.Where(m => m.Time > at).OrderBy(m => m.Time).Select(m => BoardRow(r.St, m)).ToList();
@@ -61,10 +61,14 @@ namespace Server
 			});
 		}
 
+		/// <summary>A board message's time to the tick: the client asks for what is newer than the newest it holds (g_c), so a
+		/// message left within the second of the last is neither repeated nor missed.</summary>
+		static string BoardTime(DateTime t) => t.ToString("yyyy-MM-dd HH:mm:ss.fffffff", System.Globalization.CultureInfo.InvariantCulture);
+
 		static Dictionary<string, object> BoardRow(ServerState st, News m)
 		{
 			var p = st.Get(m.From);
-			return new Dictionary<string, object> { ["user_id"] = m.From, ["nick_name"] = B64(p?.Nick), ["g_c"] = m.Time, ["content"] = m.Param, ["type"] = m.Type, ["img_ver"] = 0 };
+			return new Dictionary<string, object> { ["user_id"] = m.From, ["nick_name"] = B64(p?.Nick), ["g_c"] = BoardTime(m.Time), ["content"] = m.Param, ["type"] = m.Type, ["img_ver"] = 0 };
 		}
 
 		static Dictionary<string, object> ClanRow(ServerState st, Clan c)

@@ -51,15 +51,23 @@ public class FamilyPageJobTests
 		var head = FamilyPage.Member(run, clan, 100);
 		run.Held(() => clan.Members[run.Me.Id] = 105);
 		DataFactory.MyUserData.family_post = 105;
+		run.Held(() => run.Me.Nick = "Max");
 		FamilyPage.Open(run, p);
-		// the leave-a-message button opens the message window
-		p.Click("FMainPageUI.btn_lvmsg");
-		Assert.True(p.RunUntil(() => LeaveMsgUI.i != null && LeaveMsgUI.i.isAct, 60), p.State());
-		p.Click("LeaveMsgUI.yx_input");
-		p.Command("type Woof");
-		p.Click("LvMsg/SendMsg");
-		Assert.True(p.RunUntil(() => run.Held(() => clan.Board.Any(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == "Woof")), 60), p.State());
-		Assert.False(LeaveMsgUI.i.isAct);
+		// the leave-a-message button opens the message window; two messages left one after the other
+		foreach (string text in new[] { "Woof", "Bark" })
+		{
+			p.Click("FMainPageUI.btn_lvmsg");
+			Assert.True(p.RunUntil(() => LeaveMsgUI.i != null && LeaveMsgUI.i.isAct, 60), p.State());
+			p.Click("LeaveMsgUI.yx_input");
+			p.Command("type " + text);
+			p.Click("LvMsg/SendMsg");
+			Assert.True(p.RunUntil(() => run.Held(() => clan.Board.Any(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == text))
+				&& FMainPageMgr.i.dataDic[1].Any(m => m.content == text), 60), p.State());
+			Assert.False(LeaveMsgUI.i.isAct);
+		}
+		// the board shows each once, the newest first, with its sender
+		string[] board = { "【Max】Bark", "【Max】Woof" };
+		Assert.Equal(board, Rows());
 		// the broadcast tab shows the bulletin; the message tab again asks for what is new: the message is on the board
 		p.Click("FMainPageUI.btn_fbroadcastpage");
 		Assert.Equal(3, FMainPageMgr.i.type);
@@ -68,6 +76,8 @@ public class FamilyPageJobTests
 		FMainPageMgr.i.lastTimeDic.Clear();
 		p.Click("FMainPageUI.btn_flvmsgpage");
 		Assert.True(p.RunUntil(() => FMainPageMgr.i.dataDic[1].Any(m => m.content == "Woof"), 60), p.State());
+		p.Frames(10);
+		Assert.Equal(board, Rows());
 
 		// quitting asks first, then leaves
 		p.Click("FMainPageUI.btn_fexit");
@@ -77,6 +87,9 @@ public class FamilyPageJobTests
 		Assert.Equal(0, DataFactory.MyUserData.family_id);
 		Assert.Contains(head.Id, run.Held(() => clan.Members.Keys.ToList()));
 	}
+
+	/// <summary>The texts of the board's rows, top to bottom.</summary>
+	static string[] Rows() => FMainPageUI.i.t_listViewParent.GetComponentsInChildren<FItemEvent>().Select(r => r.txt_content.text).Where(t => t.Length > 0).ToArray();
 
 	[Fact]
 	public void ADogPutInTheFamilyStorageIsTakenOutAgain()
