@@ -531,6 +531,9 @@ namespace GameHost
 				var mm = m.t_FMemberMgrUI.gameObject.AddComponent<FMembermgrUI>();
 				MemberRows(mm.t_proitems, mm.gameObject);
 				MemberRows(mm.t_otheritems, mm.gameObject);
+				// the applications' and the expelling's rows have no post column (an applicant has no post); the invitation's id field
+				foreach (FMItemEvent row in mm.t_otheritems.GetComponentsInChildren<FMItemEvent>(true)) row.txt_zhiwei = null;
+				(mm.yx_input = Input(mm.gameObject, "input")).label = mm.yx_input.GetComponent<TextMesh>();
 				foreach (Transform b in new[] { mm.btn_proTab, mm.btn_applyTab, mm.btn_dropTab, mm.btn_inviteTab }) Buttons(mm.gameObject, b.gameObject, "ClickTabBtn");
 				Buttons(mm.gameObject, mm.btn_yellow.gameObject, "YellowBtn");
 				Buttons(mm.gameObject, mm.btn_green.gameObject, "GreenBtn");

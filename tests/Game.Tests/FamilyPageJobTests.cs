@@ -174,6 +174,7 @@ public class FamilyMgrJobTests
 		var asker = run.Held(() => run.Server.State.Players.Find(x => x.Id == "ask-" + clan.Id) ?? run.Server.State.Add("ask-" + clan.Id));
 		run.Held(() => clan.Members[asker.Id] = 106);
 		FamilyPage.Open(run, p);
+		int ex = UnityEngine.Host.Exceptions.Count;
 		p.Click("FMainPageUI.btn_fmembermgr");
 		Assert.True(p.RunUntil(() => FMembermgrUI.i != null && FamilyPostMgr.i.isGetFromNet && FamilyMembersMgr.i.fmembersDic[105].ContainsKey(mate.Id), 90), p.State());
 		p.Frames(2);
@@ -197,6 +198,7 @@ public class FamilyMgrJobTests
 		p.Click("FMembermgrUI.btn_yellow");
 		Assert.True(p.RunUntil(() => !run.Held(() => clan.Members.ContainsKey(asker.Id)), 60), p.State());
 		p.Click("t_FMemberMgrUI/Close");
+		TouchWalkTests.NoExceptionSince(ex, "FMembermgrUI", "FMItemEvent");
 		Assert.True(FMainPageUI.i.isAct);
 		// the facilities: storage level 1 asks fifty given
 		p.Click("FMainPageUI.btn_fsheshimgr");
@@ -279,6 +281,7 @@ public class FamilyMgrJobTests
 		Assert.True(p.RunUntil(() => FamilyMgr.i.self_familyInfo.f_leaderId == mate.Id, 60), p.State());
 		Assert.Equal(100, run.Held(() => clan.Members[mate.Id]));
 		Assert.Equal(105, run.Held(() => clan.Members[run.Me.Id]));
+		Assert.Equal(105, DataFactory.MyUserData.family_post);
 		Assert.Equal(LocalLang.FAMILY_ZR_SUC, TipDlg.i.m_content.text);
 		p.Click("TipDlg.m_btn");
 		FamilyUI.i.GC();

@@ -201,6 +201,7 @@ public class FamilyListAction : AbstractBaseAction
                 FamilyMgr.i.self_familyInfo.f_leaderName = CommonUtils.Base64Decode(nickname);
                 FamilyMgr.i.self_familyInfo.f_leaderId = userid;
                 FamilyMgr.i.selfInfo.t_post = SysConfig.FAMILY_POST_105;
+                DataFactory.MyUserData.family_post = SysConfig.FAMILY_POST_105;
 
                 if (FamilyMembersMgr.i.fmembersDic[SysConfig.FAMILY_POST_105].Count != 0)
                 {
