@@ -257,6 +257,39 @@ public class ParkJobFriendTests
 }
 
 [Collection("game")]
+public class ParkJobFriendListTests
+{
+	readonly GameRun run;
+
+	public ParkJobFriendListTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void AfterHalfAnHourTheParksFriendsStripShowsAFriendMadeMeanwhile()
+	{
+		var p = run.InHouse();
+		// a friend on the server made meanwhile, and more than half an hour of play (the park then fetches the friends anew)
+		var bob = GamesNewsJob.NewsJobTests.Other(run, "Bob");
+		run.Held(() => run.Me.Friends.Add(bob.Id));
+		Time.timeScale = (Constants.frdUpdTime + 1) / Player.FrameTime;
+		p.Frames(1);
+		Time.timeScale = 1;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			Assert.True(p.RunUntil(() => Friend.i != null && p.Find(bob.Id) != null, 100), p.State());
+		}
+		finally
+		{
+			run.Held(() => run.Me.Friends.Remove(bob.Id));
+			ParkJobStreet.Home(run, p);
+		}
+	}
+}
+
+[Collection("game")]
 public class ParkJobBeautyTests
 {
 	readonly GameRun run;
