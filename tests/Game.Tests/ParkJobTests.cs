@@ -254,17 +254,6 @@ public class ParkJobFriendTests
 			ParkJobStreet.Home(run, p);
 		}
 	}
-}
-
-[Collection("game")]
-public class ParkJobFriendListTests
-{
-	readonly GameRun run;
-
-	public ParkJobFriendListTests(GameRun run)
-	{
-		this.run = run;
-	}
 
 	[Fact]
 	public void AfterHalfAnHourTheParksFriendsStripShowsAFriendMadeMeanwhile()
