@@ -144,8 +144,8 @@ namespace Server
 					var ids = (r.Cmd == "2" ? u.Friends : u.Black).ToList();
 					int page = Math.Max(1, r.I("rc"));
 					r["d"] = ids.Skip((page - 1) * FriendPage).Take(FriendPage).Select(r.St.Get).Where(x => x != null).Select(x => Card(x, r.St)).ToList();
-					// rm "0" for a page there (the first always), after which the client asks the next and lays out its strip; "1" past the last
-					if (page > 1 && ids.Count <= (page - 1) * FriendPage) r.Fail("1");
+					// rm "0" for a page with friends, after which the client asks the next and lays out its strip; "1" for none
+					if (ids.Count <= (page - 1) * FriendPage) r.Fail("1");
 					break;
 				}
 				case "4":

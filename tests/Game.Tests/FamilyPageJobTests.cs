@@ -51,7 +51,8 @@ public class FamilyPageJobTests
 		var head = FamilyPage.Member(run, clan, 100);
 		run.Held(() => clan.Members[run.Me.Id] = 105);
 		DataFactory.MyUserData.family_post = 105;
-		run.Held(() => run.Me.Nick = "Max");
+		string nick = run.Held(() => run.Me.Nick);
+		run.Held(() => run.Me.Nick = "Pip");
 		FamilyPage.Open(run, p);
 		// the leave-a-message button opens the message window; two messages left one after the other
 		foreach (string text in new[] { "Woof", "Bark" })
@@ -66,7 +67,7 @@ public class FamilyPageJobTests
 			Assert.False(LeaveMsgUI.i.isAct);
 		}
 		// the board shows each once, the newest first, with its sender
-		string[] board = { "【Max】Bark", "【Max】Woof" };
+		string[] board = { "【Pip】Bark", "【Pip】Woof" };
 		Assert.Equal(board, Rows());
 		// the broadcast tab shows the bulletin; the message tab again asks for what is new: the message is on the board
 		p.Click("FMainPageUI.btn_fbroadcastpage");
@@ -86,6 +87,7 @@ public class FamilyPageJobTests
 		Assert.True(p.RunUntil(() => !run.Held(() => clan.Members.ContainsKey(run.Me.Id)) && FamilyUI.i == null, 60), p.State());
 		Assert.Equal(0, DataFactory.MyUserData.family_id);
 		Assert.Contains(head.Id, run.Held(() => clan.Members.Keys.ToList()));
+		run.Held(() => run.Me.Nick = nick);
 	}
 
 	/// <summary>The texts of the board's rows, top to bottom.</summary>
