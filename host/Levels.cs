@@ -350,7 +350,8 @@ namespace GameHost
 				input.GetComponent<YxInput>().label = c.InputNameText;
 				// the window's buttons, each calling its handler
 				foreach (var (b, h) in new (Component, string)[] { (c.btnModifyOrSave, "OnClickModifyOrSave"), (c.btnBack, "OnClickBack"), (c.btnMale, "OnClickMale"),
-					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare") }) Buttons(g, b.gameObject, h);
+					(c.btnFemale, "OnClickFemale"), (c.btnSend, "OnClickSend"), (c.btnTakeCare, "OnClickTakeCare"), (c.btnSelf, "OnClickSelfInfo"), (c.btnFriend, "OnClickFriendInfo"),
+					(c.btnVisitFather, "OnClickVisitFather"), (c.btnVisitMother, "OnClickVisitMother"), (c.btnVisitBanLv, "OnClickVisitBanLv") }) Buttons(g, b.gameObject, h);
 				Buttons(g, "OnClickClose");
 				// the guard button, the servants' tab and its list: the row the list copies (its background; visit, revolt and free)
 				Buttons(g, c.setGuardCatBtn.gameObject, "OnClickSetGuard");
@@ -360,6 +361,12 @@ namespace GameHost
 				c.m_itemXiaodi = row.GetComponent<CatInfoItemXiaodi>();
 				Player.Child(row, "bg", typeof(UISlicedSprite));
 				foreach (var (b, h) in new[] { ("visit", "OnClickVisit"), ("fangkang", "OnClickFangKang"), ("shifang", "OnClickShiFang") }) Buttons(row, Player.Child(row, b), h);
+				// the friends' tab: its list and the row the list copies (its background; visit and end the friendship)
+				c.parentTransform.gameObject.AddComponent<UIGrid>();
+				row = Player.Child(g, "itemFriend", typeof(CatInfoItem), typeof(UIDragCamera));
+				c.m_item = row.GetComponent<CatInfoItem>();
+				Player.Child(row, "bg", typeof(UISlicedSprite));
+				foreach (var (b, h) in new[] { ("visit", "OnClickVisit"), ("over", "OnClickOver") }) Buttons(row, Player.Child(row, b), h);
 			});
 			Level("Achieve", typeof(Achieve));
 			Level("Activity", g =>
@@ -528,6 +535,9 @@ namespace GameHost
 				var mm = m.t_FMemberMgrUI.gameObject.AddComponent<FMembermgrUI>();
 				MemberRows(mm.t_proitems, mm.gameObject);
 				MemberRows(mm.t_otheritems, mm.gameObject);
+				// the applications' and the expelling's rows have no post column (an applicant has no post); the invitation's id field
+				foreach (FMItemEvent row in mm.t_otheritems.GetComponentsInChildren<FMItemEvent>(true)) row.txt_zhiwei = null;
+				(mm.yx_input = Input(mm.gameObject, "input")).label = mm.yx_input.GetComponent<TextMesh>();
 				foreach (Transform b in new[] { mm.btn_proTab, mm.btn_applyTab, mm.btn_dropTab, mm.btn_inviteTab }) Buttons(mm.gameObject, b.gameObject, "ClickTabBtn");
 				Buttons(mm.gameObject, mm.btn_yellow.gameObject, "YellowBtn");
 				Buttons(mm.gameObject, mm.btn_green.gameObject, "GreenBtn");

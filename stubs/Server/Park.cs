@@ -145,7 +145,8 @@ namespace Server
 					r["d"] = ids.Skip((page - 1) * FriendPage).Take(FriendPage).Select(r.St.Get).Where(x => x != null).Select(x => Card(x, r.St)).ToList();
 					// the friends achievement goes with the friends' list, whose handler reads awards
 					if (r.Cmd == "2") Achieve(r, 15, u.Friends.Count, true);
-					if (ids.Count <= page * FriendPage) r.Fail("1");
+					// rm "0" for a page with friends, after which the client asks the next and lays out its strip; "1" for none
+					if (ids.Count <= (page - 1) * FriendPage) r.Fail("1");
 					break;
 				}
 				case "4":

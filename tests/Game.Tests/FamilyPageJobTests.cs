@@ -51,15 +51,24 @@ public class FamilyPageJobTests
 		var head = FamilyPage.Member(run, clan, 100);
 		run.Held(() => clan.Members[run.Me.Id] = 105);
 		DataFactory.MyUserData.family_post = 105;
+		string nick = run.Held(() => run.Me.Nick);
+		run.Held(() => run.Me.Nick = "Pip");
 		FamilyPage.Open(run, p);
-		// the leave-a-message button opens the message window
-		p.Click("FMainPageUI.btn_lvmsg");
-		Assert.True(p.RunUntil(() => LeaveMsgUI.i != null && LeaveMsgUI.i.isAct, 60), p.State());
-		p.Click("LeaveMsgUI.yx_input");
-		p.Command("type Woof");
-		p.Click("LvMsg/SendMsg");
-		Assert.True(p.RunUntil(() => run.Held(() => clan.Board.Any(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == "Woof")), 60), p.State());
-		Assert.False(LeaveMsgUI.i.isAct);
+		// the leave-a-message button opens the message window; two messages left one after the other
+		foreach (string text in new[] { "Woof", "Bark" })
+		{
+			p.Click("FMainPageUI.btn_lvmsg");
+			Assert.True(p.RunUntil(() => LeaveMsgUI.i != null && LeaveMsgUI.i.isAct, 60), p.State());
+			p.Click("LeaveMsgUI.yx_input");
+			p.Command("type " + text);
+			p.Click("LvMsg/SendMsg");
+			Assert.True(p.RunUntil(() => run.Held(() => clan.Board.Any(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == text))
+				&& FMainPageMgr.i.dataDic[1].Any(m => m.content == text), 60), p.State());
+			Assert.False(LeaveMsgUI.i.isAct);
+		}
+		// the board shows each once, the newest first, with its sender
+		string[] board = { "【Pip】Bark", "【Pip】Woof" };
+		Assert.Equal(board, Rows());
 		// the broadcast tab shows the bulletin; the message tab again asks for what is new: the message is on the board
 		p.Click("FMainPageUI.btn_fbroadcastpage");
 		Assert.Equal(3, FMainPageMgr.i.type);
@@ -68,6 +77,8 @@ public class FamilyPageJobTests
 		FMainPageMgr.i.lastTimeDic.Clear();
 		p.Click("FMainPageUI.btn_flvmsgpage");
 		Assert.True(p.RunUntil(() => FMainPageMgr.i.dataDic[1].Any(m => m.content == "Woof"), 60), p.State());
+		p.Frames(10);
+		Assert.Equal(board, Rows());
 
 		// quitting asks first, then leaves
 		p.Click("FMainPageUI.btn_fexit");
@@ -76,7 +87,11 @@ public class FamilyPageJobTests
 		Assert.True(p.RunUntil(() => !run.Held(() => clan.Members.ContainsKey(run.Me.Id)) && FamilyUI.i == null, 60), p.State());
 		Assert.Equal(0, DataFactory.MyUserData.family_id);
 		Assert.Contains(head.Id, run.Held(() => clan.Members.Keys.ToList()));
+		run.Held(() => run.Me.Nick = nick);
 	}
+
+	/// <summary>The texts of the board's rows, top to bottom.</summary>
+	static string[] Rows() => FMainPageUI.i.t_listViewParent.GetComponentsInChildren<FItemEvent>().Select(r => r.txt_content.text).Where(t => t.Length > 0).ToArray();
 
 	[Fact]
 	public void ADogPutInTheFamilyStorageIsTakenOutAgain()
@@ -161,6 +176,7 @@ public class FamilyMgrJobTests
 		var asker = run.Held(() => run.Server.State.Players.Find(x => x.Id == "ask-" + clan.Id) ?? run.Server.State.Add("ask-" + clan.Id));
 		run.Held(() => clan.Members[asker.Id] = 106);
 		FamilyPage.Open(run, p);
+		int ex = UnityEngine.Host.Exceptions.Count;
 		p.Click("FMainPageUI.btn_fmembermgr");
 		Assert.True(p.RunUntil(() => FMembermgrUI.i != null && FamilyPostMgr.i.isGetFromNet && FamilyMembersMgr.i.fmembersDic[105].ContainsKey(mate.Id), 90), p.State());
 		p.Frames(2);
@@ -184,6 +200,7 @@ public class FamilyMgrJobTests
 		p.Click("FMembermgrUI.btn_yellow");
 		Assert.True(p.RunUntil(() => !run.Held(() => clan.Members.ContainsKey(asker.Id)), 60), p.State());
 		p.Click("t_FMemberMgrUI/Close");
+		TouchWalkTests.NoExceptionSince(ex, "FMembermgrUI", "FMItemEvent");
 		Assert.True(FMainPageUI.i.isAct);
 		// the facilities: storage level 1 asks fifty given
 		p.Click("FMainPageUI.btn_fsheshimgr");
@@ -266,6 +283,7 @@ public class FamilyMgrJobTests
 		Assert.True(p.RunUntil(() => FamilyMgr.i.self_familyInfo.f_leaderId == mate.Id, 60), p.State());
 		Assert.Equal(100, run.Held(() => clan.Members[mate.Id]));
 		Assert.Equal(105, run.Held(() => clan.Members[run.Me.Id]));
+		Assert.Equal(105, DataFactory.MyUserData.family_post);
 		Assert.Equal(LocalLang.FAMILY_ZR_SUC, TipDlg.i.m_content.text);
 		p.Click("TipDlg.m_btn");
 		FamilyUI.i.GC();

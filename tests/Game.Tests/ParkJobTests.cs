@@ -249,13 +249,15 @@ public class ParkJobFriendTests
 
 			Assert.Contains(nb.Id, run.Held(() => run.Me.Friends.ToList()));
 
+			// his cell in the friends' strip at once, then its delete button
+			Assert.NotNull(p.Find(nb.Id));
+
 			// the game entered again fetches the friends' list, and with it the achievement and its award
 			ParkJobStreet.Home(run, p);
 			p = run.Relogin();
 			string award = run.Held(() => run.Me.Bag.First(i => i.Id == "30110001" && !had.Contains(i.Key)).Key);
 			Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == award)), 60), p.State());
 			Assert.Equal(run.Held(() => run.Me.Friends.Count), DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("15"));
-			// his cell in the friends' strip, then its delete button
 			// back in the park another time: the friends' strip shows him
 			ParkJobStreet.Enter(p);
 			Assert.True(p.RunUntil(() => Friend.i != null && p.Find(nb.Id) != null, 100), p.State());
@@ -266,9 +268,33 @@ public class ParkJobFriendTests
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Friends.Contains(nb.Id)), 300), p.State());
 			Assert.False(ParkMgr.i.HasFrdByYxId(nb.Id));
+			// and his cell is gone from the strip at once
+			Assert.Null(p.Find(nb.Id));
 		}
 		finally
 		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+
+	[Fact]
+	public void AfterHalfAnHourTheParksFriendsStripShowsAFriendMadeMeanwhile()
+	{
+		var p = run.InHouse();
+		// a friend on the server made meanwhile, and more than half an hour of play (the park then fetches the friends anew)
+		var bob = GamesNewsJob.NewsJobTests.Other(run, "Bob");
+		run.Held(() => run.Me.Friends.Add(bob.Id));
+		Time.timeScale = (Constants.frdUpdTime + 1) / Player.FrameTime;
+		p.Frames(1);
+		Time.timeScale = 1;
+		ParkJobStreet.Enter(p);
+		try
+		{
+			Assert.True(p.RunUntil(() => Friend.i != null && p.Find(bob.Id) != null, 100), p.State());
+		}
+		finally
+		{
+			run.Held(() => run.Me.Friends.Remove(bob.Id));
 			ParkJobStreet.Home(run, p);
 		}
 	}
@@ -392,6 +418,7 @@ public class ParkJobBlacklistTests
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Black.Contains(cal.Id)), 100), p.State());
 			Assert.False(ParkMgr.i.IsInBlackList(cal.Id));
+			Assert.Null(p.Find(cal.Id));
 		}
 		finally
 		{
