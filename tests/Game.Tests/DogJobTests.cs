@@ -63,11 +63,10 @@ public class DogJobAiTests
 	}
 
 	[Fact]
-	public void PastTheTutorialTheDogGreetsOnItsOwnAndASickDogGoesToBed()
+	public void PastTheTutorialTheDogGreetsOnItsOwnOrSleepsAtNight()
 	{
 		run.InHouse();
 		var me = run.Me;
-		var dog = me.Dogs[0];
 		// the whole tutorial done
 		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
 		me.TasksDone.UnionWith(tutorial);
@@ -76,13 +75,9 @@ public class DogJobAiTests
 			bool night = System.DateTime.Now.Hour >= Constants.sleepStartHour && System.DateTime.Now.Hour < Constants.sleepEndHour;
 			Assert.Equal(night ? "sleep" : "helloRun", Relogin());
 			Assert.False(TaskManager.IsOnGuide);
-			dog.Health = 50;
-			Assert.Equal(night ? "sleep" : "gotobed", Relogin());
-			Assert.True(DataFactory.GetData<GameData>(DogMgr.i.iDog.name).IsSick);
 		}
 		finally
 		{
-			dog.Health = 100;
 			me.TasksDone.ExceptWith(tutorial);
 		}
 	}
@@ -110,6 +105,39 @@ public class DogJobAiTests
 			run.Relogin();
 		}
 	}
+
+	[Fact]
+	public void ASickDogGoesToBedLiesThereAndGetsUpWell() => AwakePastTheTutorial(me =>
+	{
+		var sd = me.Dogs[0];
+		var (clean, joy) = (sd.Clean, sd.Joy);
+		// ill, but fed, watered, clean and glad
+		(sd.Health, sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (50, 300, 200, 500, 150);
+		try
+		{
+			Assert.Equal("gotobed", Relogin());
+			var p = run.P;
+			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
+			var c = DataFactory.GetData<CmdData>(dog.name);
+			var gd = DataFactory.GetData<GameData>(dog.name);
+			Assert.True(gd.IsSick);
+			// it walks to its bed place and lies down to sleep its sickness off
+			Assert.True(p.RunUntil(() => c.NowState == "sickSleep", 600), p.State() + " " + c.NowState);
+			Assert.True((dog.transform.position - dog.bedPos).sqrMagnitude <= 1600f, dog.transform.position + " " + dog.bedPos);
+			Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "d" && r["cmd"] == "9"), 300), p.State());
+			p.Frames(100);
+			Assert.Equal("sickSleep", c.NowState);
+			// an hour asleep: well again, it gets up and stands; the server keeps its health
+			dog.sickSleepTime = DateTime.Now.AddHours(-1);
+			Assert.True(p.RunUntil(() => c.NowState == "stand", 600), p.State() + " " + c.NowState);
+			Assert.False(gd.IsSick);
+			Assert.True(run.Held(() => sd.Health == 100), sd.Health.ToString());
+		}
+		finally
+		{
+			(sd.Health, sd.Clean, sd.Joy) = (100, clean, joy);
+		}
+	});
 
 	[Fact]
 	public void ADogLeftAloneGetsHungryAndThirstyAndPoopsAndPeesInTheYard() => AwakePastTheTutorial(me =>
