@@ -298,6 +298,8 @@ public class CityNoticeSendJobTests
 			p.Frames(30);
 			p.Click("FixUi.guiCity");
 			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY) && run.Server.Received.Exists(f => f["m"] == "n" && f["cmd"] == "2"), 100), p.State());
+			// its button names what a notice costs
+			Assert.Contains(Constants.NOTICE_CITY_RMB + "根骨头", p.Find("NewsUI.txtBtnCity").GetComponent<UnityEngine.GUIText>().text);
 			p.Click("NewsUI.guiBtnCity");
 			NoticeBoardJobTests.Write(p, "Lost ball found");
 			p.Click("GGUI.guiBtnFB");
