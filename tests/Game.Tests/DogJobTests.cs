@@ -107,6 +107,27 @@ public class DogJobAiTests
 	}
 
 	[Fact]
+	public void ADogLeftAloneIdlesWalksAndDoesItsTricksByItself() => AwakePastTheTutorial(me =>
+	{
+		Relogin();
+		var p = run.P;
+		var dog = DogMgr.i.iDog;
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		// its greeting over, it stands
+		Assert.True(p.RunUntil(() => c.NowState == "stand", 600), p.State() + " " + c.NowState);
+		// left alone, it goes from standing to what its data gives it (idling, walking, sitting, tricks) and back to standing
+		var free = CmdBase.GetCmdBaseDataByCmdName(dog.name, "stand").Nexts;
+		var seen = new List<string> { "stand" };
+		bool Trick(string s) => CmdBase.GetCmdBaseDataByCmdName(dog.name, s).Type == "2";
+		Assert.True(p.RunUntil(() =>
+		{
+			if (seen[seen.Count - 1] != c.NowState) seen.Add(c.NowState);
+			return seen.Distinct().Count(free.Contains) >= 4 && seen.Exists(Trick) && seen.LastIndexOf("stand") > seen.FindIndex(Trick);
+		}, 4500), string.Join(",", seen));
+		Assert.All(seen, s => Assert.True(s == "stand" || free.Contains(s) || CmdBase.GetCmdBaseDataByCmdName(dog.name, s).Type == "1", s));
+	});
+
+	[Fact]
 	public void ASickDogGoesToBedLiesThereAndGetsUpWell() => AwakePastTheTutorial(me =>
 	{
 		var sd = me.Dogs[0];
