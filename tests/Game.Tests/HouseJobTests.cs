@@ -226,3 +226,53 @@ public class HouseJobAccountTests
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
 	}
 }
+
+[Collection("game")]
+public class HouseJobWallFenceTests
+{
+	readonly GameRun run;
+
+	public HouseJobWallFenceTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	/// <summary>What is up in the house's place for the kind (wall, fence) on this floor; none yet, null.</summary>
+	static BagItem Put(string sub)
+	{
+		try { return PaintMgr.i.GetAnyData(sub); }
+		catch (KeyNotFoundException) { return null; }
+	}
+
+	[Fact]
+	public void AWallpaperBoughtIsPutUpAndKeptByTheServerAndAFenceOfTheYardIsPutUp()
+	{
+		var p = run.InHouse();
+		long gm = run.Me.Gm;
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 150;
+		try
+		{
+			// the wallpaper bought on the furnishing page and tapped in its bag: the room's wall shows it
+			HouseMenu.TakeOut(p, 2, "40800002");
+			Assert.Equal("40800002", Put("1082130432").sId);
+			Assert.EndsWith(House.i.m_firstWall.renderer.sharedMaterial.mainTexture.name, ItemMgr.i["40800002"].fbxId);
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Exists(i => i.Id == "40800002" && i.Pos == "-1_0_1")), 200), p.State());
+			Assert.Equal(0, run.Me.Gm);
+		}
+		finally
+		{
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = (int)gm;
+		}
+		// a fence the server keeps put up in the yard
+		var fence = run.Held(() => run.Me.Give("41000001"));
+		fence.Pos = "-1_0_0";
+		// back in the game, the wall still shows the wallpaper; in the yard, the fence is up
+		p = run.Relogin();
+		Assert.True(p.RunUntil(() => Put("1082130432")?.sId == "40800002", 200), p.State());
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+		Assert.True(p.RunUntil(() => Put("1090519040")?.sId == "41000001", 200), p.State());
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+	}
+}
