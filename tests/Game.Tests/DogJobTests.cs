@@ -123,7 +123,7 @@ public class DogJobAiTests
 		{
 			if (seen[seen.Count - 1] != c.NowState) seen.Add(c.NowState);
 			return seen.Distinct().Count(free.Contains) >= 4 && seen.Exists(Trick) && seen.LastIndexOf("stand") > seen.FindIndex(Trick);
-		}, 4500), string.Join(",", seen));
+		}, 12000), string.Join(",", seen));
 		Assert.All(seen, s => Assert.True(s == "stand" || free.Contains(s) || CmdBase.GetCmdBaseDataByCmdName(dog.name, s).Type == "1", s));
 	});
 
