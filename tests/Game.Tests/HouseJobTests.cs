@@ -245,7 +245,7 @@ public class HouseJobWallFenceTests
 	}
 
 	[Fact]
-	public void AWallpaperBoughtIsPutUpAndKeptByTheServerAndAFenceOfTheYardIsPutUp()
+	public void AWallpaperBoughtIsPutUpAndKeptByTheServerAndAFenceIsBoughtForTheYard()
 	{
 		var p = run.InHouse();
 		long gm = run.Me.Gm;
@@ -263,16 +263,43 @@ public class HouseJobWallFenceTests
 		{
 			run.Me.Gm = DataFactory.MyUserData.gameMoney = (int)gm;
 		}
-		// a fence the server keeps put up in the yard
-		var fence = run.Held(() => run.Me.Give("41000001"));
-		fence.Pos = "-1_0_0";
-		// back in the game, the wall still shows the wallpaper; in the yard, the fence is up
-		p = run.Relogin();
-		Assert.True(p.RunUntil(() => Put("1082130432")?.sId == "40800002", 200), p.State());
-		p.Click("FixUi.roomYard");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
-		Assert.True(p.RunUntil(() => Put("1090519040")?.sId == "41000001", 200), p.State());
-		p.Click("FixUi.roomYard");
-		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+		// back in the game past the first steps' guide, the wall still shows the wallpaper
+		bool guided = run.Held(() => run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		try
+		{
+			p = run.Relogin();
+			Assert.True(p.RunUntil(() => Put("1082130432")?.sId == "40800002", 200), p.State());
+			// in the yard, the tree's exchange opens the shop's yard page: the fence bought on its fence tab
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
+			p.Frames(30);
+			TreeGameBabyJobTests.RainbowTreeJobTests.Touch(p, TreeMgr.i.transform);
+			p.Click("TreeInfoUI/OnClickDuihuanBtn");
+			Assert.True(p.RunUntil(() => p.Find("30110003")?.activeInHierarchy == true, 300), p.State());
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = 150;
+			p.Click("ShopUi.yardSubs[0]");
+			Assert.True(p.RunUntil(() => p.Find("41000001")?.activeInHierarchy == true, 100), p.State());
+			p.Click("41000001");
+			Assert.True(p.RunUntil(() => ConfirmUi.i != null && ConfirmUi.i.txt_title.text == ItemMgr.i["41000001"].name, 100), p.State());
+			p.Click("ConfirmUi/OnBuy");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Exists(i => i.Id == "41000001")) && DataFactory.MyUserData.gameMoney == 0, 100), p.State());
+			Assert.Equal(0, run.Me.Gm);
+			p.Click("ShopUi.close");
+			// no screen puts a yard item up from the bag: the server's record of it put up, and at the next start the fence stands in the yard
+			run.Held(() => run.Me.Bag.Find(i => i.Id == "41000001").Pos = "-1_0_0");
+			p = run.Relogin();
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
+			Assert.True(p.RunUntil(() => Put("1090519040")?.sId == "41000001", 200), p.State());
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room, 300), p.State());
+		}
+		finally
+		{
+			run.Me.Gm = DataFactory.MyUserData.gameMoney = (int)gm;
+			if (guided) run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+			// the next test on a new start, back in the guide
+			run.Start();
+		}
 	}
 }
