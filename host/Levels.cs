@@ -56,6 +56,8 @@ namespace GameHost
 					if (bowl != "30210000") { Player.Child(g, "food", typeof(MeshRenderer)); Player.Child(g, "pod", typeof(MeshRenderer)); }
 					g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
 				};
+			// the poop's model: a heap 12 across and 6 high lying on the floor, over the floor where a finger touches it
+			Host.Prefabs[GameUtils.GetResPathById("50100001")] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 3, 0); box.size = new Vector3(12, 6, 12); };
 			// the firework's model holds the box that a finger taps twice to light it
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset

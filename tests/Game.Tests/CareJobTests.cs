@@ -30,13 +30,7 @@ public class CareJobPoopTests
 		int cleaned = DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("2");
 		// dragged from where it lies onto the bin
 		Rect bin = p.Find("RMenuUi.dustCCC").GetComponent<GUITexture>().GetScreenRect();
-		var from = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(s.transform.position) };
-		var to = new FingerTouch { position = bin.center };
-		s.gameObject.SendMessage("FingerBegin", from);
-		p.Frames(1);
-		s.gameObject.SendMessage("FingerMove", to);
-		p.Frames(1);
-		s.gameObject.SendMessage("FingerEnd", to);
+		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(s.transform.position), 10, bin.center);
 		Assert.True(p.RunUntil(() => !run.Me.Poops.Exists(x => x.Id == id), 300), p.State());
 		Assert.Equal(gm + 5, run.Me.Gm);
 		Assert.True(p.RunUntil(() => s == null, 10), p.State());

@@ -11,17 +11,18 @@ public class TouchWalkTests
 		this.run = run;
 	}
 
-	/// <summary>A finger on the screen at a point: down, held or moved frame by frame, and up.</summary>
-	public static void Finger(GameHost.Player p, Vector2 at, int held = 0)
+	/// <summary>A finger on the screen at a point: down, held (or dragged to another point) frame by frame, and up.</summary>
+	public static void Finger(GameHost.Player p, Vector2 at, int held = 0, Vector2? to = null)
 	{
+		Assert.True(at.x >= 0 && at.x < Screen.width && at.y >= 0 && at.y < Screen.height, "off the screen: " + at);
 		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
 		p.Frames(1);
 		for (int k = 0; k < held; k++)
 		{
-			Host.SetTouches(Host.Touch(0, at + new Vector2(k % 2, 0), TouchPhase.Moved));
+			Host.SetTouches(Host.Touch(0, to == null ? at + new Vector2(k % 2, 0) : Vector2.Lerp(at, to.Value, (k + 1f) / held), TouchPhase.Moved));
 			p.Frames(1);
 		}
-		Host.SetTouches(Host.Touch(0, at, TouchPhase.Ended));
+		Host.SetTouches(Host.Touch(0, to ?? at, TouchPhase.Ended));
 		p.Frames(1);
 		Host.SetTouches();
 	}
