@@ -41,7 +41,8 @@ namespace GameHost
 			// a dog that has walked its path to the end goes on to its command's next step (the behaviour's next, else the
 			// command's autoNext, as the data says)
 			AIFollow.reachedEndOfPath = dog => DataFactory.GetData<CmdData>(dog.name).Now.PlayNext();
-			// the money furniture's icon: its hourglass and its digits
+			// the money furniture's icon: a coin sign 24 across standing on the furniture, which a finger taps; its hourglass and its digits
+			Host.Prefabs["other/find_coin"] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 12, 0); box.size = new Vector3(24, 24, 24); };
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
 			// the balloon's model carries its script
@@ -100,13 +101,12 @@ namespace GameHost
 			Level("House", g =>
 			{
 				var h = g.AddComponent<House>();
-				// the placed furniture under the scene's PaintTier, which takes the taps on it
-				h.paintTier = PaintTier.i.transform;
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
-				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
-				h.paintTier = PaintTier.i.transform;
+				// what is placed goes under the placed furniture's parent, a tier under the scene's PaintTier, which takes the taps on the
+				// furniture (the game items' among them) but not on what stands on the furniture (a money furniture's icon, Global.TfMouseGo)
+				h.paintTier = PaintTier.i.transform.Find("paint");
 				// the room cameras look down into the room from its front, high enough that a game of headers puts the dog on the floor
 				// at the screen's lower left (Ball.DoubleClick); the points a called dog comes to (120 before the camera, 220 in the
 				// guide) and what is put down from the bag (100 before it) are in the dogs' walking scope
@@ -115,9 +115,11 @@ namespace GameHost
 				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
 				h.yardCam.localPosition = new Vector3(0, 80, -195);
 				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
-				// the floors: the dogs' walking scope in a room is taken from their size (wider than the view: a game of headers puts
-				// the dog up to 200 aside, Ball.DoubleClick); a finger drags the room's view on them and the yard's ground
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(460, 1, 400); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				// the floors: the dogs' walking scope in a room, and how far aside the view goes, is taken from their size: as wide as
+				// the furniture's places (29 of 32 from x 464 on, PaintMgr), wider than the view, which goes along to what is placed
+				// (PaintMgr.Camera2Tar), and as deep as the room up to its back wall (z -280); a finger drags the room's view on them
+				// and the yard's ground
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(960, 1, 560); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
 				h.ground.gameObject.AddComponent<BoxCollider>();
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global

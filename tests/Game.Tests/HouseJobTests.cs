@@ -75,15 +75,9 @@ public class HouseJobCoinTests
 		this.run = run;
 	}
 
-	/// <summary>A finger's tap on a scene object (what FingerManager sends the object its ray hits).</summary>
-	internal static void Tap(GameHost.Player p, GameObject g)
-	{
-		var t = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) };
-		g.SendMessage("FingerBegin", t);
-		p.Frames(1);
-		g.SendMessage("FingerEnd", t);
-		p.Frames(1);
-	}
+	/// <summary>A finger's tap on the coin icon of the placed money furniture.</summary>
+	internal static void Icon(GameHost.Player p, string key) =>
+		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(MoneyManager.Instance.GetMoneyOpt(key).collider.bounds.center));
 
 	[Fact]
 	public void ASettleOnTheChairPaysItsCoinsOnceItsTimeIsOver()
@@ -99,7 +93,7 @@ public class HouseJobCoinTests
 		Assert.True(p.RunUntil(() => MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_START, 100), p.State());
 		run.Me.Power = DataFactory.MyUserData.power = 50;
 		// the coin icon on the chair opens the settle window: its first settle started
-		Tap(p, MoneyManager.Instance.GetMoneyOpt(key).gameObject);
+		Icon(p, key);
 		Assert.True(p.RunUntil(() => SettleUi.i != null && SettleUi.i.IsAct, 100), p.State());
 		p.Frames(2);
 		p.Click("SettleUi.items[0]");
@@ -110,10 +104,12 @@ public class HouseJobCoinTests
 		MoneyManager.Instance.GetMoneyOpt(key).itemData.settleNow = DateTime.Now.AddHours(-1);
 		Assert.True(p.RunUntil(() => MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_COLLECT, 100), p.State());
 		long gm = run.Me.Gm;
-		Tap(p, MoneyManager.Instance.GetMoneyOpt(key).gameObject);
+		Icon(p, key);
 		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Coin)) != null, 100), p.State());
 		Assert.Equal(0, chair.SettleType);
-		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.gameObject.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position) });
+		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
+		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
+		foreach (Coin c in coins) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position));
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + 50, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 	}
 

@@ -610,7 +610,7 @@ public class TaskEventJobTutorialTests
 			Assert.True(p.RunUntil(() => (chair = run.Held(() => me.Bag.Find(i => i.Id == "40200001" && i.Pos.Split('_').Length == 3)?.Key)) != null
 				&& MoneyManager.Instance.GetMoneyNowType(chair) == MoneyOpt.MONEY_TYPE_START, 300), p.State());
 			me.Power = DataFactory.MyUserData.power = 50;
-			HouseJobCoinTests.Tap(p, MoneyManager.Instance.GetMoneyOpt(chair).gameObject);
+			HouseJobCoinTests.Icon(p, chair);
 			Assert.True(p.RunUntil(() => SettleUi.i != null && SettleUi.i.IsAct, 100), p.State());
 			p.Frames(2);
 			p.Click("SettleUi.items[0]");
