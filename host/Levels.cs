@@ -41,8 +41,9 @@ namespace GameHost
 			// a dog that has walked its path to the end goes on to its command's next step (the behaviour's next, else the
 			// command's autoNext, as the data says)
 			AIFollow.reachedEndOfPath = dog => DataFactory.GetData<CmdData>(dog.name).Now.PlayNext();
-			// the money furniture's icon: a coin sign 24 across standing on the furniture, which a finger taps; its hourglass and its digits
-			Host.Prefabs["other/find_coin"] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 12, 0); box.size = new Vector3(24, 24, 24); };
+			// the money furniture's icon: a flat coin sign 24 across standing on the furniture and facing the room, which a finger taps
+			// (what it drops falls before it); its hourglass and its digits
+			Host.Prefabs["other/find_coin"] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 12, 0); box.size = new Vector3(24, 24, 1); };
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
 			// the balloon's model carries its script
@@ -110,7 +111,7 @@ namespace GameHost
 				// the room cameras look down into the room from its front, high enough that a game of headers puts the dog on the floor
 				// at the screen's lower left (Ball.DoubleClick); the points a called dog comes to (120 before the camera, 220 in the
 				// guide) and what is put down from the bag (100 before it) are in the dogs' walking scope
-				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 180, 40); c.localEulerAngles = new Vector3(35, 180, 0); }
+				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, 100); c.localEulerAngles = new Vector3(15, 180, 0); }
 				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
 				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
 				h.yardCam.localPosition = new Vector3(0, 80, -195);

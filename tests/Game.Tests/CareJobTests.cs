@@ -22,13 +22,15 @@ public class CareJobPoopTests
 		// a neighbour came by: the news poll's visit asks for the new poops
 		run.Held(() => { var ann = run.Server.State.Add("ann-" + p.FrameCount); ann.Nick = "Ann"; run.Me.News.Add(new Server.News { From = ann.Id, Type = 5, MsgId = "10003", Param = "Ann", Time = DateTime.Now.AddSeconds(1) }); return 0; });
 		HouseMenu.MinutePasses(p);
-		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Shit)) != null, 300), p.State());
-		Shit s = (Shit)UnityEngine.Object.FindObjectOfType(typeof(Shit));
+		var old = run.Held(() => run.Me.Poops.Select(x => x.Id).ToList());
+		Shit s = null;
+		Assert.True(p.RunUntil(() => (s = UnityEngine.Object.FindObjectsOfType(typeof(Shit)).Cast<Shit>().FirstOrDefault(x => !old.Contains(x.GetDustData<ShitData>().UUID))) != null, 300), p.State());
 		string id = s.GetDustData<ShitData>().UUID;
 		Assert.True(run.Me.Poops.Exists(x => x.Id == id));
 		long gm = run.Me.Gm;
 		int cleaned = DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("2");
-		// dragged from where it lies onto the bin
+		// the view dragged to it, and it dragged from where it lies onto the bin
+		TouchWalkTests.ViewTo(p, s.transform.position);
 		Rect bin = p.Find("RMenuUi.dustCCC").GetComponent<GUITexture>().GetScreenRect();
 		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(s.transform.position), 10, bin.center);
 		Assert.True(p.RunUntil(() => !run.Me.Poops.Exists(x => x.Id == id), 300), p.State());

@@ -237,7 +237,7 @@ public class DogJobPlayTests
 		DogMgr.i.DogStand(DogMgr.i.iDog);
 		bool step = TaskManager.IsCurrentTask(TaskManager.TASK_ID_CALL);
 
-		DoubleTap(p, new Vector2(480, 200));
+		DoubleTap(p, TouchWalkTests.Floor());
 
 		Assert.Contains(c.NowState, new[] { "callRun", "callWalkQuick" });
 		// on the tutorial's calling step the call completes it: its award shows, and is closed

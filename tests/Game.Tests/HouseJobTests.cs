@@ -109,7 +109,7 @@ public class HouseJobCoinTests
 		Assert.Equal(0, chair.SettleType);
 		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
 		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
-		foreach (Coin c in coins) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position));
+		foreach (Coin c in coins) if (c) TouchWalkTests.Finger(p, TouchWalkTests.Seen(c.collider));
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + 50, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 	}
 
@@ -118,21 +118,18 @@ public class HouseJobCoinTests
 	{
 		var p = run.InHouse();
 		var dog = DogMgr.i.iDog;
-		DogMgr.i.DogStand(dog);
-		// the dog in the middle of the view, clear of the HUD
-		dog.position = new Vector3(Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).x, dog.position.y, Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).z);
-		p.Frames(20);
 		InfoUi.Unact();
 		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.GC();
 		DataFactory.GetData<GameData>(dog.name).Joyful = 10;
-		// held and stroked on the head for two seconds
-		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center), 60);
+		// held and stroked on the head for two seconds, where it shows
+		TouchWalkTests.ViewTo(p, dog.position);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 60);
 		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
 		Assert.NotEmpty(coins);
 		long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
 		// each coin fallen and lying still tapped flies to the money count; the server is told a few seconds later
 		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
-		foreach (Coin c in coins) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position));
+		foreach (Coin c in coins) if (c) TouchWalkTests.Finger(p, TouchWalkTests.Seen(c.collider));
 		int val = coins.Sum(c => c.ParVal);
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 60), p.State());
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + val, 3000), p.State() + " " + run.Me.Gm + " " + gm);

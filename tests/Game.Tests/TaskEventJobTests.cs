@@ -415,30 +415,6 @@ public class TaskEventJobTutorialTests
 		Assert.True(p.RunUntil(() => !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star")), 300), p.State());
 	}
 
-	/// <summary>A finger on a scene object, moved to a point of the screen and lifted there.</summary>
-	static void Drag(GameHost.Player p, UnityEngine.GameObject g, UnityEngine.Vector2 to)
-	{
-		g.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) });
-		p.Frames(1);
-		g.SendMessage("FingerMove", new FingerTouch { position = to });
-		p.Frames(1);
-		g.SendMessage("FingerEnd", new FingerTouch { position = to });
-		p.Frames(1);
-	}
-
-	/// <summary>A point of the screen where the dog shows, under no text or picture.</summary>
-	static UnityEngine.Vector2 Seen(UnityEngine.Transform dog)
-	{
-		UnityEngine.Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center);
-		for (int r = 0; r < 150; r += 2)
-			for (int a = 0; a < 8; a++)
-			{
-				var q = at + new UnityEngine.Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
-				if (Global.i.actGuiLayer.HitTest(q) == null && UnityEngine.Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_DOG) return q;
-			}
-		return at;
-	}
-
 	/// <summary>A finger on the ball where it shows.</summary>
 	static void TapBall(GameHost.Player p, Ball ball) => TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position));
 
@@ -452,7 +428,7 @@ public class TaskEventJobTutorialTests
 		int had = BagMgr.i.itemTypeList.TryGetValue(0, out var held) ? held.Count(b => b.sId == item) : 0;
 		HouseMenu.Buy(p, item);
 		// the one bought in the bag, the newest of its kind there
-		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList[0].Count(b => b.sId == item) > had, 200), p.State());
+		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var now) && now.Count(b => b.sId == item) > had, 200), p.State());
 		HouseMenu.DragOut(HouseMenu.BagCell(p, item));
 		p.Frames(5);
 		if (p.Alert != null) p.Command("ok");
@@ -477,22 +453,17 @@ public class TaskEventJobTutorialTests
 			Assert.True(p.RunUntil(() => TaskGuidUi.i.gameObject.activeSelf, 60), p.State());
 			var dog = DogMgr.i.iDog;
 			// calling: a double tap on the floor, the dog comes
-			DogMgr.i.DogStand(dog);
 			p.Frames(20);
-			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
-			TouchWalkTests.Finger(p, new UnityEngine.Vector2(480, 200));
+			var floor = TouchWalkTests.Floor();
+			TouchWalkTests.Finger(p, floor);
+			TouchWalkTests.Finger(p, floor);
 			Done(p, TaskManager.TASK_ID_CALL);
 			TouchWalkTests.NoExceptionSince(ex, "TaskManager", "GuideUI");
-			// touching: a finger held on it
-			DogMgr.i.DogStand(dog);
+			// touching: a finger held on its head where it shows, the guide framing the dog (xml/lang/task's shade_pos)
 			p.Frames(20);
 			InfoUi.Unact();
-			// (its hint's text stands beside its head: the dog seen side on, as it walks across the room, the finger where it shows)
-			dog.eulerAngles = new UnityEngine.Vector3(0, 90, 0);
-			p.Frames(2);
-			// the guide frames the dog (xml/lang/task's shade_pos)
 			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(0, -60, 1), 60), p.State());
-			TouchWalkTests.Finger(p, Seen(dog), 30);
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 30);
 			Done(p, TaskManager.TASK_ID_TOUCH);
 			// feeding and watering: bought and put down, eaten and drunk; the guide frames the menu's button, then, the menu
 			// open, the floor where the food goes
@@ -511,7 +482,7 @@ public class TaskEventJobTutorialTests
 			Done(p, TaskManager.TASK_ID_WATER);
 			// the empty water bowl dragged onto the menu's box
 			var pot = (WaterPot)UnityEngine.Object.FindObjectOfType(typeof(WaterPot));
-			Drag(p, pot.gameObject, p.Find("RMenuUi.boxC").GetComponent<UnityEngine.GUITexture>().GetScreenRect().center);
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(pot.collider), 10, p.Find("RMenuUi.boxC").GetComponent<UnityEngine.GUITexture>().GetScreenRect().center);
 			Done(p, TaskManager.TASK_ID_BACK_WATER);
 			// a game of headers: a ball put down, a double tap on it drops it on the dog's head, which heads it away; it stops
 			// in the air for a tap that sends it back, is headed again and falls
@@ -622,13 +593,11 @@ public class TaskEventJobTutorialTests
 			HouseMenu.Buy(p, "30110001");
 			HouseMenu.Close(p);
 			Done(p, TaskManager.TASK_ID_BUY);
-			// training: a tap on its tail, the dog turns round (the dog seen side on)
-			DogMgr.i.DogStand(dog);
+			// training: the view dragged back to the dog (it went along to the chair), a tap on its head, the dog shakes it
 			p.Frames(20);
 			InfoUi.Unact();
-			dog.eulerAngles = new UnityEngine.Vector3(0, 90, 0);
-			p.Frames(2);
-			TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_TAIL).collider.bounds.center));
+			TouchWalkTests.ViewTo(p, dog.position);
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog));
 			Done(p, TaskManager.TASK_ID_TRAIN);
 			// strolling: to the park; visiting: a neighbour's card there, his house; the guide's end follows and pays
 			var nb = ParkJobStreet.Neighbour(run);

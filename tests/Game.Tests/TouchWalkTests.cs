@@ -27,6 +27,46 @@ public class TouchWalkTests
 		Host.SetTouches();
 	}
 
+	/// <summary>A point of the screen where a part of the dog shows first, under no text or picture: its middle, else the nearest.</summary>
+	public static Vector2 Seen(Transform dog, string part = PartConstants.PATH_HEAD) => Seen(dog.Find(part).collider);
+
+	/// <summary>A point of the screen where the collider shows first, under no text or picture: its middle, else the nearest.</summary>
+	public static Vector2 Seen(Collider c)
+	{
+		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(c.bounds.center);
+		for (int r = 0; r < 150; r += 2)
+			for (int a = 0; a < 8; a++)
+			{
+				var q = at + new Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
+				if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) return q;
+			}
+		return at;
+	}
+
+	/// <summary>A point of the lower screen where the floor shows first, under no text or picture.</summary>
+	public static Vector2 Floor()
+	{
+		for (int y = 200; y > 40; y -= 40)
+			for (int x = 480; x > 0; x -= 120)
+				foreach (var q in new[] { new Vector2(x, y), new Vector2(Screen.width - x, y) })
+					if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_FLOOR) return q;
+		throw new Xunit.Sdk.XunitException("no floor on the screen");
+	}
+
+	/// <summary>The room's view dragged along by a finger on the floor till the point is in its middle third.</summary>
+	public static void ViewTo(GameHost.Player p, Vector3 point)
+	{
+		for (int k = 0; k < 20; k++)
+		{
+			float x = Global.i.actCamera.camera.WorldToScreenPoint(point).x;
+			if (x > Screen.width / 3 && x < Screen.width * 2 / 3) return;
+			Vector2 at = Floor();
+			Finger(p, at, 10, at + new Vector2(x < Screen.width / 2 ? 200 : -200, 0));
+			p.Frames(20);
+		}
+		Assert.Fail("the view does not come to " + point);
+	}
+
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
 	internal static void NoExceptionSince(int ex, params string[] from)
 	{
@@ -41,12 +81,11 @@ public class TouchWalkTests
 		var dog = DogMgr.i.iDog;
 		var gd = DataFactory.GetData<GameData>(dog.name);
 		DogMgr.i.DogStand(dog);
-		// the dog in the middle of the view, clear of the HUD
-		dog.position = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)) - Vector3.up * Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).y;
 		p.Frames(20);
 		InfoUi.Unact();
-		// the dog's head on the screen
-		Vector2 head = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center);
+		// the dog's head where it shows
+		ViewTo(p, dog.position);
+		Vector2 head = Seen(dog);
 
 		Finger(p, head);
 		Assert.True(InfoUi.IsAct);
@@ -58,6 +97,7 @@ public class TouchWalkTests
 
 		// held and stroked for two seconds
 		gd.Joyful = 10;
+		head = Seen(dog);
 		Finger(p, head, 60);
 		Assert.True(gd.Joyful > 10, c.NowState + " " + gd.Joyful);
 
@@ -81,11 +121,13 @@ public class TouchWalkTests
 		var dog = DogMgr.i.iDog;
 		var c = DataFactory.GetData<CmdData>(dog.name);
 		DogMgr.i.DogStand(dog);
-		dog.position = new Vector3(-40, 0, -40);
 		p.Frames(20);
+		// the view dragged aside
+		ViewTo(p, dog.position + Vector3.right * 150);
 
-		Finger(p, new Vector2(480, 200));
-		Finger(p, new Vector2(480, 200));
+		Vector2 floor = Floor();
+		Finger(p, floor);
+		Finger(p, floor);
 		Assert.Equal("callWalkQuick", c.NowState);
 		Assert.NotEqual(-1, dog.GetComponent<BaseDogScript>().callIdx);
 
@@ -119,11 +161,8 @@ public class TouchWalkTests
 		var ball = (Ball)Object.FindObjectOfType(typeof(Ball));
 		var dog = DogMgr.i.iDog;
 		var c = DataFactory.GetData<CmdData>(dog.name);
-		// put down, it has the dog run to it; the dog is taken aside
+		// put down, it has the dog run to it
 		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
-		DogMgr.i.DogStand(dog);
-		dog.position = new Vector3(ball.transform.position.x + 60, dog.position.y, ball.transform.position.z + 40);
-		p.Frames(5);
 
 		// a finger takes the ball and throws it
 		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position);
