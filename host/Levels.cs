@@ -60,6 +60,8 @@ namespace GameHost
 				};
 			// the poop's model: a heap 12 across and 6 high lying on the floor, over the floor where a finger touches it
 			Host.Prefabs[GameUtils.GetResPathById("50100001")] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 3, 0); box.size = new Vector3(12, 6, 12); };
+			// the picture frame's model: its frame's material and the photo's, which the photo put in it goes on (PaintMgr.GetImgBack)
+			Host.Prefabs["ItemRes/paint/40d00001"] = g => (g.GetComponent<Renderer>() ?? g.AddComponent<MeshRenderer>()).sharedMaterials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
 			// the firework's model holds the box that a finger taps twice to light it
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset

@@ -403,7 +403,9 @@ public class PhotoJobTests
 			Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(frame.Key), 200), p.State());
 			// a finger on the empty frame while the device has no photo: the album closes, nothing is sent
 			int sent = run.Server.Received.Count;
-			p.Click("PaintTier/" + frame.Key);
+			Collider framed = PaintMgr.i.GetTf(frame.Key).collider;
+			TouchWalkTests.ViewTo(p, framed.bounds.center);
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(framed));
 			p.Frames(10);
 			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "u" && f["cmd"] == "13");
 
@@ -413,11 +415,16 @@ public class PhotoJobTests
 			Assert.True(p.RunUntil(() => ScreenShotShow.i.txt_time.text.Length > 0, 30), p.State());
 			p.Click("ScreenShotShow/OnSave");
 			string photo = System.IO.Directory.GetFiles(Native.i.ablumSavePath)[0];
-			p.Click("PaintTier/" + frame.Key);
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(framed));
 			Assert.True(p.RunUntil(() => run.Server.Received.Exists(f => f["m"] == "u" && f["cmd"] == "13" && f["item_id"] == "40d00001"), 100), p.State());
 			string name = run.Server.Received.FindLast(f => f["m"] == "u" && f["cmd"] == "13")["item_p"];
 			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(name), 100), p.State());
 			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[name]);
+			// the photo in the frame, and a finger on it shows it full size
+			Assert.True(p.RunUntil(() => framed.renderer.materials[1].mainTexture != null, 100), p.State());
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(framed));
+			Assert.True(p.RunUntil(() => PicViewUi.i.isAct, 30), p.State());
+			Assert.Equal(frame.Key, PicViewUi.i.item.key);
 		}
 		finally
 		{
