@@ -46,8 +46,8 @@ namespace GameHost
 			Host.Prefabs["other/find_coin"] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 12, 0); box.size = new Vector3(24, 24, 1); };
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
-			// the balloon's model carries its script
-			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
+			// the balloon's model carries its script, and its round body 12 across that a finger touches
+			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => { g.AddComponent<Balloon>(); g.AddComponent<SphereCollider>().radius = 6; };
 			// the ball's model: a ball 16 across (its centre 8 from the head it touches, Ball.AddForce)
 			Host.Prefabs[GameUtils.GetResPathById("20100000")] = g => g.AddComponent<SphereCollider>().radius = 8;
 			// the bowls' models: a bowl 20 across and 6 high, which falls to the floor where it is put down; the foods' ones (the

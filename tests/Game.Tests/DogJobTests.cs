@@ -223,9 +223,17 @@ public class DogJobPlayTests
 		{
 			HouseMenu.Close(p);
 		}
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(Balloon)));
+		var balloon = (Balloon)UnityEngine.Object.FindObjectOfType(typeof(Balloon));
+		Assert.NotNull(balloon);
 		// put in the room: the bag's placement names it
 		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "b" && r.GetValueOrDefault("cmd") == "3" && r["ip"].Contains("20710001_")), 200), p.State());
+		// risen, it is taken by a finger where it shows, led aside and let go
+		p.Frames(60);
+		Vector3 was = balloon.transform.position;
+		Vector2 at = TouchWalkTests.Seen(balloon.collider);
+		TouchWalkTests.Finger(p, at, 10, at + new Vector2(150, 0));
+		// (the room's right is the view's left)
+		Assert.True(balloon.transform.position.x < was.x - 50, balloon.transform.position + " " + was);
 	}
 
 	[Fact]
