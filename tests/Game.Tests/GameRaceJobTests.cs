@@ -52,8 +52,11 @@ public class GameRaceJobRaceTests
 		Assert.True(p.RunUntil(() => SportOutUi.i.currUs != null && SportOutUi.i.currUs.All(u => u != null), 300), p.State());
 		// the second card picked, a stake, the bet made and confirmed
 		p.Click("SportOutUi.cards[1]");
-		// the tens' arrow up once: a stake of ten, the least
+		// the tens' arrow up twice, then the min button: a stake of ten, the least
 		p.Click("SportOutUi.betUps[1]");
+		p.Click("SportOutUi.betUps[1]");
+		Assert.Equal(20, SportOutUi.i.cost);
+		p.Click("SportOutUi.betMin");
 		Assert.Equal(10, SportOutUi.i.cost);
 		(long gm, long rmb) = run.Held(() => (run.Me.Gm, run.Me.Rmb));
 		bool coins = SportOutUi.i.isBetCoin;

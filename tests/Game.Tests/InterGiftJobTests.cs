@@ -102,6 +102,11 @@ public class InterGiftJobRankTests
 			Assert.Equal("1", top.msgOrderText.text);
 			Assert.Equal(order[0].Nick, top.msgNameText.text);
 			Assert.Equal(order[0].Level.ToString(), top.msgValue.text);
+			// the beauty cup's tab, tapped in its middle, asks for that ranking
+			int sent = run.Server.Received.Count;
+			p.Click("CPhbUI.GuitbBtnNormalArr[5]");
+			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "phb" && r.TryGetValue("cmd", out var c) && c == "5"), 100), p.State());
+			Assert.True(CPhbUI.IsOpen, p.State());
 		}
 		finally
 		{

@@ -28,10 +28,10 @@ public class TouchWalkTests
 	}
 
 	/// <summary>A point of the screen where a part of the dog shows first, under no text or picture: its middle, else the nearest.</summary>
-	public static Vector2 Seen(Transform dog, string part = PartConstants.PATH_HEAD) => Seen(dog.Find(part).collider);
+	internal static Vector2 Seen(Transform dog, string part = PartConstants.PATH_HEAD) => Seen(dog.Find(part).collider);
 
 	/// <summary>A point of the screen where the collider shows first, under no text or picture: its middle, else the nearest.</summary>
-	public static Vector2 Seen(Collider c)
+	internal static Vector2 Seen(Collider c)
 	{
 		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(c.bounds.center);
 		for (int r = 0; r < 150; r += 2)
@@ -44,7 +44,7 @@ public class TouchWalkTests
 	}
 
 	/// <summary>A point of the lower screen where the floor shows first, under no text or picture.</summary>
-	public static Vector2 Floor()
+	internal static Vector2 Floor()
 	{
 		for (int y = 200; y > 40; y -= 40)
 			for (int x = 480; x > 0; x -= 120)
@@ -54,7 +54,7 @@ public class TouchWalkTests
 	}
 
 	/// <summary>The room's view dragged along by a finger on the floor till the point is in its middle third.</summary>
-	public static void ViewTo(GameHost.Player p, Vector3 point)
+	internal static void ViewTo(GameHost.Player p, Vector3 point)
 	{
 		for (int k = 0; k < 20; k++)
 		{
