@@ -110,9 +110,11 @@ namespace GameHost
 				// what is placed goes under the placed furniture's parent, a tier under the scene's PaintTier, which takes the taps on the
 				// furniture (the game items' among them) but not on what stands on the furniture (a money furniture's icon, Global.TfMouseGo)
 				h.paintTier = PaintTier.i.transform.Find("paint");
-				// the room cameras look down into the room from its front, high enough that a game of headers puts the dog on the floor
-				// at the screen's lower left (Ball.DoubleClick); the points a called dog comes to (120 before the camera, 220 in the
-				// guide) and what is put down from the bag (100 before it) are in the dogs' walking scope
+				// the room cameras look into the room from before its front, low and nearly level: the whole floor the dogs walk (its
+				// front, z 0, just over the screen's bottom) and the pictures on the back wall are in view, so the dog and what is
+				// dropped or put down there are where a finger reaches them; a game of headers puts the dog on the floor at the
+				// screen's lower left (Ball.DoubleClick), and the points a called dog comes to (120 before the camera, 220 in the
+				// guide) are in the dogs' walking scope
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, 100); c.localEulerAngles = new Vector3(15, 180, 0); }
 				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
 				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps

@@ -244,6 +244,8 @@ public class DogJobPlayTests
 		// a dog that greeted the player is still running to him (dogs do not walk here): it stands, as when its AI times out
 		DogMgr.i.DogStand(DogMgr.i.iDog);
 		bool step = TaskManager.IsCurrentTask(TaskManager.TASK_ID_CALL);
+		// the view dragged aside, away from where the dog stands
+		TouchWalkTests.ViewTo(p, DogMgr.i.iDog.position + Vector3.right * 150);
 
 		DoubleTap(p, TouchWalkTests.Floor());
 

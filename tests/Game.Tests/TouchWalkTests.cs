@@ -33,14 +33,22 @@ public class TouchWalkTests
 	/// <summary>A point of the screen where the collider shows first, under no text or picture: its middle, else the nearest.</summary>
 	internal static Vector2 Seen(Collider c)
 	{
-		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(c.bounds.center);
+		Shows(c, out Vector2 at);
+		return at;
+	}
+
+	/// <summary>Whether the collider shows first anywhere about its middle, under no text or picture, and the nearest such point
+	/// (else its middle).</summary>
+	internal static bool Shows(Collider c, out Vector2 at)
+	{
+		at = Global.i.actCamera.camera.WorldToScreenPoint(c.bounds.center);
 		for (int r = 0; r < 150; r += 2)
 			for (int a = 0; a < 8; a++)
 			{
 				var q = at + new Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
-				if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) return q;
+				if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) { at = q; return true; }
 			}
-		return at;
+		return false;
 	}
 
 	/// <summary>A point of the lower screen where the floor shows first, under no text or picture.</summary>
@@ -67,6 +75,21 @@ public class TouchWalkTests
 		Assert.Fail("the view does not come to " + point);
 	}
 
+	/// <summary>The dog, when it stands farther from the camera than a finger strokes it (200, BaseDogScript.FingerTouchMove), called
+	/// over by a double tap on the floor.</summary>
+	internal static void WithinReach(GameHost.Player p, Transform dog)
+	{
+		System.Func<bool> near = () => Mathf.Abs(dog.position.z - Global.i.actCamera.position.z) < 190;
+		if (near()) return;
+		Vector2 floor = Floor();
+		Finger(p, floor);
+		Finger(p, floor);
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		Assert.True(p.RunUntil(() => near() && c.NowState == "stand", 600), c.NowState + " " + dog.position);
+		// on the tutorial's calling step the call completes it: its award closed
+		if (p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 30)) p.Click("TaskComUI.btnClose");
+	}
+
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
 	internal static void NoExceptionSince(int ex, params string[] from)
 	{
@@ -82,8 +105,9 @@ public class TouchWalkTests
 		var gd = DataFactory.GetData<GameData>(dog.name);
 		DogMgr.i.DogStand(dog);
 		p.Frames(20);
+		// the dog's head where it shows, the dog within reach
+		WithinReach(p, dog);
 		InfoUi.Unact();
-		// the dog's head where it shows
 		ViewTo(p, dog.position);
 		Vector2 head = Seen(dog);
 
@@ -128,11 +152,13 @@ public class TouchWalkTests
 		Vector2 floor = Floor();
 		Finger(p, floor);
 		Finger(p, floor);
-		Assert.Equal("callWalkQuick", c.NowState);
+		// (from afar it runs)
+		string[] calls = { "callWalkQuick", "callRun" };
+		Assert.Contains(c.NowState, calls);
 		Assert.NotEqual(-1, dog.GetComponent<BaseDogScript>().callIdx);
 
 		// it walks to the point before the camera and its call ends there
-		Assert.True(p.RunUntil(() => c.NowState != "callWalkQuick", 300), c.NowState + " " + dog.position);
+		Assert.True(p.RunUntil(() => System.Array.IndexOf(calls, c.NowState) < 0, 600), c.NowState + " " + dog.position);
 		Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
 		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
 		Assert.Equal("stand", c.NowState);
