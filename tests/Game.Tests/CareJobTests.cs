@@ -324,7 +324,7 @@ public class CareJobFeedTests
 		// the experience it dropped, tapped, flies to the dog's count and reaches the server (e)
 		int exp = run.Me.Dogs[0].Exp;
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(Exp)));
-		foreach (Exp e in UnityEngine.Object.FindObjectsOfType(typeof(Exp))) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(e.transform.position));
+		TouchWalkTests.TapEach(p, UnityEngine.Object.FindObjectsOfType(typeof(Exp)).Cast<Exp>());
 		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Exp > exp, 3000), p.State());
 	}
 }

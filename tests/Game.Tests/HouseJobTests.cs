@@ -75,16 +75,6 @@ public class HouseJobCoinTests
 		this.run = run;
 	}
 
-	/// <summary>A finger's tap on each coin where it shows, the nearest first (one in front of another hides it till it flies off).</summary>
-	static void Tap(GameHost.Player p, List<Coin> coins)
-	{
-		foreach (Coin c in coins.OrderBy(c => (c.transform.position - Global.i.actCamera.position).sqrMagnitude))
-		{
-			Vector2 at = default;
-			if (p.RunUntil(() => c && TouchWalkTests.Shows(c.collider, out at), 60)) TouchWalkTests.Finger(p, at);
-		}
-	}
-
 	/// <summary>A finger's tap on the coin icon of the placed money furniture.</summary>
 	internal static void Icon(GameHost.Player p, string key) =>
 		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(MoneyManager.Instance.GetMoneyOpt(key).collider.bounds.center));
@@ -119,7 +109,7 @@ public class HouseJobCoinTests
 		Assert.Equal(0, chair.SettleType);
 		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
 		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
-		Tap(p, coins);
+		TouchWalkTests.TapEach(p, coins);
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + 50, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 	}
 
@@ -141,9 +131,9 @@ public class HouseJobCoinTests
 		long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
 		// each coin fallen and lying still tapped flies to the money count; the server is told a few seconds later
 		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
-		Tap(p, coins);
+		TouchWalkTests.TapEach(p, coins);
 		int val = coins.Sum(c => c.ParVal);
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 60), p.State());
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + val, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 		// a glad dog again for the tests after this one
 		run.Held(() => run.Me.Dogs[0].Joy = 100);

@@ -75,6 +75,16 @@ public class TouchWalkTests
 		Assert.Fail("the view does not come to " + point);
 	}
 
+	/// <summary>A finger's tap on each thing where it shows, the nearest first (one in front of another hides it till it goes).</summary>
+	internal static void TapEach(GameHost.Player p, System.Collections.Generic.IEnumerable<Component> things)
+	{
+		foreach (Component c in System.Linq.Enumerable.OrderBy(things, c => (c.transform.position - Global.i.actCamera.position).sqrMagnitude))
+		{
+			Vector2 at = default;
+			if (p.RunUntil(() => c && Shows(c.collider, out at), 60)) Finger(p, at);
+		}
+	}
+
 	/// <summary>The dog, when it stands farther from the camera than a finger strokes it (200, BaseDogScript.FingerTouchMove), called
 	/// over by a double tap on the floor.</summary>
 	internal static void WithinReach(GameHost.Player p, Transform dog)
