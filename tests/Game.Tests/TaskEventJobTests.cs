@@ -438,7 +438,9 @@ public class TaskEventJobTutorialTests
 	[Fact]
 	public void ANewPlayerCallsTouchesFeedsAndWatersTheDogPutsAwayTheBowlAndHeadsABallAsTheTutorialGuides()
 	{
-		// a new guest: the welcome closed with its OK
+		// a new guest, out of the dog's sleeping hours: the welcome closed with its OK
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		run.Start();
 		var p = run.InHouse();
 		var me = run.Me;
@@ -521,6 +523,7 @@ public class TaskEventJobTutorialTests
 		finally
 		{
 			// the next tests find the player at the calling step again
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 			me.TasksDone.RemoveWhere(t => !had.Contains(t));
 			run.Start();
 		}
@@ -535,8 +538,10 @@ public class TaskEventJobTutorialTests
 		var had = me.TasksDone.ToList();
 		var bag = run.Held(() => me.Bag.Select(i => i.Key).ToList());
 		var (exp, level, dogExp, dogLevel) = (me.Exp, me.Level, me.Dogs[0].Exp, me.Dogs[0].Level);
-		// the steps through the ball game done: a new start
+		// the steps through the ball game done: a new start, out of the dog's sleeping hours
 		me.TasksDone.UnionWith(Enumerable.Range(10001, 8).Select(k => k.ToString()));
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		try
 		{
 			var p = run.Relogin();
@@ -624,6 +629,7 @@ public class TaskEventJobTutorialTests
 		}
 		finally
 		{
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 			// the dog off the chair (its settle over) and undressed, what was bought gone, for the next tests
 			run.Held(() => me.Bag.RemoveAll(i => i.Id == "40200001" && i.SettleType > 0 || !bag.Contains(i.Key)));
 			// and the levels the steps' awards raised as they were

@@ -277,9 +277,11 @@ public class TouchWalkTests
 	[Fact]
 	public void AGreetingFromTheInteractionMenuEndsAndTheMenuComesBack()
 	{
-		// a player past the first steps' guide, logged in again
+		// a player past the first steps' guide, logged in again out of the dog's sleeping hours
 		run.InHouse();
 		run.Held(() => run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		run.Start();
 		var p = run.InHouse();
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
@@ -333,6 +335,7 @@ public class TouchWalkTests
 		{
 			InterGiftJobTests.InterGiftJobRankTests.GoHome(p);
 			run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 		}
 	}
 }
