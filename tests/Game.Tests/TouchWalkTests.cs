@@ -27,8 +27,8 @@ public class TouchWalkTests
 		Host.SetTouches();
 	}
 
-	/// <summary>A point of the screen where a part of the dog shows first, under no text or picture: its middle, else the nearest.</summary>
-	internal static Vector2 Seen(Transform dog, string part = PartConstants.PATH_HEAD) => Seen(dog.Find(part).collider);
+	/// <summary>A point of the screen where the dog's head shows first, under no text or picture: its middle, else the nearest.</summary>
+	internal static Vector2 Seen(Transform dog) => Seen(dog.Find(PartConstants.PATH_HEAD).collider);
 
 	/// <summary>A point of the screen where the collider shows first, under no text or picture: its middle, else the nearest.</summary>
 	internal static Vector2 Seen(Collider c)
