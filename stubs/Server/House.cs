@@ -25,12 +25,12 @@ namespace Server
 						owner.Poops.Add(new Poop { X = r.I("px"), Z = r.I("pz") });
 						break;
 					case "4":
-						// a new poop for each dog every ten minutes since the last, somewhere on the floor the dogs walk, before the room's front
+						// a new poop for each dog every ten minutes since the last, somewhere on the ground the dogs walk, before the room's and the yard's views
 						var fresh = new List<Poop>();
 						if ((DateTime.Now - owner.LastPoop).TotalMinutes >= 10)
 						{
 							owner.LastPoop = DateTime.Now;
-							foreach (var d in owner.Dogs.Where(d => d.Store == 0)) fresh.Add(new Poop { Id = Guid.NewGuid().ToString("N"), X = rnd.Next(-80, 81), Z = rnd.Next(-160, -59) });
+							foreach (var d in owner.Dogs.Where(d => d.Store == 0)) fresh.Add(new Poop { Id = Guid.NewGuid().ToString("N"), X = rnd.Next(-80, 81), Z = rnd.Next(-90, -39) });
 							owner.Poops.AddRange(fresh);
 						}
 						r["std"] = fresh.Select(p => p.Data()).ToList();
