@@ -272,9 +272,17 @@ public class DogJobPlayTests
 		{
 			HouseMenu.Close(p);
 		}
-		Assert.NotNull(UnityEngine.Object.FindObjectOfType(typeof(Balloon)));
+		var balloon = (Balloon)UnityEngine.Object.FindObjectOfType(typeof(Balloon));
+		Assert.NotNull(balloon);
 		// put in the room: the bag's placement names it
 		Assert.True(p.RunUntil(() => run.Server.Received.Exists(r => r["m"] == "b" && r.GetValueOrDefault("cmd") == "3" && r["ip"].Contains("20710001_")), 200), p.State());
+		// risen, it is taken by a finger where it shows, led aside and let go
+		p.Frames(60);
+		Vector3 was = balloon.transform.position;
+		Vector2 at = TouchWalkTests.Seen(balloon.collider);
+		TouchWalkTests.Finger(p, at, 10, at + new Vector2(150, 0));
+		// (the room's right is the view's left)
+		Assert.True(balloon.transform.position.x < was.x - 50, balloon.transform.position + " " + was);
 	}
 
 	[Fact]
@@ -285,8 +293,10 @@ public class DogJobPlayTests
 		// a dog that greeted the player is still running to him (dogs do not walk here): it stands, as when its AI times out
 		DogMgr.i.DogStand(DogMgr.i.iDog);
 		bool step = TaskManager.IsCurrentTask(TaskManager.TASK_ID_CALL);
+		// the view dragged aside, away from where the dog stands
+		TouchWalkTests.ViewTo(p, DogMgr.i.iDog.position + Vector3.right * 150);
 
-		DoubleTap(p, new Vector2(480, 200));
+		DoubleTap(p, TouchWalkTests.Floor());
 
 		Assert.Contains(c.NowState, new[] { "callRun", "callWalkQuick" });
 		// on the tutorial's calling step the call completes it: its award shows, and is closed

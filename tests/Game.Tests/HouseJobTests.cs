@@ -130,15 +130,9 @@ public class HouseJobCoinTests
 		this.run = run;
 	}
 
-	/// <summary>A finger's tap on a scene object (what FingerManager sends the object its ray hits).</summary>
-	internal static void Tap(GameHost.Player p, GameObject g)
-	{
-		var t = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(g.transform.position) };
-		g.SendMessage("FingerBegin", t);
-		p.Frames(1);
-		g.SendMessage("FingerEnd", t);
-		p.Frames(1);
-	}
+	/// <summary>A finger's tap on the coin icon of the placed money furniture.</summary>
+	internal static void Icon(GameHost.Player p, string key) =>
+		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(MoneyManager.Instance.GetMoneyOpt(key).collider.bounds.center));
 
 	[Fact]
 	public void ASettleOnTheChairPaysItsCoinsOnceItsTimeIsOver()
@@ -154,7 +148,7 @@ public class HouseJobCoinTests
 		Assert.True(p.RunUntil(() => MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_START, 100), p.State());
 		run.Me.Power = DataFactory.MyUserData.power = 50;
 		// the coin icon on the chair opens the settle window: its first settle started
-		Tap(p, MoneyManager.Instance.GetMoneyOpt(key).gameObject);
+		Icon(p, key);
 		Assert.True(p.RunUntil(() => SettleUi.i != null && SettleUi.i.IsAct, 100), p.State());
 		p.Frames(2);
 		p.Click("SettleUi.items[0]");
@@ -165,10 +159,12 @@ public class HouseJobCoinTests
 		MoneyManager.Instance.GetMoneyOpt(key).itemData.settleNow = DateTime.Now.AddHours(-1);
 		Assert.True(p.RunUntil(() => MoneyManager.Instance.GetMoneyNowType(key) == MoneyOpt.MONEY_TYPE_COLLECT, 100), p.State());
 		long gm = run.Me.Gm;
-		Tap(p, MoneyManager.Instance.GetMoneyOpt(key).gameObject);
+		Icon(p, key);
 		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Coin)) != null, 100), p.State());
 		Assert.Equal(0, chair.SettleType);
-		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.gameObject.SendMessage("FingerBegin", new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position) });
+		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
+		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
+		TouchWalkTests.TapEach(p, coins);
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + 50, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 	}
 
@@ -177,23 +173,22 @@ public class HouseJobCoinTests
 	{
 		var p = run.InHouse();
 		var dog = DogMgr.i.iDog;
-		DogMgr.i.DogStand(dog);
-		// the dog in the middle of the view, clear of the HUD
-		dog.position = new Vector3(Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).x, dog.position.y, Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).z);
-		p.Frames(20);
 		InfoUi.Unact();
 		foreach (Coin c in UnityEngine.Object.FindObjectsOfType(typeof(Coin))) c.GC();
 		DataFactory.GetData<GameData>(dog.name).Joyful = 10;
-		// held and stroked on the head for two seconds
-		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center), 60);
+		// held and stroked on the head for two seconds, where it shows
+		TouchWalkTests.WithinReach(p, dog);
+		InfoUi.Unact();
+		TouchWalkTests.ViewTo(p, dog.position);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 60);
 		var coins = UnityEngine.Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
 		Assert.NotEmpty(coins);
 		long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
 		// each coin fallen and lying still tapped flies to the money count; the server is told a few seconds later
 		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
-		foreach (Coin c in coins) TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(c.transform.position));
+		TouchWalkTests.TapEach(p, coins);
 		int val = coins.Sum(c => c.ParVal);
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 60), p.State());
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
 		Assert.True(p.RunUntil(() => run.Me.Gm == gm + val, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 		// a glad dog again for the tests after this one
 		run.Held(() => run.Me.Dogs[0].Joy = 100);

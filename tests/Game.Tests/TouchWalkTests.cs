@@ -11,19 +11,93 @@ public class TouchWalkTests
 		this.run = run;
 	}
 
-	/// <summary>A finger on the screen at a point: down, held or moved frame by frame, and up.</summary>
-	public static void Finger(GameHost.Player p, Vector2 at, int held = 0)
+	/// <summary>A finger on the screen at a point: down, held (or dragged to another point) frame by frame, and up.</summary>
+	public static void Finger(GameHost.Player p, Vector2 at, int held = 0, Vector2? to = null)
 	{
+		Assert.True(at.x >= 0 && at.x < Screen.width && at.y >= 0 && at.y < Screen.height, "off the screen: " + at);
 		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
 		p.Frames(1);
 		for (int k = 0; k < held; k++)
 		{
-			Host.SetTouches(Host.Touch(0, at + new Vector2(k % 2, 0), TouchPhase.Moved));
+			Host.SetTouches(Host.Touch(0, to == null ? at + new Vector2(k % 2, 0) : Vector2.Lerp(at, to.Value, (k + 1f) / held), TouchPhase.Moved));
 			p.Frames(1);
 		}
-		Host.SetTouches(Host.Touch(0, at, TouchPhase.Ended));
+		Host.SetTouches(Host.Touch(0, to ?? at, TouchPhase.Ended));
 		p.Frames(1);
 		Host.SetTouches();
+	}
+
+	/// <summary>A point of the screen where the dog's head shows first, under no text or picture: its middle, else the nearest.</summary>
+	internal static Vector2 Seen(Transform dog) => Seen(dog.Find(PartConstants.PATH_HEAD).collider);
+
+	/// <summary>A point of the screen where the collider shows first, under no text or picture: its middle, else the nearest.</summary>
+	internal static Vector2 Seen(Collider c)
+	{
+		Shows(c, out Vector2 at);
+		return at;
+	}
+
+	/// <summary>Whether the collider shows first anywhere about its middle, under no text or picture, and the nearest such point
+	/// (else its middle).</summary>
+	internal static bool Shows(Collider c, out Vector2 at)
+	{
+		at = Global.i.actCamera.camera.WorldToScreenPoint(c.bounds.center);
+		for (int r = 0; r < 150; r += 2)
+			for (int a = 0; a < 8; a++)
+			{
+				var q = at + new Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
+				if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) { at = q; return true; }
+			}
+		return false;
+	}
+
+	/// <summary>A point of the lower screen where the floor shows first, under no text or picture.</summary>
+	internal static Vector2 Floor()
+	{
+		for (int y = 200; y > 40; y -= 40)
+			for (int x = 480; x > 0; x -= 120)
+				foreach (var q in new[] { new Vector2(x, y), new Vector2(Screen.width - x, y) })
+					if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_FLOOR) return q;
+		throw new Xunit.Sdk.XunitException("no floor on the screen");
+	}
+
+	/// <summary>The room's view dragged along by a finger on the floor till the point is in its middle third.</summary>
+	internal static void ViewTo(GameHost.Player p, Vector3 point)
+	{
+		for (int k = 0; k < 20; k++)
+		{
+			float x = Global.i.actCamera.camera.WorldToScreenPoint(point).x;
+			if (x > Screen.width / 3 && x < Screen.width * 2 / 3) return;
+			Vector2 at = Floor();
+			Finger(p, at, 10, at + new Vector2(x < Screen.width / 2 ? 200 : -200, 0));
+			p.Frames(20);
+		}
+		Assert.Fail("the view does not come to " + point);
+	}
+
+	/// <summary>A finger's tap on each thing where it shows, the nearest first (one in front of another hides it till it goes).</summary>
+	internal static void TapEach(GameHost.Player p, System.Collections.Generic.IEnumerable<Component> things)
+	{
+		foreach (Component c in System.Linq.Enumerable.OrderBy(things, c => (c.transform.position - Global.i.actCamera.position).sqrMagnitude))
+		{
+			Vector2 at = default;
+			if (p.RunUntil(() => c && Shows(c.collider, out at), 60)) Finger(p, at);
+		}
+	}
+
+	/// <summary>The dog, when it stands farther from the camera than a finger strokes it (200, BaseDogScript.FingerTouchMove), called
+	/// over by a double tap on the floor.</summary>
+	internal static void WithinReach(GameHost.Player p, Transform dog)
+	{
+		System.Func<bool> near = () => Mathf.Abs(dog.position.z - Global.i.actCamera.position.z) < 190;
+		if (near()) return;
+		Vector2 floor = Floor();
+		Finger(p, floor);
+		Finger(p, floor);
+		var c = DataFactory.GetData<CmdData>(dog.name);
+		Assert.True(p.RunUntil(() => near() && c.NowState == "stand", 600), c.NowState + " " + dog.position);
+		// on the tutorial's calling step the call completes it: its award closed
+		if (p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 30)) p.Click("TaskComUI.btnClose");
 	}
 
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
@@ -40,12 +114,12 @@ public class TouchWalkTests
 		var dog = DogMgr.i.iDog;
 		var gd = DataFactory.GetData<GameData>(dog.name);
 		DogMgr.i.DogStand(dog);
-		// the dog in the middle of the view, clear of the HUD
-		dog.position = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)) - Vector3.up * Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120)).y;
 		p.Frames(20);
+		// the dog's head where it shows, the dog within reach
+		WithinReach(p, dog);
 		InfoUi.Unact();
-		// the dog's head on the screen
-		Vector2 head = Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center);
+		ViewTo(p, dog.position);
+		Vector2 head = Seen(dog);
 
 		Finger(p, head);
 		Assert.True(InfoUi.IsAct);
@@ -57,6 +131,7 @@ public class TouchWalkTests
 
 		// held and stroked for two seconds
 		gd.Joyful = 10;
+		head = Seen(dog);
 		Finger(p, head, 60);
 		Assert.True(gd.Joyful > 10, c.NowState + " " + gd.Joyful);
 
@@ -80,16 +155,20 @@ public class TouchWalkTests
 		var dog = DogMgr.i.iDog;
 		var c = DataFactory.GetData<CmdData>(dog.name);
 		DogMgr.i.DogStand(dog);
-		dog.position = new Vector3(-40, 0, -40);
 		p.Frames(20);
+		// the view dragged aside
+		ViewTo(p, dog.position + Vector3.right * 150);
 
-		Finger(p, new Vector2(480, 200));
-		Finger(p, new Vector2(480, 200));
-		Assert.Equal("callWalkQuick", c.NowState);
+		Vector2 floor = Floor();
+		Finger(p, floor);
+		Finger(p, floor);
+		// (from afar it runs)
+		string[] calls = { "callWalkQuick", "callRun" };
+		Assert.Contains(c.NowState, calls);
 		Assert.NotEqual(-1, dog.GetComponent<BaseDogScript>().callIdx);
 
 		// it walks to the point before the camera and its call ends there
-		Assert.True(p.RunUntil(() => c.NowState != "callWalkQuick", 300), c.NowState + " " + dog.position);
+		Assert.True(p.RunUntil(() => System.Array.IndexOf(calls, c.NowState) < 0, 600), c.NowState + " " + dog.position);
 		Vector3 to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
 		Assert.True(new Vector2(dog.position.x - to.x, dog.position.z - to.z).magnitude < 5, dog.position + " " + to);
 		Assert.Equal("stand", c.NowState);
@@ -118,11 +197,8 @@ public class TouchWalkTests
 		var ball = (Ball)Object.FindObjectOfType(typeof(Ball));
 		var dog = DogMgr.i.iDog;
 		var c = DataFactory.GetData<CmdData>(dog.name);
-		// put down, it has the dog run to it; the dog is taken aside
+		// put down, it has the dog run to it
 		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
-		DogMgr.i.DogStand(dog);
-		dog.position = new Vector3(ball.transform.position.x + 60, dog.position.y, ball.transform.position.z + 40);
-		p.Frames(5);
 
 		// a finger takes the ball and throws it
 		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position);
@@ -201,9 +277,11 @@ public class TouchWalkTests
 	[Fact]
 	public void AGreetingFromTheInteractionMenuEndsAndTheMenuComesBack()
 	{
-		// a player past the first steps' guide, logged in again
+		// a player past the first steps' guide, logged in again out of the dog's sleeping hours
 		run.InHouse();
 		run.Held(() => run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST));
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		run.Start();
 		var p = run.InHouse();
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
@@ -257,6 +335,7 @@ public class TouchWalkTests
 		{
 			InterGiftJobTests.InterGiftJobRankTests.GoHome(p);
 			run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 		}
 	}
 }
