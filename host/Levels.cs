@@ -633,6 +633,13 @@ namespace GameHost
 				Player.Camera(a.cam.gameObject);
 				a.unitItem1 = Player.Child(g, "unit1", typeof(ZoneItem)).GetComponent<ZoneItem>();
 				a.unitItem2 = Player.Child(g, "unit2", typeof(ZoneItem)).GetComponent<ZoneItem>();
+				// the stores along it: two units of three houses, the first one's card shown as the street starts
+				var zu = a.m_ZoneUnit = Player.Child(g, "ZoneUnit", typeof(ZoneUnit)).GetComponent<ZoneUnit>();
+				for (int k = 0; k < 2 * ZoneUnit.UNIT_ZONE_CNT; k++)
+				{
+					var h = Player.Child((k < 3 ? zu.Unit1 : zu.Unit2).gameObject, "house" + k, typeof(ZoneHouse), typeof(ZoneItem));
+					(k < 3 ? zu.house1 : zu.house2)[k % 3] = h.GetComponent<ZoneHouse>().m_ZoneItem = h.GetComponent<ZoneItem>();
+				}
 				Player.Child(g, "NbInfo", typeof(NbInfo));
 			});
 			Level("AuctionStreetUI", g =>

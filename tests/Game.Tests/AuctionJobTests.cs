@@ -40,12 +40,7 @@ public class AuctionJobStreetTests
 		p.Click("HomePageUI.t_create");
 		Assert.True(p.RunUntil(() => FMainPageUI.i != null && FamilyMgr.i.self_familyInfo != null, 90), p.State());
 		p.Frames(2);
-		// (the street's stores come after its window is there, as over a real network: the server held until then)
-		lock (run.Server.State)
-		{
-			p.Click("FMainPageUI.btn_fshop");
-			p.RunUntil(() => AuctionStreetUI.i != null, 300);
-		}
+		p.Click("FMainPageUI.btn_fshop");
 		// (the street's window started: its stores window put away)
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && !AuctionStreetUI.i.iwantOpenStoreUI.gameObject.activeSelf && !NewDarkUI.i.isAct, 300), p.State());
 		return clan;
@@ -337,8 +332,16 @@ public class AuctionJobLotTests
 		{
 			Visit(run);
 			var (bid, buy) = run.Held(() => (run.Server.State.Auctions.Find(l => l.Slot == 1 && l.Seller != run.Me.Id && l.Bidder == null), run.Server.State.Auctions.Find(l => l.Slot == 2 && l.Seller != run.Me.Id)));
-			// the first lot: a price above the current one, bid, confirm
+			// the first lot: a price below the current one is refused with the code's notice, nothing sent, no money taken
+			int sent = run.Held(() => run.Server.Received.Count);
 			AuctionJobStreetTests.Tap(p, Slot(1).texTopIcon.gameObject);
+			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_inputAuctionPrice");
+			p.Command("type 10");
+			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
+			Assert.Equal(LocalLang.MONEY_CANT_LESS_THAN_CURRENT_AUCTION_PRICE, p.Notice);
+			Assert.Equal(500, DataFactory.MyUserData.gameMoney);
+			Assert.DoesNotContain(run.Held(() => run.Server.Received.Skip(sent).ToList()), c => c["m"] == "auction");
+			// a price above it, bid, confirm
 			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_inputAuctionPrice");
 			p.Command("type 30");
 			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
