@@ -56,15 +56,15 @@ static class HouseMenu
 	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>
 	public static void PlaceChair(GameHost.Player p) => TakeOut(p, 2, "40200001");
 
-	/// <summary>An item bought on a page of the menu (1 dress, 2 furnishing) and taken from that page's bag: put on or placed.</summary>
-	public static void TakeOut(GameHost.Player p, int page, string itemId)
+	/// <summary>An item bought on a page of the menu (1 dress, 2 furnishing), or one in the bag already, taken from that page's bag: put on or placed.</summary>
+	public static void TakeOut(GameHost.Player p, int page, string itemId, bool buy = true)
 	{
 		Open(p);
 		try
 		{
 			p.Click("RMenuUi.menus[" + page + "]");
 			p.Frames(5);
-			Buy(p, itemId);
+			if (buy) Buy(p, itemId);
 			Assert.True(p.RunUntil(() => InBag(page, itemId), 200), p.State());
 			p.Click(BagCell(p, itemId).name);
 			p.Frames(5);

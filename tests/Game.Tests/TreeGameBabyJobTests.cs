@@ -386,24 +386,46 @@ public class BreedingRuleTests
 }
 
 [Collection("game")]
-public class MiniGameJobTests
+public class MiniGameJobTests : System.IDisposable
 {
 	readonly GameRun run;
 	public MiniGameJobTests(GameRun run) { this.run = run; }
 
-	/// <summary>The game item, placed in the yard before this start, tapped there.</summary>
+	// back in the guide for the next tests
+	public void Dispose() => run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
+
+	/// <summary>The game machine bought on the shop's yard page (the tree's exchange opens it), put down in the yard from the
+	/// menu's furnishing bag, and tapped there.</summary>
 	GameHost.Player PlaceAndTap(string itemId)
 	{
 		run.InHouse();
-		var placed = run.Held(() => run.Me.Bag.Find(i => i.Id == itemId) ?? run.Me.Give(itemId));
-		placed.Pos = "0_40_0";
-		run.Me.Rmb = 5;
+		// past the first steps' guide (the shop opens only then), with money for the machine and a bone to bet
+		run.Held(() => { run.Me.Bag.RemoveAll(i => i.Id == itemId); (run.Me.Rmb, run.Me.Gm) = (5, 500); return run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST); });
 		run.Start();
 		var p = run.InHouse();
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
 		p.Click("FixUi.roomYard");
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct, 300), p.State());
-		Assert.True(p.RunUntil(() => PaintMgr.i.HasTf(placed.Key), 200), p.State());
+		p.Frames(30);
+		RainbowTreeJobTests.Touch(p, TreeMgr.i.transform);
+		p.Click("TreeInfoUI/OnClickDuihuanBtn");
+		// the game machines' tab of the yard page, the machine, buy
+		Assert.True(p.RunUntil(() => ShopUi.IsAct, 300), p.State());
+		p.Frames(5);
+		p.Click("ShopUi.yardSubs[1]");
+		Assert.True(p.RunUntil(() => p.Find(itemId)?.activeInHierarchy == true, 100), p.State());
+		p.Click(itemId);
+		Assert.True(p.RunUntil(() => ConfirmUi.i != null && ConfirmUi.i.txt_title.text == ItemMgr.i[itemId].name, 100), p.State());
+		p.Click("ConfirmUi/OnBuy");
+		Assert.True(p.RunUntil(() => BagMgr.i.GetDataByItemId(itemId) != null, 100), p.State());
+		Assert.Equal(400, run.Held(() => run.Me.Gm));
+		p.Click("ShopUi.close");
+		// the menu's furnishing bag: the machine put down in the yard, its place on the server
+		HouseMenu.TakeOut(p, 2, itemId, buy: false);
+		var placed = run.Held(() => run.Me.Bag.Find(i => i.Id == itemId));
+		Assert.True(p.RunUntil(() => run.Held(() => !string.IsNullOrEmpty(placed.Pos)), 100), p.State());
+		Assert.Equal("0", placed.Pos.Split('_')[2]);
+		Assert.True(PaintMgr.i.HasTf(placed.Key), p.State());
 		p.Frames(30);
 		p.Click(placed.Key);
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Game && SmallGameReady.i != null && SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());

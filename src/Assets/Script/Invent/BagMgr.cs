@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// 包裹（m = "b"）：各用户的道具，按道具键（道具ID_idx）保存；自己的道具另按商店大类 sTypeIdx、子类 subIdx 分组，
+/// 包裹（m = "b"）：各用户的道具，按道具键（道具ID_idx）保存；自己的道具另按商店大类 sTypeIdx（庭院摆件的大类 3 归家装页）、子类 subIdx 分组，
 /// 房屋道具（类 0x70000000）按子类分组。
 /// 道具表 {"i", "idx", "n" 数量, "p" 位置, "v" 当前值, "et" 到期时间, "cm" 剩余金币, "ttlm" 总价值, "st"/"sl" 店员状态与剩余秒数, "ver" 相框版本, "item_p" 相框图片}。
 /// 位置 "p"：衣服、装备为穿戴的狗（用户ID_狗ID）；家装为 "h_v_楼层[_版本]"（楼层 0 为庭院），房屋为 "h_v"；空为未使用。
@@ -88,6 +88,14 @@ public class BagMgr : AbstractBaseAction
   public BagItem this[int type, string key]
   {
     get { return GetData(type, key); }
+  }
+
+  /// <summary>
+  /// 道具所在的包裹页：庭院摆件（旧商店庭院页的大类 3）与家装同页，院子里从家装页摆出
+  /// </summary>
+  static int Page(BagItem item)
+  {
+    return item.sTypeIdx == 3 ? BagItem.PAINT : item.sTypeIdx;
   }
 
   public List<BagItem> GetData(int type)
@@ -350,7 +358,7 @@ public class BagMgr : AbstractBaseAction
       AddHouseBagItem(item);
     }
     myItems[item.key] = item;
-    GetData(item.sTypeIdx).Add(item);
+    GetData(Page(item)).Add(item);
     // 装备、战斗道具也进战斗背包
     if (Equipment.IsEquipment(item.sId) || Equipment.IsOtherThing(item.sId) || Equipment.IsAddToBattleBag(item.sId))
     {
@@ -370,7 +378,7 @@ public class BagMgr : AbstractBaseAction
       return;
     }
     myItems.Remove(item.key);
-    GetData(item.sTypeIdx).Remove(item);
+    GetData(Page(item)).Remove(item);
     DataFactory.MyUserData.userBattleData.bagList.Remove(item);
     mAllBagHouseItemList.Remove(item);
     places.Remove(item.key);
@@ -538,7 +546,7 @@ public class BagMgr : AbstractBaseAction
     if (mine != null)
     {
       myItems.Remove(mine.key);
-      GetData(mine.sTypeIdx).Remove(mine);
+      GetData(Page(mine)).Remove(mine);
     }
   }
   #endregion
