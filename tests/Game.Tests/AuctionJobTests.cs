@@ -346,9 +346,8 @@ public class AuctionJobLotTests
 			p.Command("type 30");
 			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
 			p.Click("TipDlg.m_okBtn");
-			Assert.True(p.RunUntil(() => bid.Bidder == run.Me.Id, 100), p.State());
+			Assert.True(p.RunUntil(() => bid.Bidder == run.Me.Id && TipDlg.i.m_content.text == LocalLang.AUCTION_COMPLETE, 100), p.State());
 			Assert.Equal((30, 470L, 470), (bid.Price, run.Me.Gm, DataFactory.MyUserData.gameMoney));
-			p.Frames(2);
 			p.Click("TipDlg.m_btn");
 
 			// the second lot: the fixed price instead of a bid, buy, confirm; the goods come by mail, the price goes to the seller

@@ -209,8 +209,8 @@ public class CareJobSaleTests
 		{
 			HouseMenu.Close(p);
 		}
-		Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Bag.Exists(i => i.Key == sold)), 200), p.State());
-		Assert.True(run.Me.Gm > 0);
+		// the price paid back on the server, and shown on the player's money line once the reply is in
+		Assert.True(p.RunUntil(() => run.Held(() => !run.Me.Bag.Exists(i => i.Key == sold) && run.Me.Gm > 0 && p.Find("UserUi.txtMoney").GetComponent<GUIText>().text == run.Me.Gm.ToString()), 200), p.State());
 		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
 	}
 }
