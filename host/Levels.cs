@@ -633,8 +633,9 @@ namespace GameHost
 				Player.Camera(a.cam.gameObject);
 				a.unitItem1 = Player.Child(g, "unit1", typeof(ZoneItem)).GetComponent<ZoneItem>();
 				a.unitItem2 = Player.Child(g, "unit2", typeof(ZoneItem)).GetComponent<ZoneItem>();
-				// the stores along it: two units of three houses, the first one's card shown as the street starts
-				var zu = a.m_ZoneUnit = Player.Child(g, "ZoneUnit", typeof(ZoneUnit)).GetComponent<ZoneUnit>();
+				// the stores along it: two units of three houses, the unit waking with the street once its houses are set; the first
+				// house's card shows as the street starts, or as soon as the street's window is there
+				var zu = a.m_ZoneUnit = Player.Child(g, "ZoneUnit").AddComponent<ZoneUnit>();
 				for (int k = 0; k < 2 * ZoneUnit.UNIT_ZONE_CNT; k++)
 				{
 					var h = Player.Child((k < 3 ? zu.Unit1 : zu.Unit2).gameObject, "house" + k, typeof(ZoneHouse), typeof(ZoneItem));
