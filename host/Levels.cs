@@ -11,6 +11,8 @@ namespace GameHost
 	{
 		static int count;
 		static readonly Func<Type, bool> wired = Host.PlaceholderFields;
+		// where the house's yard lies
+		static readonly Vector3 yard = new Vector3(0, 0, -1150);
 
 		internal static void Register(Player p)
 		{
@@ -62,8 +64,12 @@ namespace GameHost
 			Host.Prefabs[GameUtils.GetResPathById("50100001")] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 3, 0); box.size = new Vector3(12, 6, 12); };
 			// the picture frame's model: its frame's material and the photo's, which the photo put in it goes on (PaintMgr.GetImgBack)
 			Host.Prefabs["ItemRes/paint/40d00001"] = g => (g.GetComponent<Renderer>() ?? g.AddComponent<MeshRenderer>()).sharedMaterials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
-			// the firework's model holds the box that a finger taps twice to light it
-			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
+			// the firework's model holds the box that a finger taps twice to light it, and stands in the yard aside from where the dog
+			// comes in, which is where it is set down (it is made where its model stands, HeadImgManager.LoadModelEnd)
+			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => { g.AddComponent<BoxCollider>(); g.transform.position = yard + new Vector3(-100, 0, -100); };
+			// the game machines' models: a cabinet 40 wide, 60 high and 30 deep standing in the yard, which a finger taps to play
+			foreach (string machine in new[] { "41210001", "41210002" })
+				Host.Prefabs["ItemRes/paint/" + machine] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 30, 0); box.size = new Vector3(40, 60, 30); };
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -114,15 +120,21 @@ namespace GameHost
 				// at the screen's lower left (Ball.DoubleClick); the points a called dog comes to (120 before the camera, 220 in the
 				// guide) and what is put down from the bag (100 before it) are in the dogs' walking scope
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, 100); c.localEulerAngles = new Vector3(15, 180, 0); }
-				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
-				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
-				h.yardCam.localPosition = new Vector3(0, 80, -195);
-				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
+				// the yard lies before its furniture's places (29 by 11 of 32 from x 464 and z -1500 on, PaintMgr), its front 70 past it
+				// (the dogs' walking scope); its camera stands back from the front as well, looking in nearly level (its view holds the
+				// sky, the clouds, the balloons up at 70 and the far tree): what is set down in the yard, a firework or a game machine,
+				// is before it for a finger's taps
+				h.yard.position = yard;
+				h.yardCam.position = yard + new Vector3(0, 80, 195);
+				h.yardCam.localEulerAngles = new Vector3(10, 180, 0);
 				// the floors: the dogs' walking scope in a room, and how far aside the view goes, is taken from their size: as wide as
 				// the furniture's places (29 of 32 from x 464 on, PaintMgr), wider than the view, which goes along to what is placed
 				// (PaintMgr.Camera2Tar), and as deep as the room up to its back wall (z -280); a finger drags the room's view on them
 				// and the yard's ground
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(960, 1, 560); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				// (the yard's ground as wide, and as deep as the yard up to its front)
+				h.ground.position = yard + new Vector3(0, 0, -210);
+				h.ground.localScale = new Vector3(960, 1, 560);
 				h.ground.gameObject.AddComponent<BoxCollider>();
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
@@ -131,7 +143,7 @@ namespace GameHost
 				// question, the tip and the leaf that falls when it is shaken
 				var tree = Player.Child(Global.i.gameObject, "RainbowTree", typeof(MeshRenderer), typeof(BoxCollider));
 				tree.SetActive(false);
-				tree.transform.position = h.yard.position + new Vector3(-400, 0, 1200);
+				tree.transform.position = h.yard.position + new Vector3(-400, 0, -1200);
 				tree.GetComponent<BoxCollider>().size = new Vector3(200, 400, 10);
 				// (the parts first: they start before the tree, which hides them)
 				GameObject Btn(Component ui, string name) { var b = Player.Child(ui.gameObject, name, typeof(UISprite)); Player.Child(b, "Background", typeof(UISlicedSprite)); return b; }

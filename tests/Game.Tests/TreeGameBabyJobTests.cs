@@ -395,12 +395,13 @@ public class MiniGameJobTests : System.IDisposable
 	public void Dispose() => run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
 
 	/// <summary>The game machine bought on the shop's yard page (the tree's exchange opens it), put down in the yard from the
-	/// menu's furnishing bag, and tapped there.</summary>
+	/// menu's furnishing bag, and tapped there by a finger.</summary>
 	GameHost.Player PlaceAndTap(string itemId)
 	{
 		run.InHouse();
-		// past the first steps' guide (the shop opens only then), with money for the machine and a bone to bet
-		run.Held(() => { run.Me.Bag.RemoveAll(i => i.Id == itemId); (run.Me.Rmb, run.Me.Gm) = (5, 500); return run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST); });
+		// past the first steps' guide (the shop opens only then), with money for the machine and a bone to bet (and no machine
+		// in the yard, where the two take no room and would stand on each other)
+		run.Held(() => { run.Me.Bag.RemoveAll(i => i.Id.StartsWith("4121000")); (run.Me.Rmb, run.Me.Gm) = (5, 500); return run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST); });
 		run.Start();
 		var p = run.InHouse();
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
@@ -427,7 +428,7 @@ public class MiniGameJobTests : System.IDisposable
 		Assert.Equal("0", placed.Pos.Split('_')[2]);
 		Assert.True(PaintMgr.i.HasTf(placed.Key), p.State());
 		p.Frames(30);
-		p.Click(placed.Key);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(PaintMgr.i.GetTf(placed.Key).collider));
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Game && SmallGameReady.i != null && SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
 		p.Frames(5);
 		return p;
