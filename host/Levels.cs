@@ -11,6 +11,8 @@ namespace GameHost
 	{
 		static int count;
 		static readonly Func<Type, bool> wired = Host.PlaceholderFields;
+		// where the house's yard lies
+		static readonly Vector3 yard = new Vector3(0, 0, -1150);
 
 		internal static void Register(Player p)
 		{
@@ -41,11 +43,13 @@ namespace GameHost
 			// a dog that has walked its path to the end goes on to its command's next step (the behaviour's next, else the
 			// command's autoNext, as the data says)
 			AIFollow.reachedEndOfPath = dog => DataFactory.GetData<CmdData>(dog.name).Now.PlayNext();
-			// the money furniture's icon: its hourglass and its digits
+			// the money furniture's icon: a flat coin sign 24 across standing on the furniture and facing the room, which a finger taps
+			// (what it drops falls before it); its hourglass and its digits
+			Host.Prefabs["other/find_coin"] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 12, 0); box.size = new Vector3(24, 24, 1); };
 			Host.Prefabs["other/shalou"] = g => g.AddComponent<Shalou>();
 			Host.Prefabs["other/NumberGO"] = g => g.AddComponent<NumberGO>();
-			// the balloon's model carries its script
-			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => g.AddComponent<Balloon>();
+			// the balloon's model carries its script, and its round body 12 across that a finger touches
+			Host.Prefabs[GameUtils.GetResPathById("20710001")] = g => { g.AddComponent<Balloon>(); g.AddComponent<SphereCollider>().radius = 6; };
 			// the ball's model: a ball 16 across (its centre 8 from the head it touches, Ball.AddForce)
 			Host.Prefabs[GameUtils.GetResPathById("20100000")] = g => g.AddComponent<SphereCollider>().radius = 8;
 			// the bowls' models: a bowl 20 across and 6 high, which falls to the floor where it is put down; the foods' ones (the
@@ -56,8 +60,16 @@ namespace GameHost
 					if (bowl != "30210000") { Player.Child(g, "food", typeof(MeshRenderer)); Player.Child(g, "pod", typeof(MeshRenderer)); }
 					g.AddComponent<BoxCollider>().size = new Vector3(20, 6, 20);
 				};
-			// the firework's model holds the box that a finger taps twice to light it
-			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => g.AddComponent<BoxCollider>();
+			// the poop's model: a heap 12 across and 6 high lying on the floor, over the floor where a finger touches it
+			Host.Prefabs[GameUtils.GetResPathById("50100001")] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 3, 0); box.size = new Vector3(12, 6, 12); };
+			// the picture frame's model: its frame's material and the photo's, which the photo put in it goes on (PaintMgr.GetImgBack)
+			Host.Prefabs["ItemRes/paint/40d00001"] = g => (g.GetComponent<Renderer>() ?? g.AddComponent<MeshRenderer>()).sharedMaterials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
+			// the firework's model holds the box that a finger taps twice to light it, and stands in the yard aside from where the dog
+			// comes in, which is where it is set down (it is made where its model stands, HeadImgManager.LoadModelEnd)
+			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => { g.AddComponent<BoxCollider>(); g.transform.position = yard + new Vector3(-100, 0, -100); };
+			// the game machines' models: a cabinet 40 wide, 60 high and 30 deep standing in the yard, which a finger taps to play
+			foreach (string machine in new[] { "41210001", "41210002" })
+				Host.Prefabs["ItemRes/paint/" + machine] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 30, 0); box.size = new Vector3(40, 60, 30); };
 			// items and dogs get their scripts from code (ItemFactory, DogMgr), so nothing wires their fields: their targets stay unset
 			Host.PlaceholderFields = t => wired(t) && !typeof(ItemBase).IsAssignableFrom(t) && !typeof(BaseDogScript).IsAssignableFrom(t);
 			Host.RegisterLevel("Load", count++, p.BuildFirstScene);
@@ -98,24 +110,31 @@ namespace GameHost
 			Level("House", g =>
 			{
 				var h = g.AddComponent<House>();
-				// the placed furniture under the scene's PaintTier, which takes the taps on it
-				h.paintTier = PaintTier.i.transform;
 				foreach (Transform w in new[] { h.wall, h.m_firstWall, h.m_secondWall }) w.renderer.sharedMaterials = new[] { new Material(h.paintMat), new Material(h.paintMat) };
 				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera, h.yardCam }) Player.Camera(c.gameObject);
 				h.roomCam = h.m_firstCamera;
-				// what is placed goes under the placed furniture's parent, whose taps are PaintTier's (the game items' among them)
-				h.paintTier = PaintTier.i.transform;
+				// what is placed goes under the placed furniture's parent, a tier under the scene's PaintTier, which takes the taps on the
+				// furniture (the game items' among them) but not on what stands on the furniture (a money furniture's icon, Global.TfMouseGo)
+				h.paintTier = PaintTier.i.transform.Find("paint");
 				// the room cameras look down into the room from its front, high enough that a game of headers puts the dog on the floor
 				// at the screen's lower left (Ball.DoubleClick); the points a called dog comes to (120 before the camera, 220 in the
 				// guide) and what is put down from the bag (100 before it) are in the dogs' walking scope
-				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 180, 40); c.localEulerAngles = new Vector3(35, 180, 0); }
-				// the yard's camera stands back as well, looking out nearly level (its view holds the sky, the clouds, the balloons
-				// up at 70 and the far tree): what is set down in the middle of the yard, a firework, is before it for a finger's taps
-				h.yardCam.localPosition = new Vector3(0, 80, -195);
-				h.yardCam.localEulerAngles = new Vector3(10, 0, 0);
-				// the floors: the dogs' walking scope in a room is taken from their size (wider than the view: a game of headers puts
-				// the dog up to 200 aside, Ball.DoubleClick); a finger drags the room's view on them and the yard's ground
-				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(460, 1, 400); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				foreach (Transform c in new[] { h.m_firstCamera, h.m_secondCamera }) { c.localPosition = new Vector3(0, 80, 100); c.localEulerAngles = new Vector3(15, 180, 0); }
+				// the yard lies before its furniture's places (29 by 11 of 32 from x 464 and z -1500 on, PaintMgr), its front 70 past it
+				// (the dogs' walking scope); its camera stands back from the front as well, looking in nearly level (its view holds the
+				// sky, the clouds, the balloons up at 70 and the far tree): what is set down in the yard, a firework or a game machine,
+				// is before it for a finger's taps
+				h.yard.position = yard;
+				h.yardCam.position = yard + new Vector3(0, 80, 195);
+				h.yardCam.localEulerAngles = new Vector3(10, 180, 0);
+				// the floors: the dogs' walking scope in a room, and how far aside the view goes, is taken from their size: as wide as
+				// the furniture's places (29 of 32 from x 464 on, PaintMgr), wider than the view, which goes along to what is placed
+				// (PaintMgr.Camera2Tar), and as deep as the room up to its back wall (z -280); a finger drags the room's view on them
+				// and the yard's ground
+				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(960, 1, 560); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
+				// (the yard's ground as wide, and as deep as the yard up to its front)
+				h.ground.position = yard + new Vector3(0, 0, -210);
+				h.ground.localScale = new Vector3(960, 1, 560);
 				h.ground.gameObject.AddComponent<BoxCollider>();
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
@@ -124,7 +143,7 @@ namespace GameHost
 				// question, the tip and the leaf that falls when it is shaken
 				var tree = Player.Child(Global.i.gameObject, "RainbowTree", typeof(MeshRenderer), typeof(BoxCollider));
 				tree.SetActive(false);
-				tree.transform.position = h.yard.position + new Vector3(-400, 0, 1200);
+				tree.transform.position = h.yard.position + new Vector3(-400, 0, -1200);
 				tree.GetComponent<BoxCollider>().size = new Vector3(200, 400, 10);
 				// (the parts first: they start before the tree, which hides them)
 				GameObject Btn(Component ui, string name) { var b = Player.Child(ui.gameObject, name, typeof(UISprite)); Player.Child(b, "Background", typeof(UISlicedSprite)); return b; }
@@ -647,6 +666,14 @@ namespace GameHost
 				Player.Camera(a.cam.gameObject);
 				a.unitItem1 = Player.Child(g, "unit1", typeof(ZoneItem)).GetComponent<ZoneItem>();
 				a.unitItem2 = Player.Child(g, "unit2", typeof(ZoneItem)).GetComponent<ZoneItem>();
+				// the stores along it: two units of three houses, the unit waking with the street once its houses are set; the first
+				// house's card shows as the street starts, or as soon as the street's window is there
+				var zu = a.m_ZoneUnit = Player.Child(g, "ZoneUnit").AddComponent<ZoneUnit>();
+				for (int k = 0; k < 2 * ZoneUnit.UNIT_ZONE_CNT; k++)
+				{
+					var h = Player.Child((k < 3 ? zu.Unit1 : zu.Unit2).gameObject, "house" + k, typeof(ZoneHouse), typeof(ZoneItem));
+					(k < 3 ? zu.house1 : zu.house2)[k % 3] = h.GetComponent<ZoneHouse>().m_ZoneItem = h.GetComponent<ZoneItem>();
+				}
 				Player.Child(g, "NbInfo", typeof(NbInfo));
 			});
 			Level("AuctionStreetUI", g =>

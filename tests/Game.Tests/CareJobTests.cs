@@ -22,21 +22,17 @@ public class CareJobPoopTests
 		// a neighbour came by: the news poll's visit asks for the new poops
 		run.Held(() => { var ann = run.Server.State.Add("ann-" + p.FrameCount); ann.Nick = "Ann"; run.Me.News.Add(new Server.News { From = ann.Id, Type = 5, MsgId = "10003", Param = "Ann", Time = DateTime.Now.AddSeconds(1) }); return 0; });
 		HouseMenu.MinutePasses(p);
-		Assert.True(p.RunUntil(() => UnityEngine.Object.FindObjectOfType(typeof(Shit)) != null, 300), p.State());
-		Shit s = (Shit)UnityEngine.Object.FindObjectOfType(typeof(Shit));
+		var old = run.Held(() => run.Me.Poops.Select(x => x.Id).ToList());
+		Shit s = null;
+		Assert.True(p.RunUntil(() => (s = UnityEngine.Object.FindObjectsOfType(typeof(Shit)).Cast<Shit>().FirstOrDefault(x => !old.Contains(x.GetDustData<ShitData>().UUID))) != null, 300), p.State());
 		string id = s.GetDustData<ShitData>().UUID;
 		Assert.True(run.Me.Poops.Exists(x => x.Id == id));
 		long gm = run.Me.Gm;
 		int cleaned = DataFactory.GetData<AchieveData>(DataFactory.MyUserId).GetTargetVal("2");
-		// dragged from where it lies onto the bin
+		// the view dragged to it, and it dragged from where it lies onto the bin
+		TouchWalkTests.ViewTo(p, s.transform.position);
 		Rect bin = p.Find("RMenuUi.dustCCC").GetComponent<GUITexture>().GetScreenRect();
-		var from = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(s.transform.position) };
-		var to = new FingerTouch { position = bin.center };
-		s.gameObject.SendMessage("FingerBegin", from);
-		p.Frames(1);
-		s.gameObject.SendMessage("FingerMove", to);
-		p.Frames(1);
-		s.gameObject.SendMessage("FingerEnd", to);
+		TouchWalkTests.Finger(p, Global.i.actCamera.camera.WorldToScreenPoint(s.transform.position), 10, bin.center);
 		Assert.True(p.RunUntil(() => !run.Me.Poops.Exists(x => x.Id == id), 300), p.State());
 		Assert.Equal(gm + 5, run.Me.Gm);
 		Assert.True(p.RunUntil(() => s == null, 10), p.State());
@@ -209,8 +205,8 @@ public class CareJobSaleTests
 		{
 			HouseMenu.Close(p);
 		}
-		Assert.True(p.RunUntil(() => !run.Held(() => run.Me.Bag.Exists(i => i.Key == sold)), 200), p.State());
-		Assert.True(run.Me.Gm > 0);
+		// the price paid back on the server, and shown on the player's money line once the reply is in
+		Assert.True(p.RunUntil(() => run.Held(() => !run.Me.Bag.Exists(i => i.Key == sold) && run.Me.Gm > 0 && p.Find("UserUi.txtMoney").GetComponent<GUIText>().text == run.Me.Gm.ToString()), 200), p.State());
 		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
 	}
 }
