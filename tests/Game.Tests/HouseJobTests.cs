@@ -293,7 +293,7 @@ public class HouseJobWallFenceTests
 	}
 
 	[Fact]
-	public void AWallpaperBoughtIsPutUpAndKeptByTheServerAndAFenceIsBoughtForTheYard()
+	public void AWallpaperAndAFenceBoughtArePutUpAndKeptByTheServer()
 	{
 		var p = run.InHouse();
 		long gm = run.Me.Gm;
@@ -333,8 +333,11 @@ public class HouseJobWallFenceTests
 			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Exists(i => i.Id == "41000001")) && DataFactory.MyUserData.gameMoney == 0, 100), p.State());
 			Assert.Equal(0, run.Me.Gm);
 			p.Click("ShopUi.close");
-			// no screen puts a yard item up from the bag: the server's record of it put up, and at the next start the fence stands in the yard
-			run.Held(() => run.Me.Bag.Find(i => i.Id == "41000001").Pos = "-1_0_0");
+			// the menu's furnishing bag: the fence put up in the yard and kept by the server, and at the next start it stands there
+			HouseMenu.TakeOut(p, 2, "41000001", buy: false);
+			Assert.Equal("41000001", Put("1090519040")?.sId);
+			Assert.EndsWith(House.i.fence.renderer.sharedMaterial.mainTexture.name, ItemMgr.i["41000001"].fbxId);
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Exists(i => i.Id == "41000001" && i.Pos == "-1_0_0")), 200), p.State());
 			p = run.Relogin();
 			p.Click("FixUi.roomYard");
 			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
