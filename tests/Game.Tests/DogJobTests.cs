@@ -136,7 +136,8 @@ public class DogJobAiTests
 		(sd.Health, sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (50, 300, 200, 500, 150);
 		try
 		{
-			Assert.Equal("gotobed", Relogin());
+			// at its bed place it lies down at once, else it walks there first
+			Assert.Contains(Relogin(), new[] { "gotobed", "sickSleep" });
 			var p = run.P;
 			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
 			var c = DataFactory.GetData<CmdData>(dog.name);
