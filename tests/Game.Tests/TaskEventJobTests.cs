@@ -491,6 +491,8 @@ public class TaskEventJobTutorialTests
 			me.Gm = DataFactory.MyUserData.gameMoney = 100;
 			PutDown(p, "20100001");
 			var ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+			// the guide's step on (its hint for the double tap), as the player waits for it
+			Assert.True(p.RunUntil(() => TaskManager.IsCurrentTask(TaskManager.TASK_ID_BALL), 300), p.State());
 			TapBall(p, ball);
 			TapBall(p, ball);
 			Assert.True(Ball.playBall, p.State());
