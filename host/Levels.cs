@@ -67,6 +67,9 @@ namespace GameHost
 			// the firework's model holds the box that a finger taps twice to light it, and stands in the yard aside from where the dog
 			// comes in, which is where it is set down (it is made where its model stands, HeadImgManager.LoadModelEnd)
 			Host.Prefabs[GameUtils.GetResPathById("20510002")] = g => { g.AddComponent<BoxCollider>(); g.transform.position = yard + new Vector3(-100, 0, -100); };
+			// the chair's model: a low seat 30 across and 10 high on the floor, which a finger taps and drags (its coin icon, 24 high,
+			// stands out over it)
+			Host.Prefabs["ItemRes/paint/40200001"] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 5, 0); box.size = new Vector3(30, 10, 30); };
 			// the game machines' models: a cabinet 40 wide, 60 high and 30 deep standing in the yard, which a finger taps to play
 			foreach (string machine in new[] { "41210001", "41210002" })
 				Host.Prefabs["ItemRes/paint/" + machine] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 30, 0); box.size = new Vector3(40, 60, 30); };
@@ -490,13 +493,22 @@ namespace GameHost
 				foreach (Transform t in new[] { c.panelRecharge, c.panelJoy, c.jifenTipsPanel, c.panelHelp })
 					t.gameObject.SetActive(false);
 			});
-			// the Christmas trees' model: the panel of its shake and harvest buttons
+			// the Christmas trees' model: a tree 60 across and 100 high standing on the floor, which a finger taps, and over it the
+			// panel of its shake and harvest buttons side by side, 30 across, which a finger taps
 			foreach (string tree in new[] { "40430002", "40430003", "40430004" })
 				Host.Prefabs["ItemRes/paint/" + tree] = t =>
 				{
+					var box = t.AddComponent<BoxCollider>();
+					box.center = new Vector3(0, 50, 0);
+					box.size = new Vector3(60, 100, 60);
 					var c = Player.Child(t, "ChristmasUI", typeof(ChristmasTree)).GetComponent<ChristmasTree>();
-					c.btnShake.SetActive(false);
-					c.btnGain.SetActive(false);
+					c.btnShake.transform.localPosition = new Vector3(-20, 130, 0);
+					c.btnGain.transform.localPosition = new Vector3(20, 130, 0);
+					foreach (GameObject b in new[] { c.btnShake, c.btnGain })
+					{
+						b.AddComponent<BoxCollider>().size = new Vector3(30, 30, 4);
+						b.SetActive(false);
+					}
 				};
 			Level("LotteryUI", typeof(LotteryPanelCtrl));
 			Level("LvMsg", g =>

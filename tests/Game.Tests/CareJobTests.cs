@@ -140,16 +140,7 @@ public class CareJobFurnishTests
 		{
 			p.Click("RMenuUi.menus[2]");
 			p.Frames(5);
-			// (the finger's path that FingerManager hands the piece's MouseGo, as the host's click on a scene object does)
-			Transform chair = PaintMgr.i.GetTf(key);
-			Vector2 from = Global.i.actCamera.camera.WorldToScreenPoint(chair.position), to = new Vector2(480, 100);
-			Global.i.GoMouseDown(chair, from);
-			for (int k = 1; k <= 10; k++)
-			{
-				Global.i.GoMouseMove(chair, Vector2.Lerp(from, to, k / 10f));
-				p.Frames(1);
-			}
-			Global.i.GoMouseUp(chair, to);
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(PaintMgr.i.GetTf(key).GetComponentInChildren<Collider>()), 10, new Vector2(480, 100));
 			p.Frames(2);
 			Assert.False(PaintMgr.i.HasTf(key));
 		}

@@ -213,12 +213,9 @@ public class InterGiftJobInterTests
 		var lulu = mia.Dog(mia.MainDog);
 		InterGiftJobRankTests.TapRow(run, p, mia, r => r.visitTt);
 		Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct && InterUI.IsOpen, 900), p.State());
-		// a finger on the other dog, as FingerManager hands it over, opens the menu over it
+		// a finger on the other dog opens the menu over it
 		var other = DogMgr.i.GetDog(mia.Id + "_" + lulu.Id);
-		var finger = new FingerTouch { position = Global.i.actCamera.camera.WorldToScreenPoint(other.position) };
-		other.gameObject.SendMessage("FingerBegin", finger);
-		p.Frames(1);
-		other.gameObject.SendMessage("FingerEnd", finger);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(other));
 		Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
 		p.Frames(5);
 		p.Click("menuParent/menuTop");

@@ -221,15 +221,6 @@ public class TaskEventJobChristmasTreeTests
 		this.run = run;
 	}
 
-	/// <summary>A finger on a scene object: what FingerManager does with the object its ray hits.</summary>
-	static void Tap(GameHost.Player p, UnityEngine.Transform t)
-	{
-		Global.i.GoMouseDown(t, UnityEngine.Vector3.zero);
-		p.Frames(1);
-		Global.i.GoMouseUp(t, UnityEngine.Vector3.zero);
-		p.Frames(1);
-	}
-
 	[Fact]
 	public void AChristmasTreePlacedInTheRoomAndShakenDropsCandies()
 	{
@@ -249,9 +240,12 @@ public class TaskEventJobChristmasTreeTests
 		UnityEngine.Transform tf = PaintMgr.i.GetTf(tree.Key);
 		var shake = tf.FindChild("ChristmasUI").GetComponent<ChristmasTree>().btnShake;
 		Assert.False(shake.activeInHierarchy);
-		Tap(p, tf);
+		// (the view dragged along to the tree first)
+		var box = tf.GetComponentInChildren<UnityEngine.Collider>();
+		TouchWalkTests.ViewTo(p, box.bounds.center);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(box));
 		Assert.True(shake.activeInHierarchy);
-		Tap(p, shake.transform);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(shake.collider));
 		Assert.True(p.RunUntil(() => run.Me.Candies > candies, 60), p.State());
 		Assert.Equal(7, DataFactory.MyUserData.power);
 		// the client learns the new count with the reply, and the candies drop in the room
