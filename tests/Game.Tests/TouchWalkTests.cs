@@ -78,10 +78,15 @@ public class TouchWalkTests
 	/// <summary>A finger's tap on each thing where it shows, the nearest first (one in front of another hides it till it goes).</summary>
 	internal static void TapEach(GameHost.Player p, System.Collections.Generic.IEnumerable<Component> things)
 	{
-		foreach (Component c in System.Linq.Enumerable.OrderBy(things, c => (c.transform.position - Global.i.actCamera.position).sqrMagnitude))
+		// a tap that met another (one in front, or one flying off) leaves its own to a next round, once the collected are gone
+		for (int round = 0; round < 3; round++)
 		{
-			Vector2 at = default;
-			if (p.RunUntil(() => c && Shows(c.collider, out at), 60)) Finger(p, at);
+			foreach (Component c in System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(things, c => c), c => (c.transform.position - Global.i.actCamera.position).sqrMagnitude))
+			{
+				Vector2 at = default;
+				if (p.RunUntil(() => c && Shows(c.collider, out at), 60)) Finger(p, at);
+			}
+			if (p.RunUntil(() => System.Linq.Enumerable.All(things, c => !c), 200)) return;
 		}
 	}
 
