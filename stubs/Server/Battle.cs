@@ -116,10 +116,10 @@ namespace Server
 						r["today_conquer_cnt"] = ++u.TodayConquers;
 						// the dog taken (bttstid): the one fought, or the servant of the one fought (its master), won from him
 						string taken = r.Has("bttstid") ? r.S("bttstid") : t.Id + "_" + tdog.Id;
-						var sdog = r.St.Get(taken.Split('_')[0])?.Dog(int.Parse(taken.Split('_')[1]));
+						var sdog = r.St.DogOf(taken);
 						if (won && sdog != null)
 						{
-							if (sdog.Master != null) r.St.Get(sdog.Master.Split('_')[0])?.Dog(int.Parse(sdog.Master.Split('_')[1]))?.Servants.Remove(taken);
+							if (sdog.Master != null) r.St.DogOf(sdog.Master)?.Servants.Remove(taken);
 							sdog.Master = u.Id + "_" + dog.Id;
 							sdog.MasterEnd = DateTime.Now.AddDays(1);
 							dog.Servants.Add(taken);
@@ -200,7 +200,7 @@ namespace Server
 				case "17":
 					if (dog == null) { r.Fail(); return; }
 					// the servants' data, and the master's (servant_mater) when the dog serves one
-					r["btdata"] = dog.Servants.Concat(CatIds.Matches(r.S("servant_mater")).Select(m => m.Value)).Select(id => (id, d: r.St.Get(id.Split('_')[0])?.Dog(int.Parse(id.Split('_')[1])))).Where(x => x.d != null)
+					r["btdata"] = dog.Servants.Concat(CatIds.Matches(r.S("servant_mater")).Select(m => m.Value)).Select(id => (id, d: r.St.DogOf(id))).Where(x => x.d != null)
 						.ToDictionary(x => x.id, x => (object)x.d.Data());
 					return;
 				case "18":

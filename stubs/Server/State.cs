@@ -35,6 +35,8 @@ namespace Server
 		int nextId = 100001;
 
 		public Player Get(string id) => Players.Find(p => p.Id == id);
+		/// <summary>A dog by its key (user id_dog id).</summary>
+		public Dog DogOf(string key) => Get(key.Split('_')[0])?.Dog(int.Parse(key.Split('_')[1]));
 		public Player BySession(string sid) => sid == null ? null : Players.Find(p => p.Session == sid);
 		public Player ByAccount(string account) => Players.Find(p => p.Account != null && p.Account == account);
 		/// <summary>The guest (no account) player of a device, the latest made.</summary>
