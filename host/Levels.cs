@@ -137,7 +137,9 @@ namespace GameHost
 				// (PaintMgr.Camera2Tar), and as deep as the room up to its back wall (z -280); a finger drags the room's view on them
 				// and the yard's ground
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(960, 1, 560); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
-				// (the yard's ground as wide, and as deep as the yard up to its front)
+				// (each floor with its storey, the yard's ground with the yard: gone with them when the player leaves; the yard's
+				// ground as wide, and as deep as the yard up to its front)
+				(h.m_firstFloor.parent, h.m_secondFloor.parent, h.ground.parent) = (h.m_downStairs, h.m_upStairs, h.yard);
 				h.ground.position = yard + new Vector3(0, 0, -210);
 				h.ground.localScale = new Vector3(960, 1, 560);
 				h.ground.gameObject.AddComponent<BoxCollider>();
@@ -266,6 +268,12 @@ namespace GameHost
 				Player.Child(g, "BoxDad", typeof(BoxDad)).GetComponent<BoxDad>().stdBox.gameObject.layer = Constants.LAYER_ITEM;
 				Player.Child(g, "NbInfo", typeof(NbInfo));
 				Player.Child(g, "ParkUi", typeof(ParkUi));
+				// the door to auction street (its sign bobbing over it), at the street's side before the park's camera, which a finger
+				// taps (its script makes it four times its size: 40 wide, 60 high)
+				var door = Player.Child(g, "TransDoor", typeof(TransDoorSrc), typeof(BoxCollider));
+				door.GetComponent<BoxCollider>().size = new Vector3(10, 15, 1);
+				door.transform.localPosition = new Vector3(170, -60, 300);
+				door.layer = Constants.LAYER_TEMP3;
 			});
 			Level("Sport", g =>
 			{
@@ -357,8 +365,10 @@ namespace GameHost
 				Player.Child(s.m_item.gameObject, "dogPort", typeof(UITexture));
 				Player.Child(s.m_item.gameObject, "dogSex", typeof(UITexture));
 				s.parentTransform.gameObject.AddComponent<UITable>();
-				// the achievements tab: its button, its grid and the row prefab
+				// the info and achievements tabs' buttons and the close button; the achievements' grid and the row prefab
+				Buttons(g, s.uiSpriteInfo.gameObject, "OnClickInfo");
 				Buttons(g, s.uiSpriteAchieve.gameObject, "OnClickAchieve");
+				Buttons(g, "OnClickClose");
 				s.trans_grid.gameObject.AddComponent<UIGrid>();
 				s.gameO_item.AddComponent<UIDragCamera>();
 				s.gameO_item.AddComponent<AchieveArrItem>();
@@ -555,9 +565,12 @@ namespace GameHost
 				foreach (Transform b in new[] { m.btn_fjuanxian, m.btn_fexit, m.btn_flvmsgpage, m.btn_fshop, m.btn_fneweventpage, m.btn_fbroadcastpage, m.btn_look, m.btn_fmembermgr, m.btn_fstorage, m.btn_fsheshimgr }) Buttons(m.gameObject, b.gameObject, "Clickbuttons");
 				Buttons(m.gameObject, m.btn_lvmsg.gameObject, "LvMsgToFamily");
 				Buttons(m.gameObject, m.btn_more.gameObject, "GetMore");
-				// the board's rows
-				foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) m.prefab.AddComponent(t);
-				m.prefab.GetComponent<UIButtonMessage>().functionName = "ClickItem";
+				// the board's rows: the three the page holds under its list (filled, or blank, on each refresh) and the prefab of more
+				foreach (GameObject row in new[] { m.prefab, Player.Child(m.t_listViewParent.gameObject, "row0"), Player.Child(m.t_listViewParent.gameObject, "row1"), Player.Child(m.t_listViewParent.gameObject, "row2") })
+				{
+					foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) row.AddComponent(t);
+					row.GetComponent<UIButtonMessage>().functionName = "ClickItem";
+				}
 				// the members' page and the member management: four member rows a page, each with its visit button
 				foreach (Transform p in new[] { m.t_FMemberLookUI, m.t_FMemberMgrUI, m.t_FStorageUI, m.t_FDeviceMgrUI }) { p.parent = g.transform; p.gameObject.SetActive(false); }
 				var look = m.t_FMemberLookUI.gameObject.AddComponent<FMemberLookUI>();
@@ -675,18 +688,26 @@ namespace GameHost
 			});
 			Level("AuctionStreet", g =>
 			{
-				// the street's camera, its two stretches and the neighbour's card
+				// the street's camera, its two stretches and the neighbour's card; the camera stands before the street, looking in
+				// nearly level (the stores' numbers rise to its right), and the ground the street runs on, where a finger walks it
 				var a = g.AddComponent<AuctionStreetScene>();
 				Player.Camera(a.cam.gameObject);
+				a.cam.localPosition = new Vector3(0, 60, 350);
+				a.cam.localEulerAngles = new Vector3(8, 180, 0);
+				var ground = Player.Child(g, "ground", typeof(BoxCollider));
+				ground.GetComponent<BoxCollider>().size = new Vector3(4000, 1, 1000);
+				ground.layer = Constants.LAYER_DRAG;
 				a.unitItem1 = Player.Child(g, "unit1", typeof(ZoneItem)).GetComponent<ZoneItem>();
 				a.unitItem2 = Player.Child(g, "unit2", typeof(ZoneItem)).GetComponent<ZoneItem>();
-				// the stores along it: two units of three houses, the unit waking with the street once its houses are set; the first
-				// house's card shows as the street starts, or as soon as the street's window is there
+				// the stores along it: two units of three houses 190 apart (the first at its unit's start place, ZoneUnit.SetStart), the
+				// unit waking with the street once its houses are set; the first house's card shows as the street starts, or as soon
+				// as the street's window is there
 				var zu = a.m_ZoneUnit = Player.Child(g, "ZoneUnit").AddComponent<ZoneUnit>();
 				for (int k = 0; k < 2 * ZoneUnit.UNIT_ZONE_CNT; k++)
 				{
 					var h = Player.Child((k < 3 ? zu.Unit1 : zu.Unit2).gameObject, "house" + k, typeof(ZoneHouse), typeof(ZoneItem));
 					(k < 3 ? zu.house1 : zu.house2)[k % 3] = h.GetComponent<ZoneHouse>().m_ZoneItem = h.GetComponent<ZoneItem>();
+					h.transform.localPosition = new Vector3(190 * (1 - k % 3), 0, 0);
 				}
 				Player.Child(g, "NbInfo", typeof(NbInfo));
 			});

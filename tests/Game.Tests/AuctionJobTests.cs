@@ -83,6 +83,31 @@ public class AuctionJobStreetTests
 	}
 
 	[Fact]
+	public void TheParksDoorOpensAuctionStreetWhichAFingerWalksPastTheNextUnitsHouses()
+	{
+		var p = run.InHouse();
+		ParkJobStreet.Enter(p);
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(Park.i.GetComponentInChildren<TransDoorSrc>().collider));
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.AuctionStreet && AuctionStreetUI.i != null && !NewDarkUI.i.isAct, 300), p.State());
+		try
+		{
+			// a finger held on the street's right walks it along: the unit behind comes round with the next stores, each
+			// house at its own place, and the card of the one passing the middle shows
+			var zu = AuctionStreetScene.i.m_ZoneUnit;
+			var cam = Global.i.actCamera.camera;
+			for (int k = 0; k < 20 && AuctionStreetMgr.i.m_nCurrIndx < 3; k++) TouchWalkTests.Finger(p, new Vector2(860, 60), 20);
+			Assert.Equal(3, AuctionStreetMgr.i.m_nCurrIndx);
+			float[] xs = zu.house2.Select(h => cam.WorldToScreenPoint(h.transform.position).x).ToArray();
+			Assert.True(xs[0] < xs[1] && xs[1] < xs[2] && xs[0] > Screen.width * 0.4f && xs[0] < Screen.width * 0.7f, string.Join(" ", xs));
+			Assert.Equal(new[] { 3, 4, 5 }, zu.house2.Select(h => h.m_nIdx));
+		}
+		finally
+		{
+			Leave();
+		}
+	}
+
+	[Fact]
 	public void OnlyTheHeadOpensAStoreAndOnlyWithEnoughFamilyMoney()
 	{
 		var p = run.InHouse();

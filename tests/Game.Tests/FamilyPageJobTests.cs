@@ -54,7 +54,10 @@ public class FamilyPageJobTests
 		string nick = run.Held(() => run.Me.Nick);
 		run.Held(() => run.Me.Nick = "Pip");
 		FamilyPage.Open(run, p);
-		// the leave-a-message button opens the message window; two messages left one after the other
+		// the leave-a-message button opens the message window; two messages left one after the other, the board (the newest
+		// first, with its sender) refreshed on each tab change: the bulletin's, then the messages' again
+		var board = new List<string>();
+		int ex = UnityEngine.Host.Exceptions.Count;
 		foreach (string text in new[] { "Woof", "Bark" })
 		{
 			p.Click("FMainPageUI.btn_lvmsg");
@@ -65,20 +68,24 @@ public class FamilyPageJobTests
 			Assert.True(p.RunUntil(() => run.Held(() => clan.Board.Any(m => m.From == run.Me.Id && CommonUtils.Base64Decode(m.Param) == text))
 				&& FMainPageMgr.i.dataDic[1].Any(m => m.content == text), 60), p.State());
 			Assert.False(LeaveMsgUI.i.isAct);
+			board.Insert(0, "【Pip】" + text);
+			Assert.Equal(board, Rows());
+			p.Click("FMainPageUI.btn_fbroadcastpage");
+			Assert.Equal(3, FMainPageMgr.i.type);
+			p.Click("FMainPageUI.btn_flvmsgpage");
+			p.Frames(10);
+			Assert.Equal(board, Rows());
 		}
-		// the board shows each once, the newest first, with its sender
-		string[] board = { "【Pip】Bark", "【Pip】Woof" };
-		Assert.Equal(board, Rows());
-		// the broadcast tab shows the bulletin; the message tab again asks for what is new: the message is on the board
-		p.Click("FMainPageUI.btn_fbroadcastpage");
-		Assert.Equal(3, FMainPageMgr.i.type);
+		// the head leaves one meanwhile: a minute later the message tab asks for what is new, and it is on the board, first
+		run.Server.Answer(new Dictionary<string, string> { ["m"] = "familymsg", ["cmd"] = "2", ["id"] = clan.Id.ToString(), ["type"] = "1", ["content"] = CommonUtils.Base64Encode("Hi") },
+			head.Session = "session-" + head.Id);
+		FMainPageMgr.i.lastTimeDic[1] = DateTime.Now.AddMinutes(-1);
 		p.Click("FMainPageUI.btn_fneweventpage");
 		Assert.Equal(2, FMainPageMgr.i.type);
-		FMainPageMgr.i.lastTimeDic.Clear();
 		p.Click("FMainPageUI.btn_flvmsgpage");
-		Assert.True(p.RunUntil(() => FMainPageMgr.i.dataDic[1].Any(m => m.content == "Woof"), 60), p.State());
-		p.Frames(10);
-		Assert.Equal(board, Rows());
+		board.Insert(0, "【" + head.Nick + "】Hi");
+		Assert.True(p.RunUntil(() => Rows().SequenceEqual(board), 60), string.Join(" ", Rows()));
+		TouchWalkTests.NoExceptionSince(ex, "FMainPageUI");
 
 		// quitting asks first, then leaves
 		p.Click("FMainPageUI.btn_fexit");

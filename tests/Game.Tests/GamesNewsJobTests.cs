@@ -84,7 +84,7 @@ public class ProfileJobTests
 		Assert.True(p.RunUntil(() => run.Me.Nick == "Max", 100), p.State());
 		Assert.Equal(("Hello", "2010-5-6", "2"), (run.Me.Sign, run.Me.Birthday, run.Me.Sex));
 		Assert.Equal("Max", SelfInfo.i.txtNick.text);
-		SelfInfo.i.OnClickClose();
+		p.Click("SelfInfo/OnClickClose");
 	}
 
 	[Fact]
@@ -111,7 +111,7 @@ public class ProfileJobTests
 			// the profile and the picture go up in two requests
 			Assert.True(p.RunUntil(() => run.Server.State.Files.ContainsKey(img) && run.Me.Img == img, 100), p.State());
 			Assert.Equal(System.IO.File.ReadAllBytes(photo), run.Server.State.Files[img]);
-			SelfInfo.i.OnClickClose();
+			p.Click("SelfInfo/OnClickClose");
 		}
 		finally
 		{
@@ -138,7 +138,7 @@ public class ProfileJobTests
 		Assert.Equal(nick, run.Me.Nick);
 		Assert.Equal(DataFactory.MyUserData.NickName, SelfInfo.i.txtNick.text);
 		Assert.False(SelfInfo.i.txtChNick.gameObject.activeInHierarchy);
-		SelfInfo.i.OnClickClose();
+		p.Click("SelfInfo/OnClickClose");
 	}
 }
 

@@ -91,15 +91,17 @@ public class TaskEventJobAchieveTests
 		Assert.Equal(3, rows.Length);
 		Assert.Equal(LocalLang.AchieveConst.PROCESS_COMPLETE, rows[0].txt_progress.text);
 		Assert.Equal(LocalLang.AchieveConst.PROCESS_PREFIX + dogs + "/3", rows[1].txt_progress.text);
-		// opened again: nothing new to send
+		// the info tab back, then the profile closed; opened again: nothing new to send
+		p.Click("SelfInfo.uiSpriteInfo");
+		Assert.True(SelfInfo.i.tfInfoParent.gameObject.activeInHierarchy && !SelfInfo.i.tfAchieveParent.gameObject.activeInHierarchy);
 		int sent = run.Server.Received.Count(c => c.GetValueOrDefault("m") == "a");
-		SelfInfo.i.OnClickClose();
-		p.Frames(2);
+		p.Click("SelfInfo/OnClickClose");
+		Assert.True(p.RunUntil(() => SelfInfo.i == null, 10), p.State());
 		p.Click("UserUi.user");
 		Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
 		p.Frames(5);
 		Assert.Equal(sent, run.Server.Received.Count(c => c.GetValueOrDefault("m") == "a"));
-		SelfInfo.i.OnClickClose();
+		p.Click("SelfInfo/OnClickClose");
 	}
 }
 
