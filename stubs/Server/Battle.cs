@@ -86,6 +86,16 @@ namespace Server
 					if (dog == null || r.Cmd != "5" && tdog == null) { r.Fail(); r["ret_type"] = "1"; return; }
 					if (u.Power < 1) { r.Fail(); r["ret_type"] = "2"; return; }
 					if (r.Cmd == "4" && dog.Master != t.Id + "_" + tdog.Id) { r.Fail(); r["ret_type"] = "3"; return; }
+					// a challenge or conquest past the day's free ones (Battle.xml) is bought with bones, dearer by the increment each
+					// time up to the most, till the day's cap
+					if (r.Cmd == "2" || r.Cmd == "3")
+					{
+						var cfg = r.Data.Rows("xml/Battle").First(e => e.Key == "cfg").Value;
+						string kind = r.Cmd == "2" ? "battle" : "conquer";
+						int n = r.Cmd == "2" ? u.TodayBattles : u.TodayConquers, free = int.Parse(cfg["max_" + kind + "_times"]);
+						if (n >= int.Parse(cfg["max_buy_" + kind + "_times"])) { r.Fail(); r["ret_type"] = "4"; return; }
+						if (n >= free && !r.Pay(0, Math.Min(int.Parse(cfg["battle_bone_increment"]) * (n - free + 1), int.Parse(cfg["battle_max_bone"])))) return;
+					}
 					var mine = new List<Fighter> { Side(u, dog) };
 					// friends who fight along (recdfriendgp: their dogs' ids)
 					foreach (Match m in CatIds.Matches(r.S("recdfriendgp")))

@@ -577,6 +577,31 @@ public class BattleJobVisitTests
 	}
 
 	[Fact]
+	public void AChallengePastTheDaysFreeOnesIsPaidInBonesAndFoughtThenRefusedAtTheCap()
+	{
+		var (nb, dog, his, _) = Matched();
+		// the day's ten free challenges and four bought ones done: the fifth bought costs five times the increment of two
+		run.Held(() => (run.Me.TodayBattles, run.Me.Rmb, run.Me.BindRmb) = (14, 12, 0));
+		try
+		{
+			int fights = run.Held(() => run.Me.Battles.Count);
+			AtTheNeighbours(nb, p =>
+			{
+				Fight(p, "UserUi.btnPk", nb);
+				Assert.Equal((fights + 1, 15, 2L), run.Held(() => (run.Me.Battles.Count, run.Me.TodayBattles, run.Me.Rmb)));
+				Assert.Equal(2, DataFactory.MyUserData.rmbMoney);
+			});
+			// his dog not fought yet on a new start: the day's cap of fifteen refuses the challenge
+			run.Held(() => dog.Fought.Remove(his));
+			AtTheNeighbours(nb, p => Refused(p, "UserUi.btnPk", LocalLang.Battle.cant_buy_count));
+		}
+		finally
+		{
+			run.Held(() => { run.Me.TodayBattles = 0; return dog.Fought.Remove(his); });
+		}
+	}
+
+	[Fact]
 	public void ADogThatServesAnotherIsConqueredByBeatingItsMasterAndLeavesHim()
 	{
 		var (nb, dog, his, mine) = Matched();
