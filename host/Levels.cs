@@ -566,8 +566,9 @@ namespace GameHost
 				Buttons(m.gameObject, m.btn_lvmsg.gameObject, "LvMsgToFamily");
 				Buttons(m.gameObject, m.btn_more.gameObject, "GetMore");
 				// the board's rows: the three the page holds under its list (filled, or blank, on each refresh) and the prefab of more
-				foreach (GameObject row in new[] { m.prefab, Player.Child(m.t_listViewParent.gameObject, "row0"), Player.Child(m.t_listViewParent.gameObject, "row1"), Player.Child(m.t_listViewParent.gameObject, "row2") })
+				for (int k = -1; k < 3; k++)
 				{
+					var row = k < 0 ? m.prefab : Player.Child(m.t_listViewParent.gameObject, "row" + k);
 					foreach (Type t in new[] { typeof(FItemEvent), typeof(UIDragCamera), typeof(UIButtonMessage) }) row.AddComponent(t);
 					row.GetComponent<UIButtonMessage>().functionName = "ClickItem";
 				}
