@@ -90,6 +90,7 @@ public class HouseJobDogProfileTests
 		run.Held(() =>
 		{
 			run.Server.State.Bonds.RemoveAll(b => b.Has(fifi.Id));
+			fifi.Dog(fifi.MainDog).Name = "Momo";
 			run.Server.State.Bonds.Add(new Server.Bond { From = fifi.Id, Dog = fifi.MainDog, To = run.Me.Id, ToDog = run.Me.MainDog, Val = 30 });
 			return 0;
 		});
@@ -102,7 +103,10 @@ public class HouseJobDogProfileTests
 		p.Click("CatInfo.btnFriend");
 		Assert.True(p.RunUntil(() => CatInfo.i.itemList.Count > 0, 100), p.State());
 		Assert.True(CatInfo.IsOpen(TAB_TYPE.TAB_TYPE_FRIEND));
-		Assert.Equal(fifi.Id, Assert.Single(CatInfo.i.itemList).fromUserId);
+		var row = Assert.Single(CatInfo.i.itemList);
+		Assert.Equal(fifi.Id, row.fromUserId);
+		// it reads whose dog is how close to mine
+		Assert.Equal(fifi.Nick + "的Momo和" + DataFactory.MyGameData.Name + "的关系：" + Constants.textDiffSex[2] + "。", row.txt_desc.text.Replace("\n", ""));
 		Assert.False(CatInfo.i.setGuardCatBtn.gameObject.activeInHierarchy);
 		// the self tab again: the dog's name and its guard button
 		p.Click("CatInfo.btnSelf");

@@ -158,6 +158,9 @@ public class ParkJobVisitTests
 		ParkJobStreet.Enter(p);
 		try
 		{
+			// his house along the street shows its roof, walls, door and plate
+			foreach (string part in new[] { CatUnitRoom.HOUSE_TOP_PATH, CatUnitRoom.HOUSE_WALL_PATH, CatUnitRoom.HOUSE_DOOR_PATH, CatUnitRoom.HOUSE_DOOR_ID_PATH })
+				Assert.True(GameObject.Find(nb.Plate.ToString()).transform.FindChild(part).childCount > 0, part);
 			p.Click(nb.Plate.ToString());
 			Assert.Equal(nb.Nick, NbInfo.i.nick.text);
 			p.Click("NbInfo.visit");

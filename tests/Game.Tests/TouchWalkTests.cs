@@ -133,6 +133,11 @@ public class TouchWalkTests
 		var c = DataFactory.GetData<CmdData>(dog.name);
 		Assert.Equal("shakehead", c.NowState);
 		Assert.True(p.RunUntil(() => c.NowState == "stand", 60), c.NowState);
+		// a tap on its rear: it shakes its hips, then stands again
+		InfoUi.Unact();
+		Finger(p, Seen(dog.Find(PartConstants.PATH_ASS).collider));
+		Assert.Equal("shakehip", c.NowState);
+		Assert.True(p.RunUntil(() => c.NowState == "stand", 200), c.NowState);
 
 		// held and stroked for two seconds
 		gd.Joyful = 10;

@@ -153,8 +153,8 @@ public class Constants {
     public const int HOUSE_TYPE_DOOR = 0x70400000;       // 门
     public const int HOUSE_TYPE_DOOR_ID = 0x70500000;    // 门牌
     public const int HOUSE_TYPE_DECORATION = 0x70600000; // 装饰
-    public const int HOUSE_TYPE_MATERIAL = 0x70700000;   // 刷墙
-    public const int HOUSE_TYPE_ARBORVITAE = 0x70800000; // 篱笆
+    public const int HOUSE_TYPE_MATERIAL = 0x70800000;   // 刷墙
+    public const int HOUSE_TYPE_ARBORVITAE = 0x70700000; // 篱笆
 	
     // 编码和服务端一致不能有下划线
     public static string[] DOG_DESS = new string[]{ "","","","","" };

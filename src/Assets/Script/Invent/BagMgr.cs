@@ -316,7 +316,8 @@ public class BagMgr : AbstractBaseAction
       case ItemType.DRESS:
         return item.dKey ?? string.Empty;
       case ItemType.PAINT:
-        return item.h + "_" + item.v + "_" + item.m_nFloor;
+        // 庭院里的家装记作 0 层（PaintMgr 移动时按当前楼层记下 m_nFloor）
+        return item.h + "_" + item.v + "_" + (item.inSpace == StdItem.SPACE_YARD ? 0 : item.m_nFloor);
       case ItemType.HOUSE:
         return item.h + "_" + item.v;
     }

@@ -984,7 +984,7 @@ public class CmdIAHug : CmdIAHugBase
 				}
 				else
 				{
-					if (DogTf.position.x - anotherPos.x > 10)
+					if (DogTf.position.x - anotherPos.x > -10)
 					{
 						PlayNext ();
 						PlayAnotherNext ("cmd_ia_hug_to");
