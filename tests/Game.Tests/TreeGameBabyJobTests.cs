@@ -395,13 +395,13 @@ public class MiniGameJobTests : System.IDisposable
 	// back in the guide for the next tests
 	public void Dispose() => run.Held(() => run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST));
 
-	/// <summary>The game machine bought on the shop's yard page (the tree's exchange opens it), put down in the yard from the
-	/// menu's furnishing bag, and tapped there by a finger.</summary>
-	GameHost.Player PlaceAndTap(string itemId)
+	/// <summary>The game machines bought on the shop's yard page (the tree's exchange opens it), each put down in the yard from
+	/// the menu's furnishing bag; the server's records of them.</summary>
+	Server.Item[] Place(params string[] itemIds)
 	{
 		run.InHouse();
-		// past the first steps' guide (the shop opens only then), with money for the machine and a bone to bet (and no machine
-		// in the yard, where the two take no room and would stand on each other)
+		// past the first steps' guide (the shop opens only then), with money for the machines and a bone to bet (and no machine
+		// in the yard)
 		run.Held(() => { run.Me.Bag.RemoveAll(i => i.Id.StartsWith("4121000")); (run.Me.Rmb, run.Me.Gm) = (5, 500); return run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST); });
 		run.Start();
 		var p = run.InHouse();
@@ -411,27 +411,44 @@ public class MiniGameJobTests : System.IDisposable
 		p.Frames(30);
 		RainbowTreeJobTests.Touch(p, TreeMgr.i.transform);
 		p.Click("TreeInfoUI/OnClickDuihuanBtn");
-		// the game machines' tab of the yard page, the machine, buy
+		// the game machines' tab of the yard page, each machine, buy
 		Assert.True(p.RunUntil(() => ShopUi.IsAct, 300), p.State());
 		p.Frames(5);
-		p.Click("ShopUi.yardSubs[1]");
-		Assert.True(p.RunUntil(() => p.Find(itemId)?.activeInHierarchy == true, 100), p.State());
-		p.Click(itemId);
-		Assert.True(p.RunUntil(() => ConfirmUi.i != null && ConfirmUi.i.txt_title.text == ItemMgr.i[itemId].name, 100), p.State());
-		p.Click("ConfirmUi/OnBuy");
-		Assert.True(p.RunUntil(() => BagMgr.i.GetDataByItemId(itemId) != null, 100), p.State());
-		Assert.Equal(400, run.Held(() => run.Me.Gm));
+		for (int k = 0; k < itemIds.Length; k++)
+		{
+			string itemId = itemIds[k];
+			if (k == 0) p.Click("ShopUi.yardSubs[1]");
+			Assert.True(p.RunUntil(() => p.Find(itemId)?.activeInHierarchy == true, 100), p.State());
+			p.Click(itemId);
+			Assert.True(p.RunUntil(() => ConfirmUi.i != null && ConfirmUi.i.txt_title.text == ItemMgr.i[itemId].name, 100), p.State());
+			p.Click("ConfirmUi/OnBuy");
+			Assert.True(p.RunUntil(() => BagMgr.i.GetDataByItemId(itemId) != null, 100), p.State());
+			Assert.Equal(400 - 100 * k, run.Held(() => run.Me.Gm));
+		}
 		p.Click("ShopUi.close");
-		// the menu's furnishing bag: the machine put down in the yard, its place on the server
-		HouseMenu.TakeOut(p, 2, itemId, buy: false);
-		var placed = run.Held(() => run.Me.Bag.Find(i => i.Id == itemId));
-		Assert.True(p.RunUntil(() => run.Held(() => !string.IsNullOrEmpty(placed.Pos)), 100), p.State());
-		Assert.Equal("0", placed.Pos.Split('_')[2]);
-		Assert.True(PaintMgr.i.HasTf(placed.Key), p.State());
+		// the menu's furnishing bag: each machine put down in the yard, its place on the server
+		var placed = new Server.Item[itemIds.Length];
+		for (int k = 0; k < itemIds.Length; k++)
+		{
+			string itemId = itemIds[k];
+			HouseMenu.TakeOut(p, 2, itemId, buy: false);
+			var it = placed[k] = run.Held(() => run.Me.Bag.Find(i => i.Id == itemId));
+			Assert.True(p.RunUntil(() => run.Held(() => !string.IsNullOrEmpty(it.Pos)), 100), p.State());
+			Assert.Equal("0", it.Pos.Split('_')[2]);
+			Assert.True(PaintMgr.i.HasTf(it.Key), p.State());
+		}
+		return placed;
+	}
+
+	/// <summary>The machine tapped by a finger where it shows: its game's ready panel, with the game's own rules.</summary>
+	GameHost.Player Tap(Server.Item machine, string rules)
+	{
+		var p = run.P;
 		p.Frames(30);
-		TouchWalkTests.Finger(p, TouchWalkTests.Seen(PaintMgr.i.GetTf(placed.Key).collider));
+		TouchWalkTests.Finger(p, TouchWalkTests.Seen(PaintMgr.i.GetTf(machine.Key).collider));
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Game && SmallGameReady.i != null && SmallGameReady.i.gameObject.activeInHierarchy, 300), p.State());
 		p.Frames(5);
+		Assert.Contains(rules, SmallGameReady.i.m_instruction.text.Replace("\n", ""));
 		return p;
 	}
 
@@ -462,15 +479,50 @@ public class MiniGameJobTests : System.IDisposable
 	[Fact]
 	public void TheFrisbeeGameItemPlacedAndTappedTakesABetOfBonesThatTheServerSettles()
 	{
-		var p = PlaceAndTap("41210001");
+		var p = Tap(Place("41210001")[0], "飞盘");
 		Assert.NotNull(FresbeeMgr.i);
 		BetOneBone(p);
 	}
 
 	[Fact]
+	public void AMachineMovedInTheYardStandsThereAfterARestart()
+	{
+		var machine = Place("41210001")[0];
+		var p = run.P;
+		string at = machine.Pos;
+		// picked on the furnishing page and moved right with the arrow: still on the yard's floor (0) on the server
+		HouseMenu.Open(p);
+		try
+		{
+			p.Click("RMenuUi.menus[2]");
+			p.Frames(5);
+			p.Click(PaintMgr.i.GetTf(machine.Key).gameObject.name);
+			Assert.True(p.RunUntil(() => NPaintUI.i != null && NPaintUI.i.right.activeInHierarchy, 100), p.State());
+			p.Click("NPaintUI.right");
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		Assert.True(p.RunUntil(() => run.Held(() => machine.Pos) != at, 200), p.State());
+		Assert.Equal("0", machine.Pos.Split('_')[2]);
+		// after a restart it is not in the house but in the yard
+		p = run.Relogin();
+		Assert.False(PaintMgr.i.HasTf(machine.Key));
+		p.Click("FixUi.roomYard");
+		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard && !DarkUi.i.isAct && PaintMgr.i.HasTf(machine.Key), 300), p.State());
+		RainbowTreeJobTests.Indoors(p);
+	}
+
+	[Fact]
 	public void TheBigStomachGameItemPlacedAndTappedTakesABetOfBonesThatTheServerSettles()
 	{
-		var p = PlaceAndTap("41210002");
+		// bought after the frisbee's, it lands apart from it
+		var placed = Place("41210001", "41210002");
+		// (a cabinet 40 wide and 30 deep)
+		UnityEngine.Vector3 first = PaintMgr.i.GetTf(placed[0].Key).position, second = PaintMgr.i.GetTf(placed[1].Key).position;
+		Assert.True(System.Math.Abs(first.x - second.x) >= 40 || System.Math.Abs(first.z - second.z) >= 30, first + " " + second);
+		var p = Tap(placed[1], "吃得越多");
 		Assert.Equal(GameType.ENUM_BigStomach, Global.i.m_gameType);
 		BetOneBone(p);
 	}
