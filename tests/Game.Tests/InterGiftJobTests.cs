@@ -251,23 +251,65 @@ public class InterGiftJobInterTests
 		}
 	}
 
-	[Fact]
-	public void AHostileInteractionBelowItsIntimacyLevelDoesNothing()
+	/// <summary>My dog and hers at this intimacy, as a new start reads it; the game started again, the menu over her dog.</summary>
+	GameHost.Player Bonded(Server.Player mia, int val)
 	{
-		var p = run.InHouse();
+		run.Held(() =>
+		{
+			run.Server.State.Bonds.RemoveAll(b => b.Has(mia.Id) && b.Has(run.Me.Id));
+			run.Server.State.Bonds.Add(new Server.Bond { From = run.Me.Id, Dog = run.Me.MainDog, To = mia.Id, ToDog = mia.MainDog, Val = val });
+			return run.Me.Power = 20;
+		});
+		var p = run.Relogin();
+		OpenMenu(run, p, mia);
+		p.Click("menuParent/hostile");
+		p.Frames(30);
+		return p;
+	}
+
+	[Fact]
+	public void AHostileInteractionOpensAtItsIntimacyLevelAndRunsThePkStartsItsFight()
+	{
+		run.InHouse();
 		var mia = InterGiftJobRankTests.Mia(run);
-		int power = run.Me.Power;
+		// enemies (level 0), below the hostile moves' level: a bite does nothing
+		var p = Bonded(mia, -40);
 		try
 		{
-			OpenMenu(run, p, mia);
 			int sent = run.Server.Received.Count;
-			p.Click("menuParent/hostile");
-			p.Frames(30);
 			p.Click("menuParent/cmd_ia_bite");
 			p.Frames(60);
-			Assert.Equal(power, run.Me.Power);
+			Assert.Equal(20, run.Me.Power);
 			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "i");
 			Assert.True(InterUI.IsMenuAct);
+		}
+		finally
+		{
+			InterGiftJobRankTests.GoHome(p);
+		}
+		// friends (level 2): the bite runs, costs power, and the menu comes back
+		p = Bonded(mia, 0);
+		try
+		{
+			p.Click("menuParent/cmd_ia_bite");
+			Assert.True(p.RunUntil(() => run.Me.Power == 18, 600), p.State());
+			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), p.State());
+		}
+		finally
+		{
+			InterGiftJobRankTests.GoHome(p);
+		}
+		// the pk: my dog takes hers on, she fights back, and the menu comes back
+		p = Bonded(mia, 0);
+		try
+		{
+			p.Click("menuParent/cmd_ia_pk");
+			var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
+			var hers = DataFactory.GetData<CmdData>(mia.Id + "_" + mia.MainDog);
+			Assert.True(InterUI.isPK);
+			Assert.Equal(("cmd_ia_pk", "cmd_ia_pk_fgt"), (mine.NowState, hers.NowState));
+			Assert.True(p.RunUntil(() => !InterUI.isPK && InterUI.IsMenuAct, 600), mine.NowState + " " + hers.NowState + " " + p.State());
+			Assert.True(p.RunUntil(() => hers.NowState != "cmd_ia_pk_fgt", 600), hers.NowState);
 		}
 		finally
 		{

@@ -500,6 +500,7 @@ public class TaskEventJobTutorialTests
 			me.Gm = DataFactory.MyUserData.gameMoney = 100;
 			PutDown(p, "20100001");
 			ball = (Ball)UnityEngine.Object.FindObjectOfType(typeof(Ball));
+			string worn = ball.targetData.key;
 			DataFactory.MyGameData.Joyful = 100;
 			run.Held(() => me.Dogs[0].Joy = 100);
 			TapBall(p, ball);
@@ -512,6 +513,8 @@ public class TaskEventJobTutorialTests
 				TapBall(p, ball);
 			}
 			Done(p, TaskManager.TASK_ID_BALL_N);
+			// the ball worn out by the game is gone from the server's bag too
+			Assert.True(p.RunUntil(() => run.Held(() => !me.Bag.Exists(i => i.Key == worn)), 100), worn + " " + p.State());
 			// the dog is gladder, past a hundred (its joy's top is the client's table's), on the client and on the server
 			Assert.True(DataFactory.MyGameData.Joyful > 100, DataFactory.MyGameData.Joyful.ToString());
 			Assert.Equal(DataFactory.MyGameData.Joyful, run.Held(() => me.Dogs[0].Joy));
