@@ -251,8 +251,9 @@ public class InterGiftJobInterTests
 		}
 	}
 
-	/// <summary>My dog and hers at this intimacy, as a new start reads it; the game started again, the menu over her dog.</summary>
-	GameHost.Player Bonded(Server.Player mia, int val)
+	/// <summary>My dog and hers at this intimacy, as a new start reads it; the game started again, the menu over her dog, the
+	/// kind of interactions open.</summary>
+	GameHost.Player Bonded(Server.Player mia, int val, string kind = "hostile")
 	{
 		run.Held(() =>
 		{
@@ -262,7 +263,7 @@ public class InterGiftJobInterTests
 		});
 		var p = run.Relogin();
 		OpenMenu(run, p, mia);
-		p.Click("menuParent/hostile");
+		p.Click("menuParent/" + kind);
 		p.Frames(30);
 		return p;
 	}
@@ -310,6 +311,49 @@ public class InterGiftJobInterTests
 			Assert.Equal(("cmd_ia_pk", "cmd_ia_pk_fgt"), (mine.NowState, hers.NowState));
 			Assert.True(p.RunUntil(() => !InterUI.isPK && InterUI.IsMenuAct, 600), mine.NowState + " " + hers.NowState + " " + p.State());
 			Assert.True(p.RunUntil(() => hers.NowState != "cmd_ia_pk_fgt", 600), hers.NowState);
+		}
+		finally
+		{
+			InterGiftJobRankTests.GoHome(p);
+		}
+	}
+
+	[Fact]
+	public void AHugFromEitherSideEndsAndTheMenuComesBack()
+	{
+		run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		// good friends (level 3), where a hug opens
+		var p = Bonded(mia, 150, "close");
+		try
+		{
+			Transform my = DogMgr.i.GetDog(DogMgr.mySltName), her = DogMgr.i.GetDog(mia.Id + "_" + mia.MainDog);
+			var mine = DataFactory.GetData<CmdData>(my.name);
+			for (int side = 0; side < 2; side++)
+			{
+				if (side == 1)
+				{
+					// my dog called over to her other side: the view dragged past her, a double tap on the floor; the menu again
+					TouchWalkTests.ViewTo(p, her.position + Vector3.right * 100);
+					Vector2 floor = TouchWalkTests.Floor();
+					TouchWalkTests.Finger(p, floor);
+					TouchWalkTests.Finger(p, floor);
+					Assert.True(p.RunUntil(() => my.position.x > her.position.x + 20 && mine.NowState == "stand", 600), mine.NowState + " " + my.position + " " + her.position);
+					TouchWalkTests.Finger(p, TouchWalkTests.Seen(her));
+					Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+					p.Frames(5);
+					p.Click("menuParent/menuTop");
+					p.Frames(30);
+					p.Click("menuParent/close");
+					p.Frames(30);
+				}
+				// coming from her left (lower x), then from her right, my dog hugs her, lets go, and the menu comes back
+				Assert.Equal(side == 1, my.position.x > her.position.x);
+				p.Click("menuParent/cmd_ia_hug");
+				Assert.True(p.RunUntil(() => mine.NowBehav == "cmd_ia_hug_forward", 600), mine.NowBehav);
+				Assert.True(p.RunUntil(() => mine.NowBehav == "cmd_ia_hug_end", 600), mine.NowBehav + " " + my.position + " " + her.position);
+				Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + p.State());
+			}
 		}
 		finally
 		{
