@@ -268,54 +268,72 @@ public class InterGiftJobInterTests
 		return p;
 	}
 
+	/// <summary>The steps, then the server's bonds of my dog and hers as they were, and a new start for the next tests.</summary>
+	void KeepingBonds(Server.Player mia, System.Action steps)
+	{
+		var had = run.Held(() => run.Server.State.Bonds.FindAll(b => b.Has(mia.Id) && b.Has(run.Me.Id)));
+		try
+		{
+			steps();
+		}
+		finally
+		{
+			run.Held(() => run.Server.State.Bonds.RemoveAll(b => b.Has(mia.Id) && b.Has(run.Me.Id)));
+			run.Held(() => { run.Server.State.Bonds.AddRange(had); return run.P = null; });
+		}
+	}
+
 	[Fact]
 	public void AHostileInteractionOpensAtItsIntimacyLevelAndRunsThePkStartsItsFight()
 	{
 		run.InHouse();
 		var mia = InterGiftJobRankTests.Mia(run);
-		// enemies (level 0), below the hostile moves' level: a bite does nothing
-		var p = Bonded(mia, -40);
-		try
+		KeepingBonds(mia, () =>
 		{
-			int sent = run.Server.Received.Count;
-			p.Click("menuParent/cmd_ia_bite");
-			p.Frames(60);
-			Assert.Equal(20, run.Me.Power);
-			Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "i");
-			Assert.True(InterUI.IsMenuAct);
-		}
-		finally
-		{
-			InterGiftJobRankTests.GoHome(p);
-		}
-		// friends (level 2): the bite runs, costs power, and the menu comes back
-		p = Bonded(mia, 0);
-		try
-		{
-			p.Click("menuParent/cmd_ia_bite");
-			Assert.True(p.RunUntil(() => run.Me.Power == 18, 600), p.State());
-			Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), p.State());
-		}
-		finally
-		{
-			InterGiftJobRankTests.GoHome(p);
-		}
-		// the pk: my dog takes hers on, she fights back, and the menu comes back
-		p = Bonded(mia, 0);
-		try
-		{
-			p.Click("menuParent/cmd_ia_pk");
-			var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
-			var hers = DataFactory.GetData<CmdData>(mia.Id + "_" + mia.MainDog);
-			Assert.True(InterUI.isPK);
-			Assert.Equal(("cmd_ia_pk", "cmd_ia_pk_fgt"), (mine.NowState, hers.NowState));
-			Assert.True(p.RunUntil(() => !InterUI.isPK && InterUI.IsMenuAct, 600), mine.NowState + " " + hers.NowState + " " + p.State());
-			Assert.True(p.RunUntil(() => hers.NowState != "cmd_ia_pk_fgt", 600), hers.NowState);
-		}
-		finally
-		{
-			InterGiftJobRankTests.GoHome(p);
-		}
+			// enemies (level 0), below the hostile moves' level: a bite does nothing
+			var p = Bonded(mia, -40);
+			try
+			{
+				int sent = run.Server.Received.Count;
+				p.Click("menuParent/cmd_ia_bite");
+				p.Frames(60);
+				Assert.Equal(20, run.Me.Power);
+				Assert.DoesNotContain(run.Server.Received.GetRange(sent, run.Server.Received.Count - sent), f => f["m"] == "i");
+				Assert.True(InterUI.IsMenuAct);
+			}
+			finally
+			{
+				InterGiftJobRankTests.GoHome(p);
+			}
+			// friends (level 2): the bite runs, costs power, and the menu comes back
+			p = Bonded(mia, 0);
+			try
+			{
+				p.Click("menuParent/cmd_ia_bite");
+				Assert.True(p.RunUntil(() => run.Me.Power == 18, 600), p.State());
+				Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), p.State());
+			}
+			finally
+			{
+				InterGiftJobRankTests.GoHome(p);
+			}
+			// the pk: my dog takes hers on, she fights back, and the menu comes back
+			p = Bonded(mia, 0);
+			try
+			{
+				p.Click("menuParent/cmd_ia_pk");
+				var mine = DataFactory.GetData<CmdData>(DogMgr.mySltName);
+				var hers = DataFactory.GetData<CmdData>(mia.Id + "_" + mia.MainDog);
+				Assert.True(InterUI.isPK);
+				Assert.Equal(("cmd_ia_pk", "cmd_ia_pk_fgt"), (mine.NowState, hers.NowState));
+				Assert.True(p.RunUntil(() => !InterUI.isPK && InterUI.IsMenuAct, 600), mine.NowState + " " + hers.NowState + " " + p.State());
+				Assert.True(p.RunUntil(() => hers.NowState != "cmd_ia_pk_fgt", 600), hers.NowState);
+			}
+			finally
+			{
+				InterGiftJobRankTests.GoHome(p);
+			}
+		});
 	}
 
 	[Fact]
@@ -323,42 +341,45 @@ public class InterGiftJobInterTests
 	{
 		run.InHouse();
 		var mia = InterGiftJobRankTests.Mia(run);
-		// good friends (level 3), where a hug opens
-		var p = Bonded(mia, 150, "close");
-		try
+		KeepingBonds(mia, () =>
 		{
-			Transform my = DogMgr.i.GetDog(DogMgr.mySltName), her = DogMgr.i.GetDog(mia.Id + "_" + mia.MainDog);
-			var mine = DataFactory.GetData<CmdData>(my.name);
-			for (int side = 0; side < 2; side++)
+			// good friends (level 3), where a hug opens
+			var p = Bonded(mia, 150, "close");
+			try
 			{
-				if (side == 1)
+				Transform my = DogMgr.i.GetDog(DogMgr.mySltName), her = DogMgr.i.GetDog(mia.Id + "_" + mia.MainDog);
+				var mine = DataFactory.GetData<CmdData>(my.name);
+				for (int side = 0; side < 2; side++)
 				{
-					// my dog called over to her other side: the view dragged past her, a double tap on the floor; the menu again
-					TouchWalkTests.ViewTo(p, her.position + Vector3.right * 100);
-					Vector2 floor = TouchWalkTests.Floor();
-					TouchWalkTests.Finger(p, floor);
-					TouchWalkTests.Finger(p, floor);
-					Assert.True(p.RunUntil(() => my.position.x > her.position.x + 20 && mine.NowState == "stand", 600), mine.NowState + " " + my.position + " " + her.position);
-					TouchWalkTests.Finger(p, TouchWalkTests.Seen(her));
-					Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
-					p.Frames(5);
-					p.Click("menuParent/menuTop");
-					p.Frames(30);
-					p.Click("menuParent/close");
-					p.Frames(30);
+					if (side == 1)
+					{
+						// my dog called over to her other side: the view dragged past her, a double tap on the floor; the menu again
+						TouchWalkTests.ViewTo(p, her.position + Vector3.right * 100);
+						Vector2 floor = TouchWalkTests.Floor();
+						TouchWalkTests.Finger(p, floor);
+						TouchWalkTests.Finger(p, floor);
+						Assert.True(p.RunUntil(() => my.position.x > her.position.x + 20 && mine.NowState == "stand", 600), mine.NowState + " " + my.position + " " + her.position);
+						TouchWalkTests.Finger(p, TouchWalkTests.Seen(her));
+						Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 60), p.State());
+						p.Frames(5);
+						p.Click("menuParent/menuTop");
+						p.Frames(30);
+						p.Click("menuParent/close");
+						p.Frames(30);
+					}
+					// coming from her left (lower x), then from her right, my dog hugs her, lets go, and the menu comes back
+					Assert.Equal(side == 1, my.position.x > her.position.x);
+					p.Click("menuParent/cmd_ia_hug");
+					Assert.True(p.RunUntil(() => mine.NowBehav == "cmd_ia_hug_forward", 600), mine.NowBehav);
+					Assert.True(p.RunUntil(() => mine.NowBehav == "cmd_ia_hug_end", 600), mine.NowBehav + " " + my.position + " " + her.position);
+					Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + p.State());
 				}
-				// coming from her left (lower x), then from her right, my dog hugs her, lets go, and the menu comes back
-				Assert.Equal(side == 1, my.position.x > her.position.x);
-				p.Click("menuParent/cmd_ia_hug");
-				Assert.True(p.RunUntil(() => mine.NowBehav == "cmd_ia_hug_forward", 600), mine.NowBehav);
-				Assert.True(p.RunUntil(() => mine.NowBehav == "cmd_ia_hug_end", 600), mine.NowBehav + " " + my.position + " " + her.position);
-				Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), mine.NowState + " " + p.State());
 			}
-		}
-		finally
-		{
-			InterGiftJobRankTests.GoHome(p);
-		}
+			finally
+			{
+				InterGiftJobRankTests.GoHome(p);
+			}
+		});
 	}
 }
 
