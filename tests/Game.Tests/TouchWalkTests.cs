@@ -133,11 +133,17 @@ public class TouchWalkTests
 		var c = DataFactory.GetData<CmdData>(dog.name);
 		Assert.Equal("shakehead", c.NowState);
 		Assert.True(p.RunUntil(() => c.NowState == "stand", 60), c.NowState);
-		// a tap on its rear: it shakes its hips, then stands again
+		// a tap on its rear where it shows (the dog turning about in its own life): it shakes its hips, then stands again
 		InfoUi.Unact();
-		Finger(p, Seen(dog.Find(PartConstants.PATH_ASS).collider));
+		Vector2 rear = default;
+		Assert.True(p.RunUntil(() => Shows(dog.Find(PartConstants.PATH_ASS).collider, out rear), 1200), c.NowState);
+		Finger(p, rear);
 		Assert.Equal("shakehip", c.NowState);
 		Assert.True(p.RunUntil(() => c.NowState == "stand", 200), c.NowState);
+		DogMgr.i.DogStand(dog);
+		p.Frames(20);
+		WithinReach(p, dog);
+		ViewTo(p, dog.position);
 
 		// held and stroked for two seconds
 		gd.Joyful = 10;
