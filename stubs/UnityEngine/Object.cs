@@ -30,7 +30,8 @@ namespace UnityEngine
 		public string name
 		{
 			get { var c = this as Component; return c != null && c.go != null ? c.go.objName : objName; }
-			set { var c = this as Component; if (c != null && c.go != null) c.go.objName = value; else objName = value; }
+			// (as the engine does, a name set to null reads back empty)
+			set { value = value ?? ""; var c = this as Component; if (c != null && c.go != null) c.go.objName = value; else objName = value; }
 		}
 		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";

@@ -158,10 +158,21 @@ public class ParkJobVisitTests
 		ParkJobStreet.Enter(p);
 		try
 		{
-			// his house along the street shows its roof, walls, door and plate
-			foreach (string part in new[] { CatUnitRoom.HOUSE_TOP_PATH, CatUnitRoom.HOUSE_WALL_PATH, CatUnitRoom.HOUSE_DOOR_PATH, CatUnitRoom.HOUSE_DOOR_ID_PATH })
-				Assert.True(GameObject.Find(nb.Plate.ToString()).transform.FindChild(part).childCount > 0, part);
-			p.Click(nb.Plate.ToString());
+			// his house along the street shows its roof, walls, door and plate, and still does once found by his number in the find bar
+			for (int find = 0; find < 2; find++)
+			{
+				foreach (string part in new[] { CatUnitRoom.HOUSE_TOP_PATH, CatUnitRoom.HOUSE_WALL_PATH, CatUnitRoom.HOUSE_DOOR_PATH, CatUnitRoom.HOUSE_DOOR_ID_PATH })
+					Assert.True(p.RunUntil(() => GameObject.Find(nb.Plate.ToString()).transform.FindChild(part).childCount > 0, 5), find + " " + part);
+				if (find > 0) break;
+				p.Click("ParkUi.findExt");
+				p.Frames(60);
+				p.Command("text findStr " + nb.Plate);
+				p.Click("ParkUi.findOk");
+				Assert.True(p.RunUntil(() => !DarkUi.i.isAct && !ParkMgr.i.isFind && GameObject.Find(nb.Plate.ToString()) != null, 600), p.State());
+				p.Frames(30);
+			}
+			// (the house found shows his card already)
+			if (p.Find("NbInfo.visit")?.activeInHierarchy != true || NbInfo.i.nick.text != nb.Nick) p.Click(nb.Plate.ToString());
 			Assert.Equal(nb.Nick, NbInfo.i.nick.text);
 			p.Click("NbInfo.visit");
 			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && !DarkUi.i.isAct, 600), p.State());
