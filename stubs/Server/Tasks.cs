@@ -480,8 +480,10 @@ namespace Server
 			}
 			DateTime st = ParseTime(r.S("st"));
 			var list = r.St.Notices.Where(n => n.Type == board && (board != 5 || n.From == u.Id || u.Friends.Contains(n.From)));
-			if (r.S("gt") == "2" || cmd == "3" || cmd == "7" || cmd == "8" || cmd == "10" || cmd == "4") list = list.Where(n => r.S("st").Length == 0 || n.Time > st);
-			if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => n.Time < st);
+			// the client sends back a row's g_c, in whole seconds: the times are compared to the second
+			Func<News, DateTime> sec = n => n.Time.AddTicks(-(n.Time.Ticks % TimeSpan.TicksPerSecond));
+			if (r.S("gt") == "2" || cmd == "3" || cmd == "7" || cmd == "8" || cmd == "10" || cmd == "4") list = list.Where(n => r.S("st").Length == 0 || sec(n) > st);
+			if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => sec(n) < st);
 			r["nud"] = list.OrderByDescending(n => n.Time).Take(RankPage).Select(row).ToList();
 			r["md"] = u.Money();
 			if (u.Status != null) r["mnud"] = row(u.Status);

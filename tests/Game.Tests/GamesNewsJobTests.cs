@@ -326,6 +326,20 @@ public class CityNoticeSendJobTests
 			run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "n", ["cmd"] = "10", ["s"] = "2", ["nm"] = CommonUtils.Base64Encode("Vet open late") }, bea.Session);
 			p.Click("NewsUI.guiMenuSys");
 			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_SYS) && NewsUI.i.itemList.Exists(r => r.fromUserId == bea.Id), 100), p.State());
+			// a second notice of mine, back on the city's tab: each of the two is listed once
+			p.Click("NewsUI.guiMenuCity");
+			Assert.True(p.RunUntil(() => NewsUI.IsOpenType(NewsUI.SHOW_TYPE_CITY), 100), p.State());
+			var first = run.Server.State.Notices.Last(n => n.From == run.Me.Id).Time;
+			p.RunUntil(() => System.DateTime.Now.Second != first.Second, 1000);
+			p.Click("NewsUI.guiBtnCity");
+			NoticeBoardJobTests.Write(p, "Vet wanted");
+			p.Click("GGUI.guiBtnFB");
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Contains(MsgManager.GetMsgContent("10102")), 100), p.State());
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => NoticeUserMng.i.msgList.Exists(m => m.ParamValues[0] == "Vet wanted"), 100), p.State());
+			Assert.Single(NoticeUserMng.i.msgList, m => m.ParamValues[0] == "Lost ball found");
+			Assert.Single(NoticeUserMng.i.msgList, m => m.ParamValues[0] == "Vet wanted");
 		}
 		finally
 		{
