@@ -310,7 +310,7 @@ namespace Server
 			return new Dictionary<string, object>
 			{
 				["id"] = Id, ["auction_idx"] = Slot, ["user_id"] = Seller, ["t_user_id"] = Bidder ?? "0", ["bid_price"] = Price, ["fixed_price"] = Fixed,
-				["state"] = Bidder == null ? 1 : 2, ["auction_key"] = Store + "_" + Slot, ["money_type"] = Gold ? 2 : 1, ["type"] = Item != null ? 1 : 2, ["expire"] = End,
+				["state"] = 1, ["auction_key"] = Store + "_" + Slot, ["money_type"] = Gold ? 2 : 1, ["type"] = Item != null ? 1 : 2, ["expire"] = End,
 				["auction_data_json"] = Goods(new Dictionary<string, object>
 				{
 					["name"] = GameServer.B64(s?.Nick), ["us"] = s?.Sex ?? "1", ["img"] = s?.Img ?? "", ["t_name"] = GameServer.B64(st.Get(Bidder)?.Nick), ["des"] = Des

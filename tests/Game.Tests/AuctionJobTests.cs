@@ -355,11 +355,18 @@ public class AuctionJobLotTests
 		run.Held(() => run.Me.Gm = DataFactory.MyUserData.gameMoney = 500);
 		try
 		{
+			var (bid, buy) = run.Held(() => (run.Server.State.Auctions.Find(l => l.Store == store.Id && l.Slot == 1), run.Server.State.Auctions.Find(l => l.Store == store.Id && l.Slot == 2)));
+			// another player bids on both lots
+			var rex = GamesNewsJob.NewsJobTests.Other(run, "Rex");
+			rex.Gm = 100;
+			foreach (var (lot, price) in new[] { (bid, 25), (buy, 40) })
+				run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "auction", ["cmd"] = "4", ["id"] = lot.Id.ToString(), ["bid_price"] = price.ToString() }, rex.Session);
+			Assert.Equal((rex.Id, rex.Id, 35L), (bid.Bidder, buy.Bidder, rex.Gm));
 			Visit(run);
-			var (bid, buy) = run.Held(() => (run.Server.State.Auctions.Find(l => l.Slot == 1 && l.Seller != run.Me.Id && l.Bidder == null), run.Server.State.Auctions.Find(l => l.Slot == 2 && l.Seller != run.Me.Id)));
-			// the first lot: a price below the current one is refused with the code's notice, nothing sent, no money taken
+			// the first lot is on the shelf with his bid: a price below it is refused with the code's notice, nothing sent, no money taken
 			int sent = run.Held(() => run.Server.Received.Count);
 			AuctionJobStreetTests.Tap(p, Slot(1).texTopIcon.gameObject);
+			Assert.Equal(("25", "Rex"), (AuctionHousePreviewUI.i.m_lblCurrentPrice.text, AuctionHousePreviewUI.i.m_lblTopPriceUserName.text));
 			AuctionJobStreetTests.Tap(p, "AuctionHousePreviewUI.m_inputAuctionPrice");
 			p.Command("type 10");
 			AuctionJobStreetTests.Tap(p, AuctionHousePreviewUI.i.transform.Find("OnClickRightBtn").gameObject);
@@ -373,7 +380,9 @@ public class AuctionJobLotTests
 			p.Click("TipDlg.m_okBtn");
 			Assert.True(p.RunUntil(() => bid.Bidder == run.Me.Id && TipDlg.i.m_content.text == LocalLang.AUCTION_COMPLETE, 100), p.State());
 			Assert.Equal((30, 470L, 470), (bid.Price, run.Me.Gm, DataFactory.MyUserData.gameMoney));
+			Assert.Contains(run.Held(() => rex.Mails.ToList()), m => m.Type == 1 && m.Lot == bid && m.Money == 25);
 			p.Click("TipDlg.m_btn");
+			Assert.True(Slot(1).texTopIcon.gameObject.activeSelf);
 
 			// the second lot: the fixed price instead of a bid, buy, confirm; the goods come by mail, the price goes to the seller
 			AuctionJobStreetTests.Tap(p, Slot(2).texTopIcon.gameObject);
@@ -384,10 +393,13 @@ public class AuctionJobLotTests
 			Assert.Equal((370L, 370), (run.Me.Gm, DataFactory.MyUserData.gameMoney));
 			Assert.Contains(run.Held(() => run.Me.Mails.ToList()), m => m.Type == 6 && m.Lot == buy);
 			Assert.Contains(run.Held(() => run.Server.State.Get(buy.Seller).Mails.ToList()), m => m.Type == 7 && m.Money == 100);
+			Assert.Contains(run.Held(() => rex.Mails.ToList()), m => m.Type == 1 && m.Lot == buy && m.Money == 40);
 		}
 		finally
 		{
 			Leave(store);
+			var rex = GamesNewsJob.NewsJobTests.Other(run, "Rex");
+			run.Held(() => rex.Mails.RemoveAll(m => true));
 		}
 	}
 }
