@@ -346,6 +346,9 @@ namespace Server
 					// a pairing asked, accepted or refused
 					if (b == null) { r.Fail(); return; }
 					b.Baby = r.Cmd == "100" ? (b.From == u.Id ? 2 : 3) : r.Cmd == "101" ? 6 : 1;
+					// accepted, the two dogs are partners
+					var (x, y) = (r.St.Get(b.From)?.Dog(b.Dog), r.St.Get(b.To)?.Dog(b.ToDog));
+					if (r.Cmd == "101" && x != null && y != null) (x.Partner, y.Partner) = (y, x);
 					// the other side is told (10121 the request, 10122 the answer): the asker's nick, his dog, the dog asked, the state
 					Post(t, u, 10, r.Cmd == "100" ? "10121" : "10122", string.Join("|", u.Nick, r.S("di"), r.S("tdi"), b.Baby));
 					break;

@@ -150,9 +150,24 @@ namespace Server
 		public readonly List<string> Fought = new List<string>();
 		public readonly Dictionary<int, int> Skills = new Dictionary<int, int>();
 		public readonly HashSet<int> Fields = new HashSet<int> { 1 };
+		/// <summary>Relatives: the parents (none for a first dog, generation 1) and the partner of an accepted pairing.</summary>
+		public Dog Father, Mother, Partner;
+		public int Gen = 1;
+		public string Key => Owner + "_" + Id;
 
-		public Dictionary<string, object> Data() => new Dictionary<string, object>
+		/// <summary>The relatives as the client reads them: rela ",father,mother" (keys) with a name rela_key each; blu, bldi, blnm the partner.</summary>
+		public string Rela => Father == null ? "" : "," + Father.Key + "," + Mother.Key;
+
+		public Dictionary<string, object> Data()
 		{
+			var d = Record();
+			foreach (var p in new[] { Father, Mother }) if (p != null) d["rela_" + p.Key] = GameServer.B64(p.Name);
+			return d;
+		}
+
+		Dictionary<string, object> Record() => new Dictionary<string, object>
+		{
+			["dx"] = Gen, ["rela"] = Rela, ["blu"] = Partner?.Owner ?? "", ["bldi"] = Partner?.Id ?? 0, ["blnm"] = GameServer.B64(Partner?.Name),
 			["ui"] = Owner, ["di"] = Id, ["name"] = GameServer.B64(Name), ["t"] = Type, ["lv"] = Level, ["s"] = Sex, ["skin"] = Skin,
 			["e"] = Exp, ["hu"] = Hunger, ["w"] = Water, ["c"] = Clean, ["j"] = Joy, ["h"] = Health, ["store"] = Store == 0 ? 1 : Store, ["g_c"] = Born, ["bt"] = BabyDue == default(DateTime) ? 4321 : Math.Max(0, (int)(BabyDue - DateTime.Now).TotalMinutes),
 			["c_i"] = CaredBy ?? "0", ["c_n"] = GameServer.B64(CaredBy == null ? "" : CarerName), ["care_time"] = CaredBy == null ? "" : GameServer.Time(CareEnd),
@@ -262,6 +277,16 @@ namespace Server
 			};
 		}
 
+		/// <summary>A puppy born of the pair: its parents (the mother the bitch), a generation after the elder's.</summary>
+		public void Born(ServerState st, Dog pup)
+		{
+			var a = st.Get(From)?.Dog(Dog);
+			var b = st.Get(To)?.Dog(ToDog);
+			if (a == null || b == null) return;
+			(pup.Father, pup.Mother) = a.Sex == 2 ? (b, a) : (a, b);
+			pup.Gen = Math.Max(a.Gen, b.Gen) + 1;
+		}
+
 		/// <summary>The puppy on its way: the mother's side, the father's, its type and due state.</summary>
 		public Dictionary<string, object> Puppy(ServerState st)
 		{
@@ -273,7 +298,7 @@ namespace Server
 			return new Dictionary<string, object>
 			{
 				["uuid"] = From + "_" + Dog + "_" + To + "_" + ToDog, ["u"] = fromMother ? From : To, ["di"] = fromMother ? Dog : ToDog, ["tu"] = fromMother ? To : From, ["tdi"] = fromMother ? ToDog : Dog,
-				["dt"] = mother?.Type ?? 1, ["ds"] = PuppySex, ["rela"] = "", ["dc"] = "", ["s"] = BabyDue <= DateTime.Now ? 2 : 1,
+				["dt"] = mother?.Type ?? 1, ["ds"] = PuppySex, ["rela"] = "," + (mother == a ? b : a)?.Key + "," + mother?.Key, ["dc"] = "", ["s"] = BabyDue <= DateTime.Now ? 2 : 1,
 				["mn"] = GameServer.B64(mother?.Name), ["hx"] = a != null && b != null && a.Type != b.Type ? 1 : 0
 			};
 		}

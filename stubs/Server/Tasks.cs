@@ -505,6 +505,7 @@ namespace Server
 					var puppy = b.Puppy(r.St);
 					int type = r.I("dt") >= 1 && r.I("dt") <= 14 ? r.I("dt") : int.Parse((string)puppy["dt"].ToString());
 					var d = NewDog(u, type, b.PuppySex, r.T("name"));
+					b.Born(r.St, d);
 					b.BabyDue = default(DateTime);
 					foreach (var parent in new[] { r.St.Get(b.From)?.Dog(b.Dog), r.St.Get(b.To)?.Dog(b.ToDog) }) if (parent != null) parent.BabyDue = default(DateTime);
 					b.Baby = 1;

@@ -199,12 +199,16 @@ public class BreedingRuleTests
 			Assert.Equal(2, InterMng.Instance.GetInterData(run.Me.Id, mine.Id, mia.Id, lulu.Id).baby);
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => run.Held(() => bond.Baby) == 6, 100), p.State());
+			// the two dogs are partners, as their records say
+			Assert.Equal((mia.Id, lulu.Id, (object)CommonUtils.Base64Encode(lulu.Name)), run.Held(() => ((string)mine.Data()["blu"], (int)mine.Data()["bldi"], mine.Data()["blnm"])));
+			Assert.Same(mine, lulu.Partner);
 			// and Mia is told of the answer, once: her question read is no answer, it stays in my news as a feed
 			Assert.Single(run.Held(() => mia.News.Where(n => n.MsgId == "10122" && n.From == run.Me.Id).ToList()));
 			Assert.True(run.Held(() => run.Me.News.Exists(n => n.MsgId == "10121" && n.From == mia.Id && n.Type == MsgManager.TYPE_NOTICE_FEEDS)));
 		}
 		finally
 		{
+			run.Held(() => mine.Partner = lulu.Partner = null);
 			BackInTheGuide(mia);
 		}
 	}
@@ -354,6 +358,19 @@ public class BreedingRuleTests
 			p.Command("ok");
 			Assert.True(p.RunUntil(() => (pup = run.Held(() => run.Me.Dogs.Find(d => d.Name == "Pup"))) != null, 300), p.State());
 			Assert.Equal(4321, mine.Data()["bt"]);
+			// the puppy's profile, from my profile's card of it: its parents, a visit button each; the father's visits Mia
+			p.Frames(20);
+			p.Click("UserUi.user");
+			Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
+			p.Frames(2);
+			int k = DataFactory.MyUserData.dogList.ToList().FindIndex(g => g.Name == "Pup");
+			p.Click(SelfInfo.i.parentTransform.GetComponentsInChildren<CatItem>()[k].gameObject.name);
+			Assert.True(p.RunUntil(() => CatInfo.i != null && CatInfo.i.gameObject.activeInHierarchy, 100), p.State());
+			p.Frames(2);
+			Assert.Equal((lulu.Name, mine.Name, "2"), (CatInfo.i.txtFather.text, CatInfo.i.txtMother.text, CatInfo.i.txtShiDai.text));
+			Assert.True(CatInfo.i.btnVisitFather.gameObject.activeInHierarchy && CatInfo.i.btnVisitMother.gameObject.activeInHierarchy);
+			p.Click("CatInfo.btnVisitFather");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Room && !Global.i.IsMyRoom && DataFactory.VisitUserId == mia.Id && !DarkUi.i.isAct, 600), p.State());
 		}
 		finally
 		{
