@@ -139,7 +139,16 @@ namespace Server
 	public sealed class Dog
 	{
 		public string Owner, Name = "", Skin = "", SendCode = "", Master, CaredBy, CarerName;
-		public int Id, Type, Sex = 1, Level = 1, Exp, Hunger = 100, Water = 100, Clean = 300, Joy = 100, Health = 100, Store;
+		public int Id, Type, Sex = 1, Level = 1, Exp, Joy = 100, Health = 100, Store;
+		int hunger = 100, water = 100, clean = 300;
+		/// <summary>When hunger, water and cleanliness were set: from then each falls a point every few minutes, as the
+		/// client's dog does (Constants.DOG_SUB_VAL_PER_MIN by the dog's size, three minutes under level 10).</summary>
+		public DateTime HungerAt = DateTime.Now, WaterAt = DateTime.Now, CleanAt = DateTime.Now;
+		static readonly float[] SubPerMin = { 3f, 3f, 2f, 1.5f, 1.25f, 1f };
+		public int Hunger { get => Fallen(hunger, HungerAt); set { hunger = value; HungerAt = DateTime.Now; } }
+		public int Water { get => Fallen(water, WaterAt); set { water = value; WaterAt = DateTime.Now; } }
+		public int Clean { get => Fallen(clean, CleanAt); set { clean = value; CleanAt = DateTime.Now; } }
+		int Fallen(int v, DateTime at) => Math.Max(0, v - (int)((DateTime.Now - at).TotalMinutes / SubPerMin[Level < 10 ? 1 : Level < 15 ? 2 : Level < 20 ? 3 : Level < 25 ? 4 : 5]));
 		public int Strength = 15, Agile = 15, Stamina = 15;
 		/// <summary>A mother's puppy due date: it goes out as the minutes left (bt, up to 4320, three days; 4321 for none).</summary>
 		public DateTime BabyDue;

@@ -83,7 +83,7 @@ public class DogJobAiTests
 	}
 
 	/// <summary>Past the tutorial, with the day's hours set aside (the dog does not sleep whatever the time);
-	/// afterwards the tutorial, the hours and the dog's hunger and water as they were.</summary>
+	/// afterwards the tutorial, the hours and the dog's hunger, water and cleanliness as they were.</summary>
 	void AwakePastTheTutorial(Action<Server.Player> body)
 	{
 		run.InHouse();
@@ -92,7 +92,7 @@ public class DogJobAiTests
 		me.TasksDone.UnionWith(tutorial);
 		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
 		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
-		var (hunger, water) = (me.Dogs[0].Hunger, me.Dogs[0].Water);
+		var (hunger, water, clean) = (me.Dogs[0].Hunger, me.Dogs[0].Water, me.Dogs[0].Clean);
 		try
 		{
 			body(me);
@@ -100,7 +100,7 @@ public class DogJobAiTests
 		finally
 		{
 			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
-			(me.Dogs[0].Hunger, me.Dogs[0].Water) = (hunger, water);
+			(me.Dogs[0].Hunger, me.Dogs[0].Water, me.Dogs[0].Clean) = (hunger, water, clean);
 			me.TasksDone.ExceptWith(tutorial);
 			run.Relogin();
 		}
@@ -170,9 +170,22 @@ public class DogJobAiTests
 		Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 300), p.State());
 		var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
 		var gd = DataFactory.GetData<GameData>(dog.name);
-		var (h, w) = (gd.Hunger, gd.Water);
-		// ten minutes pass, the last poop a day ago
 		void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
+		// an hour passes on both sides: the needs fall a point every few minutes (by the dog's size), and the hourly check
+		// brings back the server's, fallen alike
+		var (h, w, cl) = (gd.Hunger, gd.Water, gd.Clean);
+		var sd = me.Dogs[0];
+		run.Held(() => { (sd.Hunger, sd.Water, sd.Clean) = (h, w, cl); sd.HungerAt = sd.WaterAt = sd.CleanAt = DateTime.Now.AddHours(-1); return 0; });
+		int sent = run.Held(() => run.Server.Received.Count);
+		Set("checkSickTime", DateTime.Now.AddHours(-1));
+		Set("lastUpdateTime", DateTime.Now.AddHours(-1));
+		Assert.True(p.RunUntil(() => run.Held(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "12")), 300), p.State());
+		int fall = (int)(60 / Constants.DOG_SUB_VAL_PER_MIN[gd.scaleLvl]);
+		var fallen = (Math.Max(0, h - fall), Math.Max(0, w - fall), Math.Max(0, cl - fall));
+		Assert.Equal(fallen, run.Held(() => (sd.Hunger, sd.Water, sd.Clean)));
+		Assert.False(p.RunUntil(() => (gd.Hunger, gd.Water, gd.Clean) != fallen, 100), gd.Hunger + "/" + gd.Water + "/" + gd.Clean + " " + fallen);
+		(h, w) = (gd.Hunger, gd.Water);
+		// ten minutes pass, the last poop a day ago
 		Set("preShitDateTime", DateTime.Now.AddDays(-1));
 		Set("preLs", Time.time - 61);
 		Set("lastUpdateTime", DateTime.Now.AddMinutes(-10));
