@@ -344,6 +344,8 @@ public class CityNoticeSendJobTests
 		finally
 		{
 			run.Me.Rmb = DataFactory.MyUserData.rmbMoney = (int)rmb;
+			// the second notice out of the marquee's list again, which a next start plays whole
+			run.Held(() => run.Server.State.World.RemoveAll(w => CommonUtils.Base64Decode(w.Item2) == "Vet wanted"));
 			if (NewsUI.IsOpen) NewsUI.Unact();
 			GGUI.Unact();
 			ParkJobStreet.Home(run, p);
