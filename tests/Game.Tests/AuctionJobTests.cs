@@ -267,12 +267,12 @@ public class AuctionJobLotTests
 
 	static ShowItemInHouse Slot(int k) => AuctionHouseScene.i.grid.transform.GetChild(k).GetComponent<ShowItemInHouse>();
 
-	/// <summary>Leaving as the game does when another place takes the camera; the store and its mail go, the next test starts anew.</summary>
+	/// <summary>Leaving as the game does when another place takes the camera; the store, its lots and its mail go, the next test starts anew.</summary>
 	void Leave(Server.Stall store)
 	{
 		if (AuctionHouseScene.i != null) AuctionHouseScene.i.LeaveHouse();
 		AuctionJobStreetTests.Leave();
-		run.Held(() => run.Server.State.Stores.Remove(store) && run.Me.Mails.RemoveAll(m => m.Lot.Store == store.Id) >= 0);
+		run.Held(() => run.Server.State.Stores.Remove(store) && run.Me.Mails.RemoveAll(m => m.Lot.Store == store.Id) + run.Server.State.Auctions.RemoveAll(l => l.Store == store.Id) >= 0);
 	}
 
 	[Fact]
@@ -348,7 +348,7 @@ public class AuctionJobLotTests
 	}
 
 	[Fact]
-	public void ABidTopsALotAndTheFixedPriceBuysAnother()
+	public void AnotherPlayersBidsShowOnTheShelfABidTopsOneAndTheFixedPriceBuysAnother()
 	{
 		var p = run.InHouse();
 		var store = Store(1, 2);
@@ -356,13 +356,15 @@ public class AuctionJobLotTests
 		try
 		{
 			var (bid, buy) = run.Held(() => (run.Server.State.Auctions.Find(l => l.Store == store.Id && l.Slot == 1), run.Server.State.Auctions.Find(l => l.Store == store.Id && l.Slot == 2)));
-			// another player bids on both lots
+			var mine = run.Held(() => { var l = new Server.Lot { Id = run.Server.State.NextLot++, Seller = run.Me.Id, Store = store.Id, Slot = 3, Price = 20, Gold = true, Item = new Server.Item { Id = "20110002", Num = 1 }, End = DateTime.Now.AddDays(1) }; run.Server.State.Auctions.Add(l); return l; });
+			// another player bids on both lots and on mine
 			var rex = GamesNewsJob.NewsJobTests.Other(run, "Rex");
 			rex.Gm = 100;
-			foreach (var (lot, price) in new[] { (bid, 25), (buy, 40) })
+			foreach (var (lot, price) in new[] { (bid, 25), (buy, 40), (mine, 30) })
 				run.Server.Answer(new System.Collections.Generic.Dictionary<string, string> { ["m"] = "auction", ["cmd"] = "4", ["id"] = lot.Id.ToString(), ["bid_price"] = price.ToString() }, rex.Session);
-			Assert.Equal((rex.Id, rex.Id, 35L), (bid.Bidder, buy.Bidder, rex.Gm));
+			Assert.Equal((rex.Id, rex.Id, rex.Id, 5L), (bid.Bidder, buy.Bidder, mine.Bidder, rex.Gm));
 			Visit(run);
+			Assert.True(Slot(3).texTopIcon.gameObject.activeSelf);
 			// the first lot is on the shelf with his bid: a price below it is refused with the code's notice, nothing sent, no money taken
 			int sent = run.Held(() => run.Server.Received.Count);
 			AuctionJobStreetTests.Tap(p, Slot(1).texTopIcon.gameObject);
