@@ -348,7 +348,7 @@ public class AuctionJobLotTests
 	}
 
 	[Fact]
-	public void AnotherPlayersBidsShowOnTheShelfABidTopsOneAndTheFixedPriceBuysAnother()
+	public void ABidTopsALotAndTheFixedPriceBuysAnother()
 	{
 		var p = run.InHouse();
 		var store = Store(1, 2);
