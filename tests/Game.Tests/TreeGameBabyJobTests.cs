@@ -169,9 +169,10 @@ public class BreedingRuleTests
 		return (mia, mine, lulu);
 	}
 
-	/// <summary>The pair parted again (their bond and their news gone), and the player back in the first steps' guide: a new start logs in again.</summary>
+	/// <summary>The pair parted again (their bond, partners and news gone), and the player back in the first steps' guide: a new start logs in again.</summary>
 	void BackInTheGuide(Server.Player mia)
 	{
+		run.Held(() => { foreach (var d in run.Me.Dogs.Concat(mia.Dogs)) d.Partner = null; return 0; });
 		run.Held(() => run.Server.State.Bonds.RemoveAll(b => b.Has(run.Me.Id) && b.Has(mia.Id)) + run.Me.News.RemoveAll(n => n.From == mia.Id) + mia.News.RemoveAll(n => n.From == run.Me.Id)
 			+ (run.Me.TasksDone.Remove(TaskManager.TASK_ID_LAST) ? 1 : 0));
 		run.P = null;
@@ -208,7 +209,6 @@ public class BreedingRuleTests
 		}
 		finally
 		{
-			run.Held(() => mine.Partner = lulu.Partner = null);
 			BackInTheGuide(mia);
 		}
 	}
