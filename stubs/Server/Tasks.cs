@@ -480,8 +480,10 @@ namespace Server
 			}
 			DateTime st = ParseTime(r.S("st"));
 			var list = r.St.Notices.Where(n => n.Type == board && (board != 5 || n.From == u.Id || u.Friends.Contains(n.From)));
-			if (r.S("gt") == "2" || cmd == "3" || cmd == "7" || cmd == "8" || cmd == "10" || cmd == "4") list = list.Where(n => r.S("st").Length == 0 || n.Time > st);
-			if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => n.Time < st);
+			// the client sends back a row's g_c, in whole seconds: the times are compared to the second
+			Func<News, DateTime> sec = n => n.Time.AddTicks(-(n.Time.Ticks % TimeSpan.TicksPerSecond));
+			if (r.S("gt") == "2" || cmd == "3" || cmd == "7" || cmd == "8" || cmd == "10" || cmd == "4") list = list.Where(n => r.S("st").Length == 0 || sec(n) > st);
+			if (r.S("gt") == "3" && r.S("st").Length > 0) list = list.Where(n => sec(n) < st);
 			r["nud"] = list.OrderByDescending(n => n.Time).Take(RankPage).Select(row).ToList();
 			r["md"] = u.Money();
 			if (u.Status != null) r["mnud"] = row(u.Status);
@@ -503,6 +505,7 @@ namespace Server
 					var puppy = b.Puppy(r.St);
 					int type = r.I("dt") >= 1 && r.I("dt") <= 14 ? r.I("dt") : int.Parse((string)puppy["dt"].ToString());
 					var d = NewDog(u, type, b.PuppySex, r.T("name"));
+					b.Born(r.St, d);
 					b.BabyDue = default(DateTime);
 					foreach (var parent in new[] { r.St.Get(b.From)?.Dog(b.Dog), r.St.Get(b.To)?.Dog(b.ToDog) }) if (parent != null) parent.BabyDue = default(DateTime);
 					b.Baby = 1;
