@@ -11,7 +11,7 @@ namespace Server
 	{
 		/// <summary>Game money a family costs; family money an upgrade from level lv costs, lv times these (the client's
 		/// table, FUpgradeMgr): the family's level, its storage and shop.</summary>
-		public const int ClanCost = 5000, ClanUpgrade = 5000, PartUpgrade = 3000;
+		public const int ClanCost = 5000, ClanBones = 100, ClanUpgrade = 5000, PartUpgrade = 3000;
 		const int Head = 100, Vice = 101, Member = 105, Applicant = 106;
 
 		void AddFamily()
@@ -114,7 +114,7 @@ namespace Server
 				{
 					if (r.St.ClanOf(u) != null && r.St.ClanOf(u).Members[u.Id] != Applicant) { r.Fail(); return; }
 					if (r.St.Clans.Any(x => Text(x.Name) == r.T("name")) || r.T("name").Length == 0) { r.Fail(); r["ret_type"] = "2"; return; }
-					if (!r.Pay(ClanCost, 0)) return;
+					if (!r.Pay(ClanCost, ClanBones)) return;
 					MoneyNews(u, -ClanCost);
 					r.St.ClanOf(u)?.Members.Remove(u.Id);
 					c = new Clan { Id = r.St.NextLot++, Name = r.S("name"), Expire = DateTime.Now.AddDays(30) };

@@ -91,7 +91,7 @@ public class FamilyJobTests
 	[Fact]
 	public void CreatingAFamilyPaysAndMakesThePlayerItsHead()
 	{
-		var p = run.InHouse();
+		var p = run.PastTutorial();
 		run.Server.State.ClanOf(run.Me)?.Members.Remove(run.Me.Id);
 		DataFactory.MyUserData.family_id = DataFactory.MyUserData.family_post = 0;
 		FamilyUI.LogouGC();
@@ -112,8 +112,13 @@ public class FamilyJobTests
 		DataFactory.MyUserData.level = run.Me.Level = 35;
 		DataFactory.MyUserData.gameMoney = (int)(run.Me.Gm = 6000);
 		DataFactory.MyUserData.rmbMoney = (int)(run.Me.Rmb = 100);
+		DataFactory.MyUserData.bindRMB = (int)(run.Me.BindRmb = 0);
 		p.Click("CreateFamilyUI.t_createButton");
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.family_id != 0, 90), p.State());
+		// 5000 coins and 100 bones, on the server and, from the next news poll's money, on the client
+		Assert.Equal(0, run.Me.Rmb);
+		HouseMenu.MinutePasses(p);
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == 1000 && DataFactory.MyUserData.allRMB == 0, 300), p.State());
 		var clan = run.Held(() => Assert.Single(run.Server.State.Clans, c => c.Members.GetValueOrDefault(run.Me.Id) == 100));
 		Assert.Equal("Barkers", CommonUtils.Base64Decode(clan.Name));
 		Assert.Equal(1000, run.Me.Gm);
