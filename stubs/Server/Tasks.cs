@@ -526,7 +526,8 @@ namespace Server
 					d.SendCode = "";
 					d.Owner = u.Id;
 					d.Id = u.NextDogId++;
-					d.Store = 100;
+					// a place at home: the client claims only while the home has room (10182)
+					d.Store = 0;
 					u.Dogs.Add(d);
 					r["dd"] = d.Data();
 					break;

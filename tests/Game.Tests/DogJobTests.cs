@@ -350,9 +350,11 @@ public class DogJobStorageTests
 	}
 
 	[Fact]
-	public void APuppyClaimedWithItsCodeMovesIntoMyKennelStorage()
+	public void APuppyClaimedWithItsCodeStandsAtHome()
 	{
 		var p = run.InHouse();
+		// a player below level 30, whose storage is shut to him
+		Assert.True(DataFactory.MyUserData.level < 30);
 		var bob = GiverDog("PUP-" + p.FrameCount);
 		int dogs = run.Me.Dogs.Count;
 
@@ -367,14 +369,17 @@ public class DogJobStorageTests
 		{
 			Assert.True(p.RunUntil(() => run.Me.Dogs.Count == dogs + 1, 300), p.State());
 			Assert.Equal(run.Me.Id, bob.Owner);
-			Assert.Equal(100, bob.Store);
-			Assert.True(p.RunUntil(() => DataFactory.MyUserData.dogLayerDic[100].Any(d => d.dogId == bob.Id), 100), p.State());
+			Assert.Equal(0, bob.Store);
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.dogLayerDic[1].Any(d => d.dogId == bob.Id), 100), p.State());
 			Close(p);
+			// it stands in the room beside the first dog
+			Assert.True(p.RunUntil(() => DogMgr.i.GetDog(run.Me.Id + "_" + bob.Id) != null, 100), p.State());
 		}
 		finally
 		{
-			// the player keeps one dog for the other tests
-			run.Me.Dogs.Remove(bob);
+			// the player keeps one dog for the other tests, on the client too
+			run.Held(() => run.Me.Dogs.Remove(bob));
+			run.Relogin();
 		}
 	}
 
