@@ -319,6 +319,9 @@ public class BattleJobTowerTests
 		Assert.True(p.RunUntil(() => NewsUI.i.itemList.Count > 0 && NewsUI.i.itemList[0].fromUserId == bruno.Id, 300), Fail(p));
 		// a tap on Bruno's record, then on its replay button
 		var rec = NewsUI.i.itemList.First(it => it.fromUserId == bruno.Id);
+		// the row reads the fight's outcome, as its end told it: Bruno's win over my dog or his loss to it
+		bool won = run.Held(() => (int)((Dictionary<string, object>)run.Me.Battles.Last())["recdvictorygp"] == 1);
+		Assert.Contains((won ? "打败了" : "输给了") + DataFactory.MyGameData.Name, rec.msgText.text.Replace("\n", ""));
 		Touch(p, rec.headTt);
 		Assert.True(rec.guiDisplay.gameObject.activeInHierarchy, Fail(p));
 		Touch(p, rec.guiDisplay);

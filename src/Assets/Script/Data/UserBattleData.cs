@@ -90,7 +90,37 @@ public class UserBattleData
         msg.fromName = isFriend ? recd.enemyLeaderUserName : recd.friendLeaderUserName;
         msg.DateCreate = recd.recdCreateTime;
         msg.recdData = recd;
+        msg.MsgId = "10091";
+        msg.SetParamValues(RecdText(recd));
         recdMsgs.Add(msg);
+    }
+
+    // 战报的文字：同战斗结束时的提示（PvpScene.DisplayBattleResult）
+    static string RecdText(BattleRecd recd)
+    {
+        GameData friend = recd.GetRecdGameData(recd.friendLeader);
+        GameData enemy = recd.GetRecdGameData(recd.enemyLeader);
+        string fName = friend == null ? recd.friendLeaderUserName : friend.Name;
+        string eName = enemy == null ? recd.enemyLeaderUserName : enemy.Name;
+        switch (recd.battleType)
+        {
+            case BattleType.BT_CONQUER:
+                return string.Format(recd.isVictory ? LocalLang.Battle.conquer_sucess : LocalLang.Battle.conquer_fail, fName, eName);
+            case BattleType.BT_CONQUER_MASTER:
+                return string.Format(recd.isVictory ? LocalLang.Battle.conquer_master_sucess : LocalLang.Battle.conquer_master_fail,
+                    fName, eName, recd.comquerTarget == null ? string.Empty : recd.comquerTarget.Name);
+            case BattleType.BT_REVOLT:
+                return string.Format(recd.isVictory ? LocalLang.Battle.revolt_sucess : LocalLang.Battle.revolt_fail, fName, eName);
+            case BattleType.BT_STEAL:
+                return recd.isVictory ? string.Format(LocalLang.Battle.steal_sucess, recd.gold) : LocalLang.Battle.steal_fail;
+            case BattleType.BT_TOWER:
+                if (recd.isVictory)
+                {
+                    return string.Format(LocalLang.Battle.boss_sucess, eName);
+                }
+                break;
+        }
+        return recd.isVictory ? string.Format(LocalLang.Battle.fight_sucess, eName, recd.exp) : string.Format(LocalLang.Battle.fight_fail, eName);
     }
 
     public int RecdNum
