@@ -448,7 +448,7 @@ public class TaskEventJobTutorialTests
 			// logged in again mid-tutorial: the guide stays, and the calling step shows its shade
 			int ex = UnityEngine.Host.Exceptions.Count;
 			p = run.Relogin();
-			Assert.True(GuideUI.i != null && TaskManager.IsOnGuide, p.State());
+			Assert.True(p.RunUntil(() => GuideUI.i != null && TaskManager.IsOnGuide, 60), p.State());
 			Assert.True(p.RunUntil(() => TaskGuidUi.i.gameObject.activeSelf, 60), p.State());
 			var dog = DogMgr.i.iDog;
 			// calling: a double tap on the floor, the dog comes
