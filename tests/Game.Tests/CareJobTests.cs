@@ -292,14 +292,16 @@ public class CareJobFeedTests
 			HouseMenu.Buy(p, "30310001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30310001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30310001");
-			// a finger takes the bottle up out of the bag and rubs it on the dog's back for three seconds
+			// a finger takes the bottle up out of the bag and lets it go beside the dog; taken again, it is rubbed on the dog's
+			// back for three seconds
 			Vector2 back = Global.i.actCamera.camera.WorldToScreenPoint(tf.collider.bounds.center);
-			UICamera.Notify(cell, "OnPress", true);
-			for (int k = 0; k < 90; k++)
+			for (int k = -10; k < 90; k++)
 			{
-				Host.SetMouse(back + new Vector2(k % 2 * 6, 0), true);
+				if (k == -10 || k == 0) UICamera.Notify(cell, "OnPress", true);
+				Host.SetMouse(back + new Vector2(k < 0 ? 200 : k % 2 * 6, 0), true);
 				UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
 				p.Frames(1);
+				if (k == -1) UICamera.Notify(cell, "OnPress", false);
 			}
 			UICamera.Notify(cell, "OnPress", false);
 			Host.SetMouse(back, false);

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 洗澡用品: 拿着在狗身上擦, 狗就洗澡(每次擦都续上), 松手收起
+/// 洗澡用品: 拿着在狗身上擦, 狗就洗澡(每次擦都续上), 松手收起(从道具列表里去掉, 可以再拿)
 /// </summary>
 public class WashItem : ItemBase
 {
@@ -40,6 +40,6 @@ public class WashItem : ItemBase
 		base.FingerTouchEnd(evt);
 		DogMgr.i.DogBodyCubeActive(false);
 		DogTf = null;
-		Tool.ActComp(false, this);
+		GC();
 	}
 }
