@@ -669,7 +669,8 @@ namespace UnityEngine
 			return t == typeof(Collider) ? typeof(BoxCollider) : t == typeof(Renderer) ? typeof(MeshRenderer) :
 				t == typeof(Texture) ? typeof(Texture2D) : t == typeof(GUIElement) ? typeof(GUITexture) : null;
 		}
-		/// <summary>Null arrays and lists of those types become empty; null fields of them (not hidden from the inspector, so a scene could have set them) get placeholders.</summary>
+		/// <summary>Null arrays and lists of those types become empty; null fields of them (not hidden from the inspector, so a scene could have set them) get placeholders;
+		/// null strings become "", as the engine gives every serialized string.</summary>
 		internal static void FillPlaceholders(MonoBehaviour b)
 		{
 			for (Type t = b.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -680,6 +681,7 @@ namespace UnityEngine
 					if (ft.IsArray && ft.GetArrayRank() == 1 && Placeable(ft.GetElementType())) f.SetValue(b, Array.CreateInstance(ft.GetElementType(), 0));
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) && Placeable(ft.GetGenericArguments()[0])) f.SetValue(b, Activator.CreateInstance(ft));
 					else if (Placeable(ft) && !f.IsDefined(typeof(HideInInspector), false)) f.SetValue(b, Placeholder(ft, f.Name, b.go));
+					else if (ft == typeof(string)) f.SetValue(b, "");
 				}
 		}
 		/// <summary>A blank object of a type: a game object (a child of parent when given), a component on one, or an asset.</summary>

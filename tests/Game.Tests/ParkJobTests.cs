@@ -175,6 +175,34 @@ public class ParkJobVisitTests
 	}
 
 	[Fact]
+	public void TheFindBarTakesAHouseNumberTypedAndShowsThatHouse()
+	{
+		var p = run.InHouse();
+		var far = run.Held(() => run.Server.State.Add("park-far"));
+		far.Nick = "Far";
+		ParkJobStreet.Enter(p);
+		try
+		{
+			int ex = Host.Exceptions.Count;
+			// the bar opened, its field tapped, the number typed and found
+			p.Click("ParkUi.findExt");
+			p.Frames(30);
+			Host.QueueGuiClick(Tool.PxRect(47, 304, 206, 48).center);
+			p.Frames(1);
+			p.Command("type " + far.Plate);
+			p.Click("ParkUi.findOk");
+			Assert.True(p.RunUntil(() => p.Find(far.Plate.ToString())?.activeInHierarchy == true && !DarkUi.i.isAct, 600), p.State());
+			p.Click(far.Plate.ToString());
+			Assert.True(p.RunUntil(() => NbInfo.i.nick.text == far.Nick, 300), p.State());
+			TouchWalkTests.NoExceptionSince(ex, "ParkUi", "Native", "Tool");
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+
+	[Fact]
 	public void OnAVisitMyDogAndTheHostsDogMeetThenGoBackToStanding()
 	{
 		bool guide = run.InHouse() != null && TaskManager.IsOnGuide;
