@@ -146,30 +146,48 @@ namespace GameHost
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global
 				// but not under it (what is under the house is the house's to tap), with a collider for its taps; its info panel,
-				// its control panel with the water, shake and three shake-level buttons, its two fruits, the start-picking
-				// question, the tip and the leaf that falls when it is shaken
+				// its control panel with the water, shake and three shake-level buttons, its two fruits and the leaf that falls
+				// when it is shaken; beside it, not under it (the tree turns on all it holds), the start-picking question and the
+				// tip, which the code shows and hides itself. The buttons carry colliders before the tree, where a finger presses
+				// them: the control panel's and the fruits' through the tree's MouseGo scripts, the info panel's, the question's
+				// and the tip's (on the UI's layer) through the yard camera's NGUI events
 				var tree = Player.Child(Global.i.gameObject, "RainbowTree", typeof(MeshRenderer), typeof(BoxCollider));
 				tree.SetActive(false);
 				tree.transform.position = h.yard.position + new Vector3(-400, 0, -1200);
 				tree.GetComponent<BoxCollider>().size = new Vector3(200, 400, 10);
+				var events = h.yardCam.gameObject.AddComponent<UICamera>();
+				(events.eventReceiverMask, events.rangeDistance) = (1 << 5, 3000);
 				// (the parts first: they start before the tree, which hides them)
-				GameObject Btn(Component ui, string name) { var b = Player.Child(ui.gameObject, name, typeof(UISprite)); Player.Child(b, "Background", typeof(UISlicedSprite)); return b; }
+				GameObject Btn(Component ui, string name, float x, float y)
+				{
+					var b = Player.Child(ui.gameObject, name, typeof(UISprite));
+					Player.Child(b, "Background", typeof(UISlicedSprite));
+					b.transform.localPosition = new Vector3(x, y, 30);
+					b.AddComponent<BoxCollider>().size = new Vector3(80, 80, 4);
+					return b;
+				}
+				void UiButtons(Component ui, float x, params string[] handlers)
+				{
+					for (int k = 0; k < handlers.Length; k++) Buttons(ui.gameObject, Btn(ui, handlers[k], x, 150 - 100 * k), handlers[k]).layer = 5;
+				}
 				var info = Player.Child(tree, "TreeInfoUI", typeof(TreeInfoUI)).GetComponent<TreeInfoUI>();
 				info.m_progressCtrl = Player.Child(info.gameObject, "progress", typeof(ProgressCtrl)).GetComponent<ProgressCtrl>();
-				Buttons(info.gameObject, "OnClickShakeByBones", "OnClickDuihuanBtn", "OnClickTitle");
+				UiButtons(info, 200, "OnClickShakeByBones", "OnClickDuihuanBtn", "OnClickTitle");
 				var ctrl = Player.Child(tree, "TreeCtrlUI", typeof(TreeCtrlUI)).GetComponent<TreeCtrlUI>();
-				ctrl.m_btnWater = Btn(ctrl, "water").transform;
-				ctrl.m_btnShakeTree = Btn(ctrl, "shake").transform;
-				ctrl.m_btnPrimaryShake = Btn(ctrl, "primary").GetComponent<UISprite>();
-				ctrl.m_btnMiddleShake = Btn(ctrl, "middle").GetComponent<UISprite>();
-				ctrl.m_btnAdvancedShake = Btn(ctrl, "advanced").GetComponent<UISprite>();
+				ctrl.m_btnWater = Btn(ctrl, "water", 0, 150).transform;
+				ctrl.m_btnShakeTree = Btn(ctrl, "shake", 0, 50).transform;
+				ctrl.m_btnPrimaryShake = Btn(ctrl, "primary", -200, 150).GetComponent<UISprite>();
+				ctrl.m_btnMiddleShake = Btn(ctrl, "middle", -200, 50).GetComponent<UISprite>();
+				ctrl.m_btnAdvancedShake = Btn(ctrl, "advanced", -200, -50).GetComponent<UISprite>();
 				var fruit = Player.Child(tree, "FruitCtrl", typeof(FruitCtrl)).GetComponent<FruitCtrl>();
-				fruit.m_fruit = Btn(fruit, "fruit").transform;
-				fruit.m_goldFruit = Btn(fruit, "goldFruit").transform;
-				var pick = Player.Child(tree, "DlgUI", typeof(DlgUI)).GetComponent<DlgUI>();
-				Buttons(pick.gameObject, "OnClickOK", "OnClickCancel");
-				var tip = Player.Child(tree, "TreeTip", typeof(LotteryTipUI)).GetComponent<LotteryTipUI>();
-				Buttons(tip.gameObject, "OnClickClose");
+				fruit.m_fruit = Btn(fruit, "fruit", -50, -50).transform;
+				fruit.m_goldFruit = Btn(fruit, "goldFruit", 50, -50).transform;
+				var pick = Player.Child(Global.i.gameObject, "DlgUI", typeof(DlgUI)).GetComponent<DlgUI>();
+				var tip = Player.Child(Global.i.gameObject, "TreeTip", typeof(LotteryTipUI)).GetComponent<LotteryTipUI>();
+				foreach (Component c in new Component[] { pick, tip }) c.transform.position = tree.transform.position + new Vector3(0, 0, 100);
+				UiButtons(pick, 0, "OnClickOK", "OnClickCancel");
+				UiButtons(tip, 0, "OnClickClose");
+				foreach (Component c in new Component[] { info, ctrl, fruit }) c.transform.localPosition = Vector3.zero;
 				var tm = tree.AddComponent<TreeMgr>();
 				(tm.m_treeInfoUI, tm.m_treeCtrlUI, tm.m_fruitCtrl, tm.m_startPickTip, tm.m_tipUI) = (info, ctrl, fruit, pick, tip);
 				tm.m_shakingGet = Player.Child(tree, "leaf", typeof(MeshRenderer));

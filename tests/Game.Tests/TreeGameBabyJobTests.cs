@@ -25,6 +25,21 @@ public class RainbowTreeJobTests : System.IDisposable
 
 	int exp;
 
+	/// <summary>A finger on one of the tree's buttons, where it shows.</summary>
+	internal static void Press(GameHost.Player p, string button)
+	{
+		var b = p.Find(button);
+		Assert.True(b != null && b.activeInHierarchy, button);
+		// (a task's award that came with a reply closed first)
+		if (p.Find("TaskComUI.btnClose")?.activeInHierarchy == true) p.Click("TaskComUI.btnClose");
+		Vector2 at = default;
+		Assert.True(p.RunUntil(() => TouchWalkTests.Shows(b.collider, out at), 100), button);
+		TouchWalkTests.Finger(p, at);
+	}
+
+	/// <summary>Neither the start-picking question nor the tip shows.</summary>
+	static void NoBoxNorTip() => Assert.False(TreeMgr.i.m_startPickTip.gameObject.activeInHierarchy || TreeMgr.i.m_tipUI.gameObject.activeInHierarchy);
+
 	/// <summary>From the yard back into the house, where the next tests begin.</summary>
 	internal static void Indoors(GameHost.Player p)
 	{
@@ -63,20 +78,23 @@ public class RainbowTreeJobTests : System.IDisposable
 		var p = AtTree();
 		run.Held(() => run.Me.Tree.Total = 4);
 		int mine = TreeMgr.i.m_myTreeData.m_waterData.m_nMyWaterTime;
-		p.Click("TreeCtrlUI.m_btnWater");
+		Press(p, "TreeCtrlUI.m_btnWater");
 		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.Total) == 5, 100), p.State());
 		Assert.Equal(mine + 1, run.Held(() => run.Me.Tree.Waterers[run.Me.Id]));
 		Assert.True(p.RunUntil(() => TreeMgr.i.m_fruitCtrl.m_fruit.gameObject.activeInHierarchy, 100), p.State());
 		Assert.Equal(mine + 1, TreeMgr.i.m_myTreeData.m_waterData.m_nMyWaterTime);
+		NoBoxNorTip();
 
+		Press(p, "FruitCtrl.m_fruit");
+		Assert.NotEmpty(DlgUI.i.m_label.text);
 		long gm = run.Me.Gm;
 		int leaf = run.Me.Leaf;
-		p.Click("FruitCtrl.m_fruit");
-		p.Click("DlgUI/OnClickOK");
+		Press(p, "DlgUI/OnClickOK");
 		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.Pickers.Contains(run.Me.Id)), 100), p.State());
 		Assert.Equal((gm + 100, leaf + 1), (run.Me.Gm, run.Me.Leaf));
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.m_nLeaf == leaf + 1, 100), p.State());
 		Assert.True(TreeMgr.i.m_myTreeData.m_fruitData.m_myFruitInfo.m_bStartPick);
+		NoBoxNorTip();
 		Indoors(p);
 	}
 
@@ -138,7 +156,7 @@ public class RainbowTreeJobTests : System.IDisposable
 	public void TheTreesExchangeButtonOpensTheShopOnTheGoodsPricedInLeavesThatLeavesBuy()
 	{
 		var p = AtTree();
-		p.Click("TreeInfoUI/OnClickDuihuanBtn");
+		Press(p, "TreeInfoUI/OnClickDuihuanBtn");
 		Assert.True(p.RunUntil(() => p.Find("30110003")?.activeInHierarchy == true, 300), p.State());
 		Assert.Same(ShopUi.i.m_picColorLeaf, p.Find("30110003price").GetComponent<GUITexture>().texture);
 		int leaf = run.Me.Leaf, had = run.Me.Bag.Count(i => i.Id == "30110003");
