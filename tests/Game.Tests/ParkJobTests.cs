@@ -186,9 +186,7 @@ public class ParkJobVisitTests
 			int ex = Host.Exceptions.Count;
 			// the bar opened, its field tapped, the number typed and found
 			p.Click("ParkUi.findExt");
-			p.Frames(30);
-			Host.QueueGuiClick(Tool.PxRect(47, 304, 206, 48).center);
-			p.Frames(1);
+			Assert.True(p.RunUntil(() => { Host.QueueGuiClick(Tool.PxRect(47, 304, 206, 48).center); return Native.i.IsFieldFocus("Park.find"); }, 100), p.State());
 			p.Command("type " + far.Plate);
 			p.Click("ParkUi.findOk");
 			Assert.True(p.RunUntil(() => p.Find(far.Plate.ToString())?.activeInHierarchy == true && !DarkUi.i.isAct, 600), p.State());
