@@ -45,8 +45,14 @@ namespace UnityEngine
 		public static Touch Touch(int fingerId, Vector2 position, TouchPhase phase) => Touch(fingerId, position, phase, Vector2.zero, 1);
 		public static Touch Touch(int fingerId, Vector2 position, TouchPhase phase, Vector2 deltaPosition, int tapCount) =>
 			new Touch { id = fingerId, pos = position, ph = phase, delta = deltaPosition, taps = tapCount, dt = Time.deltaTime };
-		/// <summary>The touches of the next frame; after it ended ones go and the others become Stationary.</summary>
-		public static void SetTouches(params Touch[] touches) { Input.touchList.Clear(); Input.touchList.AddRange(touches); }
+		/// <summary>The touches of the next frame; after it ended ones go and the others become Stationary. The mouse's position
+		/// follows the first finger, as on a touch device.</summary>
+		public static void SetTouches(params Touch[] touches)
+		{
+			Input.touchList.Clear();
+			Input.touchList.AddRange(touches);
+			if (touches.Length > 0) Input.mouse = touches[0].pos;
+		}
 		public static void SetMouse(Vector3 position, bool down) { Input.mouse = position; Input.mouseDown = down; }
 		/// <summary>A key held for the next frame.</summary>
 		public static void PressKey(KeyCode key) => Input.keysDown.Add(key);

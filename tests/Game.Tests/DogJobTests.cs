@@ -220,6 +220,8 @@ public class DogJobAiTests
 			HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
 			p.Frames(5);
 			Assert.Equal("eat", c.NowState);
+			// both put down where the finger let them go
+			Assert.All(UnityEngine.Object.FindObjectsOfType(typeof(FoodPot)), b => Assert.InRange(Global.i.actCamera.camera.WorldToScreenPoint(((Component)b).transform.position).x, HouseMenu.LetGo.x - 40, HouseMenu.LetGo.x + 40));
 		}
 		finally
 		{

@@ -45,14 +45,17 @@ static class HouseMenu
 		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).Last(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
 	}
 
-	/// <summary>A finger drags the cell up out of the bag into the room, to the middle of the floor before the view.</summary>
+	/// <summary>Where DragOut lets go: the middle of the floor before the view.</summary>
+	public static readonly Vector2 LetGo = new Vector2(480, 200);
+
+	/// <summary>A finger drags the cell up out of the bag into the room and lets go there (LetGo).</summary>
 	public static void DragOut(GameObject cell)
 	{
 		UICamera.Notify(cell, "OnPress", true);
-		Host.SetMouse(new Vector2(480, 200), true);
+		Host.SetTouches(Host.Touch(0, LetGo, TouchPhase.Moved));
 		UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
 		UICamera.Notify(cell, "OnPress", false);
-		Host.SetMouse(new Vector2(480, 200), false);
+		Host.SetTouches(Host.Touch(0, LetGo, TouchPhase.Ended));
 	}
 
 	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>

@@ -200,6 +200,8 @@ public class TouchWalkTests
 			HouseMenu.Close(p);
 		}
 		var ball = (Ball)Object.FindObjectOfType(typeof(Ball));
+		// put down where the finger let it go
+		Assert.InRange(Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position).x, HouseMenu.LetGo.x - 40, HouseMenu.LetGo.x + 40);
 		var dog = DogMgr.i.iDog;
 		var c = DataFactory.GetData<CmdData>(dog.name);
 		// put down, it has the dog run to it
