@@ -211,8 +211,12 @@ namespace GameHost
 			{
 				// the tabs, the type list, the twenty goods cells and the detail panel with its buttons
 				var s = g.AddComponent<CatShopUI>();
-				// its NGUI camera draws and touches only the UI's layer, not the scene's objects
-				s.cursorCamera.camera.cullingMask = 1 << 5;
+				// its NGUI camera draws and touches only the UI's layer, not the scene's objects; it stands aside of the scene and shows
+				// the goods cells, pixel for pixel, in two rows of ten along the screen's bottom, where a finger presses and drags them
+				Camera cam = s.cursorCamera.camera;
+				(cam.cullingMask, cam.isOrthoGraphic, cam.orthographicSize) = (1 << 5, true, 320);
+				cam.transform.position = new Vector3(10000, 0, 0);
+				s.t_goodsLVParent.position = cam.transform.position + new Vector3(60 - 480, 50 - 320, 100);
 				Buttons(g, s.tfShop.gameObject, "ClickShop");
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
 				// the bag's back button: a back (sell) button on each cell, and back again sells what was picked
@@ -221,6 +225,8 @@ namespace GameHost
 				for (int k = 0; k <= CONST.Pg.ItemMax; k++)
 				{
 					var cell = Buttons(g, Player.Child(s.t_goodsLVParent.gameObject, "goods" + k, typeof(GoodsItemAttr)), "ClickGoodsItem");
+					(cell.transform.localPosition, cell.layer) = (new Vector3(k % 10 * 90, k / 10 * 90, 0), 5);
+					cell.AddComponent<BoxCollider>().size = new Vector3(80, 80, 4);
 					cell.GetComponent<GoodsItemAttr>().yxProgress = Player.Child(cell, "yxProgress", typeof(YxProgress)).GetComponent<YxProgress>();
 					Buttons(cell, cell.GetComponent<GoodsItemAttr>().btnBack.gameObject, "OnClickItemBack");
 					// the finger let go: the cell can be dragged again

@@ -235,7 +235,7 @@ public class CareJobFeedTests
 			GameObject cell = HouseMenu.BagCell(p, "30110001");
 			bowl = ((BagItem)cell.GetComponent<GoodsItemAttr>().data).key;
 			// a finger drags the bowl up out of the bag onto the floor
-			HouseMenu.DragOut(cell);
+			HouseMenu.DragOut(p, cell);
 			p.Frames(5);
 		}
 		finally
@@ -261,7 +261,7 @@ public class CareJobFeedTests
 		{
 			HouseMenu.Buy(p, "30410001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30410001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30410001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "30410001"));
 			p.Frames(5);
 		}
 		finally

@@ -215,9 +215,9 @@ public class DogJobAiTests
 			HouseMenu.Buy(p, "30210001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30110001") && HouseMenu.InBag(0, "30210001"), 200), p.State());
 			// the food bowl put down: the dog walks to it and eats; the water put down meanwhile waits for it
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30110001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "30110001"));
 			Assert.True(p.RunUntil(() => c.NowState == "eat", 600), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30210001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "30210001"));
 			p.Frames(5);
 			Assert.Equal("eat", c.NowState);
 			// both put down where the finger let them go
@@ -268,7 +268,7 @@ public class DogJobPlayTests
 		{
 			HouseMenu.Buy(p, "20710001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20710001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "20710001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "20710001"));
 			p.Frames(5);
 		}
 		finally

@@ -49,13 +49,18 @@ static class HouseMenu
 	public static readonly Vector2 LetGo = new Vector2(480, 200);
 
 	/// <summary>A finger drags the cell up out of the bag into the room and lets go there (LetGo).</summary>
-	public static void DragOut(GameObject cell)
+	public static void DragOut(GameHost.Player p, GameObject cell)
 	{
-		UICamera.Notify(cell, "OnPress", true);
-		Host.SetTouches(Host.Touch(0, LetGo, TouchPhase.Moved));
-		UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
-		UICamera.Notify(cell, "OnPress", false);
+		Vector2 at = CatShopUI.i.cursorCamera.camera.WorldToScreenPoint(cell.transform.position), up = at + new Vector2(0, 60);
+		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
+		p.Frames(1);
+		for (int k = 1; k <= 10; k++)
+		{
+			Host.SetTouches(Host.Touch(0, k <= 5 ? Vector2.Lerp(at, up, k / 5f) : Vector2.Lerp(up, LetGo, (k - 5) / 5f), TouchPhase.Moved));
+			p.Frames(1);
+		}
 		Host.SetTouches(Host.Touch(0, LetGo, TouchPhase.Ended));
+		p.Frames(1);
 	}
 
 	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>

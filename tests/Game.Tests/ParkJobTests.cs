@@ -187,7 +187,9 @@ public class ParkJobVisitTests
 			// the bar opened, its field tapped, the number typed and found
 			p.Click("ParkUi.findExt");
 			Assert.True(p.RunUntil(() => { Host.QueueGuiClick(Tool.PxRect(47, 304, 206, 48).center); return Native.i.IsFieldFocus("Park.find"); }, 100), p.State());
-			p.Command("type " + far.Plate);
+			// (the number typed in and read by the field before the keyboard is put away)
+			Host.Type(far.Plate.ToString(), false);
+			p.Frames(1);
 			p.Click("ParkUi.findOk");
 			Assert.True(p.RunUntil(() => p.Find(far.Plate.ToString())?.activeInHierarchy == true && !DarkUi.i.isAct, 600), p.State());
 			p.Click(far.Plate.ToString());

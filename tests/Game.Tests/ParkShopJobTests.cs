@@ -154,7 +154,7 @@ public class BagJobTests
 			HouseMenu.Buy(p, "20600001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20600001"), 200), p.State());
 			long gm = run.Me.Gm;
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "20600001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "20600001"));
 			Assert.Contains(envelope.std.name, p.Alert);
 			p.Command("ok");
 
@@ -181,9 +181,9 @@ public class BagJobTests
 			var cell = HouseMenu.BagCell(p, "20a10001");
 			string key = cell.name;
 			// the first drag is cancelled; the finger let go, the same cell drags again
-			HouseMenu.DragOut(cell);
+			HouseMenu.DragOut(p, cell);
 			p.Command("cancel");
-			HouseMenu.DragOut(cell);
+			HouseMenu.DragOut(p, cell);
 			Assert.Contains(ItemMgr.i["20a10001"].name, p.Alert);
 			p.Command("ok");
 
@@ -209,7 +209,7 @@ public class BagJobTests
 			// indoors the firework stays in the bag
 			HouseMenu.Buy(p, "20510002");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20510002"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "20510002"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "20510002"));
 			Assert.Contains(MsgManager.GetMsgContent("10333"), p.Alert);
 			p.Command("ok");
 		}
@@ -223,7 +223,7 @@ public class BagJobTests
 		HouseMenu.Open(p);
 		var cell = HouseMenu.BagCell(p, "20510002");
 		string key = cell.name;
-		HouseMenu.DragOut(cell);
+		HouseMenu.DragOut(p, cell);
 		HouseMenu.Close(p);
 		var firework = (FireWork)ItemManager.GetItem<ItemBase>("20510002", key);
 		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(firework.transform.position);
@@ -257,7 +257,7 @@ public class BagJobTests
 			{
 				string id = key.Split('_')[0];
 				HouseMenu.BagCell(p, id);
-				HouseMenu.DragOut(CatShopUI.i.t_goodsLVParent.Find(key).gameObject);
+				HouseMenu.DragOut(p, CatShopUI.i.t_goodsLVParent.Find(key).gameObject);
 				Assert.Contains(MsgManager.GetMsgContent(msg, ItemMgr.i[id].name), p.Alert.Replace("\n", ""));
 				p.Command("ok");
 				Assert.True(p.RunUntil(() => BagMgr.i[key] == null, 200), p.State());

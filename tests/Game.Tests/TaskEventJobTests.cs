@@ -425,7 +425,7 @@ public class TaskEventJobTutorialTests
 		HouseMenu.Buy(p, item);
 		// the one bought in the bag, the newest of its kind there
 		Assert.True(p.RunUntil(() => BagMgr.i.itemTypeList.TryGetValue(0, out var now) && now.Count(b => b.sId == item) > had, 200), p.State());
-		HouseMenu.DragOut(HouseMenu.BagCell(p, item));
+		HouseMenu.DragOut(p, HouseMenu.BagCell(p, item));
 		p.Frames(5);
 		if (p.Alert != null) p.Command("ok");
 		HouseMenu.Close(p);

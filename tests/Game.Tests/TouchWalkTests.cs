@@ -192,7 +192,7 @@ public class TouchWalkTests
 		{
 			HouseMenu.Buy(p, "20100001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "20100001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "20100001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "20100001"));
 			p.Frames(5);
 		}
 		finally
