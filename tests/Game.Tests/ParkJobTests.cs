@@ -195,6 +195,8 @@ public class ParkJobVisitTests
 			p.Click(far.Plate.ToString());
 			Assert.True(p.RunUntil(() => NbInfo.i.nick.text == far.Nick, 300), p.State());
 			TouchWalkTests.NoExceptionSince(ex, "ParkUi", "Native", "Tool");
+			// (the street round the found house loaded before the player leaves)
+			p.Frames(300);
 		}
 		finally
 		{

@@ -207,8 +207,8 @@ public class TouchWalkTests
 		// put down, it has the dog run to it
 		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
 
-		// a finger takes the ball and throws it
-		Vector2 at = Global.i.actCamera.camera.WorldToScreenPoint(ball.transform.position);
+		// a finger takes the ball where it shows (the dog running to it may stand before it) and throws it
+		Vector2 at = Seen(ball.collider);
 		Finger(p, at, 10);
 		Assert.Equal("forBall", c.NowState);
 		try

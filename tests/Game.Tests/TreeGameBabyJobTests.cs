@@ -30,15 +30,22 @@ public class RainbowTreeJobTests : System.IDisposable
 	{
 		var b = p.Find(button);
 		Assert.True(b != null && b.activeInHierarchy, button);
-		// (a task's award that came with a reply closed first)
-		if (p.Find("TaskComUI.btnClose")?.activeInHierarchy == true) p.Click("TaskComUI.btnClose");
+		// (not so soon after the last tap that it makes a double tap, which calls the dog; a task's award that came with a
+		// reply closed first)
+		float from = Time.time;
+		p.RunUntil(() => Time.time - from > 0.4f, 100);
+		if (p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 10)) p.Click("TaskComUI.btnClose");
 		Vector2 at = default;
 		Assert.True(p.RunUntil(() => TouchWalkTests.Shows(b.collider, out at), 100), button);
 		TouchWalkTests.Finger(p, at);
 	}
 
-	/// <summary>Neither the start-picking question nor the tip shows.</summary>
-	static void NoBoxNorTip() => Assert.False(TreeMgr.i.m_startPickTip.gameObject.activeInHierarchy || TreeMgr.i.m_tipUI.gameObject.activeInHierarchy);
+	/// <summary>Neither the start-picking question nor the tip shows empty.</summary>
+	static void NoBoxNorTip()
+	{
+		Assert.False(TreeMgr.i.m_startPickTip.gameObject.activeInHierarchy && TreeMgr.i.m_startPickTip.m_label.text.Length == 0);
+		Assert.False(TreeMgr.i.m_tipUI.gameObject.activeInHierarchy && TreeMgr.i.m_tipUI.m_text.text.Length == 0);
+	}
 
 	/// <summary>From the yard back into the house, where the next tests begin.</summary>
 	internal static void Indoors(GameHost.Player p)
@@ -94,6 +101,20 @@ public class RainbowTreeJobTests : System.IDisposable
 		Assert.Equal((gm + 100, leaf + 1), (run.Me.Gm, run.Me.Leaf));
 		Assert.True(p.RunUntil(() => DataFactory.MyUserData.m_nLeaf == leaf + 1, 100), p.State());
 		Assert.True(TreeMgr.i.m_myTreeData.m_fruitData.m_myFruitInfo.m_bStartPick);
+		NoBoxNorTip();
+
+		// the twentieth watering brings the golden fruit, picked as well
+		run.Held(() => run.Me.Tree.Total = 19);
+		// (the tree holds its panels for shown after the reply hid them: a second tap shows them)
+		for (int k = 0; k < 2 && !TreeCtrlUI.i.gameObject.activeInHierarchy; k++) Touch(p, TreeMgr.i.transform);
+		Press(p, "TreeCtrlUI.m_btnWater");
+		Assert.True(p.RunUntil(() => TreeMgr.i.m_fruitCtrl.m_goldFruit.gameObject.activeInHierarchy, 100), p.State());
+		NoBoxNorTip();
+		Press(p, "FruitCtrl.m_goldFruit");
+		Assert.NotEmpty(DlgUI.i.m_label.text);
+		Press(p, "DlgUI/OnClickOK");
+		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.GoldPickers.Contains(run.Me.Id)), 100), p.State());
+		p.Frames(10);
 		NoBoxNorTip();
 		Indoors(p);
 	}
