@@ -295,16 +295,9 @@ public class CareJobFeedTests
 			// a finger takes the bottle up out of the bag and lets it go beside the dog; taken again, it is rubbed on the dog's
 			// back for three seconds
 			Vector2 back = Global.i.actCamera.camera.WorldToScreenPoint(tf.collider.bounds.center);
-			for (int k = -10; k < 90; k++)
-			{
-				if (k == -10 || k == 0) UICamera.Notify(cell, "OnPress", true);
-				Host.SetMouse(back + new Vector2(k < 0 ? 200 : k % 2 * 6, 0), true);
-				UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
-				p.Frames(1);
-				if (k == -1) UICamera.Notify(cell, "OnPress", false);
-			}
-			UICamera.Notify(cell, "OnPress", false);
-			Host.SetMouse(back, false);
+			HouseMenu.DragOut(p, cell, back + new Vector2(back.x < 480 ? 250 : -250, 0));
+			Assert.Equal(100, dog.Clean);
+			HouseMenu.DragOut(p, cell, back, 90);
 		}
 		finally
 		{

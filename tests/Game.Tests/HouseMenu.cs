@@ -48,18 +48,19 @@ static class HouseMenu
 	/// <summary>Where DragOut lets go: the middle of the floor before the view.</summary>
 	public static readonly Vector2 LetGo = new Vector2(480, 200);
 
-	/// <summary>A finger drags the cell up out of the bag into the room and lets go there (LetGo).</summary>
-	public static void DragOut(GameHost.Player p, GameObject cell)
+	/// <summary>A finger drags the cell up out of the bag into the room, to the point (LetGo unless given), held there for the
+	/// frames given (moving a little to and fro), and lets go there.</summary>
+	public static void DragOut(GameHost.Player p, GameObject cell, Vector2? to = null, int held = 0)
 	{
-		Vector2 at = CatShopUI.i.cursorCamera.camera.WorldToScreenPoint(cell.transform.position), up = at + new Vector2(0, 60);
+		Vector2 at = CatShopUI.i.cursorCamera.camera.WorldToScreenPoint(cell.transform.position), up = at + new Vector2(0, 60), end = to ?? LetGo;
 		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
 		p.Frames(1);
-		for (int k = 1; k <= 10; k++)
+		for (int k = 1; k <= 10 + held; k++)
 		{
-			Host.SetTouches(Host.Touch(0, k <= 5 ? Vector2.Lerp(at, up, k / 5f) : Vector2.Lerp(up, LetGo, (k - 5) / 5f), TouchPhase.Moved));
+			Host.SetTouches(Host.Touch(0, k <= 5 ? Vector2.Lerp(at, up, k / 5f) : k <= 10 ? Vector2.Lerp(up, end, (k - 5) / 5f) : end + new Vector2(k % 2 * 6, 0), TouchPhase.Moved));
 			p.Frames(1);
 		}
-		Host.SetTouches(Host.Touch(0, LetGo, TouchPhase.Ended));
+		Host.SetTouches(Host.Touch(0, end, TouchPhase.Ended));
 		p.Frames(1);
 	}
 
