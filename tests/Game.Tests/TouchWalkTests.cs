@@ -37,8 +37,8 @@ public class TouchWalkTests
 		return at;
 	}
 
-	/// <summary>Whether the collider shows first anywhere about its middle, under no text or picture, and the nearest such point
-	/// (else its middle).</summary>
+	/// <summary>Whether the collider shows first anywhere about its middle on the screen, under no text or picture, and the nearest
+	/// such point (else its middle).</summary>
 	internal static bool Shows(Collider c, out Vector2 at)
 	{
 		at = Global.i.actCamera.camera.WorldToScreenPoint(c.bounds.center);
@@ -46,7 +46,7 @@ public class TouchWalkTests
 			for (int a = 0; a < 8; a++)
 			{
 				var q = at + new Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
-				if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) { at = q; return true; }
+				if (q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) { at = q; return true; }
 			}
 		return false;
 	}
@@ -57,7 +57,7 @@ public class TouchWalkTests
 		for (int y = 200; y > 40; y -= 40)
 			for (int x = 480; x > 0; x -= 120)
 				foreach (var q in new[] { new Vector2(x, y), new Vector2(Screen.width - x, y) })
-					if (Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_FLOOR) return q;
+					if (q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_FLOOR) return q;
 		throw new Xunit.Sdk.XunitException("no floor on the screen");
 	}
 
