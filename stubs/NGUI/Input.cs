@@ -76,7 +76,8 @@ public class UICamera : MonoBehaviour
 
 	void Update ()
 	{
-		if (mList.Count == 0 || mList[0] != this) return;
+		// the first active camera of the list (the deepest) handles the touches, as NGUI's eventHandler
+		if (mList.Find(c => c != null && c.enabled && NGUITools.GetActive(c.gameObject)) != this) return;
 		for (int i = 0; i < Input.touchCount; ++i)
 		{
 			Touch touch = Input.GetTouch(i);
