@@ -235,7 +235,7 @@ public class CareJobFeedTests
 			GameObject cell = HouseMenu.BagCell(p, "30110001");
 			bowl = ((BagItem)cell.GetComponent<GoodsItemAttr>().data).key;
 			// a finger drags the bowl up out of the bag onto the floor
-			HouseMenu.DragOut(cell);
+			HouseMenu.DragOut(p, cell);
 			p.Frames(5);
 		}
 		finally
@@ -261,7 +261,7 @@ public class CareJobFeedTests
 		{
 			HouseMenu.Buy(p, "30410001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30410001"), 200), p.State());
-			HouseMenu.DragOut(HouseMenu.BagCell(p, "30410001"));
+			HouseMenu.DragOut(p, HouseMenu.BagCell(p, "30410001"));
 			p.Frames(5);
 		}
 		finally
@@ -292,17 +292,12 @@ public class CareJobFeedTests
 			HouseMenu.Buy(p, "30310001");
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30310001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30310001");
-			// a finger takes the bottle up out of the bag and rubs it on the dog's back for three seconds
+			// a finger takes the bottle up out of the bag and lets it go beside the dog; taken again, it is rubbed on the dog's
+			// back for three seconds
 			Vector2 back = Global.i.actCamera.camera.WorldToScreenPoint(tf.collider.bounds.center);
-			UICamera.Notify(cell, "OnPress", true);
-			for (int k = 0; k < 90; k++)
-			{
-				Host.SetMouse(back + new Vector2(k % 2 * 6, 0), true);
-				UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
-				p.Frames(1);
-			}
-			UICamera.Notify(cell, "OnPress", false);
-			Host.SetMouse(back, false);
+			HouseMenu.DragOut(p, cell, back + new Vector2(back.x < 480 ? 250 : -250, 0));
+			Assert.Equal(100, dog.Clean);
+			HouseMenu.DragOut(p, cell, back, 90);
 		}
 		finally
 		{

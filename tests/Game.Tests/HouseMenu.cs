@@ -45,14 +45,23 @@ static class HouseMenu
 		return Enumerable.Range(0, list.childCount).Select(k => list.GetChild(k).gameObject).Last(g => g.activeSelf && g.name.StartsWith(itemId + "_"));
 	}
 
-	/// <summary>A finger drags the cell up out of the bag into the room, to the middle of the floor before the view.</summary>
-	public static void DragOut(GameObject cell)
+	/// <summary>Where DragOut lets go: the middle of the floor before the view.</summary>
+	public static readonly Vector2 LetGo = new Vector2(480, 200);
+
+	/// <summary>A finger drags the cell up out of the bag into the room, to the point (LetGo unless given), held there for the
+	/// frames given (moving a little to and fro), and lets go there.</summary>
+	public static void DragOut(GameHost.Player p, GameObject cell, Vector2? to = null, int held = 0)
 	{
-		UICamera.Notify(cell, "OnPress", true);
-		Host.SetMouse(new Vector2(480, 200), true);
-		UICamera.Notify(cell, "OnDrag", new Vector2(0, 40));
-		UICamera.Notify(cell, "OnPress", false);
-		Host.SetMouse(new Vector2(480, 200), false);
+		Vector2 at = CatShopUI.i.cursorCamera.camera.WorldToScreenPoint(cell.transform.position), up = at + new Vector2(0, 60), end = to ?? LetGo;
+		Host.SetTouches(Host.Touch(0, at, TouchPhase.Began));
+		p.Frames(1);
+		for (int k = 1; k <= 10 + held; k++)
+		{
+			Host.SetTouches(Host.Touch(0, k <= 5 ? Vector2.Lerp(at, up, k / 5f) : k <= 10 ? Vector2.Lerp(up, end, (k - 5) / 5f) : end + new Vector2(k % 2 * 6, 0), TouchPhase.Moved));
+			p.Frames(1);
+		}
+		Host.SetTouches(Host.Touch(0, end, TouchPhase.Ended));
+		p.Frames(1);
 	}
 
 	/// <summary>A chair bought (200 coins) and placed in the room from the furnishing page's bag.</summary>

@@ -189,6 +189,36 @@ public class ParkJobVisitTests
 	}
 
 	[Fact]
+	public void TheFindBarTakesAHouseNumberTypedAndShowsThatHouse()
+	{
+		var p = run.InHouse();
+		var far = run.Held(() => run.Server.State.Add("park-far"));
+		far.Nick = "Far";
+		ParkJobStreet.Enter(p);
+		try
+		{
+			int ex = Host.Exceptions.Count;
+			// the bar opened, its field tapped, the number typed and found
+			p.Click("ParkUi.findExt");
+			Assert.True(p.RunUntil(() => { Host.QueueGuiClick(Tool.PxRect(47, 304, 206, 48).center); return Native.i.IsFieldFocus("Park.find"); }, 100), p.State());
+			// (the number typed in and read by the field before the keyboard is put away)
+			Host.Type(far.Plate.ToString(), false);
+			p.Frames(1);
+			p.Click("ParkUi.findOk");
+			Assert.True(p.RunUntil(() => p.Find(far.Plate.ToString())?.activeInHierarchy == true && !DarkUi.i.isAct, 600), p.State());
+			p.Click(far.Plate.ToString());
+			Assert.True(p.RunUntil(() => NbInfo.i.nick.text == far.Nick, 300), p.State());
+			TouchWalkTests.NoExceptionSince(ex, "ParkUi", "Native", "Tool");
+			// (the street round the found house loaded before the player leaves)
+			p.Frames(300);
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+
+	[Fact]
 	public void OnAVisitMyDogAndTheHostsDogMeetThenGoBackToStanding()
 	{
 		bool guide = run.InHouse() != null && TaskManager.IsOnGuide;
