@@ -274,12 +274,13 @@ public class TaskEventJobTaskListTests
 		// the welcome done, its reward on the server and the client
 		Assert.Contains(TaskManager.TASK_ID_WELCOM, run.Me.TasksDone);
 		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
-		// the task button: the list holds the tutorial's next step, calling the dog, first (a daily task not done today after it)
+		// the task button: the list holds the tutorial's next step, calling the dog, and the daily feeding the server names
 		p.Click("FixUi.m_taskGUI");
-		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount > 0, 60), p.State());
+		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount == 2, 60), p.State());
 		var call = TaskManager.GetTask(TaskManager.TASK_ID_CALL);
 		var row = TaskUI.i.m_itemParent.GetComponentInChildren<TaskItem>();
 		Assert.Equal(call.name, row.m_txtTitle.text);
+		Assert.Equal("每日喂食", TaskUI.i.m_itemParent.GetChild(1).GetComponent<TaskItem>().m_txtTitle.text);
 		// the row opens the task's page: its text and its reward
 		p.Click(TaskUI.i.m_itemParent.GetChild(0).gameObject.name);
 		Assert.Equal(call.name, TaskInfo.i.m_txtTitle.text);
@@ -437,7 +438,6 @@ public class TaskEventJobTutorialTests
 		// a new guest, out of the dog's sleeping hours: the welcome closed with its OK
 		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
 		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
-		run.Held(() => run.Me?.DailyDone.Remove("90001"));
 		run.Start();
 		var p = run.InHouse();
 		var me = run.Me;
@@ -469,8 +469,6 @@ public class TaskEventJobTutorialTests
 			me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
 			me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
 			me.Gm = DataFactory.MyUserData.gameMoney = 30;
-			// the day's 每日喂食 offered, as the server's dc names it, and not yet done
-			Assert.True(TaskManager.HasTask("90001") && !me.DailyDone.ContainsKey("90001"));
 			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 60), p.State());
 			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
 			PutDown(p, "30110001", () =>
