@@ -20,13 +20,7 @@ namespace Server
 					r["td"] = new Dictionary<string, object>
 					{
 						["c"] = string.Join(",", u.TasksDone),
-						// every daily task (type 9) with the day it was last done, and its target reached when that is today: the
-						// client offers one only when named here and not done today
-						["dc"] = string.Concat(r.Data.Rows("xml/lang/task").Select(e => e.Value).Where(t => t.GetValueOrDefault("type") == "9").Select(t =>
-						{
-							bool had = u.DailyDone.TryGetValue(t["id"], out var day);
-							return "," + t["id"] + ":" + (had ? day.ToString("yyyy-MM-dd") : "") + ":" + (had && day.Date == DateTime.Today ? t["tar_type"] + ":" + t["tar_value"] : "0:0");
-						}))
+						["dc"] = string.Concat(u.DailyDone.Select(kv => "," + kv.Key + ":" + kv.Value.ToString("yyyy-MM-dd") + ":0:0"))
 					};
 					return;
 				}

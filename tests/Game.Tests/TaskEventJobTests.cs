@@ -274,13 +274,12 @@ public class TaskEventJobTaskListTests
 		// the welcome done, its reward on the server and the client
 		Assert.Contains(TaskManager.TASK_ID_WELCOM, run.Me.TasksDone);
 		Assert.Equal(run.Me.Gm, DataFactory.MyUserData.gameMoney);
-		// the task button: the list holds the tutorial's next step, calling the dog, and the daily feeding the server names
+		// the task button: the list holds the tutorial's next step, calling the dog
 		p.Click("FixUi.m_taskGUI");
-		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount == 2, 60), p.State());
+		Assert.True(p.RunUntil(() => TaskUI.i != null && TaskUI.i.m_itemParent.childCount == 1, 60), p.State());
 		var call = TaskManager.GetTask(TaskManager.TASK_ID_CALL);
 		var row = TaskUI.i.m_itemParent.GetComponentInChildren<TaskItem>();
 		Assert.Equal(call.name, row.m_txtTitle.text);
-		Assert.Equal("每日喂食", TaskUI.i.m_itemParent.GetChild(1).GetComponent<TaskItem>().m_txtTitle.text);
 		// the row opens the task's page: its text and its reward
 		p.Click(TaskUI.i.m_itemParent.GetChild(0).gameObject.name);
 		Assert.Equal(call.name, TaskInfo.i.m_txtTitle.text);
@@ -477,8 +476,6 @@ public class TaskEventJobTutorialTests
 				Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
 			});
 			Done(p, TaskManager.TASK_ID_FOOD);
-			// the feeding did the day's 每日喂食 too: handed in with it
-			Assert.True(p.RunUntil(() => run.Held(() => me.DailyDone.ContainsKey("90001")), 300), p.State());
 			PutDown(p, "30210001");
 			Done(p, TaskManager.TASK_ID_WATER);
 			// the empty water bowl dragged onto the menu's box
