@@ -306,8 +306,8 @@ public class FamilyMgrJobTests
 		p.Click("FamilyMgrUI.btn_dismiss");
 		Assert.Contains(LocalLang.FAMILY_DISMISS_INS, TipDlg.i.m_content.text);
 		p.Click("TipDlg.m_okBtn");
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.family_id == 0 && FamilyUI.i == null, 60), p.State());
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.family_id == 0 && p.Notice == LocalLang.FAMILY_DISMISS_SUC, 60), p.State());
+		Assert.True(p.RunUntil(() => FamilyUI.i == null, 60), p.State());
 		Assert.DoesNotContain(clan, run.Held(() => run.Server.State.Clans.ToList()));
-		Assert.Equal(LocalLang.FAMILY_DISMISS_SUC, p.Notice);
 	}
 }
