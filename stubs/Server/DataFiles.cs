@@ -62,7 +62,7 @@ namespace Server
 			int v;
 			return Constants.TryGetValue(name, out string s) && int.TryParse(s, out v) ? v : dflt;
 		}
-		int[] Consts(string name, int[] dflt) => Constants.TryGetValue(name, out string s) ? Array.ConvertAll(s.Split(','), int.Parse) : dflt;
+		public int[] Consts(string name, int[] dflt) => Constants.TryGetValue(name, out string s) ? Array.ConvertAll(s.Split(','), int.Parse) : dflt;
 
 		/// <summary>The VIP level of a VIP value (vip_vals).</summary>
 		public int VipLevel(int val)

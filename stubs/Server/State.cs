@@ -64,8 +64,10 @@ namespace Server
 		{
 			var p = new Player { Id = (nextId++).ToString(), Device = device, Created = DateTime.Now, Plate = 10001 + Players.Count };
 			Players.Add(p);
-			// a new player's dog is there before it is adopted: type 0 until the player picks one
-			GameServer.NewDog(p, 0, 1, "");
+			// a new player's dog is there before it is adopted: type 0 until the player picks one; hungry and thirsty, as the
+			// tutorial's feeding and watering steps find it (xml/lang/task 10004, 10005)
+			var d = GameServer.NewDog(p, 0, 1, "");
+			d.Hunger = d.Water = 70;
 			return p;
 		}
 	}

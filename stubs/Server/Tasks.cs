@@ -20,7 +20,10 @@ namespace Server
 					r["td"] = new Dictionary<string, object>
 					{
 						["c"] = string.Join(",", u.TasksDone),
-						["dc"] = string.Concat(u.DailyDone.Select(kv => "," + kv.Key + ":" + kv.Value.ToString("yyyy-MM-dd") + ":0:0"))
+						// every daily task (type 9) with the day it was last done (never: the first day) and its target: the client offers
+						// those not done today, and tells of all done when their day is today
+						["dc"] = string.Concat(r.Data.Rows("xml/lang/task").Select(e => e.Value).Where(t => t.GetValueOrDefault("type") == "9").Select(t =>
+							"," + t["id"] + ":" + (u.DailyDone.TryGetValue(t["id"], out var day) ? day : DateTime.MinValue).ToString("yyyy-MM-dd") + ":" + t["tar_type"] + ":" + t["tar_value"]))
 					};
 					return;
 				}
@@ -32,6 +35,9 @@ namespace Server
 				if (t == null || pre.Length > 0 && !u.TasksDone.Contains(pre) || (daily ? u.DailyDone.TryGetValue(id, out var day) && day.Date == DateTime.Today : u.TasksDone.Contains(id))) { r.Fail(); return; }
 				if (daily) u.DailyDone[id] = DateTime.Now;
 				else u.TasksDone.Add(id);
+				// the day's last daily task: the extra gold the client adds as it tells of all done (task_daily_ext_price)
+				if (daily && r.Data.Rows("xml/lang/task").All(e => e.Value.GetValueOrDefault("type") != "9" || u.DailyDone.TryGetValue(e.Value["id"], out var on) && on.Date == DateTime.Today))
+					u.Gm += r.Data.Consts("task_daily_ext_price", new[] { 150 })[0];
 				u.Gm += Int(t, "money");
 				u.Rmb += Int(t, "rmb");
 				int exp = Int(t, "exp");

@@ -25,8 +25,9 @@ public sealed class GameRun : IDisposable
 		return P;
 	}
 
-	/// <summary>The game in the house, behind the permission check: a new guest adopts a dog first.</summary>
-	public Player InHouse()
+	/// <summary>The game in the house, behind the permission check: a new guest adopts a dog first; unless asked otherwise, with
+	/// the day's daily tasks already done on the server, so their awards come up in no other job's steps.</summary>
+	public Player InHouse(bool dailiesDone = true)
 	{
 		if (P != null && P.InGame && !P.Quit && Global.i.loc == Locale.Room && Global.i.IsMyRoom && P.Alert == null)
 		{
@@ -37,7 +38,12 @@ public sealed class GameRun : IDisposable
 		Start();
 		Global.i.DoChkBusi("1");
 		P.Command("close");
-		P.RunUntil(() => P.InGame || Adopt.i != null, 3000);
+		P.RunUntil(() =>
+		{
+			// (a new player is on the server, made as the start registers it, before the client asks for its tasks)
+			if (dailiesDone) Held(() => { Server.State.Players.ForEach(u => u.DailyDone.TryAdd("90001", DateTime.Now)); return 0; });
+			return P.InGame || Adopt.i != null;
+		}, 3000);
 		bool adopted = Adopt.i != null;
 		if (adopted)
 		{

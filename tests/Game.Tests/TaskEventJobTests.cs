@@ -437,8 +437,16 @@ public class TaskEventJobTutorialTests
 		// a new guest, out of the dog's sleeping hours: the welcome closed with its OK
 		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
 		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
+		// (the device's guest, a player again at each start: the day's 每日喂食 not yet done, its dog hungry as a new one is)
+		run.Held(() =>
+		{
+			var guest = run.Server.State.Guest(UnityEngine.SystemInfo.deviceUniqueIdentifier);
+			guest?.DailyDone.Remove("90001");
+			if (guest != null) guest.Dogs[0].Hunger = 70;
+			return guest;
+		});
 		run.Start();
-		var p = run.InHouse();
+		var p = run.InHouse(dailiesDone: false);
 		var me = run.Me;
 		Assert.Contains(TaskManager.TASK_ID_WELCOM, me.TasksDone);
 		var had = me.TasksDone.ToList();
@@ -468,6 +476,8 @@ public class TaskEventJobTutorialTests
 			me.Dogs[0].Hunger = DataFactory.MyGameData.Hunger = 70;
 			me.Dogs[0].Water = DataFactory.MyGameData.Water = 70;
 			me.Gm = DataFactory.MyUserData.gameMoney = 30;
+			// the day's 每日喂食 offered, as the server's dc names it, and not yet done
+			Assert.True(TaskManager.HasTask("90001") && !me.DailyDone.ContainsKey("90001"));
 			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 60), p.State());
 			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
 			PutDown(p, "30110001", () =>
@@ -475,6 +485,14 @@ public class TaskEventJobTutorialTests
 				Assert.Equal(new UnityEngine.Vector3(0, -100, 1), TaskGuidUi.i.transform.localPosition);
 				Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
 			});
+			// the feeding does the day's 每日喂食 too, handed in with the step: as the first award closes, the notice of the day's
+			// daily tasks all done, whose extra gold the server pays as the client adds it; then the other award
+			Assert.True(p.RunUntil(() => run.Held(() => me.DailyDone.ContainsKey("90001")), 1500), p.State());
+			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
+			p.Click("TaskComUI.btnClose");
+			Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
+			Assert.Contains(Constants.TASK_EXT_MONEY + "金币", p.Alert);
+			p.Command("ok");
 			Done(p, TaskManager.TASK_ID_FOOD);
 			PutDown(p, "30210001");
 			Done(p, TaskManager.TASK_ID_WATER);

@@ -473,8 +473,6 @@ public class TaskManager
     {
         if (taskData.IsComplete())
         {
-            chkDailyTaskAll = false;
-
             if (taskData.Id == TASK_ID_LAST)
             {
                 // 任务走完，做任务结束操作
@@ -855,6 +853,7 @@ public class TaskManager
         {
             return;
         }
+        chkDailyTaskAll = false;
         bool dailyAllFlag = true;
         foreach (TaskData taskData in dailyComplete.Values)
         {
