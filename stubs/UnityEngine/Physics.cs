@@ -153,8 +153,9 @@ namespace UnityEngine
 					for (int i = 0; i < 3; i++)
 						foreach (float face in new[] { e.min[i], e.max[i] })
 							if (Math.Abs(face - at[i]) < best) { best = Math.Abs(face - at[i]); axis = i; to = face; }
-					Stop(rb, axis, to - at[axis]);
-					grounded |= axis == 1 && to > at[axis];
+					// (the way out is the face's side, also for a box that rests right on it)
+					Stop(rb, axis, to == e.max[axis] ? 1 : -1);
+					grounded |= axis == 1 && to == e.max[1];
 					at[axis] = to;
 				}
 				// sliding on what it stands on slows it (the default material's friction, 0.6)

@@ -16,6 +16,8 @@ public class GameRaceJobRaceTests
 		var p = run.InHouse();
 		// the track opens to dogs of level 15 and up; two other players with dogs to race against
 		DataFactory.MyGameData.Level = run.Me.Dogs[0].Level = Constants.SPORT_OPEN_LVL;
+		// gold for a stake, whatever the tests before left
+		run.Me.Gm = DataFactory.MyUserData.gameMoney = 1000;
 		for (int k = 0; k < 2; k++)
 		{
 			var o = run.Server.State.Add("racer-" + p.FrameCount + k);
