@@ -192,8 +192,9 @@ public class HouseJobCoinTests
 		Assert.True(p.RunUntil(() => coins.All(c => c.rigidbody.velocity == UnityEngine.Vector3.zero), 300), p.State());
 		TouchWalkTests.TapEach(p, coins);
 		int val = coins.Sum(c => c.ParVal);
-		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney == mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
-		Assert.True(p.RunUntil(() => run.Me.Gm == gm + val, 3000), p.State() + " " + run.Me.Gm + " " + gm);
+		// (with what other coins collected just before brought in the same count)
+		Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney >= mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
+		Assert.True(p.RunUntil(() => run.Me.Gm >= gm + val && run.Me.Gm == DataFactory.MyUserData.gameMoney, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 		// a glad dog again for the tests after this one
 		run.Held(() => run.Me.Dogs[0].Joy = 100);
 	}
