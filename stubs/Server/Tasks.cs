@@ -15,28 +15,31 @@ namespace Server
 			On("at", r =>
 			{
 				var u = r.U;
+				// the task table (read once a request) and its daily tasks, type 9
+				var tasks = r.Data.Rows("xml/lang/task").Select(e => e.Value).ToList();
+				var dailies = tasks.Where(t => t.GetValueOrDefault("type") == "9");
 				if (r.Cmd == "1")
 				{
 					r["td"] = new Dictionary<string, object>
 					{
 						["c"] = string.Join(",", u.TasksDone),
-						// every daily task (type 9) with the day it was last done (never: the first day) and its target: the client offers
-						// those not done today, and tells of all done when their day is today
-						["dc"] = string.Concat(r.Data.Rows("xml/lang/task").Select(e => e.Value).Where(t => t.GetValueOrDefault("type") == "9").Select(t =>
+						// every daily task with the day it was last done (never: the first day) and its target: the client offers those
+						// not done today, and tells of all done when their day is today
+						["dc"] = string.Concat(dailies.Select(t =>
 							"," + t["id"] + ":" + (u.DailyDone.TryGetValue(t["id"], out var day) ? day : DateTime.MinValue).ToString("yyyy-MM-dd") + ":" + t["tar_type"] + ":" + t["tar_value"]))
 					};
 					return;
 				}
 				if (r.Cmd != "3") return;
 				string id = r.S("i");
-				var t = r.Data.Rows("xml/lang/task").Select(e => e.Value).FirstOrDefault(a => a.GetValueOrDefault("id") == id);
+				var t = tasks.FirstOrDefault(a => a.GetValueOrDefault("id") == id);
 				bool daily = t != null && t.GetValueOrDefault("type") == "9";
 				string pre = t?.GetValueOrDefault("pre") ?? "";
 				if (t == null || pre.Length > 0 && !u.TasksDone.Contains(pre) || (daily ? u.DailyDone.TryGetValue(id, out var day) && day.Date == DateTime.Today : u.TasksDone.Contains(id))) { r.Fail(); return; }
 				if (daily) u.DailyDone[id] = DateTime.Now;
 				else u.TasksDone.Add(id);
 				// the day's last daily task: the extra gold the client adds as it tells of all done (task_daily_ext_price)
-				if (daily && r.Data.Rows("xml/lang/task").All(e => e.Value.GetValueOrDefault("type") != "9" || u.DailyDone.TryGetValue(e.Value["id"], out var on) && on.Date == DateTime.Today))
+				if (daily && dailies.All(e => u.DailyDone.TryGetValue(e["id"], out var on) && on.Date == DateTime.Today))
 					u.Gm += r.Data.Consts("task_daily_ext_price", new[] { 150 })[0];
 				u.Gm += Int(t, "money");
 				u.Rmb += Int(t, "rmb");
