@@ -276,14 +276,14 @@ public class CareJobFeedTests
 	}
 
 	[Fact]
-	public void ShampooRubbedOnTheDogWashesItAndTheServerKeepsItClean()
+	public void ShampooRubbedOnTheDogUntilUsedUpWashesItAndTheServerKeepsItClean()
 	{
 		var p = run.InHouse();
 		p.Frames(30);
 		GameData dog = DataFactory.MyGameData;
 		Transform tf = DogMgr.i.iDog;
 		DogMgr.i.DogStand(tf);
-		run.Me.Dogs[0].Clean = dog.Clean = 100;
+		run.Me.Dogs[0].Clean = dog.Clean = 50;
 		run.Me.Gm = DataFactory.MyUserData.gameMoney = 50;
 		int sent = run.Server.Received.Count;
 		HouseMenu.Open(p);
@@ -293,18 +293,19 @@ public class CareJobFeedTests
 			Assert.True(p.RunUntil(() => HouseMenu.InBag(0, "30310001"), 200), p.State());
 			GameObject cell = HouseMenu.BagCell(p, "30310001");
 			// a finger takes the bottle up out of the bag and lets it go beside the dog; taken again, it is rubbed on the dog's
-			// back for three seconds
+			// back until the bottle is used up
 			Vector2 back = Global.i.actCamera.camera.WorldToScreenPoint(tf.collider.bounds.center);
 			HouseMenu.DragOut(p, cell, back + new Vector2(back.x < 480 ? 250 : -250, 0));
-			Assert.Equal(100, dog.Clean);
-			HouseMenu.DragOut(p, cell, back, 90);
+			Assert.Equal(50, dog.Clean);
+			HouseMenu.DragOut(p, cell, back, 400);
+			Assert.False(HouseMenu.InBag(0, "30310001"), p.State());
 		}
 		finally
 		{
 			HouseMenu.Close(p);
 		}
-		// cleaner on the client, and the wash's end sends it (up=2)
-		Assert.True(dog.Clean > 100, dog.Clean + " " + DataFactory.GetData<CmdData>(tf.name).NowState);
+		// cleaner on the client, and the bottle's last rub sends it (up=2)
+		Assert.True(dog.Clean > 50, dog.Clean + " " + DataFactory.GetData<CmdData>(tf.name).NowState);
 		Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "3" && r.GetValueOrDefault("up") == "2"), 300), p.State());
 		Assert.Equal(dog.Clean, run.Me.Dogs[0].Clean);
 		// the experience it dropped, tapped, flies to the dog's count and reaches the server (e)
@@ -312,5 +313,9 @@ public class CareJobFeedTests
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(Exp)));
 		TouchWalkTests.TapEach(p, UnityEngine.Object.FindObjectsOfType(typeof(Exp)).Cast<Exp>());
 		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Exp > exp, 3000), p.State());
+		// as clean after a new start
+		int clean = run.Me.Dogs[0].Clean;
+		run.Relogin();
+		Assert.Equal(clean, DataFactory.MyGameData.Clean);
 	}
 }

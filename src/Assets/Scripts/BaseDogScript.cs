@@ -1768,7 +1768,7 @@ public class BaseDogScript : BaseBehaviour
         }
         if (targetData.num <= 0)
         {
-            ClearTarget(1);
+            ClearTarget(2);
 
             if (TargetItem != null)
             {
