@@ -66,10 +66,16 @@ namespace Server
 			r["login_rand"] = p.Session.Substring(0, 8);
 		}
 
+		/// <summary>The parts a new player's house in the park is built with: roof, wall, door, plate and the wall's paint, those
+		/// the client shows for a house with none (User.InitDefaultHouseData).</summary>
+		static readonly string[] HouseParts = { "70100602", "70200100", "70400102", "70500101", "7080000c" };
+
 		static Player NewPlayer(ServerState st, string device)
 		{
 			var p = st.Add(device);
 			p.Gm = StartMoney;
+			// in use at their own places (h -1), as the client writes a part put on that was not moved
+			foreach (var id in HouseParts) p.Give(id).Pos = "-1_0";
 			return p;
 		}
 

@@ -189,6 +189,32 @@ public class ParkJobVisitTests
 	}
 
 	[Fact]
+	public void MyOwnHouseShowsTheRoofWallDoorAndPlateOfANeighboursUnchangedOne()
+	{
+		var p = run.InHouse();
+		var nb = ParkJobStreet.Neighbour(run);
+		ParkJobStreet.Enter(p);
+		try
+		{
+			// each part of my house, a new player's, with the picture of the same part of his next door, a house never
+			// changed either; the wall with its paint
+			string Shows(Server.Player owner, string part)
+			{
+				var t = GameObject.Find(owner.Plate.ToString())?.transform.FindChild(part);
+				return t == null || t.childCount == 0 ? null : t.GetChild(0).renderer.material.mainTexture?.name;
+			}
+			foreach (string part in new[] { CatUnitRoom.HOUSE_TOP_PATH, CatUnitRoom.HOUSE_WALL_PATH, CatUnitRoom.HOUSE_DOOR_PATH, CatUnitRoom.HOUSE_DOOR_ID_PATH })
+			{
+				Assert.True(p.RunUntil(() => !string.IsNullOrEmpty(Shows(nb, part)) && Shows(run.Me, part) == Shows(nb, part), 5), part + " " + Shows(run.Me, part) + " " + Shows(nb, part));
+			}
+		}
+		finally
+		{
+			ParkJobStreet.Home(run, p);
+		}
+	}
+
+	[Fact]
 	public void TheFindBarTakesAHouseNumberTypedAndShowsThatHouse()
 	{
 		var p = run.InHouse();

@@ -473,19 +473,21 @@ public class BagMgr : AbstractBaseAction
 
   #region 房屋道具
   /// <summary>
-  /// 房屋道具的分组键（子类）
+  /// 房屋道具的分组键（子类）；墙漆归在房子读墙面贴图的键下，同 User 的默认房屋
   /// </summary>
   public int ReCalcKeyHouse(int key)
   {
-    return key & 0x7FF00000;
+    key &= 0x7FF00000;
+    return key == Constants.HOUSE_TYPE_MATERIAL ? Constants.HOUSE_TYPE_ARBORVITAE : key;
   }
 
-  private Dictionary<int, List<BagItem>> GroupHouse()
+  // house 为真：按房子装饰的键；否则按子类（包裹的分页）
+  private Dictionary<int, List<BagItem>> GroupHouse(bool house)
   {
     Dictionary<int, List<BagItem>> dic = new Dictionary<int, List<BagItem>>();
     foreach (BagItem item in mAllBagHouseItemList)
     {
-      int key = ReCalcKeyHouse(item.sub);
+      int key = house ? ReCalcKeyHouse(item.sub) : item.sub;
       if (!dic.ContainsKey(key))
       {
         dic[key] = new List<BagItem>();
@@ -500,7 +502,7 @@ public class BagMgr : AbstractBaseAction
   /// </summary>
   public Dictionary<int, List<BagItem>> GetMyHouseDic()
   {
-    return GroupHouse();
+    return GroupHouse(true);
   }
 
   /// <summary>
@@ -508,7 +510,7 @@ public class BagMgr : AbstractBaseAction
   /// </summary>
   public Dictionary<int, List<BagItem>> GetMyBagHouseDic()
   {
-    return GroupHouse();
+    return GroupHouse(false);
   }
 
   /// <summary>
