@@ -579,8 +579,10 @@ namespace GameHost
 			});
 			Level("Family", g =>
 			{
-				// the family's home page and its donation window
+				// the family's home page and its donation window; the background's close button, which destroys what BgClose's target
+				// names (the page, as FamilyUI sets it)
 				g.AddComponent<FamilyUI>();
+				Buttons(g, g.AddComponent<BgClose>().close.gameObject, "Close");
 				var m = Player.Child(g, "FMainPageUI", typeof(FMainPageUI)).GetComponent<FMainPageUI>();
 				var j = Player.Child(g, "FJuanXianUI", typeof(FJuanXianUI)).GetComponent<FJuanXianUI>();
 				m.t_FJuanXianUI = j.transform;

@@ -142,8 +142,9 @@ public class FamilyPageJobTests
 		InOrOut(p, FStorageUI.i.t_rightListView, dog.Id);
 		p.Click("t_FStorageUI/ClickOk");
 		Assert.True(p.RunUntil(() => dog.Store == 200, 600), p.State());
-		FamilyUI.i?.GC();
-		p.Frames(2);
+		// the background's close button closes the page
+		p.Click("BgClose.close");
+		Assert.True(p.RunUntil(() => FamilyUI.i == null, 10), p.State());
 	}
 
 	/// <summary>A tap on the dog's row in the list, then on the row's put-in / take-out button.</summary>

@@ -491,7 +491,7 @@ public class TaskEventJobTutorialTests
 			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
 			p.Click("TaskComUI.btnClose");
 			Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
-			Assert.Contains(Constants.TASK_EXT_MONEY + "金币", p.Alert);
+			Assert.Contains("每日任务都完成了！获得" + Constants.TASK_EXT_EXP + "经验和" + Constants.TASK_EXT_MONEY + "金币", p.Alert.Replace("\n", ""));
 			p.Command("ok");
 			Done(p, TaskManager.TASK_ID_FOOD);
 			PutDown(p, "30210001");

@@ -116,6 +116,21 @@ public class RainbowTreeJobTests : System.IDisposable
 		Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.GoldPickers.Contains(run.Me.Id)), 100), p.State());
 		p.Frames(10);
 		NoBoxNorTip();
+
+		// watered up to my own four of the day (each reply hides the panels, a tap on the tree shows them again), a tap more
+		// tells how many times friends can still water it
+		while (TreeMgr.i.m_myTreeData.m_waterData.m_nMyWaterTime < 4)
+		{
+			int n = run.Held(() => run.Me.Tree.Waterers[run.Me.Id]);
+			for (int k = 0; k < 2 && !TreeCtrlUI.i.gameObject.activeInHierarchy; k++) Touch(p, TreeMgr.i.transform);
+			Press(p, "TreeCtrlUI.m_btnWater");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.Waterers[run.Me.Id]) == n + 1 && !TreeCtrlUI.i.gameObject.activeInHierarchy, 100), p.State());
+		}
+		int friends = 2 - run.Held(() => run.Me.Tree.Waterers.Where(w => w.Key != run.Me.Id).Sum(w => w.Value));
+		for (int k = 0; k < 2 && !TreeCtrlUI.i.gameObject.activeInHierarchy; k++) Touch(p, TreeMgr.i.transform);
+		Press(p, "TreeCtrlUI.m_btnWater");
+		Assert.True(p.RunUntil(() => p.Notice?.Replace("\n", "") == "今天给自己浇水的次数用完了，好友还可以帮你浇水" + friends + "次。", 30), p.Notice);
+		Assert.Equal(4, run.Held(() => run.Me.Tree.Waterers[run.Me.Id]));
 		Indoors(p);
 	}
 
