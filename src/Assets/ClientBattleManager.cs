@@ -2135,6 +2135,7 @@ public class ClientBattleManager
             ret.battleType = BattleType.BT_TOWER;
 
         int win = CommonUtils.GetVal<int>(dataTable, "recdvictorygp");
+        ret.exp = CommonUtils.GetVal<int>(dataTable, "exp");
 
         if (win == 1)
         {

@@ -115,6 +115,8 @@ namespace Server
 					if (r.Has("bttstnm")) rec["bttstnm"] = r.S("bttstnm");
 					u.Power--;
 					int exp = won ? 10 + 2 * foes[0].Dog.Level : 2;
+					// the record, as the news shows it, names the exp the winner got
+					if (won) rec["exp"] = exp;
 					u.Exp += exp;
 					u.Level = r.Data.Level(u.Exp);
 					dog.Exp += exp;

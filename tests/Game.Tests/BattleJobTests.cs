@@ -291,11 +291,12 @@ public class BattleJobTowerTests
 		run.Me.TasksDone.Add(TaskManager.TASK_ID_LAST);
 		// a player of level 20 (the tower takes dogs from 20 on), by experience, as each fight's pay counts the level again
 		DataFactory.MyUserData.level = run.Held(() => { run.Me.Exp = Math.Max(run.Me.Exp, Constants.EXP_VALS[19]); return run.Me.Level = 20; });
-		// Bruno challenges my dog: the record waits in my news
+		// Bruno challenges my dog with his, far above it, and wins: the record waits in my news
 		var bruno = run.Held(() => run.Server.State.Add("device-Bruno2"));
 		bruno.Nick = "Bruno";
 		bruno.Session = "session-Bruno" + bruno.Id;
 		bruno.Dogs[0].Type = 2;
+		bruno.Dogs[0].Level = run.Held(() => 2 * dog.Level + 20);
 		run.Server.Answer(new Dictionary<string, string> { ["m"] = "battlemsg", ["cmd"] = "2", ["dog_id"] = bruno.Dogs[0].Id.ToString(), ["t_user_id"] = run.Me.Id, ["t_dog_id"] = dog.Id.ToString() }, bruno.Session);
 		// the day's reward, when it is shown in the room, closed first
 		if (p.RunUntil(() => RwdUI.IsOpen, 30)) p.Click("RwdUI.guiClose");
@@ -319,9 +320,10 @@ public class BattleJobTowerTests
 		Assert.True(p.RunUntil(() => NewsUI.i.itemList.Count > 0 && NewsUI.i.itemList[0].fromUserId == bruno.Id, 300), Fail(p));
 		// a tap on Bruno's record, then on its replay button
 		var rec = NewsUI.i.itemList.First(it => it.fromUserId == bruno.Id);
-		// the row reads the fight's outcome, as its end told it: Bruno's win over my dog or his loss to it
-		bool won = run.Held(() => (int)((Dictionary<string, object>)run.Me.Battles.Last())["recdvictorygp"] == 1);
-		Assert.Contains((won ? "打败了" : "输给了") + DataFactory.MyGameData.Name, rec.msgText.text.Replace("\n", ""));
+		// the row reads the fight's outcome, as its end told it: Bruno's win over my dog, with the exp he got for it
+		var fight = run.Held(() => (Dictionary<string, object>)run.Me.Battles.Last());
+		Assert.Equal(1, fight["recdvictorygp"]);
+		Assert.Contains("打败了" + DataFactory.MyGameData.Name + "，获得" + fight["exp"] + "经验", rec.msgText.text.Replace("\n", ""));
 		Touch(p, rec.headTt);
 		Assert.True(rec.guiDisplay.gameObject.activeInHierarchy, Fail(p));
 		Touch(p, rec.guiDisplay);
