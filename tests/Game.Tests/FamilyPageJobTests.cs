@@ -105,6 +105,8 @@ public class FamilyPageJobTests
 	{
 		var p = run.InHouse();
 		var clan = run.FamilyHead();
+		// the storage open to all, with no donation asked (as another test may have set it)
+		run.Held(() => clan.StoreVals = "");
 		// a second dog, kept in the family storage
 		var dog = run.Held(() =>
 		{
