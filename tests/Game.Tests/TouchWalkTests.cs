@@ -218,8 +218,9 @@ public class TouchWalkTests
 		// put down, it has the dog run to it
 		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
 
-		// a finger takes the ball where it shows, on its side away from the dog (running to it, it may come before it), and throws it
-		Vector2 seen = Seen(ball.collider), at = seen, away = (seen - (Vector2)Global.i.actCamera.camera.WorldToScreenPoint(dog.collider.bounds.center)).normalized;
+		// a finger takes the ball where it shows, on its side away from the dog's head (running to it, the dog may come before it),
+		// and throws it
+		Vector2 seen = Seen(ball.collider), at = seen, away = (seen - (Vector2)Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center)).normalized;
 		for (int r = 2; r < 60 && Global.i.actGuiLayer.HitTest(seen + away * r) == null && Physics.Raycast(GameUtils.GetRay(seen + away * r), out var hit) && hit.collider == ball.collider; r += 2)
 			at = seen + away * r;
 		Finger(p, at, 10);
