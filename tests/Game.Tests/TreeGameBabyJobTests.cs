@@ -416,9 +416,10 @@ public class BreedingRuleTests
 			p.Frames(20);
 			p.Click("UserUi.user");
 			Assert.True(p.RunUntil(() => SelfInfo.i != null, 30), p.State());
-			p.Frames(2);
-			int k = DataFactory.MyUserData.dogList.ToList().FindIndex(g => g.Name == "Pup");
-			p.Click(SelfInfo.i.parentTransform.GetComponentsInChildren<CatItem>()[k].gameObject.name);
+			// (its card by its place in the list, as other lists name their rows alike)
+			CatItem card = null;
+			Assert.True(p.RunUntil(() => (card = SelfInfo.i.parentTransform.GetComponentsInChildren<CatItem>().FirstOrDefault(c => c.transform.Find("txtName").GetComponent<TextMesh>().text == "Pup")) != null, 30), p.State());
+			p.Click(SelfInfo.i.parentTransform.name + "/" + card.name);
 			Assert.True(p.RunUntil(() => CatInfo.i != null && CatInfo.i.gameObject.activeInHierarchy, 100), p.State());
 			p.Frames(2);
 			Assert.Equal((lulu.Name, mine.Name, "2"), (CatInfo.i.txtFather.text, CatInfo.i.txtMother.text, CatInfo.i.txtShiDai.text));
