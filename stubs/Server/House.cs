@@ -80,6 +80,7 @@ namespace Server
 				try { c = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(Encoding.UTF8.GetString(Convert.FromBase64String(r.S("cached")))); }
 				catch (Exception) { r.Fail(); return; }
 				var u = r.U;
+				u.Care();
 				JsonElement e;
 				if (c.TryGetValue("md", out e) && e.ValueKind == JsonValueKind.Object) u.Gm = Math.Max(u.Gm, JInt(e, "gm"));
 				if (c.TryGetValue("upda", out e) && e.ValueKind == JsonValueKind.Object && JInt(e, "exp") > u.Exp) { u.Exp = JInt(e, "exp"); u.Level = r.Data.Level(u.Exp); }
@@ -116,6 +117,7 @@ namespace Server
 		void Dog(Req r)
 		{
 			var u = r.U;
+			u.Care();
 			var d = u.Dog(r.I("di"));
 			switch (r.Cmd)
 			{
@@ -267,6 +269,7 @@ namespace Server
 		void CareRobot(Req r)
 		{
 			var u = r.U;
+			u.Care();
 			switch (r.S("at"))
 			{
 				case "at_1":
@@ -277,7 +280,7 @@ namespace Server
 				case "at_2":
 					if (u.Energy < 10) { r.Fail(); r["r_t"] = "c_f"; break; }
 					u.Energy -= 10;
-					foreach (var d in u.Dogs) { d.Hunger = 100; d.Water = 100; d.Clean = 300; d.Joy = 100; }
+					foreach (var d in u.Dogs) { d.Hunger = 100; d.Water = 100; d.Clean = 300; d.Joy = 150; }
 					break;
 				case "at_3": u.AutoCare = true; u.CareStart = DateTime.Now; break;
 				case "at_4": u.CareHours = r.I("ct"); u.CareStart = DateTime.Now; break;

@@ -66,13 +66,13 @@ namespace Server
 			r["gm"] = u.Gm;
 		}
 
-		// a limited card (sub 0x30600000) takes effect when bought or used from the bag: storage, friend, exp card, care energy
+		// a limited card (sub 0x30600000) takes effect when bought or used from the bag: storage, friend, exp card, the care robot's energy and time
 		static bool Card(Player u, string id)
 		{
 			if (id == "30600201") u.StoreLevel++;
 			else if (id == "30600301") u.FriendCard = DateTime.Now.AddDays(30);
 			else if (id == "30600401" || id == "30600402" || id == "30600403") { u.ExpCard = DateTime.Now.AddDays(7); u.ExpCardType = id[7] - '0'; }
-			else if (id == "30600302") u.Energy += 100;
+			else if (id == "30600302") { u.Energy += 100; u.Robot = DateTime.Now.AddDays(30); }
 			else return false;
 			return true;
 		}

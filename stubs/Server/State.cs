@@ -79,7 +79,8 @@ namespace Server
 		public int Plate, Visits, CareType, BeautyCnt = 3, BeautyCups, StoreLevel, ExpCardType, Guard, TodayBattles, TodayConquers, TodayTowers;
 		/// <summary>Battle records this player fought or was fought in.</summary>
 		public readonly List<object> Battles = new List<object>();
-		public DateTime FriendCard, ExpCard;
+		/// <summary>When the friend card, the exp card and the care robot's time end.</summary>
+		public DateTime FriendCard, ExpCard, Robot;
 		public string ChestId;
 		public DateTime ChestTime;
 		public readonly HashSet<string> Friends = new HashSet<string>(), Black = new HashSet<string>();
@@ -118,6 +119,15 @@ namespace Server
 		}
 		public Item Find(string key) => Bag.Find(i => i.Key == key);
 
+		/// <summary>The care robot's auto feeding, while it has time: each point the dogs' needs fell is a point of energy, and the
+		/// needs are full again; with the energy gone it stops.</summary>
+		public void Care()
+		{
+			if (!AutoCare || Robot <= DateTime.Now) return;
+			foreach (var d in Dogs) Energy -= d.Fill();
+			if (Energy <= 0) { Energy = 0; AutoCare = false; }
+		}
+
 		public Dictionary<string, object> Base() => new Dictionary<string, object>
 		{
 			["i"] = Id, ["n"] = GameServer.B64(Nick), ["us"] = Sex, ["src"] = Src, ["img"] = Img, ["r"] = RoomType,
@@ -129,7 +139,7 @@ namespace Server
 			["data_json"] = new Dictionary<string, object>(), ["lvl"] = Level, ["exp"] = Exp, ["md"] = MainDog, ["mp"] = MaxPower, ["p"] = Power,
 			["star"] = Star, ["love"] = Love, ["vipv"] = VipVal, ["cl"] = Leaf, ["p_n"] = Plate, ["store_lvl"] = StoreLevel, ["cfe"] = FriendCard, ["cexpe"] = ExpCard, ["cexpt"] = ExpCardType, ["beauty_cnt"] = BeautyCnt, ["c_t"] = CareType, ["guard_dog_id"] = Guard,
 			["today_battle_cnt"] = TodayBattles, ["today_conquer_cnt"] = TodayConquers, ["today_tower_cnt"] = TodayTowers, ["cme"] = Energy, ["mte"] = TotalEnergy, ["acdf"] = AutoCare ? 1 : 0,
-			["acdt"] = CareHours, ["acst"] = CareStart, ["ltcnt"] = Lotteries,
+			["hcm"] = Math.Max(0, (int)(Robot - DateTime.Now).TotalMinutes), ["acdt"] = CareHours, ["acst"] = CareStart, ["ltcnt"] = Lotteries,
 			["tr_ttl_ts"] = Tree.Total, ["tr_td_ts"] = Tree.Today().Waterers.Values.Sum(), ["tr_i_td_ts"] = Tree.Waterers.GetValueOrDefault(Id), ["t_u"] = string.Join(",", Tree.Helped),
 			["s_tr_t"] = Tree.Shakes, ["s_c_b_t"] = Tree.BoneShakes, ["ft"] = Tree.Fruit, ["fppl"] = string.Join(",", Tree.Pickers), ["gfppl"] = string.Join(",", Tree.GoldPickers),
 			["fpst"] = Tree.PickStart, ["gfpt"] = Tree.GoldPickStart
@@ -151,6 +161,14 @@ namespace Server
 		public int Water { get => Fallen(water, WaterAt); set { water = value; WaterAt = DateTime.Now; } }
 		public int Clean { get => Fallen(clean, CleanAt); set { clean = value; CleanAt = DateTime.Now; } }
 		int Fallen(int v, DateTime at) => Math.Max(0, v - (int)((DateTime.Now - at).TotalMinutes / SubPerMin[Level < 10 ? 1 : Level < 15 ? 2 : Level < 20 ? 3 : Level < 25 ? 4 : 5]));
+		/// <summary>Hunger, water and cleanliness full again (the maximum for the dog's size, as the client counts it), when they
+		/// fell: the points they fell since they were set.</summary>
+		public int Fill()
+		{
+			int cap = Level < 10 ? 0 : Math.Min(4, (Level - 5) / 5), fell = hunger - Hunger + water - Water + clean - Clean;
+			if (fell > 0) { Hunger = 100 + 50 * cap; Water = 100 + 25 * cap; Clean = 300 + 50 * cap; }
+			return fell;
+		}
 		public int Strength = 15, Agile = 15, Stamina = 15;
 		/// <summary>A mother's puppy due date: it goes out as the minutes left (bt, up to 4320, three days; 4321 for none).</summary>
 		public DateTime BabyDue;

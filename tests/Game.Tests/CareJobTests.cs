@@ -314,3 +314,74 @@ public class CareJobFeedTests
 		Assert.True(p.RunUntil(() => run.Me.Dogs[0].Exp > exp, 3000), p.State());
 	}
 }
+
+[Collection("game")]
+public class CareJobRobotTests
+{
+	readonly GameRun run;
+
+	public CareJobRobotTests(GameRun run)
+	{
+		this.run = run;
+	}
+
+	[Fact]
+	public void ARobotBoughtWithAutoFeedingOnKeepsTheDogFedAndItsSupplyFillsJoy()
+	{
+		run.InHouse();
+		var me = run.Me;
+		bool past = run.Held(() => me.TasksDone.Contains(TaskManager.TASK_ID_LAST));
+		var p = run.PastTutorial();
+		var sd = me.Dogs[0];
+		me.Rmb = DataFactory.MyUserData.rmbMoney = 30;
+		HouseMenu.Open(p);
+		try
+		{
+			HouseMenu.Buy(p, "30600302");
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.prop.m_fLeftTime > 0 && DataFactory.MyUserData.CareMachineEnergy == 100, 200), p.State());
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		try
+		{
+			Assert.True(run.Held(() => me.Robot > DateTime.Now));
+			// energy for two hours, and the robot's window: auto feeding on
+			run.Held(() => me.Energy = 500);
+			p.Click("UserUi.m_btnCareMach");
+			Assert.True(p.RunUntil(() => CareRobotMgr.i != null && p.Find("CareRobotUI.btns[2]").activeInHierarchy, 100), p.State());
+			p.Click("CareRobotUI.btns[2]");
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.prop.m_strCareType == "at_3" && DataFactory.MyUserData.CareMachineEnergy == 500, 200), p.State());
+			Assert.True(me.AutoCare);
+			// two hours of dog time on both sides
+			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
+			var gd = DataFactory.GetData<GameData>(dog.name);
+			void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
+			run.Held(() => { (sd.Hunger, sd.Water, sd.Clean) = (gd.Hunger, gd.Water, gd.Clean); sd.HungerAt = sd.WaterAt = sd.CleanAt = DateTime.Now.AddHours(-2); return 0; });
+			int sent = run.Server.Received.Count;
+			Set("checkSickTime", DateTime.Now.AddHours(-2));
+			Set("lastUpdateTime", DateTime.Now.AddHours(-2));
+			// the hourly check brings back the server's needs: the dog is fed on both sides, and each side's robot took energy
+			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "12"), 300), p.State());
+			p.Frames(20);
+			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean), (gd.Hunger, gd.Water, gd.Clean));
+			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean), run.Held(() => (sd.Hunger, sd.Water, sd.Clean)));
+			Assert.True(DataFactory.MyUserData.CareMachineEnergy < 500, DataFactory.MyUserData.CareMachineEnergy.ToString());
+			Assert.True(run.Held(() => me.Energy) < 500, me.Energy.ToString());
+			// the supply fills joy to the top
+			run.Held(() => sd.Joy = 80);
+			p.Click("CareRobotUI.btns[1]");
+			// (the reply's dogs are new on the client)
+			Assert.True(p.RunUntil(() => DataFactory.GetData<GameData>(dog.name).Joyful == 150, 200), p.State() + " " + DataFactory.GetData<GameData>(dog.name).Joyful);
+			Assert.Equal(150, sd.Joy);
+			p.Click("CareRobotUI.btns[4]");
+		}
+		finally
+		{
+			// no robot, and the tutorial as it was, for the tests after this one
+			run.Held(() => { me.Robot = default; me.Energy = 0; me.AutoCare = false; sd.Joy = 100; if (!past) me.TasksDone.Remove(TaskManager.TASK_ID_LAST); return 0; });
+			run.Relogin();
+		}
+	}
+}

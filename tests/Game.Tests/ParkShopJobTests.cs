@@ -44,6 +44,90 @@ public class ShopJobTests
 		}
 		Assert.False(CatShopUI.IsOpen);
 	}
+
+	[Fact]
+	public void TheCardsPageOffersEachCardAndAStorageExpansionBoughtMakesRoomForADogMore()
+	{
+		run.InHouse();
+		var me = run.Me;
+		int exp = me.Exp, lv = me.Level, store = me.StoreLevel;
+		// a level-30 player with one place in storage and bones for the card
+		run.Held(() => { me.Exp = 10000000; me.StoreLevel = 1; me.Rmb = 100; return 0; });
+		var p = run.Relogin();
+		Assert.Equal(1, DataFactory.MyUserData.storage_maxdogs);
+		HouseMenu.Open(p);
+		try
+		{
+			p.Click("CatShopUI.tfShop");
+			p.Click("type6");
+			foreach (string id in new[] { "30600101", "30600201", "30600301", "30600302", "30600401", "30600402", "30600403" })
+				Assert.True(p.Find(id) != null && p.Find(id).activeInHierarchy, id);
+			p.Click("30600201");
+			p.Click("ItemDetailUI.btnBuy");
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Replace("\n", "").Contains(string.Format(LangMgr.GetMsgContent("10273"), 2)), 200), p.State());
+			p.Command("ok");
+			Assert.Equal(2, me.StoreLevel);
+			Assert.Equal(2, DataFactory.MyUserData.storage_maxdogs);
+			Assert.Equal(80, me.Rmb);
+			Assert.Equal(me.Rmb, DataFactory.MyUserData.rmbMoney);
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+			run.Held(() => { me.Exp = exp; me.Level = lv; me.StoreLevel = store; return 0; });
+			run.Relogin();
+		}
+	}
+
+	[Fact]
+	public void AFriendCardBoughtCollectsTheCoinsThatFallByThemselves()
+	{
+		var p = run.InHouse();
+		run.Me.Rmb = DataFactory.MyUserData.rmbMoney = 10;
+		HouseMenu.Open(p);
+		try
+		{
+			p.Click("CatShopUI.tfShop");
+			p.Click("type6");
+			p.Click("30600301");
+			p.Click("ItemDetailUI.btnBuy");
+			p.Command("ok");
+			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Replace("\n", "").Contains(LangMgr.GetMsgContent("10185")), 200), p.State());
+			p.Command("ok");
+		}
+		finally
+		{
+			HouseMenu.Close(p);
+		}
+		try
+		{
+			Assert.True(run.Me.FriendCard > System.DateTime.Now);
+			Assert.False(DataFactory.MyUserData.isCardFrdExpire);
+			// the dog held and stroked on the head drops coins: each one on the floor flies to the money count untapped
+			var dog = DogMgr.i.iDog;
+			InfoUi.Unact();
+			foreach (Coin c in Object.FindObjectsOfType(typeof(Coin))) c.GC();
+			DataFactory.GetData<GameData>(dog.name).Joyful = 10;
+			TouchWalkTests.WithinReach(p, dog);
+			InfoUi.Unact();
+			TouchWalkTests.ViewTo(p, dog.position);
+			long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 60);
+			var coins = Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
+			Assert.NotEmpty(coins);
+			int val = coins.Sum(c => c.ParVal);
+			Assert.True(p.RunUntil(() => coins.All(c => !c), 600), p.State());
+			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney >= mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
+			Assert.True(p.RunUntil(() => run.Me.Gm >= gm + val && run.Me.Gm == DataFactory.MyUserData.gameMoney, 3000), p.State() + " " + run.Me.Gm + " " + gm);
+		}
+		finally
+		{
+			// the card's time over, for the tests after this one
+			run.Held(() => { run.Me.FriendCard = default; run.Me.Dogs[0].Joy = 100; return 0; });
+			run.Relogin();
+		}
+	}
 }
 
 [Collection("game")]
