@@ -139,10 +139,10 @@ namespace Server
 					d = target.Dog(r.I("di"));
 					if (d == null) { r.Fail(); return; }
 					// the values the client shows after the care, kept within the dog's bounds
-					int cap = d.Level < 10 ? 0 : Math.Min(4, (d.Level - 5) / 5);
-					if (r.Has("hu")) d.Hunger = Clamp(r.I("hu"), 100 + 50 * cap);
-					if (r.Has("w")) d.Water = Clamp(r.I("w"), 100 + 25 * cap);
-					if (r.Has("c")) d.Clean = Clamp(r.I("c"), 300 + 50 * cap);
+					var top = d.Max;
+					if (r.Has("hu")) d.Hunger = Clamp(r.I("hu"), top.Hunger);
+					if (r.Has("w")) d.Water = Clamp(r.I("w"), top.Water);
+					if (r.Has("c")) d.Clean = Clamp(r.I("c"), top.Clean);
 					// joy tops where the client's table has it (Constants.MAX_PROPS), whatever the dog's size
 					if (r.Has("j")) d.Joy = Clamp(r.I("j"), 150);
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));

@@ -161,12 +161,16 @@ namespace Server
 		public int Water { get => Fallen(water, WaterAt); set { water = value; WaterAt = DateTime.Now; } }
 		public int Clean { get => Fallen(clean, CleanAt); set { clean = value; CleanAt = DateTime.Now; } }
 		int Fallen(int v, DateTime at) => Math.Max(0, v - (int)((DateTime.Now - at).TotalMinutes / SubPerMin[Level < 10 ? 1 : Level < 15 ? 2 : Level < 20 ? 3 : Level < 25 ? 4 : 5]));
-		/// <summary>Hunger, water and cleanliness full again (the maximum for the dog's size, as the client counts it), when they
-		/// fell: the points they fell since they were set.</summary>
+		/// <summary>The most hunger, water and cleanliness for the dog's size, as the client counts them.</summary>
+		public (int Hunger, int Water, int Clean) Max
+		{
+			get { int cap = Level < 10 ? 0 : Math.Min(4, (Level - 5) / 5); return (100 + 50 * cap, 100 + 25 * cap, 300 + 50 * cap); }
+		}
+		/// <summary>Hunger, water and cleanliness full again, when they fell: the points they fell since they were set.</summary>
 		public int Fill()
 		{
-			int cap = Level < 10 ? 0 : Math.Min(4, (Level - 5) / 5), fell = hunger - Hunger + water - Water + clean - Clean;
-			if (fell > 0) { Hunger = 100 + 50 * cap; Water = 100 + 25 * cap; Clean = 300 + 50 * cap; }
+			int fell = hunger - Hunger + water - Water + clean - Clean;
+			if (fell > 0) (Hunger, Water, Clean) = Max;
 			return fell;
 		}
 		public int Strength = 15, Agile = 15, Stamina = 15;

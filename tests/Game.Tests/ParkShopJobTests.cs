@@ -62,9 +62,7 @@ public class ShopJobTests
 			p.Click("type6");
 			foreach (string id in new[] { "30600101", "30600201", "30600301", "30600302", "30600401", "30600402", "30600403" })
 				Assert.True(p.Find(id) != null && p.Find(id).activeInHierarchy, id);
-			p.Click("30600201");
-			p.Click("ItemDetailUI.btnBuy");
-			p.Command("ok");
+			HouseMenu.Buy(p, "30600201");
 			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Replace("\n", "").Contains(string.Format(LangMgr.GetMsgContent("10273"), 2)), 200), p.State());
 			p.Command("ok");
 			Assert.Equal(2, me.StoreLevel);
@@ -88,11 +86,7 @@ public class ShopJobTests
 		HouseMenu.Open(p);
 		try
 		{
-			p.Click("CatShopUI.tfShop");
-			p.Click("type6");
-			p.Click("30600301");
-			p.Click("ItemDetailUI.btnBuy");
-			p.Command("ok");
+			HouseMenu.Buy(p, "30600301");
 			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Replace("\n", "").Contains(LangMgr.GetMsgContent("10185")), 200), p.State());
 			p.Command("ok");
 		}
