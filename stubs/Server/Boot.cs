@@ -117,6 +117,7 @@ namespace Server
 			r["d"] = p.Base();
 			r["upda"] = r.St.Props(p);
 			r["bbd"] = new List<object>();
+			r["dcd"] = p.DogCardData();
 			r["dd"] = p.Dogs.Select(d => d.Data()).ToList();
 			r["dcared"] = r.St.Players.SelectMany(x => x.Dogs).Where(d => d.CaredBy == p.Id && d.CareEnd > DateTime.Now).Select(d => d.Data()).ToList();
 			r["md"] = p.Money();

@@ -143,8 +143,7 @@ namespace Server
 					if (r.Has("hu")) d.Hunger = Clamp(r.I("hu"), top.Hunger);
 					if (r.Has("w")) d.Water = Clamp(r.I("w"), top.Water);
 					if (r.Has("c")) d.Clean = Clamp(r.I("c"), top.Clean);
-					// joy tops where the client's table has it (Constants.MAX_PROPS), whatever the dog's size
-					if (r.Has("j")) d.Joy = Clamp(r.I("j"), 150);
+					if (r.Has("j")) d.Joy = Clamp(r.I("j"), top.Joy);
 					var it = u.Find(r.S("i") + "_" + r.S("idx"));
 					if (it != null)
 					{

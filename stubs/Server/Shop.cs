@@ -56,7 +56,7 @@ namespace Server
 				r["idx"] = u.Give(id).Idx;
 			}
 			else if (!Card(u, id)) r["idx"] = u.Give(id).Idx;
-			if (id == "30600101") r["dcd"] = new List<object> { new Dictionary<string, object> { ["i"] = id, ["e"] = DateTime.Now.AddDays(30) } };
+			if (id == "30600101") r["dcd"] = u.DogCardData();
 			if (id.StartsWith("306")) r["upda"] = u.Props();
 			int type = TypeOf(id);
 			if (type == 0x10000000) Achieve(r, 8, 1);
@@ -66,10 +66,11 @@ namespace Server
 			r["gm"] = u.Gm;
 		}
 
-		// a limited card (sub 0x30600000) takes effect when bought or used from the bag: storage, friend, exp card, the care robot's energy and time
+		// a limited card (sub 0x30600000) takes effect when bought or used from the bag: a dog more, storage, friend, exp card, the care robot's energy and time
 		static bool Card(Player u, string id)
 		{
-			if (id == "30600201") u.StoreLevel++;
+			if (id == "30600101") u.DogCards.Add(DateTime.Now.AddDays(30));
+			else if (id == "30600201") u.StoreLevel++;
 			else if (id == "30600301") u.FriendCard = DateTime.Now.AddDays(30);
 			else if (id == "30600401" || id == "30600402" || id == "30600403") { u.ExpCard = DateTime.Now.AddDays(7); u.ExpCardType = id[7] - '0'; }
 			else if (id == "30600302") { u.Energy += 100; u.Robot = DateTime.Now.AddDays(30); }

@@ -81,6 +81,9 @@ namespace Server
 		public readonly List<object> Battles = new List<object>();
 		/// <summary>When the friend card, the exp card and the care robot's time end.</summary>
 		public DateTime FriendCard, ExpCard, Robot;
+		/// <summary>When each dog card bought ends: a dog more for each while it lasts.</summary>
+		public readonly List<DateTime> DogCards = new List<DateTime>();
+		public List<object> DogCardData() => DogCards.Select(e => (object)new Dictionary<string, object> { ["i"] = "30600101", ["e"] = e }).ToList();
 		public string ChestId;
 		public DateTime ChestTime;
 		public readonly HashSet<string> Friends = new HashSet<string>(), Black = new HashSet<string>();
@@ -137,7 +140,7 @@ namespace Server
 		public Dictionary<string, object> Props() => new Dictionary<string, object>
 		{
 			["data_json"] = new Dictionary<string, object>(), ["lvl"] = Level, ["exp"] = Exp, ["md"] = MainDog, ["mp"] = MaxPower, ["p"] = Power,
-			["star"] = Star, ["love"] = Love, ["vipv"] = VipVal, ["cl"] = Leaf, ["p_n"] = Plate, ["store_lvl"] = StoreLevel, ["cfe"] = FriendCard, ["cexpe"] = ExpCard, ["cexpt"] = ExpCardType, ["beauty_cnt"] = BeautyCnt, ["c_t"] = CareType, ["guard_dog_id"] = Guard,
+			["star"] = Star, ["love"] = Love, ["vipv"] = VipVal, ["cl"] = Leaf, ["p_n"] = Plate, ["store_lvl"] = StoreLevel, ["cfe"] = FriendCard, ["cexpe"] = ExpCard, ["cexpt"] = ExpCardType, ["cexpl"] = Math.Max(0, (int)(ExpCard - DateTime.Now).TotalMinutes), ["beauty_cnt"] = BeautyCnt, ["c_t"] = CareType, ["guard_dog_id"] = Guard,
 			["today_battle_cnt"] = TodayBattles, ["today_conquer_cnt"] = TodayConquers, ["today_tower_cnt"] = TodayTowers, ["cme"] = Energy, ["mte"] = TotalEnergy, ["acdf"] = AutoCare ? 1 : 0,
 			["hcm"] = Math.Max(0, (int)(Robot - DateTime.Now).TotalMinutes), ["acdt"] = CareHours, ["acst"] = CareStart, ["ltcnt"] = Lotteries,
 			["tr_ttl_ts"] = Tree.Total, ["tr_td_ts"] = Tree.Today().Waterers.Values.Sum(), ["tr_i_td_ts"] = Tree.Waterers.GetValueOrDefault(Id), ["t_u"] = string.Join(",", Tree.Helped),
@@ -151,26 +154,28 @@ namespace Server
 	public sealed class Dog
 	{
 		public string Owner, Name = "", Skin = "", SendCode = "", Master, CaredBy, CarerName;
-		public int Id, Type, Sex = 1, Level = 1, Exp, Joy = 100, Health = 100, Store;
-		int hunger = 100, water = 100, clean = 300;
-		/// <summary>When hunger, water and cleanliness were set: from then each falls a point every few minutes, as the
+		public int Id, Type, Sex = 1, Level = 1, Exp, Health = 100, Store;
+		int hunger = 100, water = 100, clean = 300, joy = 100;
+		/// <summary>When hunger, water, cleanliness and joy were set: from then each falls a point every few minutes, as the
 		/// client's dog does (Constants.DOG_SUB_VAL_PER_MIN by the dog's size, three minutes under level 10).</summary>
-		public DateTime HungerAt = DateTime.Now, WaterAt = DateTime.Now, CleanAt = DateTime.Now;
+		public DateTime HungerAt = DateTime.Now, WaterAt = DateTime.Now, CleanAt = DateTime.Now, JoyAt = DateTime.Now;
 		static readonly float[] SubPerMin = { 3f, 3f, 2f, 1.5f, 1.25f, 1f };
 		public int Hunger { get => Fallen(hunger, HungerAt); set { hunger = value; HungerAt = DateTime.Now; } }
 		public int Water { get => Fallen(water, WaterAt); set { water = value; WaterAt = DateTime.Now; } }
 		public int Clean { get => Fallen(clean, CleanAt); set { clean = value; CleanAt = DateTime.Now; } }
+		public int Joy { get => Fallen(joy, JoyAt); set { joy = value; JoyAt = DateTime.Now; } }
 		int Fallen(int v, DateTime at) => Math.Max(0, v - (int)((DateTime.Now - at).TotalMinutes / SubPerMin[Level < 10 ? 1 : Level < 15 ? 2 : Level < 20 ? 3 : Level < 25 ? 4 : 5]));
-		/// <summary>The most hunger, water and cleanliness for the dog's size, as the client counts them.</summary>
-		public (int Hunger, int Water, int Clean) Max
+		/// <summary>The most hunger, water and cleanliness for the dog's size, as the client counts them; joy tops where the
+		/// client's table has it (Constants.MAX_PROPS), whatever the dog's size.</summary>
+		public (int Hunger, int Water, int Clean, int Joy) Max
 		{
-			get { int cap = Level < 10 ? 0 : Math.Min(4, (Level - 5) / 5); return (100 + 50 * cap, 100 + 25 * cap, 300 + 50 * cap); }
+			get { int cap = Level < 10 ? 0 : Math.Min(4, (Level - 5) / 5); return (100 + 50 * cap, 100 + 25 * cap, 300 + 50 * cap, 150); }
 		}
-		/// <summary>Hunger, water and cleanliness full again, when they fell: the points they fell since they were set.</summary>
+		/// <summary>Hunger, water, cleanliness and joy full again, when they fell: the points they fell since they were set.</summary>
 		public int Fill()
 		{
-			int fell = hunger - Hunger + water - Water + clean - Clean;
-			if (fell > 0) (Hunger, Water, Clean) = Max;
+			int fell = hunger - Hunger + water - Water + clean - Clean + joy - Joy;
+			if (fell > 0) (Hunger, Water, Clean, Joy) = Max;
 			return fell;
 		}
 		public int Strength = 15, Agile = 15, Stamina = 15;

@@ -38,9 +38,13 @@ namespace Server
 				if (t == null || pre.Length > 0 && !u.TasksDone.Contains(pre) || (daily ? u.DailyDone.TryGetValue(id, out var day) && day.Date == DateTime.Today : u.TasksDone.Contains(id))) { r.Fail(); return; }
 				if (daily) u.DailyDone[id] = DateTime.Now;
 				else u.TasksDone.Add(id);
-				// the day's last daily task: the extra gold the client adds as it tells of all done (task_daily_ext_price)
+				// the day's last daily task: the extra gold the client adds as it tells of all done, and the extra exp it tells of (task_daily_ext_price)
 				if (daily && dailies.All(e => u.DailyDone.TryGetValue(e["id"], out var on) && on.Date == DateTime.Today))
-					u.Gm += r.Data.Consts("task_daily_ext_price", new[] { 150 })[0];
+				{
+					var ext = r.Data.Consts("task_daily_ext_price", new[] { 150, 100 });
+					u.Gm += ext[0];
+					u.Exp += ext[1];
+				}
 				u.Gm += Int(t, "money");
 				u.Rmb += Int(t, "rmb");
 				int exp = Int(t, "exp");

@@ -363,17 +363,18 @@ public class CareJobRobotTests
 			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
 			var gd = DataFactory.GetData<GameData>(dog.name);
 			void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
-			run.Held(() => { (sd.Hunger, sd.Water, sd.Clean) = (gd.Hunger, gd.Water, gd.Clean); sd.HungerAt = sd.WaterAt = sd.CleanAt = DateTime.Now.AddHours(-2); return 0; });
+			run.Held(() => { (sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (gd.Hunger, gd.Water, gd.Clean, gd.Joyful); sd.HungerAt = sd.WaterAt = sd.CleanAt = sd.JoyAt = DateTime.Now.AddHours(-2); return 0; });
 			int sent = run.Server.Received.Count;
 			Set("checkSickTime", DateTime.Now.AddHours(-2));
 			Set("lastUpdateTime", DateTime.Now.AddHours(-2));
-			// the hourly check brings back the server's needs: the dog is fed on both sides, and each side's robot took energy
+			// the hourly check brings back the server's needs: the dog is fed on both sides, and glad on the server, and each
+			// side's robot took the same energy
 			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "12"), 300), p.State());
 			p.Frames(20);
 			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean), (gd.Hunger, gd.Water, gd.Clean));
-			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean), run.Held(() => (sd.Hunger, sd.Water, sd.Clean)));
+			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean, gd.MaxJoyful), run.Held(() => (sd.Hunger, sd.Water, sd.Clean, sd.Joy)));
 			Assert.True(DataFactory.MyUserData.CareMachineEnergy < 500, DataFactory.MyUserData.CareMachineEnergy.ToString());
-			Assert.True(run.Held(() => me.Energy) < 500, me.Energy.ToString());
+			Assert.Equal(DataFactory.MyUserData.CareMachineEnergy, run.Held(() => me.Energy));
 			// the supply fills joy to the top
 			run.Held(() => sd.Joy = 80);
 			p.Click("CareRobotUI.btns[1]");

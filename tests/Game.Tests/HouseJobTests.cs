@@ -343,7 +343,8 @@ public class HouseJobWallFenceTests
 			// the menu's furnishing bag: the fence put up in the yard and kept by the server, and at the next start it stands there
 			HouseMenu.TakeOut(p, 2, "41000001", buy: false);
 			Assert.Equal("41000001", Put("1090519040")?.sId);
-			Assert.EndsWith(House.i.fence.renderer.sharedMaterial.mainTexture.name, ItemMgr.i["41000001"].fbxId);
+			// (by night its night picture)
+			Assert.EndsWith(House.i.fence.renderer.sharedMaterial.mainTexture.name, ItemMgr.i["41000001"].fbxId + (Global.i.isDay ? "" : "_1"));
 			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Bag.Exists(i => i.Id == "41000001" && i.Pos == "-1_0_0")), 200), p.State());
 			p = run.Relogin();
 			p.Click("FixUi.roomYard");

@@ -51,7 +51,7 @@ public class ShopJobTests
 		run.InHouse();
 		var me = run.Me;
 		int exp = me.Exp, lv = me.Level, store = me.StoreLevel;
-		// a level-30 player with one place in storage and bones for the card
+		// a level-30 player with one place in storage and bones for the cards
 		run.Held(() => { me.Exp = 10000000; me.StoreLevel = 1; me.Rmb = 100; return 0; });
 		var p = run.Relogin();
 		Assert.Equal(1, DataFactory.MyUserData.storage_maxdogs);
@@ -69,11 +69,27 @@ public class ShopJobTests
 			Assert.Equal(2, DataFactory.MyUserData.storage_maxdogs);
 			Assert.Equal(80, me.Rmb);
 			Assert.Equal(me.Rmb, DataFactory.MyUserData.rmbMoney);
+			// an exp card and a dog card: a dog more to keep, and the HUD's exp-rate mark, both also after a new start
+			HouseMenu.Buy(p, "30600401");
+			Assert.True(p.RunUntil(() => run.Held(() => me.ExpCard > System.DateTime.Now), 200), p.State());
+			p.Frames(5);
+			if (p.Alert != null) p.Command("ok");
+			HouseMenu.Buy(p, "30600101");
+			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Replace("\n", "").Contains(string.Format(LangMgr.GetMsgContent("10181"), 3)), 200), p.State());
+			p.Command("ok");
+			HouseMenu.Close(p);
+			Assert.True(p.Find("UserUi.guiExpRate").activeInHierarchy);
+			p = run.Relogin();
+			Assert.Equal(3, DataFactory.MyUserData.liveDogCnt);
+			Assert.DoesNotContain(run.Held(() => me.Bag.ToList()), i => i.Id == "30600101" || i.Id == "30600401");
+			p.Click("UserUi.guiExpRate");
+			Assert.Contains(MsgManager.GetMsgContent("10257", "1.5", DataFactory.MyUserData.cardExpExpire), p.Alert.Replace("\n", ""));
+			p.Command("ok");
 		}
 		finally
 		{
 			HouseMenu.Close(p);
-			run.Held(() => { me.Exp = exp; me.Level = lv; me.StoreLevel = store; return 0; });
+			run.Held(() => { me.Exp = exp; me.Level = lv; me.StoreLevel = store; me.ExpCard = default; me.DogCards.Clear(); return 0; });
 			run.Relogin();
 		}
 	}

@@ -478,6 +478,8 @@ public class TaskEventJobTutorialTests
 			me.Gm = DataFactory.MyUserData.gameMoney = 30;
 			// the day's 每日喂食 offered, as the server's dc names it, and not yet done
 			Assert.True(TaskManager.HasTask("90001") && !me.DailyDone.ContainsKey("90001"));
+			Assert.Equal("今天把狗狗喂饱一次。", TaskManager.GetTaskContent("90001"));
+			int exp = run.Held(() => me.Exp);
 			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 60), p.State());
 			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
 			PutDown(p, "30110001", () =>
@@ -486,8 +488,10 @@ public class TaskEventJobTutorialTests
 				Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_DOWN].gameObject.activeSelf);
 			});
 			// the feeding does the day's 每日喂食 too, handed in with the step: as the first award closes, the notice of the day's
-			// daily tasks all done, whose extra gold the server pays as the client adds it; then the other award
+			// daily tasks all done, whose extra gold the server pays as the client adds it, and the extra exp it tells of, with
+			// the 每日喂食's own 5; then the other award
 			Assert.True(p.RunUntil(() => run.Held(() => me.DailyDone.ContainsKey("90001")), 1500), p.State());
+			Assert.Equal(exp + 5 + Constants.TASK_EXT_EXP, run.Held(() => me.Exp));
 			Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), p.State());
 			p.Click("TaskComUI.btnClose");
 			Assert.True(p.RunUntil(() => p.Alert != null, 300), p.State());
@@ -538,6 +542,9 @@ public class TaskEventJobTutorialTests
 			// the dog is gladder, past a hundred (its joy's top is the client's table's), on the client and on the server
 			Assert.True(DataFactory.MyGameData.Joyful > 100, DataFactory.MyGameData.Joyful.ToString());
 			Assert.Equal(DataFactory.MyGameData.Joyful, run.Held(() => me.Dogs[0].Joy));
+			// after a new start the client shows the exp the server paid
+			run.Relogin();
+			Assert.Equal(run.Held(() => me.Exp), DataFactory.MyUserData.allExp);
 		}
 		finally
 		{
