@@ -221,6 +221,10 @@ namespace GameHost
 				Buttons(g, s.tfBag.gameObject, "ClickBag");
 				// the bag's back button: a back (sell) button on each cell, and back again sells what was picked
 				Buttons(g, s.tfBtnBack.gameObject, "OnClickBack");
+				// the page's close button, at the panel's top right beside the goods cells, where a finger presses it
+				var close = Buttons(g, Player.Child(g, "OnClickClose"), "OnClickClose");
+				(close.transform.position, close.layer) = (cam.transform.position + new Vector3(450, -125, 100), 5);
+				close.AddComponent<BoxCollider>().size = new Vector3(40, 40, 4);
 				for (int k = 0; k < 15; k++) Buttons(g, Player.Child(s.t_typesLVParent.gameObject, "type" + k, typeof(TypeItemAttr)), "ClickGoodsType");
 				for (int k = 0; k <= CONST.Pg.ItemMax; k++)
 				{

@@ -193,6 +193,8 @@ public class ParkJobVisitTests
 	{
 		var p = run.InHouse();
 		var nb = ParkJobStreet.Neighbour(run);
+		var was = run.Held(() => run.Me.Bag.ToDictionary(i => i, i => i.Pos));
+		Server.Item roof = null;
 		ParkJobStreet.Enter(p);
 		try
 		{
@@ -207,10 +209,36 @@ public class ParkJobVisitTests
 			{
 				Assert.True(p.RunUntil(() => !string.IsNullOrEmpty(Shows(nb, part)) && Shows(run.Me, part) == Shows(nb, part), 5), part + " " + Shows(run.Me, part) + " " + Shows(nb, part));
 			}
+
+			// a small roof held in the bag, not in use: my card's paint button opens the house page, the roof is put on from its bag
+			// and the page closed by its close button; my house shows the roof, the server holds it in use, and so after a restart
+			roof = run.Held(() => run.Me.Give("70100101"));
+			p = run.Relogin();
+			ParkJobStreet.Enter(p);
+			// (the park opens at my house, its card shown already)
+			if (p.Find("NbInfo.tfPaint")?.activeInHierarchy != true) p.Click(run.Me.Plate.ToString());
+			p.Click("NbInfo.tfPaint");
+			Assert.True(p.RunUntil(() => CatShopUI.IsOpen, 60), p.State());
+			p.Click("type1");
+			p.Click(roof.Key);
+			Assert.True(p.RunUntil(() => Shows(run.Me, CatUnitRoom.HOUSE_TOP_PATH) == roof.Id, 30), p.State());
+			p.Click("CatShopUI/OnClickClose");
+			Assert.False(CatShopUI.IsOpen);
+			Assert.True(p.RunUntil(() => run.Held(() => roof.Pos.Length > 0 && !run.Me.Bag.Exists(i => i != roof && i.Id.StartsWith("701") && i.Pos.Length > 0)), 300), p.State());
+			Assert.Equal(roof.Id, Shows(run.Me, CatUnitRoom.HOUSE_TOP_PATH));
+			p = run.Relogin();
+			ParkJobStreet.Enter(p);
+			Assert.True(p.RunUntil(() => Shows(run.Me, CatUnitRoom.HOUSE_TOP_PATH) == roof.Id, 30), Shows(run.Me, CatUnitRoom.HOUSE_TOP_PATH));
 		}
 		finally
 		{
-			ParkJobStreet.Home(run, p);
+			// the house as it was, for the tests after this one
+			if (roof == null) ParkJobStreet.Home(run, p);
+			else
+			{
+				run.Held(() => { run.Me.Bag.Remove(roof); foreach (var kv in was) kv.Key.Pos = kv.Value; return 0; });
+				run.Relogin();
+			}
 		}
 	}
 
