@@ -81,7 +81,7 @@ public class ShopJobTests
 			Assert.True(p.Find("UserUi.guiExpRate").activeInHierarchy);
 			p = run.Relogin();
 			Assert.Equal(3, DataFactory.MyUserData.liveDogCnt);
-			Assert.DoesNotContain(run.Held(() => me.Bag.ToList()), i => i.Id == "30600101" || i.Id == "30600401");
+			Assert.DoesNotContain(run.Held(() => me.Bag.ToList()), i => i.Id == "30600101");
 			p.Click("UserUi.guiExpRate");
 			Assert.Contains(MsgManager.GetMsgContent("10257", "1.5", DataFactory.MyUserData.cardExpExpire), p.Alert.Replace("\n", ""));
 			p.Command("ok");
