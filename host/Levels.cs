@@ -62,6 +62,10 @@ namespace GameHost
 				};
 			// the poop's model: a heap 12 across and 6 high lying on the floor, over the floor where a finger touches it
 			Host.Prefabs[GameUtils.GetResPathById("50100001")] = g => { var box = g.AddComponent<BoxCollider>(); box.center = new Vector3(0, 3, 0); box.size = new Vector3(12, 6, 12); };
+			// the models of the coin, the experience orbs and a dropped thing: their box bounces off the floor where they land (with
+			// a third of its speed, so that they stay about where they fell), and they land again
+			foreach (string drop in new[] { "50110000", "50200001", "50200002", "50200003", "50200004", "50500000" })
+				Host.Prefabs[GameUtils.GetResPathById(drop)] = g => g.AddComponent<BoxCollider>().material = new PhysicMaterial { bounciness = 0.3f };
 			// the picture frame's model: its frame's material and the photo's, which the photo put in it goes on (PaintMgr.GetImgBack)
 			Host.Prefabs["ItemRes/paint/40d00001"] = g => (g.GetComponent<Renderer>() ?? g.AddComponent<MeshRenderer>()).sharedMaterials = new[] { new Material(Shader.Find("Diffuse")), new Material(Shader.Find("Diffuse")) };
 			// the firework's model holds the box that a finger taps twice to light it, and stands in the yard aside from where the dog

@@ -1,5 +1,5 @@
 // Part of a stand-in of the Unity 3.5 engine: rays hit the axis-aligned bounds of colliders; bodies that are not kinematic fall and
-// stop on them (a box sweep a fixed step, no rotation or bounce).
+// stop on them (a box sweep a fixed step, no rotation; a bounce only by a physic material, off colliders without a body).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,9 +26,18 @@ namespace UnityEngine
 		public void AddForce(float x, float y, float z, ForceMode mode) => AddForce(new Vector3(x, y, z), mode);
 	}
 
+	/// <summary>How a collider's body bounces off a collider without a body that it hits: what of its speed into it comes back (0
+	/// none, 1 all).</summary>
+	public class PhysicMaterial : Object
+	{
+		public float bounciness;
+	}
+
 	public abstract class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
+		/// <summary>Its physic material; with none it bounces as the default material does: not at all.</summary>
+		public PhysicMaterial material;
 		/// <summary>World axis-aligned bounds: the transform's position and scale.</summary>
 		public virtual Bounds bounds => new Bounds(transform.position, Abs(transform.lossyScale));
 		internal static Vector3 Abs(Vector3 v) => new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z));
@@ -87,6 +96,8 @@ namespace UnityEngine
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
+		/// <summary>The least speed into a collider that bounces; a slower one is lost, so that what bounces comes to rest.</summary>
+		public static float bounceThreshold { get; set; } = 2;
 
 		/// <summary>Every hit of enabled colliders on active objects in the layer mask, nearest first; as in Unity, a collider the
 		/// ray starts inside is not hit.</summary>
@@ -120,7 +131,8 @@ namespace UnityEngine
 		/// <summary>One fixed step of the bodies that are not kinematic and have colliders (a body with none, whose shape the art
 		/// would give, stays put): gravity and drag change their velocity; the box of their colliders is pushed out of the
 		/// colliders without a body that it overlaps, then swept along the move to the first collider in its way, where it
-		/// stops; what goes into a collider is lost, and what slides on a collider under it slows. A collider newly touched
+		/// stops; what goes into a collider is lost, or, into one without a body from the bounce threshold up, turned back times
+		/// the most bounciness of its colliders' materials; what slides on a collider under it slows. A collider newly touched
 		/// sends OnCollisionEnter to both sides.</summary>
 		internal static void Simulate(float dt)
 		{
@@ -131,6 +143,7 @@ namespace UnityEngine
 				if (!(g.comps.Find(c => c is Rigidbody) is Rigidbody rb) || rb.isKinematic || g.destroyed || !g.activeInHierarchy) continue;
 				var own = Array.FindAll(g.GetComponentsInChildren<Collider>(), c => c.enabled && !c.isTrigger && c.attachedRigidbody == rb);
 				if (own.Length == 0) continue;
+				float bounce = own.Max(c => c.material != null ? c.material.bounciness : 0);
 				solid = solid ?? Engine.objects.FindAll(o => o.activeInHierarchy).SelectMany(o => o.comps.OfType<Collider>()).Where(c => c.enabled && !c.isTrigger)
 					.Select(c => (c, c.attachedRigidbody)).ToList();
 				if (rb.useGravity) rb.velocity += gravity * dt;
@@ -154,7 +167,7 @@ namespace UnityEngine
 						foreach (float face in new[] { e.min[i], e.max[i] })
 							if (Math.Abs(face - at[i]) < best) { best = Math.Abs(face - at[i]); axis = i; to = face; }
 					// (the way out is the face's side, also for a box that rests right on it)
-					Stop(rb, axis, to == e.max[axis] ? 1 : -1);
+					Stop(rb, axis, to == e.max[axis] ? 1 : -1, bounce);
 					grounded |= axis == 1 && to == e.max[1];
 					at[axis] = to;
 				}
@@ -181,7 +194,7 @@ namespace UnityEngine
 				{
 					touching.Add(hit);
 					for (int i = 0; i < 3; i++)
-						if (Math.Abs(at[i] - hitBox.min[i]) < 1e-3f || Math.Abs(at[i] - hitBox.max[i]) < 1e-3f) Stop(rb, i, hitBox.center[i] - at[i] < 0 ? 1 : -1);
+						if (Math.Abs(at[i] - hitBox.min[i]) < 1e-3f || Math.Abs(at[i] - hitBox.max[i]) < 1e-3f) Stop(rb, i, hitBox.center[i] - at[i] < 0 ? 1 : -1, hit.attachedRigidbody == null ? bounce : 0);
 				}
 				g.transform.position += at - box.center;
 				var before = rb.touching;
@@ -202,11 +215,12 @@ namespace UnityEngine
 			e.extents += box.extents + Vector3.one * 0.01f;
 			return e;
 		}
-		/// <summary>What of the velocity goes against the way out (its sign) along an axis is lost.</summary>
-		static void Stop(Rigidbody rb, int axis, float outward)
+		/// <summary>What of the velocity goes against the way out (its sign) along an axis is lost, or turned back times the bounciness
+		/// when it is not under the bounce threshold.</summary>
+		static void Stop(Rigidbody rb, int axis, float outward, float bounce)
 		{
 			Vector3 v = rb.velocity;
-			if (v[axis] * outward < 0) { v[axis] = 0; rb.velocity = v; }
+			if (v[axis] * outward < 0) { v[axis] *= Math.Abs(v[axis]) < bounceThreshold ? 0 : -bounce; rb.velocity = v; }
 		}
 	}
 }

@@ -98,7 +98,9 @@ public class ShopJobTests
 		{
 			Assert.True(run.Me.FriendCard > System.DateTime.Now);
 			Assert.False(DataFactory.MyUserData.isCardFrdExpire);
-			// the dog held and stroked on the head drops coins: each one on the floor flies to the money count untapped
+			// the dog held and stroked on the head for a while drops a coin every few seconds (each one taken from the day's dog money):
+			// every one of them bounces on the floor, lands again and flies to the money count untapped, on both sides (a guide's step
+			// done on the way may pay more)
 			var dog = DogMgr.i.iDog;
 			InfoUi.Unact();
 			foreach (Coin c in Object.FindObjectsOfType(typeof(Coin))) c.GC();
@@ -107,11 +109,11 @@ public class ShopJobTests
 			InfoUi.Unact();
 			TouchWalkTests.ViewTo(p, dog.position);
 			long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
-			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 60);
-			var coins = Object.FindObjectsOfType(typeof(Coin)).Cast<Coin>().ToList();
-			Assert.NotEmpty(coins);
-			int val = coins.Sum(c => c.ParVal);
-			Assert.True(p.RunUntil(() => coins.All(c => !c), 600), p.State());
+			int left = DataFactory.MyUserData.maxMoney;
+			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 300);
+			int val = left - DataFactory.MyUserData.maxMoney;
+			Assert.True(val > 0, p.State());
+			Assert.True(p.RunUntil(() => Object.FindObjectsOfType(typeof(Coin)).Length == 0, 600), p.State() + " " + Object.FindObjectsOfType(typeof(Coin)).Length + " coins left");
 			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney >= mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
 			Assert.True(p.RunUntil(() => run.Me.Gm >= gm + val && run.Me.Gm == DataFactory.MyUserData.gameMoney, 3000), p.State() + " " + run.Me.Gm + " " + gm);
 		}
