@@ -279,7 +279,7 @@ namespace Server
 				case "at_2":
 					if (u.Energy < 10) { r.Fail(); r["r_t"] = "c_f"; break; }
 					u.Energy -= 10;
-					foreach (var d in u.Dogs) { d.Hunger = 100; d.Water = 100; d.Clean = 300; d.Joy = 150; }
+					foreach (var d in u.Dogs) (d.Hunger, d.Water, d.Clean, d.Joy) = d.Max;
 					break;
 				case "at_3": u.AutoCare = true; u.CareStart = DateTime.Now; break;
 				case "at_4": u.CareHours = r.I("ct"); u.CareStart = DateTime.Now; break;

@@ -122,12 +122,12 @@ namespace Server
 		}
 		public Item Find(string key) => Bag.Find(i => i.Key == key);
 
-		/// <summary>The care robot's auto feeding, while it has time: each point the dogs' needs fell is a point of energy, and the
-		/// needs are full again; with the energy gone it stops.</summary>
+		/// <summary>The care robot's auto feeding, while it has time, as the client's dog counts it: each dog's needs in turn
+		/// (Dog.Fill) while there is energy; with the energy gone it stops.</summary>
 		public void Care()
 		{
 			if (!AutoCare || Robot <= DateTime.Now) return;
-			foreach (var d in Dogs) Energy -= d.Fill();
+			foreach (var d in Dogs) d.Fill(this);
 			if (Energy <= 0) { Energy = 0; AutoCare = false; }
 		}
 
@@ -164,19 +164,24 @@ namespace Server
 		public int Water { get => Fallen(water, WaterAt); set { water = value; WaterAt = DateTime.Now; } }
 		public int Clean { get => Fallen(clean, CleanAt); set { clean = value; CleanAt = DateTime.Now; } }
 		public int Joy { get => Fallen(joy, JoyAt); set { joy = value; JoyAt = DateTime.Now; } }
-		int Fallen(int v, DateTime at) => Math.Max(0, v - (int)((DateTime.Now - at).TotalMinutes / SubPerMin[Level < 10 ? 1 : Level < 15 ? 2 : Level < 20 ? 3 : Level < 25 ? 4 : 5]));
+		int Points(DateTime at) => (int)((DateTime.Now - at).TotalMinutes / SubPerMin[Level < 10 ? 1 : Level < 15 ? 2 : Level < 20 ? 3 : Level < 25 ? 4 : 5]);
+		int Fallen(int v, DateTime at) => Math.Max(0, v - Points(at));
 		/// <summary>The most hunger, water and cleanliness for the dog's size, as the client counts them; joy tops where the
 		/// client's table has it (Constants.MAX_PROPS), whatever the dog's size.</summary>
 		public (int Hunger, int Water, int Clean, int Joy) Max
 		{
 			get { int cap = Level < 10 ? 0 : Math.Min(4, (Level - 5) / 5); return (100 + 50 * cap, 100 + 25 * cap, 300 + 50 * cap, 150); }
 		}
-		/// <summary>Hunger, water, cleanliness and joy full again, when they fell: the points they fell since they were set.</summary>
-		public int Fill()
+		/// <summary>Hunger, water, cleanliness and joy in turn full again while the owner's robot has energy, each for a point of
+		/// it every point of time since it was set, however low it fell (BaseDogScript.CheckHungry and the checks after it).</summary>
+		public void Fill(Player u)
 		{
-			int fell = hunger - Hunger + water - Water + clean - Clean + joy - Joy;
-			if (fell > 0) (Hunger, Water, Clean, Joy) = Max;
-			return fell;
+			var top = Max;
+			void Take(DateTime at, Action full) { int n = Points(at); if (n > 0 && u.Energy > 0) { u.Energy -= n; full(); } }
+			Take(HungerAt, () => Hunger = top.Hunger);
+			Take(WaterAt, () => Water = top.Water);
+			Take(CleanAt, () => Clean = top.Clean);
+			Take(JoyAt, () => Joy = top.Joy);
 		}
 		public int Strength = 15, Agile = 15, Stamina = 15;
 		/// <summary>A mother's puppy due date: it goes out as the minutes left (bt, up to 4320, three days; 4321 for none).</summary>

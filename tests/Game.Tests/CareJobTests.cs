@@ -335,9 +335,11 @@ public class CareJobRobotTests
 	{
 		run.InHouse();
 		var me = run.Me;
-		bool past = run.Held(() => me.TasksDone.Contains(TaskManager.TASK_ID_LAST));
-		var p = run.PastTutorial();
 		var sd = me.Dogs[0];
+		var (past, exp, lv) = run.Held(() => (me.TasksDone.Contains(TaskManager.TASK_ID_LAST), sd.Exp, sd.Level));
+		// a player past the tutorial with a hungry dog of level 15 (tops 200/150/400)
+		run.Held(() => { me.TasksDone.Add(TaskManager.TASK_ID_LAST); (sd.Exp, sd.Level) = (Constants.EXP_VALS[14], 15); (sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (30, 30, 300, 40); return 0; });
+		var p = run.Relogin();
 		me.Rmb = DataFactory.MyUserData.rmbMoney = 30;
 		HouseMenu.Open(p);
 		try
@@ -349,9 +351,20 @@ public class CareJobRobotTests
 		{
 			HouseMenu.Close(p);
 		}
+		(int, int, int, int) Needs() { var g = DataFactory.GetData<GameData>(DogMgr.i.iDog.name); return (g.Hunger, g.Water, g.Clean, g.Joyful); }
 		try
 		{
 			Assert.True(run.Held(() => me.Robot > DateTime.Now));
+			// the robot's window: its supply fills the dog to its own tops and joy to 150, on both sides, also after a restart
+			p.Click("UserUi.m_btnCareMach");
+			Assert.True(p.RunUntil(() => CareRobotMgr.i != null && p.Find("CareRobotUI.btns[1]").activeInHierarchy, 100), p.State());
+			p.Click("CareRobotUI.btns[1]");
+			// (the reply's dogs are new on the client)
+			Assert.True(p.RunUntil(() => Needs() == (200, 150, 400, 150), 200), p.State() + " " + Needs());
+			Assert.Equal((200, 150, 400, 150), run.Held(() => (sd.Hunger, sd.Water, sd.Clean, sd.Joy)));
+			p = run.Relogin();
+			Assert.Equal((200, 150, 400, 150), Needs());
+			Assert.Equal(90, DataFactory.MyUserData.CareMachineEnergy);
 			// energy for two hours, and the robot's window: auto feeding on
 			run.Held(() => me.Energy = 500);
 			p.Click("UserUi.m_btnCareMach");
@@ -359,34 +372,34 @@ public class CareJobRobotTests
 			p.Click("CareRobotUI.btns[2]");
 			Assert.True(p.RunUntil(() => DataFactory.MyUserData.prop.m_strCareType == "at_3" && DataFactory.MyUserData.CareMachineEnergy == 500, 200), p.State());
 			Assert.True(me.AutoCare);
-			// two hours of dog time on both sides
+			// two hours of dog time on both sides, the server's dog hungry: each side's robot takes a point of energy for each
+			// point of time of each need, however low it fell, and the dog is fed and glad on both sides; two hours more, the
+			// energy runs out at the cleanliness, still filled, and joy falls on both sides
 			var dog = DogMgr.i.iDog.GetComponent<BaseDogScript>();
-			var gd = DataFactory.GetData<GameData>(dog.name);
-			void Set(string field, object v) => typeof(BaseDogScript).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dog, v);
-			run.Held(() => { (sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (gd.Hunger, gd.Water, gd.Clean, gd.Joyful); sd.HungerAt = sd.WaterAt = sd.CleanAt = sd.JoyAt = DateTime.Now.AddHours(-2); return 0; });
-			int sent = run.Server.Received.Count;
-			Set("checkSickTime", DateTime.Now.AddHours(-2));
-			Set("lastUpdateTime", DateTime.Now.AddHours(-2));
-			// the hourly check brings back the server's needs: the dog is fed on both sides, and glad on the server, and each
-			// side's robot took the same energy
-			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "12"), 300), p.State());
-			p.Frames(20);
-			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean), (gd.Hunger, gd.Water, gd.Clean));
-			Assert.Equal((gd.MaxHunger, gd.MaxWater, gd.MaxClean, gd.MaxJoyful), run.Held(() => (sd.Hunger, sd.Water, sd.Clean, sd.Joy)));
-			Assert.True(DataFactory.MyUserData.CareMachineEnergy < 500, DataFactory.MyUserData.CareMachineEnergy.ToString());
-			Assert.Equal(DataFactory.MyUserData.CareMachineEnergy, run.Held(() => me.Energy));
-			// the supply fills joy to the top
-			run.Held(() => sd.Joy = 80);
-			p.Click("CareRobotUI.btns[1]");
-			// (the reply's dogs are new on the client)
-			Assert.True(p.RunUntil(() => DataFactory.GetData<GameData>(dog.name).Joyful == 150, 200), p.State() + " " + DataFactory.GetData<GameData>(dog.name).Joyful);
-			Assert.Equal(150, sd.Joy);
-			p.Click("CareRobotUI.btns[4]");
+			System.Reflection.FieldInfo Field(string name) => typeof(BaseDogScript).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+			void Set(string field, object v) => Field(field).SetValue(dog, v);
+			// (the dog's own data, which its time checks change)
+			var gd = (GameData)Field("gameData").GetValue(dog);
+			run.Held(() => { (sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (30, 30, 300, 40); return 0; });
+			foreach (var (energy, joy) in new[] { (180, 150), (0, 70) })
+			{
+				run.Held(() => sd.HungerAt = sd.WaterAt = sd.CleanAt = sd.JoyAt = DateTime.Now.AddHours(-2));
+				int sent = run.Server.Received.Count;
+				Set("checkSickTime", DateTime.Now.AddHours(-2));
+				Set("lastUpdateTime", DateTime.Now.AddHours(-2));
+				// the hourly check brings back the server's needs
+				Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "d" && r.GetValueOrDefault("cmd") == "12"), 300), p.State());
+				p.Frames(20);
+				Assert.Equal((200, 150, 400, joy), (gd.Hunger, gd.Water, gd.Clean, gd.Joyful));
+				Assert.Equal((200, 150, 400, joy), run.Held(() => (sd.Hunger, sd.Water, sd.Clean, sd.Joy)));
+				Assert.Equal((energy, energy), (DataFactory.MyUserData.CareMachineEnergy, run.Held(() => me.Energy)));
+			}
+			Assert.False(DataFactory.MyUserData.prop.m_bAutoCare || me.AutoCare);
 		}
 		finally
 		{
-			// no robot, and the tutorial as it was, for the tests after this one
-			run.Held(() => { me.Robot = default; me.Energy = 0; me.AutoCare = false; sd.Joy = 100; if (!past) me.TasksDone.Remove(TaskManager.TASK_ID_LAST); return 0; });
+			// no robot, the dog and the tutorial as they were, for the tests after this one
+			run.Held(() => { me.Robot = default; me.Energy = 0; me.AutoCare = false; (sd.Exp, sd.Level, sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (exp, lv, 100, 100, 300, 100); if (!past) me.TasksDone.Remove(TaskManager.TASK_ID_LAST); return 0; });
 			run.Relogin();
 		}
 	}

@@ -386,6 +386,8 @@ public class DogJobStorageTests
 			Assert.Equal(run.Me.Id, bob.Owner);
 			Assert.Equal(0, bob.Store);
 			Assert.True(p.RunUntil(() => DataFactory.MyUserData.dogLayerDic[1].Any(d => d.dogId == bob.Id), 100), p.State());
+			// the open kennel's first-floor list holds it at once
+			Assert.Contains(StorageUI.i.rightListParent.GetComponentsInChildren<StorageItem>(true), c => c.gameObject.activeSelf && c.gameData.dogId == bob.Id);
 			Close(p);
 			// it stands in the room beside the first dog
 			Assert.True(p.RunUntil(() => DogMgr.i.GetDog(run.Me.Id + "_" + bob.Id) != null, 100), p.State());

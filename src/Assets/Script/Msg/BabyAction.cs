@@ -26,6 +26,11 @@ public class BabyAction : AbstractBaseAction
         {
             DogAction.AddDogToRoomFromServer(dd);
             StorageMgr.i.Init();
+            // 狗仓开着：像重新打开一样刷新列表
+            if (StorageUI.i != null && StorageUI.i.isAct)
+            {
+                StorageUI.i.SetActive(true);
+            }
         }
 
         if (json.RecdHasKey("bbd"))
