@@ -162,6 +162,31 @@ public class TouchWalkTests
 		p.Frames(1);
 		Host.SetTouches();
 		Assert.Equal("liedownL", c.NowState);
+
+		// a stroke down its head sits it, a second lays it down; stroked there a little and let go, it lies on; held longer, it
+		// licks, shows its belly and rolls; let go, it gets up, stands and drops no more coins
+		DogMgr.i.DogStand(dog);
+		p.Frames(30);
+		head = Seen(dog);
+		Finger(p, head, 2, head - new Vector2(0, 30));
+		Assert.Equal("sit", c.NowState);
+		p.Frames(20);
+		Finger(p, head, 2, head - new Vector2(0, 30));
+		Assert.Equal("getdown", c.NowState);
+		Finger(p, head, 45);
+		Assert.Equal("getdown getdown_touch", c.NowState + " " + c.PreState);
+		Host.SetTouches(Host.Touch(0, head, TouchPhase.Began));
+		p.Frames(40);
+		Host.SetTouches(Host.Touch(0, head + new Vector2(1, 0), TouchPhase.Moved));
+		Assert.True(p.RunUntil(() => c.Now.NowBehav == "rollLoopL", 600), c.NowState + " " + c.Now.NowBehav);
+		Host.SetTouches(Host.Touch(0, head, TouchPhase.Ended));
+		p.Frames(1);
+		Host.SetTouches();
+		Assert.Equal("getdown_touch_end", c.Now.NowBehav);
+		Assert.True(p.RunUntil(() => c.NowState == "stand", 60), c.NowState + " " + c.Now.NowBehav);
+		int money = DataFactory.MyUserData.maxMoney;
+		p.Frames(150);
+		Assert.Equal(money, DataFactory.MyUserData.maxMoney);
 	}
 
 	[Fact]
