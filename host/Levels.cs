@@ -142,10 +142,11 @@ namespace GameHost
 				// and the yard's ground
 				foreach (Transform f in new[] { h.m_firstFloor, h.m_secondFloor }) { f.localScale = new Vector3(960, 1, 560); f.gameObject.AddComponent<BoxCollider>(); f.gameObject.layer = Constants.LAYER_FLOOR; }
 				// (each floor with its storey, the yard's ground with the yard: gone with them when the player leaves; the yard's
-				// ground as wide, and as deep as the yard up to its front)
+				// ground as wide, and as deep as the yard up to its front and 20 past it, so that what is dropped and held at the
+				// front (GameUtils.GetValidPos) lands on it)
 				(h.m_firstFloor.parent, h.m_secondFloor.parent, h.ground.parent) = (h.m_downStairs, h.m_upStairs, h.yard);
-				h.ground.position = yard + new Vector3(0, 0, -210);
-				h.ground.localScale = new Vector3(960, 1, 560);
+				h.ground.position = yard + new Vector3(0, 0, -200);
+				h.ground.localScale = new Vector3(960, 1, 580);
 				h.ground.gameObject.AddComponent<BoxCollider>();
 				h.ground.gameObject.layer = Constants.LAYER_GROUND;
 				// the rainbow tree at the far end of the yard (farther than the UI camera looks), kept with the house under Global

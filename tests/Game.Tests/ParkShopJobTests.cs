@@ -116,22 +116,30 @@ public class ShopJobTests
 			Assert.False(DataFactory.MyUserData.isCardFrdExpire);
 			// the dog held and stroked on the head for a while drops a coin every few seconds (each one taken from the day's dog money):
 			// every one of them bounces on the floor, lands again and flies to the money count untapped, on both sides (a guide's step
-			// done on the way may pay more)
-			var dog = DogMgr.i.iDog;
-			InfoUi.Unact();
-			foreach (Coin c in Object.FindObjectsOfType(typeof(Coin))) c.GC();
-			DataFactory.GetData<GameData>(dog.name).Joyful = 10;
-			TouchWalkTests.WithinReach(p, dog);
-			InfoUi.Unact();
-			TouchWalkTests.ViewTo(p, dog.position);
-			long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
-			int left = DataFactory.MyUserData.maxMoney;
-			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 300);
-			int val = left - DataFactory.MyUserData.maxMoney;
-			Assert.True(val > 0, p.State());
-			Assert.True(p.RunUntil(() => Object.FindObjectsOfType(typeof(Coin)).Length == 0, 600), p.State() + " " + Object.FindObjectsOfType(typeof(Coin)).Length + " coins left");
-			Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney >= mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
-			Assert.True(p.RunUntil(() => run.Me.Gm >= gm + val && run.Me.Gm == DataFactory.MyUserData.gameMoney, 3000), p.State() + " " + run.Me.Gm + " " + gm);
+			// done on the way may pay more); then the same in the yard, where none falls through the ground at its front
+			foreach (bool yard in new[] { false, true })
+			{
+				if (yard) p.Click("FixUi.roomYard");
+				Assert.True(p.RunUntil(() => Global.i.loc == (yard ? Locale.Yard : Locale.Room) && !DarkUi.i.isAct, 300), p.State());
+				var dog = DogMgr.i.iDog;
+				InfoUi.Unact();
+				foreach (Coin c in Object.FindObjectsOfType(typeof(Coin))) c.GC();
+				DataFactory.GetData<GameData>(dog.name).Joyful = 10;
+				TouchWalkTests.WithinReach(p, dog);
+				InfoUi.Unact();
+				TouchWalkTests.ViewTo(p, dog.position);
+				long gm = run.Me.Gm, mine = DataFactory.MyUserData.gameMoney;
+				int left = DataFactory.MyUserData.maxMoney;
+				TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 300);
+				int val = left - DataFactory.MyUserData.maxMoney;
+				Assert.True(val > 0, p.State());
+				System.Func<Object[]> coins = () => Object.FindObjectsOfType(typeof(Coin));
+				p.RunUntil(() => coins().Length == 0, 600);
+				Assert.True(System.Array.TrueForAll(coins(), c => ((Coin)c).transform.position.y > -10), p.State() + " a coin fell through, " + Global.i.loc);
+				Assert.True(coins().Length == 0, p.State() + " " + coins().Length + " coins left");
+				Assert.True(p.RunUntil(() => DataFactory.MyUserData.gameMoney >= mine + val, 300), p.State() + " " + DataFactory.MyUserData.gameMoney + " " + mine + " " + val);
+				Assert.True(p.RunUntil(() => run.Me.Gm >= gm + val && run.Me.Gm == DataFactory.MyUserData.gameMoney, 3000), p.State() + " " + run.Me.Gm + " " + gm);
+			}
 		}
 		finally
 		{
