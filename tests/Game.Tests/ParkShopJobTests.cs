@@ -74,6 +74,7 @@ public class ShopJobTests
 			Assert.True(p.RunUntil(() => run.Held(() => me.ExpCard > System.DateTime.Now), 200), p.State());
 			p.Frames(5);
 			if (p.Alert != null) p.Command("ok");
+			int cards = run.Held(() => me.Bag.Count(i => i.Id == "30600101"));
 			HouseMenu.Buy(p, "30600101");
 			Assert.True(p.RunUntil(() => p.Alert != null && p.Alert.Replace("\n", "").Contains(string.Format(LangMgr.GetMsgContent("10181"), 3)), 200), p.State());
 			p.Command("ok");
@@ -81,7 +82,7 @@ public class ShopJobTests
 			Assert.True(p.Find("UserUi.guiExpRate").activeInHierarchy);
 			p = run.Relogin();
 			Assert.Equal(3, DataFactory.MyUserData.liveDogCnt);
-			Assert.DoesNotContain(run.Held(() => me.Bag.ToList()), i => i.Id == "30600101");
+			Assert.Equal(cards, run.Held(() => me.Bag.Count(i => i.Id == "30600101")));
 			p.Click("UserUi.guiExpRate");
 			Assert.Contains(MsgManager.GetMsgContent("10257", "1.5", DataFactory.MyUserData.cardExpExpire), p.Alert.Replace("\n", ""));
 			p.Command("ok");

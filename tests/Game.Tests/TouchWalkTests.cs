@@ -243,11 +243,17 @@ public class TouchWalkTests
 		// put down, it has the dog run to it
 		Assert.True(p.RunUntil(() => c.NowState == "forBall", 30), c.NowState);
 
-		// a finger takes the ball where it shows, on its side away from the dog's head (running to it, the dog may come before it),
-		// and throws it
-		Vector2 seen = Seen(ball.collider), at = seen, away = (seen - (Vector2)Global.i.actCamera.camera.WorldToScreenPoint(dog.Find(PartConstants.PATH_HEAD).collider.bounds.center)).normalized;
-		for (int r = 2; r < 60 && Global.i.actGuiLayer.HitTest(seen + away * r) == null && Physics.Raycast(GameUtils.GetRay(seen + away * r), out var hit) && hit.collider == ball.collider; r += 2)
-			at = seen + away * r;
+		// a finger takes the ball where it shows, farthest from the middles of the dog's parts (running to it, the dog may come
+		// before it), and throws it
+		Vector2 seen = Seen(ball.collider), at = seen;
+		var parts = System.Array.ConvertAll(dog.GetComponentsInChildren<Collider>(), k => (Vector2)Global.i.actCamera.camera.WorldToScreenPoint(k.bounds.center));
+		float Clear(Vector2 q) => System.Linq.Enumerable.Min(parts, d => (d - q).magnitude);
+		for (int x = -60; x <= 60; x += 4)
+			for (int y = -60; y <= 60; y += 4)
+			{
+				var q = seen + new Vector2(x, y);
+				if (q.x >= 0 && q.y >= 0 && Clear(q) > Clear(at) && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == ball.collider) at = q;
+			}
 		Finger(p, at, 10);
 		Assert.Equal("forBall", c.NowState);
 		try
