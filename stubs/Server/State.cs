@@ -177,11 +177,11 @@ namespace Server
 		public void Fill(Player u)
 		{
 			var top = Max;
-			void Take(DateTime at, Action full) { int n = Points(at); if (n > 0 && u.Energy > 0) { u.Energy -= n; full(); } }
-			Take(HungerAt, () => Hunger = top.Hunger);
-			Take(WaterAt, () => Water = top.Water);
-			Take(CleanAt, () => Clean = top.Clean);
-			Take(JoyAt, () => Joy = top.Joy);
+			bool Take(DateTime at) { int n = Points(at); if (n <= 0 || u.Energy <= 0) return false; u.Energy -= n; return true; }
+			if (Take(HungerAt)) Hunger = top.Hunger;
+			if (Take(WaterAt)) Water = top.Water;
+			if (Take(CleanAt)) Clean = top.Clean;
+			if (Take(JoyAt)) Joy = top.Joy;
 		}
 		public int Strength = 15, Agile = 15, Stamina = 15;
 		/// <summary>A mother's puppy due date: it goes out as the minutes left (bt, up to 4320, three days; 4321 for none).</summary>
