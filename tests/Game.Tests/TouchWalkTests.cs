@@ -46,10 +46,13 @@ public class TouchWalkTests
 			for (int a = 0; a < 8; a++)
 			{
 				var q = at + new Vector2(r * (a % 3 - 1), r * (a / 3 - 1));
-				if (q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c) { at = q; return true; }
+				if (ShowsAt(c, q)) { at = q; return true; }
 			}
 		return false;
 	}
+
+	/// <summary>Whether the collider shows first at the point of the screen, under no text or picture.</summary>
+	static bool ShowsAt(Collider c, Vector2 q) => q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c;
 
 	/// <summary>A point of the lower screen where the floor shows first, under no text or picture.</summary>
 	internal static Vector2 Floor()
@@ -252,7 +255,7 @@ public class TouchWalkTests
 			for (int y = -60; y <= 60; y += 4)
 			{
 				var q = seen + new Vector2(x, y);
-				if (q.x >= 0 && q.y >= 0 && Clear(q) > Clear(at) && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == ball.collider) at = q;
+				if (Clear(q) > Clear(at) && ShowsAt(ball.collider, q)) at = q;
 			}
 		Finger(p, at, 10);
 		Assert.Equal("forBall", c.NowState);
