@@ -132,9 +132,9 @@ namespace GameHost
 				// the yard lies before its furniture's places (29 by 11 of 32 from x 464 and z -1500 on, PaintMgr), its front 70 past it
 				// (the dogs' walking scope); its camera stands back from the front as well, looking in nearly level (its view holds the
 				// sky, the clouds, the balloons up at 70 and the far tree): what is set down in the yard, a firework or a game machine,
-				// is before it for a finger's taps
+				// is before it for a finger's taps, and the point a called dog comes to (120 before the camera) is inside the front
 				h.yard.position = yard;
-				h.yardCam.position = yard + new Vector3(0, 80, 195);
+				h.yardCam.position = yard + new Vector3(0, 80, 180);
 				h.yardCam.localEulerAngles = new Vector3(10, 180, 0);
 				// the floors: the dogs' walking scope in a room, and how far aside the view goes, is taken from their size: as wide as
 				// the furniture's places (29 of 32 from x 464 on, PaintMgr), wider than the view, which goes along to what is placed

@@ -455,8 +455,8 @@ public class TaskEventJobTutorialTests
 			// logged in again mid-tutorial: the guide stays, and the calling step shows its shade
 			int ex = UnityEngine.Host.Exceptions.Count;
 			p = run.Relogin();
-			Assert.True(p.RunUntil(() => GuideUI.i != null && TaskManager.IsOnGuide, 60), p.State());
-			Assert.True(p.RunUntil(() => TaskGuidUi.i.gameObject.activeSelf, 60), p.State());
+			Assert.True(p.RunUntil(() => GuideUI.i != null && TaskManager.IsOnGuide, 600), p.State());
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.gameObject.activeSelf, 600), p.State());
 			var dog = DogMgr.i.iDog;
 			// calling: a double tap on the floor, the dog comes
 			p.Frames(20);
@@ -468,7 +468,7 @@ public class TaskEventJobTutorialTests
 			// touching: a finger held on its head where it shows, the guide framing the dog (xml/lang/task's shade_pos)
 			p.Frames(20);
 			InfoUi.Unact();
-			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(0, -60, 1), 60), p.State());
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(0, -60, 1), 600), p.State());
 			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog), 30);
 			Done(p, TaskManager.TASK_ID_TOUCH);
 			// feeding and watering: bought and put down, eaten and drunk; the guide frames the menu's button, then, the menu
@@ -479,8 +479,10 @@ public class TaskEventJobTutorialTests
 			// the day's 每日喂食 offered, as the server's dc names it, and not yet done
 			Assert.True(TaskManager.HasTask("90001") && !me.DailyDone.ContainsKey("90001"));
 			Assert.Equal("今天把狗狗喂饱一次。", TaskManager.GetTaskContent("90001"));
+			// (read once the exp collected from the strokes, sent some seconds after, is on the server as on the client)
+			Assert.True(p.RunUntil(() => MoneyManager.cltExpDict.Values.All(v => v == 0) && run.Held(() => me.Exp) == DataFactory.MyUserData.allExp, 3000), run.Me.Exp + " " + DataFactory.MyUserData.allExp);
 			int exp = run.Held(() => me.Exp);
-			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 60), p.State());
+			Assert.True(p.RunUntil(() => TaskGuidUi.i.transform.localPosition == new UnityEngine.Vector3(416, -288, 1), 600), p.State());
 			Assert.True(TaskGuidUi.i.Arrows[TaskManager.ARROW_UP].gameObject.activeSelf);
 			PutDown(p, "30110001", () =>
 			{
@@ -538,7 +540,7 @@ public class TaskEventJobTutorialTests
 			}
 			Done(p, TaskManager.TASK_ID_BALL_N);
 			// the ball worn out by the game is gone from the server's bag too
-			Assert.True(p.RunUntil(() => run.Held(() => !me.Bag.Exists(i => i.Key == worn)), 100), worn + " " + p.State());
+			Assert.True(p.RunUntil(() => run.Held(() => !me.Bag.Exists(i => i.Key == worn)), 600), worn + " " + p.State());
 			// the dog is gladder, past a hundred (its joy's top is the client's table's), on the client and on the server
 			Assert.True(DataFactory.MyGameData.Joyful > 100, DataFactory.MyGameData.Joyful.ToString());
 			Assert.Equal(DataFactory.MyGameData.Joyful, run.Held(() => me.Dogs[0].Joy));

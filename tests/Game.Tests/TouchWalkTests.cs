@@ -54,13 +54,13 @@ public class TouchWalkTests
 	/// <summary>Whether the collider shows first at the point of the screen, under no text or picture.</summary>
 	static bool ShowsAt(Collider c, Vector2 q) => q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c;
 
-	/// <summary>A point of the lower screen where the floor shows first, under no text or picture.</summary>
+	/// <summary>A point of the lower screen where the floor (the yard's ground) shows first, under no text or picture.</summary>
 	internal static Vector2 Floor()
 	{
 		for (int y = 200; y > 40; y -= 40)
 			for (int x = 480; x > 0; x -= 120)
 				foreach (var q in new[] { new Vector2(x, y), new Vector2(Screen.width - x, y) })
-					if (q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider.gameObject.layer == Constants.LAYER_FLOOR) return q;
+					if (q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && (hit.collider.gameObject.layer == Constants.LAYER_FLOOR || hit.collider.gameObject.layer == Constants.LAYER_GROUND)) return q;
 		throw new Xunit.Sdk.XunitException("no floor on the screen");
 	}
 
@@ -218,6 +218,36 @@ public class TouchWalkTests
 		Assert.Equal("stand", c.NowState);
 		// the call's end ran: the dog has no call place any more
 		Assert.Equal(-1, dog.GetComponent<BaseDogScript>().callIdx);
+
+		// in the yard, with a second dog, a double tap on the ground brings both, side by side at the point
+		Server.Dog ann = null;
+		run.Held(() => { run.Me.Dogs.Add(ann = new Server.Dog { Owner = run.Me.Id, Id = run.Me.NextDogId++, Type = 2, Name = "Ann", Born = System.DateTime.Now.AddDays(-60) }); return 0; });
+		try
+		{
+			p = run.Relogin();
+			p.Click("FixUi.roomYard");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Yard, 200), p.State());
+			var dogs = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(DataFactory.MyUserData.dogDict.Values, d => DogMgr.i.GetDog(d.key)));
+			Assert.Equal(2, dogs.Length);
+			foreach (var d in dogs) DogMgr.i.DogStand(d);
+			p.Frames(20);
+			ViewTo(p, dogs[0].position + Vector3.right * 150);
+			floor = Floor();
+			Finger(p, floor);
+			Finger(p, floor);
+			var cs = System.Array.ConvertAll(dogs, d => DataFactory.GetData<CmdData>(d.name));
+			Assert.All(cs, k => Assert.Contains(k.NowState, calls));
+			Assert.True(p.RunUntil(() => System.Array.TrueForAll(cs, k => k.NowState == "stand"), 600), cs[0].NowState + " " + cs[1].NowState + " " + dogs[0].position + " " + dogs[1].position);
+			to = Global.i.actCamera.TransformPoint(new Vector3(0, 0, 120));
+			foreach (var d in dogs) Assert.True(new Vector2(d.position.x - to.x, d.position.z - to.z).magnitude < 25, d.position + " " + to);
+			Assert.InRange(Mathf.Abs(dogs[0].position.x - dogs[1].position.x), 15, 45);
+		}
+		finally
+		{
+			// back to one dog, for the tests after this one
+			run.Held(() => run.Me.Dogs.Remove(ann));
+			run.Relogin();
+		}
 	}
 
 	[Fact]
