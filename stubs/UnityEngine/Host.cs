@@ -28,6 +28,8 @@ namespace UnityEngine
 			// input given between frames stands for input in the last one, whose end takes what it destroyed (as Unity's takes what
 			// a script destroyed): gone before the next frame's scripts run
 			Engine.DestroyDue();
+			// (the replies in flight come in the frame's time, as on a device, however fast the host runs frames)
+			WWW.AwaitReplies(deltaTime);
 			Time.Advance(deltaTime);
 			Engine.Frame();
 			Input.EndFrame();

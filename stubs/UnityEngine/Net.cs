@@ -53,6 +53,15 @@ namespace UnityEngine
 					req.Content.Headers.TryAddWithoutValidation(k, v);
 				}
 			task = Send(req);
+			lock (inFlight) inFlight.Add(task);
+		}
+		static readonly List<Task> inFlight = new List<Task>();
+		/// <summary>Waits for the replies in flight, at most the time given (a frame's, as a device's frame lasts while they come).</summary>
+		internal static void AwaitReplies(float seconds)
+		{
+			Task[] due;
+			lock (inFlight) { inFlight.RemoveAll(t => t.IsCompleted); due = inFlight.ToArray(); }
+			if (due.Length > 0) Task.WaitAll(due, TimeSpan.FromSeconds(seconds));
 		}
 		static async Task<Reply> Send(HttpRequestMessage req)
 		{
