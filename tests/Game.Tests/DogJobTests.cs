@@ -70,6 +70,8 @@ public class DogJobAiTests
 		// the whole tutorial done
 		var tutorial = Enumerable.Range(10001, 17).Select(k => k.ToString()).Where(t => !me.TasksDone.Contains(t)).ToList();
 		me.TasksDone.UnionWith(tutorial);
+		// (a glad dog: a sad one greets walking)
+		run.Held(() => me.Dogs[0].Joy = me.Dogs[0].Max.Joy);
 		try
 		{
 			bool night = System.DateTime.Now.Hour >= Constants.sleepStartHour && System.DateTime.Now.Hour < Constants.sleepEndHour;

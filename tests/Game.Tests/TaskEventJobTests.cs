@@ -629,8 +629,10 @@ public class TaskEventJobTutorialTests
 			// training: the view dragged back to the dog (it went along to the chair), a tap on its head, the dog shakes it
 			p.Frames(20);
 			InfoUi.Unact();
-			TouchWalkTests.ViewTo(p, dog.position);
-			TouchWalkTests.Finger(p, TouchWalkTests.Seen(dog));
+			// (the view following the dog till its head shows, as it may walk on meanwhile)
+			UnityEngine.Vector2 head = default;
+			Assert.True(p.RunUntil(() => { TouchWalkTests.ViewTo(p, dog.position); return TouchWalkTests.Shows(dog.Find(PartConstants.PATH_HEAD).collider, out head); }, 10), DataFactory.GetData<CmdData>(dog.name).NowState + " " + p.State());
+			TouchWalkTests.Finger(p, head);
 			Done(p, TaskManager.TASK_ID_TRAIN);
 			// strolling: to the park; visiting: a neighbour's card there, his house; the guide's end follows and pays
 			var nb = ParkJobStreet.Neighbour(run);

@@ -78,7 +78,8 @@ public class TouchWalkTests
 		Assert.Fail("the view does not come to " + point);
 	}
 
-	/// <summary>A finger's tap on each thing where it shows, the nearest first (one in front of another hides it till it goes).</summary>
+	/// <summary>A finger's tap on each thing where it shows, the nearest first (one in front of another hides it till it goes); one
+	/// that does not show, the view dragged to it first.</summary>
 	internal static void TapEach(GameHost.Player p, System.Collections.Generic.IEnumerable<Component> things)
 	{
 		// a tap that met another (one in front, or one flying off) leaves its own to a next round, once the collected are gone
@@ -86,7 +87,9 @@ public class TouchWalkTests
 		{
 			foreach (Component c in System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Where(things, c => c), c => (c.transform.position - Global.i.actCamera.position).sqrMagnitude))
 			{
+				// (one out of the view, or under a picture at its edge, brought to its middle first)
 				Vector2 at = default;
+				if (c && !Shows(c.collider, out at)) ViewTo(p, c.transform.position);
 				if (p.RunUntil(() => c && Shows(c.collider, out at), 60)) Finger(p, at);
 			}
 			if (p.RunUntil(() => System.Linq.Enumerable.All(things, c => !c), 200)) return;
@@ -104,8 +107,10 @@ public class TouchWalkTests
 		Finger(p, floor);
 		var c = DataFactory.GetData<CmdData>(dog.name);
 		Assert.True(p.RunUntil(() => near() && c.NowState == "stand", 600), c.NowState + " " + dog.position);
-		// on the tutorial's calling step the call completes it: its award closed
-		if (p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 30)) p.Click("TaskComUI.btnClose");
+		// on the tutorial's calling step the call completes it: its award closed, and its stars flown (they cover what is under them)
+		if (!p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 30)) return;
+		p.Click("TaskComUI.btnClose");
+		Assert.True(p.RunUntil(() => !System.Array.Exists(Global.i.itemTier.GetComponentsInChildren<GUITexture>(), t => t.name.StartsWith("star")), 300), p.State());
 	}
 
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
