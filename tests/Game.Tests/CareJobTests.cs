@@ -339,6 +339,9 @@ public class CareJobRobotTests
 		var (past, exp, lv) = run.Held(() => (me.TasksDone.Contains(TaskManager.TASK_ID_LAST), sd.Exp, sd.Level));
 		// a player past the tutorial with a hungry dog of level 15 (tops 200/150/400)
 		run.Held(() => { me.TasksDone.Add(TaskManager.TASK_ID_LAST); (sd.Exp, sd.Level) = (Constants.EXP_VALS[14], 15); (sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (30, 30, 300, 40); return 0; });
+		// (by day: a dog asleep at night has its needs fall at the slowest pace)
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		var p = run.Relogin();
 		me.Rmb = DataFactory.MyUserData.rmbMoney = 30;
 		HouseMenu.Open(p);
@@ -400,6 +403,7 @@ public class CareJobRobotTests
 		{
 			// no robot, the dog and the tutorial as they were, for the tests after this one
 			run.Held(() => { me.Robot = default; me.Energy = 0; me.AutoCare = false; (sd.Exp, sd.Level, sd.Hunger, sd.Water, sd.Clean, sd.Joy) = (exp, lv, 100, 100, 300, 100); if (!past) me.TasksDone.Remove(TaskManager.TASK_ID_LAST); return 0; });
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 			run.Relogin();
 		}
 	}

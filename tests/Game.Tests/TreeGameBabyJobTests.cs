@@ -157,6 +157,9 @@ public class RainbowTreeJobTests : System.IDisposable
 	[Fact]
 	public void OnAVisitTheNeighboursFruitIsStolenFromHisTreeInHisYard()
 	{
+		// (by day: past the tutorial a dog asleep at night may not go out)
+		var night = (Constants.sleepStartHour, Constants.sleepEndHour);
+		(Constants.sleepStartHour, Constants.sleepEndHour) = (0, 0);
 		var p = Past21();
 		var nb = ParkJobStreet.Neighbour(run);
 		run.Held(() => { (nb.Exp, nb.Level) = (10000, 30); nb.Tree.Today().Fruit = 1; nb.Tree.Pickers.Clear(); nb.Tree.Total = 200; return nb; });
@@ -182,6 +185,7 @@ public class RainbowTreeJobTests : System.IDisposable
 		finally
 		{
 			ParkJobStreet.Home(run, p);
+			(Constants.sleepStartHour, Constants.sleepEndHour) = night;
 		}
 		// home by the park's home button: my own tree again (a small one), no more his grown one
 		Assert.Same(TreeMgr.i.m_smallTree, TreeMgr.i.renderer.material.mainTexture);
