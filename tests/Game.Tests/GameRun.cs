@@ -62,10 +62,13 @@ public sealed class GameRun : IDisposable
 			P.Click("TaskComUI.btnOK");
 			// its reward paid on the server and on the client, and its stars flown (they cover what is under them)
 			Assert.True(P.RunUntil(() => Held(() => Me.TasksDone.Contains(TaskManager.TASK_ID_WELCOM) && Me.Gm == DataFactory.MyUserData.gameMoney)
-				&& !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star")), 300), P.State());
+				&& StarsFlown(), 300), P.State());
 		}
 		return P;
 	}
+
+	/// <summary>Whether an award's stars have flown off (they cover what is under them).</summary>
+	public static bool StarsFlown() => !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star"));
 
 	/// <summary>The player logs in again (the same saved account or guest) and enters the house, run until the main dog is there.</summary>
 	public Player Relogin()

@@ -408,7 +408,7 @@ public class TaskEventJobTutorialTests
 		Assert.True(p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 300), id + " " + p.State());
 		p.Click("TaskComUI.btnClose");
 		// its stars flown (they cover what is under them)
-		Assert.True(p.RunUntil(() => !Global.i.itemTier.GetComponentsInChildren<UnityEngine.GUITexture>().Any(t => t.name.StartsWith("star")), 300), p.State());
+		Assert.True(p.RunUntil(GameRun.StarsFlown, 300), p.State());
 	}
 
 	/// <summary>A finger on the ball where it shows.</summary>

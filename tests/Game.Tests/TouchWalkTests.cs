@@ -52,7 +52,10 @@ public class TouchWalkTests
 	}
 
 	/// <summary>Whether the collider shows first at the point of the screen, under no text or picture.</summary>
-	static bool ShowsAt(Collider c, Vector2 q) => q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && hit.collider == c;
+	static bool ShowsAt(Collider c, Vector2 q) => FirstAt(q) == c;
+
+	/// <summary>The collider that shows first at the point of the screen, under no text or picture; else null.</summary>
+	static Collider FirstAt(Vector2 q) => q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) ? hit.collider : null;
 
 	/// <summary>A point of the lower screen where the floor (the yard's ground) shows first, under no text or picture.</summary>
 	internal static Vector2 Floor()
@@ -60,7 +63,7 @@ public class TouchWalkTests
 		for (int y = 200; y > 40; y -= 40)
 			for (int x = 480; x > 0; x -= 120)
 				foreach (var q in new[] { new Vector2(x, y), new Vector2(Screen.width - x, y) })
-					if (q.x >= 0 && q.x < Screen.width && q.y >= 0 && q.y < Screen.height && Global.i.actGuiLayer.HitTest(q) == null && Physics.Raycast(GameUtils.GetRay(q), out var hit) && (hit.collider.gameObject.layer == Constants.LAYER_FLOOR || hit.collider.gameObject.layer == Constants.LAYER_GROUND)) return q;
+					if (FirstAt(q) is Collider f && (f.gameObject.layer == Constants.LAYER_FLOOR || f.gameObject.layer == Constants.LAYER_GROUND)) return q;
 		throw new Xunit.Sdk.XunitException("no floor on the screen");
 	}
 
@@ -110,7 +113,7 @@ public class TouchWalkTests
 		// on the tutorial's calling step the call completes it: its award closed, and its stars flown (they cover what is under them)
 		if (!p.RunUntil(() => p.Find("TaskComUI.btnClose")?.activeInHierarchy == true, 30)) return;
 		p.Click("TaskComUI.btnClose");
-		Assert.True(p.RunUntil(() => !System.Array.Exists(Global.i.itemTier.GetComponentsInChildren<GUITexture>(), t => t.name.StartsWith("star")), 300), p.State());
+		Assert.True(p.RunUntil(GameRun.StarsFlown, 300), p.State());
 	}
 
 	/// <summary>No exception since the ex-th thrown in the code of the named classes.</summary>
