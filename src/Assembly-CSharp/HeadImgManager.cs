@@ -205,6 +205,10 @@ public class HeadImgManager {
 			data = GetImgData(itemKey);
 			data.HeadUrl = GameUtils.GetResPathById(key) + ".png";
 			data.ImgVer = 1;
+			if (data.HeadTt != null)
+			{
+				return data.HeadTt;
+			}
 			if (!paramArr.ContainsKey(from))
 			{
 				paramArr[from] = new ArrayList();
