@@ -11,6 +11,7 @@ public class IconManager {
 	private static SortedList<int, List<IconData>> iconList = new SortedList<int, List<IconData>>();
 	private static float initY = 300f;
 	private static bool updFlg = false;
+	private static HashSet<IconData> overLimit = new HashSet<IconData>();
 
 	public static float InitY
 	{
@@ -65,7 +66,7 @@ public class IconManager {
 			}
 			foreach (IconData icon in icons)
 			{
-				if (icon.Type == ICON_TYPE_ACHIEVE && !icon.IsVisible())
+				if (icon.Type == ICON_TYPE_ACHIEVE && !icon.IsVisible() && !overLimit.Contains(icon))
 				{
 					icon.SetVisible(false);
 				}
@@ -75,6 +76,14 @@ public class IconManager {
 					initY -= icon.GetHeight() + 1f;
 					icon.InitPos(0f, initY);
 					icon.SetVisible(shown <= 3);
+					if (shown > 3)
+					{
+						overLimit.Add(icon);
+					}
+					else
+					{
+						overLimit.Remove(icon);
+					}
 				}
 			}
 		}
@@ -158,5 +167,6 @@ public class IconManager {
 	public static void LogoutGC()
 	{
 		iconList.Clear();
+		overLimit.Clear();
 	}
 }
