@@ -79,8 +79,6 @@ public class AuctionHousePreviewUI : MonoBehaviour {
         if (null==_ins)
         {
             AuctionHouseUI.i.m_tranPreviewUI.gameObject.SetActive(true);
-
-            return;
         }
         if (false==_ins.gameObject.activeSelf)
         {
