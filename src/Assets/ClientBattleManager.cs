@@ -558,7 +558,7 @@ public class ClientBattleManager
                 TextMesh text = tBattleName.GetComponent<TextMesh>();
                 if (text != null)
                 {
-                    text.text = data.battleData.btNickName.curSelectNickName;
+                    text.text = data.battleData != null ? data.battleData.btNickName.curSelectNickName : string.Empty;
                     if (nickIsNull)
                     {
                         BattleNameControl btnc = tBattleName.GetComponent<BattleNameControl>();
@@ -647,9 +647,9 @@ public class ClientBattleManager
         string stealName = "";
 
         GameData egd = DataFactory.GetGameData(enemyId, enemyCatIdx);
-        stealName = egd.Name;
         if (egd != null)
         {
+            stealName = egd.Name;
             //征服，需要判断对方是否是仆人
             if (bt == BattleType.BT_CONQUER)
             {
@@ -802,7 +802,7 @@ public class ClientBattleManager
             {
                 if (DataFactory.MyUserData.userBattleData.TodayConquerCount < BattleDataCons.MAX_BUY_CONQUER_TIMES)
                 {
-                    int cost = BattleDataCons.BUY_BATTLE_BONE_INCREMENT * (DataFactory.MyUserData.userBattleData.TodayBattleCount - BattleDataCons.MAX_CONQUER_TIMES + 1);
+                    int cost = BattleDataCons.BUY_BATTLE_BONE_INCREMENT * (DataFactory.MyUserData.userBattleData.TodayConquerCount - BattleDataCons.MAX_CONQUER_TIMES + 1);
                     if (DataFactory.MyUserData.allRMB < cost)
                     {
                         NoticeUi.iNote(LocalLang.Battle.poor_bone);
@@ -981,9 +981,11 @@ public class ClientBattleManager
         if (edata != null)
         {
             string nickname = string.Empty;
-            nickname = LocalLang.Battle.somebody_servant + fdata.Name;
+            if (fdata != null)
+                nickname = LocalLang.Battle.somebody_servant + fdata.Name;
             edata.battleData.servantData.MasterInfo = frd;
-            edata.battleData.btNickName.AddNickName(nickname);
+            if (fdata != null)
+                edata.battleData.btNickName.AddNickName(nickname);
         }
     }
 
@@ -1001,9 +1003,11 @@ public class ClientBattleManager
         if (edata != null)
         {
             string nickname = string.Empty;
-            nickname = LocalLang.Battle.somebody_servant + fdata.Name;
+            if (fdata != null)
+                nickname = LocalLang.Battle.somebody_servant + fdata.Name;
             edata.battleData.servantData.MasterInfo.ClearInfo();
-            edata.battleData.btNickName.DelNickName(nickname);
+            if (fdata != null)
+                edata.battleData.btNickName.DelNickName(nickname);
         }
     }
 
@@ -1154,7 +1158,7 @@ public class ClientBattleManager
     {
         foreach (BagItem bi in DataFactory.MyUserData.userBattleData.bagList)
         {
-            if (bi.equipment.id.Equals(eqId))
+            if (bi.equipment != null && bi.equipment.id.Equals(eqId))
             {
                 return true;
             }
@@ -1454,7 +1458,7 @@ public class ClientBattleManager
         {
             CatID cat = new CatID(userId, index);
             DataFactory.MyUserData.userBattleData.defenceCat = cat;
-            ServerNotify(BattleCmd.ReqSetGuardCat, BattleCmd.ReqSetGuardCat, cat);
+            ServerNotify(BattleCmd.ReqSetGuardCat, cat.index);
             return true;
         }
         return false;
@@ -1464,7 +1468,7 @@ public class ClientBattleManager
     {
         if (cat.userId == DataFactory.MyUserId)
         {
-            ServerNotify(BattleCmd.ReqSetGuardCat, BattleCmd.ReqSetGuardCat, cat);
+            ServerNotify(BattleCmd.ReqSetGuardCat, cat.index);
             return true;
         }
         return false;

@@ -607,6 +607,23 @@ public class BattleJobVisitTests
 	}
 
 	[Fact]
+	public void AConquestPastTheDaysFreeOnesIsPricedByTheConquestsDoneNotTheChallenges()
+	{
+		var (nb, dog, his, _) = Matched();
+		// the day's five free conquests done (and fourteen challenges): the first bought conquest costs the increment of two
+		run.Held(() => (run.Me.TodayConquers, run.Me.TodayBattles, run.Me.Rmb, run.Me.BindRmb) = (5, 14, 3, 0));
+		try
+		{
+			AtTheNeighbours(nb, p => Fight(p, "UserUi.btnConq", nb));
+			Assert.Equal((6, 1L), run.Held(() => (run.Me.TodayConquers, run.Me.Rmb)));
+		}
+		finally
+		{
+			run.Held(() => { (run.Me.TodayConquers, run.Me.TodayBattles, nb.Dogs[0].Master) = (0, 0, null); return dog.Servants.Remove(his); });
+		}
+	}
+
+	[Fact]
 	public void ADogThatServesAnotherIsConqueredByBeatingItsMasterAndLeavesHim()
 	{
 		var (nb, dog, his, mine) = Matched();
