@@ -119,6 +119,10 @@ public class UserData : BaseData
         dogDict.Clear();
         careDogDict.Clear();
         dogList.Clear();
+        foreach (var layerList in dogLayerDic.Values)
+            layerList.Clear();
+        dogNode = null;
+        _currDog = null;
     }
 
     public GameData currDog
