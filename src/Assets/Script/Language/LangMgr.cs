@@ -31,6 +31,7 @@ public class LangMgr
             XmlNode root = XMLFactory.ParseXML(value);
             foreach (XmlNode node in root.ChildNodes)
             {
+                if (node.NodeType != XmlNodeType.Element) continue;
                 LangProp langProp = new LangProp();
                 foreach (XmlAttribute attr in node.Attributes)
                 {

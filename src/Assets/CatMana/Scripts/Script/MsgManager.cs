@@ -643,6 +643,7 @@ public class MsgManager
             XmlNode root = XMLFactory.ParseXML(value);
             foreach (XmlNode xn in root.ChildNodes)
             {
+                if (xn.NodeType != XmlNodeType.Element) continue;
                 MsgProp itemProp = new MsgProp();
                 foreach (XmlAttribute xa in xn.Attributes)
                 {
