@@ -62,7 +62,7 @@ public class BattleUI : MonoBehaviour {
 	
 	public static void InitRalation(JSONObject json) {
 		Dictionary<CatID,System.DateTime> catDic = new Dictionary<CatID, System.DateTime>();
-        if(curCatData.battleData == null)
+        if(curCatData.battleData == null || curCatData.battleData.servantData == null)
 			return;
 		
 		if(curCatData.battleData.servantData.IsServant) {
@@ -83,7 +83,7 @@ public class BattleUI : MonoBehaviour {
 
         Hashtable gameRecord = json.GetRecd<Hashtable>("btdata");
 		
-		string catIdKey,catIdKey2;
+		string catIdKey,catIdKey2,recdKey1 = null,recdKey2 = null;
 		
 		bool bHasType1,bHasType2;
 		GameData cat;
@@ -98,11 +98,15 @@ public class BattleUI : MonoBehaviour {
 			bHasType1 = false;
 			bHasType2 = false;
 			foreach(string key in gameRecord.Keys) {
-				if(key.Contains(catIdKey))
+				if(key.Contains(catIdKey) && (!bHasType1 || key == catIdKey)) {
 					bHasType1 = true;
+					recdKey1 = key;
+				}
 				
-				if(key.Contains(catIdKey2))
+				if(key.Contains(catIdKey2) && (!bHasType2 || key == catIdKey2)) {
 					bHasType2 = true;
+					recdKey2 = key;
+				}
 			}
 			
 			if(!bHasType1 && !bHasType2)
@@ -110,9 +114,9 @@ public class BattleUI : MonoBehaviour {
 			
 			cat = new GameData();
 			if(bHasType1) {
-				UserDataAction.ParseDogData(cat,(Hashtable)(gameRecord[catIdKey]));
+				UserDataAction.ParseDogData(cat,(Hashtable)(gameRecord[recdKey1]));
 			} else if(bHasType2) {
-				UserDataAction.ParseDogData(cat,(Hashtable)(gameRecord[catIdKey2]));
+				UserDataAction.ParseDogData(cat,(Hashtable)(gameRecord[recdKey2]));
 			}
 			curCatData.battleData.servantData.servantGameData[catId] = cat;
 		}
