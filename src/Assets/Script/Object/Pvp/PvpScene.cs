@@ -615,7 +615,6 @@ public class PvpScene : MouseGo
             }
 
             obj.transform.parent = tf;
-            obj.transform.parent = parient.tf.FindChild("Bip01").FindChild("Bip01 Pelvis").FindChild("Bip01 Spine").FindChild("Bip01 Spine1").FindChild("Bip01 Neck").FindChild("Bip01 R Clavicle").FindChild("Bip01 R UpperArm").FindChild("Bip01 R Forearm").FindChild("Bip01 R Hand");
             obj.layer = parient.tf.gameObject.layer;
             obj.transform.localPosition = pos;
             obj.transform.localEulerAngles = Vector3.zero;
@@ -2005,7 +2004,16 @@ public class PvpScene : MouseGo
     /// <returns></returns>
     public bool CanResurrection(CatID id)
     {
-        return CheckZhanShenGuiLaiState(id, gEachBoutData) || CheckDaNanBuSiState(id, gEachBoutData);
+        BattleUiData data = GetUiData(id);
+        int hp = (data != null) ? data.HP : 0;
+        bool can = CheckZhanShenGuiLaiState(id, gEachBoutData) || CheckDaNanBuSiState(id, gEachBoutData);
+
+        if (can && data != null)
+        {
+            data.HP = hp;
+        }
+
+        return can;
     }
 
     private bool CheckDaNanBuSiState(CatID id, EachBoutData eachBoutData)
@@ -2637,7 +2645,7 @@ public class PvpScene : MouseGo
             {
                 attackerSkill.UseSkill(atcIdTf, injurersIdtfSheet, delegate(object param)
                 {
-                    if ((int)param >= battleRecd.dataList.Count)
+                    if (param == null || (int)param >= gEachBoutData.injurer.Count)
                     {
                         return;
                     }
@@ -2645,7 +2653,7 @@ public class PvpScene : MouseGo
                     Dictionary<CatID, bool> needUpdate = new Dictionary<CatID, bool>();
                     needUpdate.Clear();
 
-                    for (int i = 0; i < battleRecd.dataList[(int)param].injurer.Count; ++i)
+                    for (int i = 0; i < gEachBoutData.injurer.Count; ++i)
                     {
                         Injurer ij = gEachBoutData.injurer[i];
 
@@ -2818,7 +2826,7 @@ public class PvpScene : MouseGo
                                                         SkillContex sk1 = new SkillContex(SkillTable.FanJi);
                                                         Dictionary<int, IDTransform> injurer1 = new Dictionary<int, IDTransform>();
 
-                                                        injurer1.Add(0, new IDTransform(gEachBoutData.attacker.id, atcTf));
+                                                        injurer1.Add(0, new IDTransform(gEachBoutData.attacker.id, atcIdTf.tf));
 
                                                         sk1.UseSkill(new IDTransform(ij.id, atcTf), injurer1,
 
@@ -2969,7 +2977,7 @@ public class PvpScene : MouseGo
                                                 SkillContex sk1 = new SkillContex(SkillTable.FanJi);
                                                 Dictionary<int, IDTransform> injurer1 = new Dictionary<int, IDTransform>();
 
-                                                injurer1.Add(0, new IDTransform(gEachBoutData.attacker.id, atcTf));
+                                                injurer1.Add(0, new IDTransform(gEachBoutData.attacker.id, atcIdTf.tf));
 
                                                 sk1.UseSkill(new IDTransform(ij.id, atcTf), injurer1,
 
