@@ -161,7 +161,7 @@ public class CatInfo : MonoBehaviour {
         setOptBtnVisiable(true);
         setSelfInfoVisiable(true);
         btnSend.depth = 17;
-        for (int i = 0; i < parentTransform.childCount; i++)
+        for (int i = parentTransform.childCount - 1; i >= 0; i--)
         {
             Transform tfChild = parentTransform.GetChild(i);
             if (tfChild != null)
@@ -469,7 +469,7 @@ public class CatInfo : MonoBehaviour {
     private void ConfirmModifySex(object sex)
     {
         sex = (string)sex;
-        m_catData.IsBoy = bMale;
+        m_catData.IsBoy = (string)sex == "1";
         m_catData.FirstSex = 2;
         UpDataCatData(m_catData);
         GameUtils.SendMsg("d", "15", new object[] { "di", m_catData.dogId, "s", sex });
@@ -554,7 +554,7 @@ public class CatInfo : MonoBehaviour {
         if (catData == null)
             return isSet;
         btnSend.depth = 17;
-        for (int i = 0; i < parentTransform.childCount; i++)
+        for (int i = parentTransform.childCount - 1; i >= 0; i--)
         {
             Transform tfChild = parentTransform.GetChild(i);
             if (tfChild != null)
@@ -752,7 +752,7 @@ public class CatInfo : MonoBehaviour {
             itemList = new List<CatInfoItem>();
         }
         //清楚老数据
-        for (int i = 0; i < parentTransform.childCount; i++)
+        for (int i = parentTransform.childCount - 1; i >= 0; i--)
         {
             Transform tfChild = parentTransform.GetChild(i);
             if (tfChild != null)
