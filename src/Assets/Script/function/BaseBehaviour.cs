@@ -157,6 +157,7 @@ public class BaseBehaviour : AbstractBaseBehaviour
 
         if (!db.NowState.Equals(param.behaviourName))
         {
+            playOnceDict[param.ObjectAnimName] = true;
             PlayAnimNoticeInterrupt(param);
             return;
         }
