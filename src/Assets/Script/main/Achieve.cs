@@ -166,6 +166,7 @@ public class Achieve : MonoBehaviour {
 		{
 			if (nowItem.HasAward())
 			{
+				icon = null;
 				Store.i.GetIconTt(nowItem.awardId, delegate(string path, object obj, object param1) {
 					icon = obj as Texture2D;
 				}, null);
