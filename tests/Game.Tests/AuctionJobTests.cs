@@ -296,6 +296,11 @@ public class AuctionJobLotTests
 			p.Command("type 10");
 			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_inputFixedPrice");
 			p.Command("type 50");
+			// put up and cancelled at the confirm: the item stays in the bag and no deposit is taken; then put up again
+			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_btnAdd");
+			p.Click("TipDlg.m_cancalBtn");
+			Assert.True(BagMgr.i.itemTypeList.Values.Any(l => l.Exists(b => b.key == item.Key)));
+			Assert.Equal(10, DataFactory.MyUserData.rmbMoney + DataFactory.MyUserData.bindRMB);
 			AuctionJobStreetTests.Tap(p, "AuctionMarketAddUI.m_btnAdd");
 			p.Click("TipDlg.m_okBtn");
 			Assert.True(p.RunUntil(() => AuctionMarketUI.i == null && Slot(0).texTopIcon.gameObject.activeSelf, 200), p.State());
@@ -303,6 +308,7 @@ public class AuctionJobLotTests
 			Assert.Equal((store.Id, 0, 10, 50, true, "20110002"), (lot.Store, lot.Slot, lot.Price, lot.Fixed, lot.Gold, lot.Item.Id));
 			Assert.DoesNotContain(item, run.Me.Bag);
 			Assert.Equal(8, run.Me.Rmb + run.Me.BindRmb);
+			Assert.Equal(8, DataFactory.MyUserData.rmbMoney + DataFactory.MyUserData.bindRMB);
 			p.Click("TipDlg.m_btn");
 
 			// the lot, the withdraw button, confirm: the lot leaves the shelf and its goods come back by mail

@@ -229,9 +229,6 @@ public class AuctionMarketAddUI : MonoBehaviour
                 AuctionHouseLogic.SendAddItemRQ(m_bagItem.sId, m_bagItem.idx, nBasePrice, nFixedPrice,
                     m_CheckGold.isChecked, strDes, AuctionHouseMgr.i.m_CurrentStoredata.nId, AuctionMarketUI.nSpaceIdx,
                     m_bagItem.std.name, AddSucc);
-                BagMgr.i.DelAddItem(m_bagItem);
-                //减押金
-                DataFactory.MyUserData.SubBindRMBMoney(nRateMoney);
 			}
 			else if (AuctionMarketUI.m_objType == MarketObjType.Pet)
 			{
@@ -242,11 +239,6 @@ public class AuctionMarketAddUI : MonoBehaviour
                 }
                 AuctionHouseLogic.SendAddPetRQ(m_dogData.dogId, m_CheckGold.isChecked, m_dogData.Name,
                     strDes, nBasePrice, nFixedPrice, AuctionHouseMgr.i.m_CurrentStoredata.nId, AuctionMarketUI.nSpaceIdx, AddSucc);
-                //拍卖成功后，从背包剔除,并gc背包狗               
-                DogMgr.i.GcDog(DataFactory.MyUserData.GetGameData(m_dogData.dogId).key);
-                DataFactory.MyUserData.DelGameData(m_dogData);
-                //减押金
-                DataFactory.MyUserData.SubBindRMBMoney(nRateMoney);
 			}			
             
         }
@@ -293,6 +285,18 @@ public class AuctionMarketAddUI : MonoBehaviour
         {
             return;
         }
+        if (AuctionMarketUI.m_objType == MarketObjType.Item)
+        {
+            BagMgr.i.DelAddItem(m_bagItem);
+        }
+        else if (AuctionMarketUI.m_objType == MarketObjType.Pet)
+        {
+            //拍卖成功后，从背包剔除,并gc背包狗
+            DogMgr.i.GcDog(DataFactory.MyUserData.GetGameData(m_dogData.dogId).key);
+            DataFactory.MyUserData.DelGameData(m_dogData);
+        }
+        //减押金
+        DataFactory.MyUserData.SubBindRMBMoney(AuctionHouseMgr.i.m_CurrentStoredata.nRateMoney);
         TipDlg.i.AlertMsg(LocalLang.CommConst.STR_PROMPT, LocalLang.Market.SUCC_ADD, LocalLang.OK);
         AuctionMarketUI.GC();
         AuctionHouseScene.i.Fresh();
