@@ -808,6 +808,7 @@ public class CenterUI : BaseUI
 		else{			
 			m_nEndIndex = m_selfDogList.Count-1;
 			m_nStartIndex = Mathf.Max(0, m_nEndIndex - 3);
+			ResetSliderList();
 			infoItem.m_sliderBackgroundGUI[m_nChooseIndex-m_nStartIndex].texture = m_sliderBackgroundChoose;
 			int max = Mathf.Min(4, m_selfDogList.Count);
 			for(int i=0;i<max;i++)
