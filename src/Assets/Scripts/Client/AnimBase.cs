@@ -22,7 +22,7 @@ public class AnimBase{
 				}
 				else
 				{
-					anim.Speed = float.Parse(str_speed);
+					anim.Speed = float.Parse(str_speed, System.Globalization.CultureInfo.InvariantCulture);
 				}
 				animBaseDict[anim.Name] = anim;
 			}
