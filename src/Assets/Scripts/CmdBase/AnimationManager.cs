@@ -120,6 +120,7 @@ public class AnimationManager
         if (nextCmdBaseData == null)
         {
             Debug.LogWarning("[AnimationManager.ChangeState] no this CmdBaseData : " + state);
+            return false;
         }
         CmdBehavBase tCBB = CmdBehavClses.GetCmdBehavCls(name, state);
         if (!tCBB.Condition())
