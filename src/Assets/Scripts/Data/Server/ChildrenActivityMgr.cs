@@ -200,7 +200,7 @@ public class ChildrenActivityMgr
             return;
         }
         //签到信息
-        int cur_day = Mathf.CeilToInt((float)(BaseData.nowServerDateTime - registerStartTime).TotalDays) + 1;
+        int cur_day = Mathf.FloorToInt((float)(BaseData.nowServerDateTime - registerStartTime).TotalDays) + 1;
         bool hasdao = false;
         if (BaseData.nowServerDateTime.Year > last_da_time.Year || (BaseData.nowServerDateTime.Year==last_da_time.Year && BaseData.nowServerDateTime.Month>last_da_time.Month) || (BaseData.nowServerDateTime.Year == last_da_time.Year && BaseData.nowServerDateTime.Month == last_da_time.Month && BaseData.nowServerDateTime.Day > last_da_time.Day))
         {
@@ -237,19 +237,19 @@ public class ChildrenActivityMgr
         Debug.Log("ChildrenActivityMgr 当前的骨头数 ： " + boneCount);
 
         neededBones = 25;
-        if (buQianDays == 2)
+        if (buQianDays == 1)
         {
             neededBones = 35;
         }
-        else if (buQianDays == 3)
+        else if (buQianDays == 2)
         {
             neededBones = 50;
         }
-        else if (buQianDays == 4)
+        else if (buQianDays == 3)
         {
             neededBones = 75;
         }
-        else if (buQianDays >= 5)
+        else if (buQianDays >= 4)
         {
             neededBones = 100;
         }
