@@ -68,6 +68,8 @@ public class DogSkin : MonoBehaviour
 	}
 	public void Init(string skin, int _type, string _str) {
 		type = _type;
+		if (type >= STD_SKINS.Length)
+			type = 1;
 		typeStr = _str;
 		if (string.IsNullOrEmpty(skin))
 			skin = STD_SKINS[type];
