@@ -120,7 +120,7 @@ public class FStorageItemEvent : MonoBehaviour
                 }
                 else
                 {
-                    data.store = 1;
+                    data.store = 2;
                 }
             }
             else
