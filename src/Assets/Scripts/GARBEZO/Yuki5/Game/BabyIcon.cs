@@ -23,6 +23,7 @@ public class BabyIcon :ItemBase{
 				interInfo = InterMng.Instance.GetInterData(DataFactory.MyUserId,tempData.dogId ,DataFactory.VisitUserId,dog.dogId);
 				if(interInfo.baby==8||interInfo.baby==9){
 					isPos=true;
+					break;
 				}
 			}
 			if(!isPos)return;
