@@ -128,7 +128,7 @@ public class ItemBase : BaseBehaviour
             foreach (Transform dogTfTemp in DogMgr.i.AllDogs.Values)
             {
                 GameData dogData = DataFactory.GetData<GameData>(dogTfTemp.name);
-                if (dogData.IsSick && !dogTfTemp.GetComponent<BaseDogScript>().IsBusing())
+                if (!dogData.IsSick && !dogTfTemp.GetComponent<BaseDogScript>().IsBusing())
                 {
                     return dogTfTemp;
                 }
