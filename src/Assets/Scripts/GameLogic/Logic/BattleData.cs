@@ -228,6 +228,7 @@ public class BattleData
 			Equipment eqm = ClientBattleManager.i.GetEquipmentInBag(eqId, bagIdx);
 			if(null!=eqm)
 			{
+				if(null!=eqmpts[k] && eqmpts[k]!=eqm) eqmpts[k].equipmentCatId = 0;
 				eqmpts[k] = eqm;
 				eqmpts[k].equipmentCatId = dogIdx;
 			}
