@@ -322,12 +322,14 @@ public class HTTPBase
     {
         int timeout = TimeoutTime;
         string cookie = GetCookie();
+        IWebProxy proxy = Proxy;
         Task.Run(() =>
         {
             string text = null;
             try
             {
-                using (HttpClient client = new HttpClient())
+                using (HttpClientHandler handler = new HttpClientHandler { Proxy = proxy, UseProxy = proxy != null })
+                using (HttpClient client = new HttpClient(handler))
                 using (MultipartFormDataContent form = new MultipartFormDataContent())
                 {
                     client.Timeout = TimeSpan.FromMilliseconds(timeout);
