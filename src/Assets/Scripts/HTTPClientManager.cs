@@ -382,7 +382,7 @@ public class HTTPClientManager
                 case "502":
                 case "504":
                     AddSend(json);
-                    break;
+                    return true;
 
                 case "98":
                     Logout();
