@@ -146,9 +146,21 @@ public class LoadMgr
 			TryEndLoad();
 			LoadRes();
 		}
+		else
+		{
+			string http = string.Format("{0}{1}.{2}", resCfgInfo.path, resCfgInfo.name, resCfgInfo.type);
+			GameUtils.GetWWW(new ImgData() { HeadUrl = http, ImgVer = resCfgInfo.ver, callback = LoadResCfg }, null, resCfgInfo);
+		}
 
 	}
 	bool IsHasResCfg = false;
+	ResInfo resCfgInfo;
+
+	private void LoadResCfg(DownLoadData data)
+	{
+		bool ok = CommonUtils.IsEmpty(data.error) && data.www != null;
+		ParseResCfg(ok ? data.www.text : null);
+	}
 	void ParseResCfg(string text)
 	{
 		string NativeXml = !CommonUtils.IsEmpty(text) ? text : Store.i.GetRes<string>("xml/resCfg");
@@ -346,6 +358,12 @@ public class LoadMgr
 			info.path = path;
 			nowLoadInfos.Add(info);
 			resCnt++;
+		}
+		else
+		{
+			info.path = path;
+			resCfgInfo = info;
+			IsHasResCfg = true;
 		}
 	}
 
