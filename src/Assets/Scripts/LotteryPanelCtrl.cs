@@ -315,6 +315,7 @@ public class LotteryPanelCtrl : MonoBehaviour
 	
 	void OnClickCloseBtn()
 	{
+		if (IsInvoking("showTip")) { m_bIsPlaying = false; }
 		NGUITools.SetActive(this.gameObject,false);
 		Destroy(this.gameObject);
 	}
