@@ -401,7 +401,7 @@ public class Park : MouseGo
 
     private void EnterButy()
     {
-        Tool.CompX(currUnit, -430f);
+        Tool.CompX(currUnit, bInitUnitH);
         currUnit.Init(bInitRoomId);
         NbInfo.i.Toggle(currUnit.rooms[bInitRoomIdx].transform, false);
 
