@@ -219,8 +219,9 @@ public class NoticeUi : MouseUi {
 
 	private void ForeverPosi(int len) {
 		float midHeight = midScaleV * len;
-        float panelY = -320 - midHeight / 2f - topV;
+        float panelY = -320 + midHeight / 2f + btmV;
         NGUITools.NGuiEV(trans_panel, panelY);
+        maxH = topV + midHeight + btmV;
 
 		InitPosition(midHeight);
 	}
