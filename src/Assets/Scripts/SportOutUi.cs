@@ -505,7 +505,7 @@ public class SportOutUi : MouseUi {
 		}
 			//竞猜done;
 		else if(guiE==go){
-			if(cost>DataFactory.MyUserData.gameMoney){GameUtils.AlertMoney();return;}
+			if(cost>(isBetCoin?DataFactory.MyUserData.gameMoney:DataFactory.MyUserData.rmbMoney)){GameUtils.AlertMoney();return;}
 			if(cost<SportMgr.i.bMinCost){NoticeUi.iNoteFormat(LocalLang.Sport.noCoin,new string[]{SportMgr.i.bMinCost.ToString()});return;}
 			if(slct.name==string.Empty){NoticeUi.iNote(LocalLang.Sport.noBet);return;}
 			if(!IsEnough()){NoticeUi.iNoteFormat(LocalLang.Sport.noPlayer,new string[]{uCnt.ToString()});return;}
