@@ -272,6 +272,8 @@ public class StrengthUI : MonoBehaviour
 			return;
 		}
 
+		StopAllCoroutines();
+		isInVolking = false;
 		if(!isInVolking)
 		{
 			StartCoroutine(SetProgress(curPer, gDestPer, 0.1f, () => {
