@@ -289,7 +289,7 @@ public class TeamItem : MonoBehaviour
     {
         if (item.teamType == TeamInfo.TeamType.Self)
         {
-            if (item.gameData.Level < BattleDataCons.MIN_TOWER_LEVEL)
+            if (DataFactory.MyUserData.level < BattleDataCons.MIN_TOWER_LEVEL)
             {
                 NoticeUi.iNote(LocalLang.Battle.poor_level);
                 return;
