@@ -723,9 +723,9 @@ public class CatUnitRoom : MouseGo {
 		string[] pieces = strKey.Split('_');
 		string strID = pieces[0];
 		if (GetHouseItemKeyByID(strID) == Constants.HOUSE_TYPE_WINDOW) {
-			m_dicWindowPos[strID] = pos;
+			m_dicWindowPos[strKey] = pos;
 		}else if (GetHouseItemKeyByID(strID) == Constants.HOUSE_TYPE_ARBORVITAE) {
-			m_dicFencePos[strID] = pos;
+			m_dicFencePos[strKey] = pos;
 		}
 	}
 
