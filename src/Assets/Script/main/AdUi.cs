@@ -196,14 +196,15 @@ public class AdUi : BaseUI
 	
 	public void GetResCallback(WWW www, object param)
 	{
-		if(www == null || !CommonUtils.IsEmpty(www.error) || www.texture == null)
+		Texture2D tex = (www == null || !CommonUtils.IsEmpty(www.error)) ? null : www.texture;
+		if(tex == null)
 		{
 			Debug.LogWarning("down ad picture failure!!!!");
 			return;
 		}
 		if(plat == 0 || plat == 1)
 		{
-			ad.texture = www.texture;
+			ad.texture = tex;
 			IsAct =true;
 			Tool.ActComp(noRemind, mark);
 			if(Tool.HasPrefs("adNoRemindData") )

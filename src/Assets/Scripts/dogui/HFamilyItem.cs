@@ -72,9 +72,13 @@ public class HFamilyItem : MonoBehaviour
 	}
 
 	public void GetResCallback(WWW www, object param) {
-		if (www == null || !string.IsNullOrEmpty(www.error) || www.texture == null) {
+		if (www == null || !string.IsNullOrEmpty(www.error)) {
 			return;
 		}
-		photo.material.mainTexture = www.texture;
+		Texture2D tex = www.texture;
+		if (tex == null) {
+			return;
+		}
+		photo.material.mainTexture = tex;
 	}
 }

@@ -117,11 +117,16 @@ public class FInfoMgrUI : MonoBehaviour {
 
     public void GetResCallback(WWW www, object param)
     {
-        if (www == null || !string.IsNullOrEmpty(www.error) || www.texture == null)
+        if (www == null || !string.IsNullOrEmpty(www.error))
         {
             return;
         }
-        uiPhoto.material.mainTexture = www.texture;
+        Texture2D tex = www.texture;
+        if (tex == null)
+        {
+            return;
+        }
+        uiPhoto.material.mainTexture = tex;
     }
 
     public void OnModifyXY()

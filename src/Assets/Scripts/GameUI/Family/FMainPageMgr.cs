@@ -1007,11 +1007,16 @@ public class FMainPageUI : MonoBehaviour {
 
 	public void GetResCallback(WWW www, object param)
 	{
-		if (www == null || !string.IsNullOrEmpty(www.error) || www.texture == null) 
+		if (www == null || !string.IsNullOrEmpty(www.error)) 
+		{
+			return;
+		}
+		Texture2D tex = www.texture;
+		if (tex == null)
 		{
 			return;
 		}
 		
-		photo.material.mainTexture = www.texture;
+		photo.material.mainTexture = tex;
 	}
 }

@@ -86,9 +86,10 @@ public class ScreenShotShow : MonoBehaviour {
 
     private void InitPic(WWW www, object param)
     {
-        if(www != null && www.texture != null)
+        Texture2D tex = www == null ? null : www.texture;
+        if(tex != null)
         {
-            pic.material.mainTexture = www.texture;
+            pic.material.mainTexture = tex;
             DarkUi.i.ActInNGUI();
             txt_time.text = time;
             if(HasBtnShare())

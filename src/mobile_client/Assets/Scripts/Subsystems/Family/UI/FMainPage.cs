@@ -85,10 +85,14 @@ public class FItemEvent : MonoBehaviour {
         GameUtils.GetWWW(imgD, GetResCallback, data);
     }
     public void GetResCallback(WWW www, object param) {
-        if (www == null || !string.IsNullOrEmpty(www.error) || www.texture == null) {
+        if (www == null || !string.IsNullOrEmpty(www.error)) {
             return;
         }
-        photo.material.mainTexture = www.texture;
+        Texture2D tex = www.texture;
+        if (tex == null) {
+            return;
+        }
+        photo.material.mainTexture = tex;
     }
 
     public void Selected(bool isSelected) {
