@@ -705,7 +705,7 @@ public class CatShopUI : MonoBehaviour {
         itemSelectedObj = itemObj;
 		itemAttr = itemObj.GetComponent<GoodsItemAttr>();
         itemAttr.Selected(true);
-        if (backing)
+        if (backing && itemAttr.type == CONST.Default_Page)
         {
             BagItem item = itemAttr.data as BagItem;
             BagMgr.i.SaleItem(item.key);
