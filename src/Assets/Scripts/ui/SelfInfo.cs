@@ -674,16 +674,16 @@ public class SelfInfo : MonoBehaviour
 
         if (ParkMgr.i.me != null)
         {
-            ParkMgr.i.me.uNick = txtChName.text;
+            ParkMgr.i.me.uNick = txtChNick.text;
             ParkMgr.i.me.uIsBoy = userData.IsBoy;
             User u = ParkMgr.i.GetFrdByYxId(userData.ID);
             if (u != null)
             {
-                u.uNick = txtChName.text;
+                u.uNick = txtChNick.text;
                 u.uIsBoy = userData.IsBoy;
                 if (ProtocolConstants.CookieConst.USE_COOKIE)
                 {
-                    HTTPBase.SetCookieVal("nick_name", txtChName.text);
+                    HTTPBase.SetCookieVal("nick_name", txtChNick.text);
                 }
             }
         }
