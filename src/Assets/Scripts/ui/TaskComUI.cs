@@ -371,6 +371,7 @@ public class TaskComUI : BaseUI
 				
 				if (taskPropData == null)
 				{
+					showTask = false;
 					IsAct = false;
 					return;
 				}
@@ -959,13 +960,13 @@ public class TaskComUI : BaseUI
 			{
 				if (saveLevel >= 9)
 				{
-					GameData gameData = (GameData)okParamDict[saveLevel.ToString()];
+					GameData gameData = okParamDict.ContainsKey(saveLevel.ToString()) ? (GameData)okParamDict[saveLevel.ToString()] : null;
 					
-					if (saveLevel == 10 || saveLevel == 15 || saveLevel == 20 || saveLevel == 25)
+					if (gameData != null && (saveLevel == 10 || saveLevel == 15 || saveLevel == 20 || saveLevel == 25))
 					{
 						IPlatform.IPlat.PublishFeed("dog_growup", new string[] { gameData.Name });
 					}
-					else if (BehavBase.lvlBehavDict.ContainsKey(saveLevel))
+					else if (gameData != null && BehavBase.lvlBehavDict.ContainsKey(saveLevel))
 					{
 						IPlatform.IPlat.PublishFeed("active_unlock", new string[] { gameData.Name, saveLevel.ToString() });
 					}
