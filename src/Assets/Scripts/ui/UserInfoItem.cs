@@ -190,7 +190,7 @@ public class UserInfoItem {
 	}
 	public String makeallinfo()
 	{
-		string allinfo = tmpNickName+tmpTxtAddress+m_textConstellation+txtRealName+txtSign;
+		string allinfo = tmpNickName+tmpTxtAddress+tmpTxtConstellation+tmpTxtRealName+tmpTxtSign;
 		return allinfo;
 	}
 
@@ -374,6 +374,7 @@ public class UserInfoItem {
 			tmpTxtSign = userData.Sign;
 		}else {
 			txtSign.text = string.Empty;
+			tmpTxtSign = string.Empty;
 		}
 		
 		txtRealName.text = userData.RealName;
