@@ -58,7 +58,38 @@ public class TypeDict
 		}
 		if (!m_dict[1].ContainsKey(data.m_tradeData.m_nUUID))
 		{
-			m_dict[1].Add(data.m_tradeData.m_nUUID, data);
+			List<MarketListItemData> carry = new List<MarketListItemData>();
+			carry.Add(data);
+			for (int page = 1; carry.Count > 0; page++)
+			{
+				if (!m_dict.ContainsKey(page))
+				{
+					m_dict[page] = new Dictionary<int, MarketListItemData>();
+				}
+				Dictionary<int, MarketListItemData> next = new Dictionary<int, MarketListItemData>();
+				List<MarketListItemData> overflow = new List<MarketListItemData>();
+				foreach (MarketListItemData item in carry)
+				{
+					next[item.m_tradeData.m_nUUID] = item;
+				}
+				foreach (MarketListItemData item in m_dict[page].Values)
+				{
+					if (next.Count < MarketMgr.CNT_PER_PAGE)
+					{
+						next[item.m_tradeData.m_nUUID] = item;
+					}
+					else
+					{
+						overflow.Add(item);
+					}
+				}
+				m_dict[page] = next;
+				carry = overflow;
+				if (page > m_nPageCount)
+				{
+					m_nPageCount = page;
+				}
+			}
 			m_nTotalCount++;
 		}
 	}
