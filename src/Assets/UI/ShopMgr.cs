@@ -483,7 +483,7 @@ public class ShopMgr : AbstractBaseAction {
 					string idx = CommonUtils.GetVal<string>(ht, "idx");
 					string id = CommonUtils.GetVal<string>(ht, "i");
 					BagMgr.i.AddItem(id, idx);
-					item = i[id];
+					item = i[id] ?? item;
 				}
 			} else {
 				string idx = jo.GetRecd<string>("idx");
