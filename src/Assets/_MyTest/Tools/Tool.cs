@@ -58,10 +58,13 @@ public static class Tool
         }
         string[] unis = Regex.Split(us, "\\\\u");
         var sb = new StringBuilder();
+        sb.Append(unis[0]);
         for (int i = 1; i < unis.Length; i++)
         {
-            char c = (char)Parse16(unis[i]);
+            int n = Math.Min(4, unis[i].Length);
+            char c = (char)Parse16(unis[i].Substring(0, n));
             sb.Append(c);
+            sb.Append(unis[i].Substring(n));
         }
         // Wa\u559c\u5929\u624d。\u3002\u3002\u3002Wa\u5feb\u4e50。
         return sb.ToString();
