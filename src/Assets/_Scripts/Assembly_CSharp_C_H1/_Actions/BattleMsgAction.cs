@@ -335,14 +335,7 @@ public class BattleMsgAction : AbstractBaseAction
                     var gamedata = DataFactory.GetGameData(btUserId, dog_id);
                     if (gamedata != null)
                     {
-                        if (dog_id == 0)
-                        {
-                            gamedata.battleData.PutOnSkill(skillTable, field);
-                        }
-                        else
-                        {
-                            gamedata.battleData.TakeOffSkill(field);
-                        }
+                        gamedata.battleData.TakeOffSkill(field);
                     }
                     break;
                 }
