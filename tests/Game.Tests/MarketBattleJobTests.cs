@@ -83,6 +83,12 @@ public class MarketJobTests
 		Assert.True(p.RunUntil(() => MarketAuctionUI.i != null && MarketAuctionUI.i.m_bagUI.m_listViewChild.childCount > 0, 100), Fail(p));
 		p.Click("Global/MarketAuctionUI/bag/m_listViewChild/item_" + bought.Key);
 		p.Click("Global/MarketAuctionUI/add/input");
+		// a price past what a number holds: the digits-only alert, nothing listed; then its price
+		p.Command("type 3000000000");
+		p.Click("Global/MarketAuctionUI/add/m_btnAdd");
+		Assert.Equal(LocalLang.Market.TIP1, TipDlg.i.m_content.text);
+		p.Click("TipDlg.m_btn");
+		p.Click("Global/MarketAuctionUI/add/input");
 		p.Command("type 30");
 		p.Click("Global/MarketAuctionUI/add/m_btnAdd");
 		p.Click("TipDlg.m_okBtn");

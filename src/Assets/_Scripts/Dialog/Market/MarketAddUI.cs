@@ -308,7 +308,8 @@ public class MarketAddUI: MonoBehaviour
 	private bool IsNumberOnly(string toVerified)
     {
         System.Text.RegularExpressions.Regex reg = new System.Text.RegularExpressions.Regex(@"^[0-9]*$");
-        return reg.IsMatch(toVerified);
+        int parsed;
+        return reg.IsMatch(toVerified) && int.TryParse(toVerified, out parsed);
     }
 
 	private void SetShowDesInput(bool bShow)
