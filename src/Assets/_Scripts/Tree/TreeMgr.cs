@@ -28,6 +28,10 @@ public class TreeMgr : BaseBehaviour
 	private int m_nShakeType;
 	///摇树的阶段
 	private int m_nShakeStage;
+	///碰撞盒初始大小和中心
+	private bool m_bColliderInit;
+	private Vector3 m_baseColliderSize;
+	private Vector3 m_baseColliderCenter;
 	
 	public void SetOwnerTreeData()
 	{
@@ -469,8 +473,13 @@ public class TreeMgr : BaseBehaviour
 		}
 		Vector3 scaleTree = transform.localScale;
 		BoxCollider bCollider = (BoxCollider)transform.GetComponent("BoxCollider");
-		Vector3 vSize = bCollider.size;
-		Vector3 vCenter = bCollider.center;
+		if (!m_bColliderInit) {
+			m_baseColliderSize = bCollider.size;
+			m_baseColliderCenter = bCollider.center;
+			m_bColliderInit = true;
+		}
+		Vector3 vSize = m_baseColliderSize;
+		Vector3 vCenter = m_baseColliderCenter;
 		switch (treeStege) {
 		case 1:
 			gameObject.renderer.material.mainTexture = m_smallTree;
