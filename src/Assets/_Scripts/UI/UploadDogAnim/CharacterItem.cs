@@ -1,5 +1,6 @@
 using UnityEngine;
 
+[System.Serializable]
 public class CharacterItem
 {
 	public string itemId;
