@@ -838,6 +838,7 @@ public class ParkMgr : AbstractBaseAction {
         TimeSpan span = DateTime.Now - info_m;
         if(span.TotalMinutes < Constants.nbUpdTime)
         {
+          jo.Add("nt", type); // new type
           DoNb(jo);
           return;
         } 
@@ -866,6 +867,7 @@ public class ParkMgr : AbstractBaseAction {
         TimeSpan span = DateTime.Now - info_m;
         if(span.TotalMinutes < Constants.pyUpdTime)
         {
+          jo.Add("nt", type); // new type
           DoPy(jo);
           return;
         }
@@ -1334,6 +1336,7 @@ public class ParkMgr : AbstractBaseAction {
       } else {
         AddFrd(frdsNotInGame);
       }
+      if (Callback != null) Callback();
     }
   }
 
