@@ -47,7 +47,7 @@ public class CareRobotMgr : MonoBehaviour {
             int nHour = Mathf.FloorToInt((float)DateTime.Now.Subtract(careDateTime).TotalHours);
             if (nHour >= DataFactory.MyUserData.prop.m_nCareDogTime)
             {
-                careDateTime = careDateTime.AddHours((nHour / DataFactory.MyUserData.prop.m_nCareDogTime + 1) * DataFactory.MyUserData.prop.m_nCareDogTime);
+                careDateTime = careDateTime.AddHours((nHour / DataFactory.MyUserData.prop.m_nCareDogTime) * DataFactory.MyUserData.prop.m_nCareDogTime);
                 DataFactory.MyUserData.prop.m_strStartCareTime = CommonUtils.GetFormatDate(careDateTime, "yyyy-MM-dd HH:mm:ss");
                 i.SendCareByTimeRQ(DataFactory.MyUserData.prop.m_nCareDogTime);
             }
