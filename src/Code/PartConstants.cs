@@ -211,7 +211,7 @@ public class PartConstants {
         public const string PARTS_DRESS_NOSE_01 = "dress/nose_red";
         /** 尾巴 **/
         public const string PARTS_DRESS_TAIL_02 = "dress/tail02";
-        public const string PARTS_DRESS_RABBIT_TAIL = "dress/rabbitTail ";
+        public const string PARTS_DRESS_RABBIT_TAIL = "dress/rabbitTail";
         
         /******  皮肤 **********/
         public const string PARTS_SKIN_PREFIX = "bodys/";
