@@ -75,7 +75,7 @@ public class HomePageUI : MonoBehaviour
 
 	//刷新狗狗圈列表时会还原到最顶端，这样让列表停在刷新前的位置
 	public void FreshUI(int preCnt) {
-		if (FamilyMgr.i.familiesDic.Count == 0) {
+		if (FamilyMgr.i.familiesDic.Count == 0 || !FamilyMgr.i.familiesDic.ContainsKey(FamilyMgr.i.s_index)) {
 			NGUITools.SetActive(t_more.gameObject, false);
 			return;
 		}
