@@ -898,6 +898,7 @@ public class CmdEatRotate : CmdBehavBase
         {
             iAngle = 360 - iAngle;
         }
+        iAngle *= Mathf.Deg2Rad;
         rotateTime = Time.time;
         return true;
     }
@@ -1096,6 +1097,7 @@ public class CmdDrinkRotate : CmdBehavBase
         {
             iAngle = 360 - iAngle;
         }
+        iAngle *= Mathf.Deg2Rad;
         rotateTime = Time.time;
         return true;
     }

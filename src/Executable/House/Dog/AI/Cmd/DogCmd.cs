@@ -617,6 +617,7 @@ public class CmdIACircle : CmdIABase
 							iAngle = 360 - iAngle;
 						}
 						CmdIACircleTo.iAngle = 360 - iAngle;
+						iAngle *= Mathf.Deg2Rad;
 					}
 				}
 				break;
@@ -665,7 +666,7 @@ public class CmdIACircleTo : CmdIABase
 		switch (NowBehav)
 		{
 			case (BehavBase.cmd_ia_circle_loop):
-				iAngle = 180 + CmdIACircle.iAngle;
+				iAngle = Mathf.PI + CmdIACircle.iAngle;
 				pos = CmdIACircle.pos;
 				
 				float radius = 30;
