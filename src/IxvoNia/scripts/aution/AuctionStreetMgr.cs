@@ -487,11 +487,14 @@ public class AuctionStreetMgr
 			streetAuctionDataLt.Remove( data );
 			
 			streetAuctionDataLt.Sort( SortById );
+			Dictionary<int, AuctionStoreData> oldIdxDict = new Dictionary<int, AuctionStoreData>( streetAuctionIdxDict );
 			streetAuctionIdxDict.Clear();
-			for( int i = 0; i < streetAuctionDataLt.Count; i++ )
+			m_RQList.Clear();
+			foreach( KeyValuePair<int, AuctionStoreData> pair in oldIdxDict )
 			{
-				streetAuctionIdxDict[ i ] = streetAuctionDataLt[ i ];
-				streetAuctionDataLt[ i ].nIdx = i;
+				int nNewIdx = pair.Key > data.nIdx ? pair.Key - 1 : pair.Key;
+				streetAuctionIdxDict[ nNewIdx ] = pair.Value;
+				pair.Value.nIdx = nNewIdx;
 			}
 		}
 	}
