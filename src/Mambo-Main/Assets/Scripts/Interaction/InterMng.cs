@@ -275,6 +275,9 @@ public class InterMng {
                     break;
                 }
             }
+            if (maxInterData != null && maxInterData.dbData) {
+                break;
+            }
         }
         return maxInterData;
     }
@@ -285,7 +288,8 @@ public class InterMng {
         string tUserId = (string)table["tu"];
         int dogId = CommonUtils.ParseInt((string)table["di"]);
         int tDogId = CommonUtils.ParseInt((string)table["tdi"]);
-        if (!DataFactory.MyUserData.dogDict.ContainsKey(dogId)) {
+        if (!DataFactory.MyUserData.dogDict.ContainsKey(
+                userId == DataFactory.MyUserId ? dogId : tDogId)) {
             return null;
         }
         InterData interData = null;
