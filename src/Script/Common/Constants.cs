@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// 常量定义
@@ -244,23 +245,23 @@ public class Constants {
                     case "is_del_prefs" :isDelPrefs = (childVal=="1");break;
                     case "is_profile" : isProfile = (childVal=="1");break;
                     case "is_adopt" : isReAdopt = (childVal=="1");break;
-                    case "dress_check_time" : dressCheckTime = float.Parse(childVal);break;
-					case "memory_up_upd_time" : memoryUpTime = float.Parse(childVal);break;
-					case "nb_upd_time" : nbUpdTime = float.Parse(childVal);break;
-					case "py_upd_time" : pyUpdTime = float.Parse(childVal);break;
-					case "frd_upd_time" : frdUpdTime = float.Parse(childVal);break;
-					case "visit_upd_time" : vstUpdTime = float.Parse(childVal);break;
-					case "dark_timeout" : darkTimeout = float.Parse(childVal);break;
+                    case "dress_check_time" : dressCheckTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "memory_up_upd_time" : memoryUpTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "nb_upd_time" : nbUpdTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "py_upd_time" : pyUpdTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "frd_upd_time" : frdUpdTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "visit_upd_time" : vstUpdTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "dark_timeout" : darkTimeout = float.Parse(childVal, CultureInfo.InvariantCulture);break;
                     case "info_hide_time" : infoHideTimes = Tool.Split<float>(childVal, ',');break;
 					case "notice_hide_time" : noticeHideTimes = Tool.Split<float>(childVal, ',');break;
-					case "paint_ui_hide_time" : paintHideTime = float.Parse(childVal);break;
-					case "passer_rdm_time" : passerRdmTime = float.Parse(childVal);break;
+					case "paint_ui_hide_time" : paintHideTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "passer_rdm_time" : passerRdmTime = float.Parse(childVal, CultureInfo.InvariantCulture);break;
 					case "des_len_font_22" : desLenF22 = int.Parse(childVal);break;
 					case "des_len_font_16" : desLenF16 = int.Parse(childVal);break;
 					case "notice_len_font_22" : noticeLenF22 = int.Parse(childVal);break;
 					case "notice_len_font_16" : noticeLenF16 = int.Parse(childVal);break;
-					case "notice_scale_font_22" : noticeScaleF22 = float.Parse(childVal);break;
-					case "notice_scale_font_16" : noticeScaleF16 = float.Parse(childVal);break;
+					case "notice_scale_font_22" : noticeScaleF22 = float.Parse(childVal, CultureInfo.InvariantCulture);break;
+					case "notice_scale_font_16" : noticeScaleF16 = float.Parse(childVal, CultureInfo.InvariantCulture);break;
 					case "login_id_pw_max_len" : loginIdPwLen = int.Parse(childVal);break;
 					case "login_pw_min_len" : loginPwLen = int.Parse(childVal);break;
 					case "login_nick_max_len" : loginNickLen = int.Parse(childVal);break;
@@ -289,7 +290,7 @@ public class Constants {
 					case "sick_health_add" : SICK_HEALTH_ADD = int.Parse(childVal);break;	
 					case "sleep_start_hour" : sleepStartHour = int.Parse(childVal);break;	
 					case "sleep_end_hour" : sleepEndHour = int.Parse(childVal);break;	
-					case "renew_per" : renewPer = float.Parse(childVal);break;
+					case "renew_per" : renewPer = float.Parse(childVal, CultureInfo.InvariantCulture);break;
 					case "sale_game_price" : saleGamePrice = Tool.Split<int>(childVal, ',');break;
 					case "sale_rmb_price" : saleRmbPrice = Tool.Split<int>(childVal, ',');break;
 					case "interactive_val" : INTERACTIVE_VAL_ARR  = Tool.Split<int>(childVal, ','); INTER_LVL_CNT =  INTERACTIVE_VAL_ARR.Length;break;

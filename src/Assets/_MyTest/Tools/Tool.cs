@@ -1693,7 +1693,7 @@ public static class Tool
             else if (str != string.Empty)
             {
                 if (t is int) { o = int.Parse(str); }
-                else if (t is float) { o = float.Parse(str); }
+                else if (t is float) { o = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture); }
                 else if (t is bool) { o = (str == "1"); }
                 else if (t is DateTime) { o = DateTime.Parse(str); }
             }

@@ -216,10 +216,10 @@ public class ItemMgr
         switch (v5.Split('_').Length)
         {
             case 5:
-                item.iconScale *= float.Parse(v5.Split('_')[4]);
+                item.iconScale *= float.Parse(v5.Split('_')[4], System.Globalization.CultureInfo.InvariantCulture);
                 goto case 4;
             case 4:
-                item.fbxScale *= float.Parse(v5.Split('_')[3]);
+                item.fbxScale *= float.Parse(v5.Split('_')[3], System.Globalization.CultureInfo.InvariantCulture);
                 goto case 3;
             case 3:
                 item.pngId = v5.Split('_')[2];

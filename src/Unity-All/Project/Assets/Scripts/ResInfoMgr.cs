@@ -78,10 +78,10 @@ public class ResInfoMgr {
 					info.type = val.ToLower();
 					break;
 				case "width":
-					info.h = float.Parse(val);
+					info.h = float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case "height":
-					info.v = float.Parse(val);
+					info.v = float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
 					break;
 				case "is_pow_2":
 					info.isPow2 = val == "1";

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class SportMgr : AbstractBaseAction
 {
@@ -149,13 +150,13 @@ public class SportMgr : AbstractBaseAction
 			string val = node.Attributes["val"].Value;
 			switch (node.Name){
 			case "race_std_len" :
-				raceStdH = float.Parse(val);
+				raceStdH = float.Parse(val, CultureInfo.InvariantCulture);
 				break;
 			case "born_per" :
-				bornH = float.Parse(val) * raceStdH;
+				bornH = float.Parse(val, CultureInfo.InvariantCulture) * raceStdH;
 				break;
 			case "prop_max_offset_per" :
-				maxOffset = float.Parse(val) * raceStdH;
+				maxOffset = float.Parse(val, CultureInfo.InvariantCulture) * raceStdH;
 				break;
 			case "pract_max_cnt" :
 				pMaxCnt = int.Parse(val);
@@ -221,22 +222,22 @@ public class SportMgr : AbstractBaseAction
 					val.isFit = txt == "1";
 					break;
 				case "offset" :
-					val.offset = float.Parse(txt);
+					val.offset = float.Parse(txt, CultureInfo.InvariantCulture);
 					break;
 				case "range" :
-					val.range = float.Parse(txt);
+					val.range = float.Parse(txt, CultureInfo.InvariantCulture);
 					break;
 				case "perfect" :
-					val.fit = float.Parse(txt);
+					val.fit = float.Parse(txt, CultureInfo.InvariantCulture);
 					break;
 				case "speed_per" :
-					val.speedP = float.Parse(txt);
+					val.speedP = float.Parse(txt, CultureInfo.InvariantCulture);
 					break;
 				case "speed_delta" :
-					val.speedD = float.Parse(txt);
+					val.speedD = float.Parse(txt, CultureInfo.InvariantCulture);
 					break;
 				case "speed_val" :
-					val.speedV = float.Parse(txt);
+					val.speedV = float.Parse(txt, CultureInfo.InvariantCulture);
 					break;
 				case "speed_lvs" :
 					val.speedLs = Tool.Split<float>(txt, '_');
@@ -291,7 +292,7 @@ public class SportMgr : AbstractBaseAction
 				val.type = propTypes[txt];
 				break;
 			case "posi_per" :
-				val.stdH = float.Parse(txt) * raceStdH;
+				val.stdH = float.Parse(txt, CultureInfo.InvariantCulture) * raceStdH;
 				break;
 			}
 		}
