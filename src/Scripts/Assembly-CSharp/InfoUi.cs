@@ -932,7 +932,7 @@ public class InfoUi : BaseUI {
                     TakeDogBack();
                 }
 
-                if (gameData.isCared)
+                else if (gameData.isCared)
                 {
 
                     MsgConfirmUI.i.Alert("10202", new string[] { gameData.Name });

@@ -883,7 +883,7 @@ public class CatInfo : MonoBehaviour {
                 {
                     TakeDogBack();
                 }
-                if (m_catData.isCared)
+                else if (m_catData.isCared)
                 {
                     MsgConfirmUI.i.Alert("10202", m_catData.Name);
                     break;
