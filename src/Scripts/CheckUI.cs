@@ -107,7 +107,7 @@ public class CheckUI : MonoBehaviour
         NGUITools.SetActive(tfBuy.gameObject,false);
         string userId = DataFactory.MyUserId;
         BattleData myData = ClientBattleManager.i.GetDogBattleData(userId, BattleBagUI.i.curCatData.dogId);
-        Material photoMat = Instantiate(tagMat) as Material;
+        Material photoMat = Instantiate(this.photoMat) as Material;
         switch (type)
         {
             case BattleUiCheckType.CUR_CHECK_TYPE_EQUIPMENT:
