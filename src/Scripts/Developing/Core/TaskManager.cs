@@ -818,7 +818,7 @@ public class TaskManager
         {
             return;
         }
-        if (taskDict.ContainsKey(taskId))
+        if (taskList.ContainsKey(taskId))
         {
             return;
         }
@@ -1374,6 +1374,11 @@ public class TaskManager
             if (RMenuUi.i != null && RMenuUi.i.isAct)
             {
                 taskData.ArrowIdx++;
+                if (taskData.ArrowIdx >= task.Arrow.Length)
+                {
+                    // 提示全部完成
+                    return;
+                }
             }
         }
 
@@ -1592,7 +1597,7 @@ public class TaskManager
         {
             return;
         }
-        while (true)
+        while (taskData.ArrowIdx < task.Arrow.Length)
         {
             bool flag = true;
             int opt = task.Arrow[taskData.ArrowIdx];
