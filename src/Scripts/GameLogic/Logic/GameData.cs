@@ -462,7 +462,7 @@ public class GameData : BaseData
             && DataFactory.happyDict[key] > 30)
 		{
 			ItemFactory.DropExp(DogMgr.i.GetDog(key).position, 1, 3);
-			DataFactory.happyDict[_key] = 0;
+			DataFactory.happyDict[key] = 0;
             DataFactory.happyDictFlg[key] = false;
 		}
         int canUpMax = GetMaxVal(state, MaxJoyful);
