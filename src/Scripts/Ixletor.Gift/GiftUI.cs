@@ -65,6 +65,9 @@ public class Acknowledge : MonoBehaviour {
 		txt_name.text = ud.NickName;
 		txt_lv.text = ud.level+"";
 		NGUITools.SetActive(gameO_btnBlackList, false);	//黑名单默认不显示
+		NGUITools.SetActive(gameO_btnLeft,true);
+		NGUITools.SetActive(gameO_btnRight,true);
+		NGUITools.SetActive(gameO_btnMid,true);
 		switch(this.showType){
 		case 6:
 			switch(giftData.state){
