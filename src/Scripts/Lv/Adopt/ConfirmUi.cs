@@ -168,9 +168,11 @@ public class ConfirmUi : MouseUi {
 	}
 	
 	void OnClose() {
+		CancelFunction ccF = CcFunc;
+		object ccP = ccParam;
 		isAct = false;
-		if (CcFunc != null) {
-			CcFunc(ccParam);		
+		if (ccF != null) {
+			ccF(ccP);		
 		}
 	}
 	
