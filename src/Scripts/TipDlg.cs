@@ -294,16 +294,16 @@ public class TipDlg : MonoBehaviour
     void OnClickOK()
     {
         NGUITools.SetActive(gameObject, false);
-        if (nowProp == null || nowProp.okCall == null) return;
-        nowProp.okCall(nowProp.okParam);
+        if (nowProp != null && nowProp.okCall != null)
+            nowProp.okCall(nowProp.okParam);
         this.ShowUI();
     }
 
     void OnClickCancel()
     {
         NGUITools.SetActive(gameObject, false);
-        if (nowProp == null || nowProp.cancelCall == null) return;
-        nowProp.cancelCall(nowProp.cancelParam);
+        if (nowProp != null && nowProp.cancelCall != null)
+            nowProp.cancelCall(nowProp.cancelParam);
         this.ShowUI();
     }
 
