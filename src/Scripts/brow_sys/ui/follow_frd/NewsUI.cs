@@ -477,10 +477,10 @@ public class NewsUI : BaseUI{
 			case 11://通知
 				if(Global.i.IsMyRoom){
 					MsgManager.Instance.hasNewMsgDict[showType] = false;
-					Tool.ActComp(true, guiMenuBgDownArr[showType-1], guiMenuArr, guiMenuBgArr);
+					Tool.ActComp(true, guiMenuBgDownArr[2], guiMenuArr, guiMenuBgArr);
 				}else{
 					//显示访客菜单其它隐藏
-					Tool.ActComp(true, guiMenuBgDownArr[showType - 1], guiMenuArr, guiMenuBgArr);
+					Tool.ActComp(true, guiMenuBgDownArr[2], guiMenuArr, guiMenuBgArr);
 					Tool.ActComp(false, guiMenuArr[1], guiMenuBgArr[1]);
 				}
 				break;
