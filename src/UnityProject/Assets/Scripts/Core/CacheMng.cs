@@ -445,7 +445,8 @@ public class CacheMng
 		string curDay = CommonUtils.GetFormatDate(DateTime.Now, "yyyy-MM-dd");
 		if (curDay != day)
 		{
-			result = GetVal<string>("td", "dc");
+			object dc = GetVal<object>("td", "dc");
+			result = dc is Hashtable ? JSONObject.ToString((Hashtable)dc) : (string)dc;
 		}
 		return result; 
 	}
