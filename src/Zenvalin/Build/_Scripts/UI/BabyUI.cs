@@ -1155,6 +1155,7 @@ public class BabyUI : BaseUI {
 			guiSlt = Tool.BldGuiTt(picSlt, initX + 110, txtTopY - 150, transform, picSltPath);
 		}
 		Tool.GuiEHV(guiSlt, initX + 110, txtTopY - 150);
+		sltType = 1;
 
 
 
