@@ -170,6 +170,7 @@ public class FamilyListAction : AbstractBaseAction
 
             case "10":
                 FamilyMgr.i.self_familyInfo.f_storage_lv++;
+                StorageMgr.i.storageMaxDogs[200] = StorageMgr.i.fStorageMaxDogs[FamilyMgr.i.self_familyInfo.f_storage_lv];
 
                 Hashtable stTable = json.GetRecd<Hashtable>("familyListData");
                 int money_2 = CommonUtils.GetVal<int>(stTable, "money");
