@@ -90,7 +90,10 @@ public class GiftAction : AbstractBaseAction
 	private void GiftSend(JSONObject json)
 	{
         AchieveManager.ParseSomeTypeAchieve(json);
-        GiftUI.i.ShowSendSuccessUI();
+        if (GiftUI.i != null)
+        {
+            GiftUI.i.ShowSendSuccessUI();
+        }
 		DataFactory.MyUserData.gameMoney = CommonUtils.ParseInt(json.GetRecd<string>("gm"));
 		DataFactory.MyUserData.rmbMoney = CommonUtils.ParseInt(json.GetRecd<string>("rmb"));
         if (GiftUI.i != null)
