@@ -66,7 +66,7 @@ public class ResourceData
                 path = "battle/Particle/" + id;
                 break;
             case ResourceType.level:
-                path = "level/";
+                path = "level/" + id;
                 break;
             default:
                 return type.ToString() + "/" + id;
