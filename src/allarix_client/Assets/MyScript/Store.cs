@@ -318,6 +318,9 @@ public class Store
                         if (callbackDict.ContainsKey(data.path))
                         {
                             callList = callbackDict[data.path];
+                            callList.Add(data);
+                            curReqCount--;
+                            continue;
                         }
                         else
                         {
