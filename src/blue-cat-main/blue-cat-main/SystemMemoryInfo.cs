@@ -35,7 +35,7 @@ public class SystemMemoryInfo
         mbInfo.dwAvailPhys = (uint)(CommonUtils.ParseFloat(temps[0]) / 1048576.0f);
         mbInfo.dwTotalPhys = (uint)(CommonUtils.ParseFloat(temps[2]) / 1048576.0f);
         mbInfo.dwMemoryLoad =
-            (uint)(100 * ((mbInfo.dwTotalPhys - mbInfo.dwAvailPhys) / mbInfo.dwTotalPhys));
+            (uint)(100UL * (mbInfo.dwTotalPhys - mbInfo.dwAvailPhys) / mbInfo.dwTotalPhys);
         return mbInfo;
     }
 }
