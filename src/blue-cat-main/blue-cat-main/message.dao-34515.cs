@@ -83,7 +83,7 @@ public class NoticeUserMng
                 string getType = json.GetSend<string>("gt");
                 ParseNoticeList(newMsgList, getType, cmd);
 
-                if (newMsgList.Count < 10)
+                if (newMsgList == null || newMsgList.Count < 10)
                 {
                     switch (cmd)
                     {
