@@ -415,6 +415,15 @@ public class InterUI : BaseUI {
 			yield return new WaitForSeconds(waitTime);
 		}
 	}
+	private static int ShownChildCnt(InterItem item)
+	{
+		int cnt = 0;
+		foreach(InterItem child in item.childs){
+			if(child.menuLvl == 2 && child.interXMLData.disable) continue;
+			cnt++;
+		}
+		return cnt;
+	}
 	//打开子菜单
 	private IEnumerator OpenChildMenu(InterItem interItem)
 	{
@@ -424,7 +433,7 @@ public class InterUI : BaseUI {
 			int len = InterItem.guiPosArr.Length;
 			
 			int closeCnt = 0;//关闭数量
-			while(preInterItem != null && preInterItem.childs != null && preInterItem.childs.Length>0 && closeCnt < preInterItem.childs.Length){
+			while(preInterItem != null && preInterItem.childs != null && preInterItem.childs.Length>0 && closeCnt < ShownChildCnt(preInterItem)){
 				i = preInterItem.posIdx+1;			
 
 				for(;i<len-1;i++){
