@@ -71,11 +71,11 @@ public class InterGiftJobRankTests
 		return mia;
 	}
 
-	/// <summary>Home through the park: from another's house its park button, then the park's home button.</summary>
+	/// <summary>Home through the park: from another's house or the beauty street its park button, then the park's home button.</summary>
 	internal static void GoHome(GameHost.Player p)
 	{
 		CPhbUI.Unact();
-		if (Global.i.loc == Locale.Room && !Global.i.IsMyRoom)
+		if (Global.i.loc == Locale.Room && !Global.i.IsMyRoom || Global.i.loc == Locale.Buty)
 		{
 			p.Click("FixUi.park");
 			p.RunUntil(() => Global.i.loc == Locale.Park && Park.i != null && !DarkUi.i.isAct, 600);
@@ -107,6 +107,32 @@ public class InterGiftJobRankTests
 			p.Click("CPhbUI.GuitbBtnNormalArr[5]");
 			Assert.True(p.RunUntil(() => run.Server.Received.Skip(sent).Any(r => r["m"] == "phb" && r.TryGetValue("cmd", out var c) && c == "5"), 100), p.State());
 			Assert.True(CPhbUI.IsOpen, p.State());
+		}
+		finally
+		{
+			GoHome(p);
+		}
+	}
+
+	[Fact]
+	public void AfterAVisitFromTheChartsTheParksBeautyRankingOpens()
+	{
+		var p = run.InHouse();
+		var mia = Mia(run);
+		try
+		{
+			// her row's visit leaves the charts hidden; in the park's beauty street its ranking's button opens that ranking
+			TapRow(run, p, mia, r => r.visitTt);
+			Assert.True(p.RunUntil(() => !Global.i.IsMyRoom && Global.i.loc == Locale.Room && !DarkUi.i.isAct, 900), p.State());
+			int exceptions = UnityEngine.Host.Exceptions.Count;
+			ParkJobStreet.Enter(p);
+			p.Click("FixUi.guiMenuPark");
+			p.Frames(30);
+			p.Click("FixUi.buty");
+			Assert.True(p.RunUntil(() => Global.i.loc == Locale.Buty && Park.i != null && !DarkUi.i.isAct, 600), p.State());
+			p.Click("FixUi.butyRank");
+			Assert.True(p.RunUntil(() => CPhbUI.IsOpen, 200), p.State());
+			Assert.Equal(exceptions, UnityEngine.Host.Exceptions.Count);
 		}
 		finally
 		{

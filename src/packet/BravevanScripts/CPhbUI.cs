@@ -188,6 +188,10 @@ public class CPhbUI : BaseUI
 	public static void Open(int nType, int nPage, params object[] param)
 	{
 		Debug.Log("open enter"); 
+		if (i != null && m_nCurType != curTypePHB)
+		{
+			Close();
+		}
 		m_nCurType = curTypePHB;
 		if (i == null)
 		{
@@ -214,6 +218,10 @@ public class CPhbUI : BaseUI
 	
 	public static void OpenBeautyPHB(int nPage, params object[] param)
 	{
+		if (i != null && m_nCurType != curTypeBTY)
+		{
+			Close();
+		}
 		m_nCurType = curTypeBTY;
 		if ( i == null ) 
 		{
