@@ -2540,7 +2540,7 @@ public class ClientBattleManager
             return;
         }
         Hashtable btdata = json.GetRecd<Hashtable>("btdata");
-        string tk, tk1;
+        string tk, tk1, recdKey1 = null, recdKey2 = null;
         bool hk, hk1;
         GameData tmp;
 
@@ -2556,13 +2556,15 @@ public class ClientBattleManager
             hk1 = false;
             foreach (string kk in btdata.Keys)
             {
-                if (kk.Contains(tk))
+                if (kk.Contains(tk) && (!hk || kk == tk))
                 {
                     hk = true;
+                    recdKey1 = kk;
                 }
-                if (kk.Contains(tk1))
+                if (kk.Contains(tk1) && (!hk1 || kk == tk1))
                 {
                     hk1 = true;
+                    recdKey2 = kk;
                 }
             }
             if (hk == false && hk1 == false)
@@ -2574,11 +2576,11 @@ public class ClientBattleManager
                 tmp = new GameData();
                 if (hk)
                 {
-                    UserDataAction.ParseDogData(tmp, (Hashtable)btdata[tk]);
+                    UserDataAction.ParseDogData(tmp, (Hashtable)btdata[recdKey1]);
                 }
                 else if (hk1)
                 {
-                    UserDataAction.ParseDogData(tmp, (Hashtable)btdata[tk1]);
+                    UserDataAction.ParseDogData(tmp, (Hashtable)btdata[recdKey2]);
                 }
                 gameData.battleData.servantData.servantGameData[key] = tmp;
             }

@@ -951,6 +951,7 @@ public class BattleBagUI : MonoBehaviour
         //取得主人的数据
         string catIdstr;
         string catIdstr2;
+        string recdKey1 = null, recdKey2 = null;
         bool hasInfo;
         bool hasInfo2;
         GameData data;
@@ -966,13 +967,15 @@ public class BattleBagUI : MonoBehaviour
             hasInfo2 = false;
             foreach (string userId in btdata.Keys)
             {
-                if (userId.Contains(catIdstr))
+                if (userId.Contains(catIdstr) && (!hasInfo || userId == catIdstr))
                 {
                     hasInfo = true;
+                    recdKey1 = userId;
                 }
-                if (userId.Contains(catIdstr2))
+                if (userId.Contains(catIdstr2) && (!hasInfo2 || userId == catIdstr2))
                 {
                    hasInfo2 = true;
+                   recdKey2 = userId;
                 }
             }
             if (!hasInfo && !hasInfo2)
@@ -981,11 +984,11 @@ public class BattleBagUI : MonoBehaviour
             }
             data = new GameData();
             if(hasInfo){
-                UserDataAction.ParseDogData(data, (Hashtable)btdata[catIdstr]);
+                UserDataAction.ParseDogData(data, (Hashtable)btdata[recdKey1]);
             }
             else if (hasInfo2)
             {
-                UserDataAction.ParseDogData(data, (Hashtable)btdata[catIdstr2]);
+                UserDataAction.ParseDogData(data, (Hashtable)btdata[recdKey2]);
             }
             curCatData.battleData.servantData.servantGameData[item] = data;
             Debug.Log(" : " + data.UserId + data.dogId);
