@@ -145,6 +145,8 @@ public class DogJobAiTests
 			var c = DataFactory.GetData<CmdData>(dog.name);
 			var gd = DataFactory.GetData<GameData>(dog.name);
 			Assert.True(gd.IsSick);
+			// the side task of a sick dog is taken
+			Assert.True(p.RunUntil(() => TaskManager.GetTaskList().ContainsKey("20001"), 60), p.State());
 			// it walks to its bed place and lies down to sleep its sickness off
 			Assert.True(p.RunUntil(() => c.NowState == "sickSleep", 600), p.State() + " " + c.NowState);
 			Assert.True((dog.transform.position - dog.bedPos).sqrMagnitude <= 1600f, dog.transform.position + " " + dog.bedPos);
