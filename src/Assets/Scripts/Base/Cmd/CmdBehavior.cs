@@ -1,6 +1,6 @@
 using UnityEngine;
 //这里存储CommandBehavior里onUpdate and onStart 返回的数据
-public class CmdBackFly : BaseData
+public class CmdBackFly : CmdBehavBase
 {
 
 }
