@@ -11,9 +11,9 @@ public class BattleDownPanelScript : MonoBehaviour
     }
     void OnClick()
     {
-        BattleBagUI.i.OnCloseTipsEvent();
         if (BattleBagUI.i != null)
         {
+            BattleBagUI.i.OnCloseTipsEvent();
             BattleBagUI.i.OnDrop();
         }
     }
