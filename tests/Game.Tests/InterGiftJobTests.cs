@@ -278,8 +278,8 @@ public class InterGiftJobInterTests
 	}
 
 	/// <summary>My dog and hers at this intimacy, as a new start reads it; the game started again, the menu over her dog, the
-	/// kind of interactions open.</summary>
-	GameHost.Player Bonded(Server.Player mia, int val, string kind = "hostile")
+	/// kind of interactions open (after the steps first, if any).</summary>
+	GameHost.Player Bonded(Server.Player mia, int val, string kind = "hostile", System.Action<GameHost.Player> first = null)
 	{
 		run.Held(() =>
 		{
@@ -288,6 +288,7 @@ public class InterGiftJobInterTests
 			return run.Me.Power = 20;
 		});
 		var p = run.Relogin();
+		first?.Invoke(p);
 		OpenMenu(run, p, mia);
 		p.Click("menuParent/" + kind);
 		p.Frames(30);
@@ -358,6 +359,49 @@ public class InterGiftJobInterTests
 			finally
 			{
 				InterGiftJobRankTests.GoHome(p);
+			}
+		});
+	}
+
+	[Fact]
+	public void AGreetingThatMakesTheDogsSweetheartsOffersAGiftListLaidOutOnce()
+	{
+		run.InHouse();
+		var mia = InterGiftJobRankTests.Mia(run);
+		var lulu = mia.Dog(mia.MainDog);
+		var (sex, exp, level) = (lulu.Sex, run.Me.Exp, run.Me.Level);
+		KeepingBonds(mia, () =>
+		{
+			// her dog a girl, mine a boy, a little short of sweethearts (level 5); the player of level 3, whom three gifts are open to
+			lulu.Sex = run.Me.Dog(run.Me.MainDog).Sex == 1 ? 2 : 1;
+			run.Held(() => (run.Me.Exp, run.Me.Level) = (System.Math.Max(exp, 50), System.Math.Max(level, 3)));
+			try
+			{
+				// a plain gift to her first, from the charts: its list laid out
+				var p = Bonded(mia, 598, "friendly", q =>
+				{
+					InterGiftJobRankTests.OpenGift(run, q, mia);
+					Assert.Equal(2, GiftUp.i.gameO_grid.transform.childCount);
+					Assert.Equal((GiftManager.i.GetData().Count + 1) / 2, GiftUp.i.gameO_grid.transform.childCount);
+					q.Click("GiftUI/fun_btnFinishClose");
+					InterGiftJobRankTests.GoHome(q);
+				});
+				// at her dog, the greeting makes them sweethearts: its question's OK opens the gift list for her dog, laid out anew
+				p.Click("menuParent/cmd_ia_hello");
+				Assert.True(p.RunUntil(() => p.Alert?.Contains(MsgManager.GetMsgContent("10083", new[] { DataFactory.MyGameData.Name, lulu.Name })) == true, 900), p.State());
+				p.Command("ok");
+				Assert.True(p.RunUntil(() => GiftUI.IsOpen && GiftUI.i.type == GiftUI.TYPE_SHOW_SEND_INTER_UI && GiftUp.i.gameObject.activeInHierarchy, 100), p.State());
+				p.Frames(3);
+				Assert.Equal((GiftManager.i.GetData().Count + 1) / 2, GiftUp.i.gameO_grid.transform.childCount);
+				// closed, the greeting ends and the menu comes back
+				p.Click("GiftUI/fun_btnFinishClose");
+				Assert.True(p.RunUntil(() => InterUI.IsMenuAct, 600), p.State());
+			}
+			finally
+			{
+				run.Held(() => (lulu.Sex, run.Me.Exp, run.Me.Level) = (sex, exp, level));
+				if (GiftUI.IsOpen) run.P.Click("GiftUI/fun_btnFinishClose");
+				InterGiftJobRankTests.GoHome(run.P);
 			}
 		});
 	}

@@ -75,7 +75,7 @@ public class GiftUp : MonoBehaviour {
     {
         if (listviewParent.childCount > 0)
         {
-            for (int i = 0; i < listviewParent.childCount; ++i)
+            for (int i = listviewParent.childCount - 1; i >= 0; --i)
             {
                 NGUITools.Destroy(listviewParent.GetChild(i).gameObject);
             }
