@@ -738,8 +738,6 @@ public class House:MouseGo
 	
 	public void EnterDownStairsNoSetOptType()
 	{
-		if(Global.i.IsMyRoom && EmailMng.i.HasNewEmailData)
-			ShowNewEmail();
 		m_nCurFloor = FLOOR_1;
 		
 		NGUITools.SetActive(m_downStairs.gameObject, true);
@@ -766,6 +764,8 @@ public class House:MouseGo
 		fVec.z = VIEW_DISTANCE_DOWN;
 		view.transform.localPosition = fVec;
 		Dress();
+		if(Global.i.IsMyRoom && EmailMng.i.HasNewEmailData)
+			ShowNewEmail();
 		
 		Tool.ActComp(false,yardCam,m_secondCamera);
 		NGUITools.SetActive(m_upStairs.gameObject, false);
