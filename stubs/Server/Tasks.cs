@@ -322,7 +322,7 @@ namespace Server
 					bool bone = r.S("stt") == "8";
 					if (!bone && tr.Waterers.Values.Sum() < 6) { r.Fail(); r["srt"] = "9"; return; }
 					if (!bone && tr.Shakes >= 6) { r.Fail(); r["srt"] = "11"; return; }
-					int[][] coins = { new[] { 0, 0, 200, 300, 500, 600 }, new[] { 0, 0, 400, 600, 4000, 1200 }, new[] { 0, 0, 600, 900, 1500, 1800 } };
+					int[][] coins = { new[] { 0, 0, 200, 300, 500, 600 }, new[] { 0, 0, 400, 600, 1000, 1200 }, new[] { 0, 0, 600, 900, 1500, 1800 } };
 					int first = 4 + stage, step = 1 + stage, cost = 0;
 					for (int k = 0; k < tr.BoneShakes + 1; k += 2) cost += first + step * (k / 2);
 					if (bone ? !r.Pay(0, cost) : !r.Pay(coins[stage - 1][tr.Shakes], 0)) { r["srt"] = "10"; return; }

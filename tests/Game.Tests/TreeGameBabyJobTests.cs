@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -152,6 +153,40 @@ public class RainbowTreeJobTests : System.IDisposable
 		Assert.InRange(run.Me.Rmb, 45, 46);
 		Assert.Equal(shakes + 1, TreeMgr.i.m_myTreeData.m_shakeTreeData.m_nShakeByBoneTimes);
 		Indoors(p);
+	}
+
+	[Fact]
+	public void TheMiddleTreesFifthShakeWithCoinsCostsAThousand()
+	{
+		// a middle-sized tree watered six times today and shaken four, my dogs cared for to the full
+		run.InHouse();
+		var tree = run.Held(() => run.Me.Tree.Today());
+		var was = run.Held(() => (tree.Total, tree.Shakes, tree.Waterers.GetValueOrDefault(run.Me.Id), run.Me.Gm));
+		long gm = run.Held(() =>
+		{
+			(tree.Total, tree.Shakes) = (150, 4);
+			(tree.Waterers[run.Me.Id], tree.Waterers["0"]) = (4, 2);
+			foreach (var d in run.Me.Dogs) (d.Hunger, d.Water, d.Clean, d.Joy) = d.Max;
+			return run.Me.Gm = 5000;
+		});
+		var p = AtTree();
+		try
+		{
+			Press(p, "TreeCtrlUI.m_btnShakeTree");
+			Press(p, "TreeCtrlUI.m_btnMiddleShake");
+			Assert.Equal(string.Format(LocalLang.TreeConst.SHAKE_COST_COIN_TIP, 1000), NormalDlg.i.m_label.text.Replace("\n", ""));
+			p.Click("NormalDlg.m_OKBtn");
+			Assert.True(p.RunUntil(() => run.Held(() => run.Me.Tree.Shakes) == 5, 100), p.State());
+			// (what it drops may be coins too, a few hundred at most)
+			Assert.InRange(run.Me.Gm, gm - 1000, gm - 600);
+		}
+		finally
+		{
+			Indoors(p);
+			// the small tree of the day before this test, for the next ones
+			run.Held(() => { (tree.Total, tree.Shakes, tree.Waterers[run.Me.Id], run.Me.Gm) = was; return tree.Waterers.Remove("0"); });
+			run.P = null;
+		}
 	}
 
 	[Fact]

@@ -474,7 +474,7 @@ public class Constants {
 	public static int[] TREE_STAGE_WITH_LEVEL = new int[] {4,7};
 
     public static int[] SHAKE_PRIMARY_TREE_COST_COIN = new int[] {0,0,200,300,500,600};
-    public static int[] SHAKE_MIDDLE_TREE_COST_COIN = new int[] {0,0,400,600,4000,1200};
+    public static int[] SHAKE_MIDDLE_TREE_COST_COIN = new int[] {0,0,400,600,1000,1200};
     public static int[] SHAKE_ADVANCED_TREE_COST_COIN = new int[] {0,0,600,900,1500,1800};
     public static string NPC_SID = "10000"; // NPC的SID
     public static string NPC_2_SID = "10006"; // 第二个NPC的SID
