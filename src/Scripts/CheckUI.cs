@@ -273,8 +273,8 @@ public class CheckUI : MonoBehaviour
                 (path, obj, param) =>
                 {
                     photo.material.mainTexture = obj as Texture;
-                    txt_Des.text = equip.descript;
                     SetArr(equip.addAttr, txt_Des);
+                    txt_Des.text = equip.descript + "\n" + txt_Des.text;
                     txt_Name.text = equip.name;
                 }, null, false);
 

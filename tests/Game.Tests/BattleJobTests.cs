@@ -123,6 +123,11 @@ public class BattleJobGearTests
 		p.Click("BattleBagUI.tf_Bag");
 		Assert.True(p.RunUntil(() => Row("12000001") != null, 100), Fail(p));
 		string key = ((BagItem)Row("12000001").GetComponent<BattleBeforeBaseItem>().Data).key;
+		// its detail's check button shows the gear's description above what it adds
+		Tap(p, Row("12000001"));
+		Tap(p, BattleEquip.i.bg_Check);
+		Assert.True(p.RunUntil(() => CheckUI._i.txt_Des.text.StartsWith(ItemMgr.i["12000001"].des + "\n" + LocalLang.Battle.Battle_Strength + ": +5"), 100), Fail(p));
+		CloseCheck(p);
 		Tap(p, Row("12000001"));
 		Tap(p, BattleEquip.i.bg_Equip);
 		string worn = run.Me.Id + "_" + dog.Id;
